@@ -1,0 +1,60 @@
+using System.Collections.ObjectModel;
+using GarmeNix.Responses;
+using GarmeNix.ViewModels;
+using Xamarin.Forms;
+
+namespace GarmeNix
+{
+    /// <summary>
+    /// Backs the analytics screen, with profit, loss, commission and swap shown as pie and bar
+    /// charts.
+    /// </summary>
+    public class AnalyticsViewModel : BaseViewModel
+    {
+        #region Properties
+
+        /// <summary>
+        /// Each setter goes through SetProperty, so bound views are told of the new value.
+        /// </summary>
+        ObservableCollection<KeyPair> _filters; public ObservableCollection<KeyPair> Filters { set => SetProperty(ref _filters, value); }
+        KeyPair _selectedFilter; public KeyPair SelectedFilter { set => SetProperty(ref _selectedFilter, value); }
+        ObservableCollection<KeyPair> _pieChartSeries; public ObservableCollection<KeyPair> PieChartSeries { set => SetProperty(ref _pieChartSeries, value); }
+        ObservableCollection<KeyPair> _barChartSeries; public ObservableCollection<KeyPair> BarChartSeries { set => SetProperty(ref _barChartSeries, value); }
+
+
+        public ObservableCollection<AccountHistory> _historyList; public ObservableCollection<AccountHistory> HistoryList { set => SetProperty(ref _historyList, value); }
+
+        /// <summary>
+        /// These flags let the view show an empty state for each chart on its own.
+        /// </summary>
+        bool _noPieChartData; public bool NoPieChartData { set => SetProperty(ref _noPieChartData, value); }
+        bool _noBarChartData; public bool NoBarChartData { set => SetProperty(ref _noBarChartData, value); }
+        /// <summary>
+        /// Starts false; it marks whether data has already been loaded once.
+        /// </summary>
+        bool notFirstTime = false;
+        
+        /// <summary>
+        /// Zero until a caller sets the account to analyse.
+        /// </summary>
+        public long AccountID = 0;
+
+        #endregion
+
+        public AnalyticsViewModel()
+        {
+        }
+
+        /// <summary>
+        /// The filter picks the range of history that the charts are built from.
+        /// </summary>
+        public void LoadData(KeyPair _SelectedFilter)
+        {
+        }
+
+        public override void OnCallBack()
+        {
+
+        }
+    }
+}

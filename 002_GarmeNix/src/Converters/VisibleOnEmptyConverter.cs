@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace GarmeNix.Converters
+{
+	public partial class VisibleOnEmptyConverter : IValueConverter
+	{
+		/// <summary>
+		/// Binding converter tying visibility to emptiness, split across partial class files.
+		/// </summary>
+		public VisibleOnEmptyConverter()
+		{
+		}
+	}
+}

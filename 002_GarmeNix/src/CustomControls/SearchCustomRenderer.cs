@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace GarmeNix.CustomControls
+{
+    /// <summary>
+    /// Adds no members or behavior of its own over SearchBar.
+    /// </summary>
+    public class SearchCustomRenderer : SearchBar
+    {
+        public SearchCustomRenderer()
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using GarmeNix.Models;
+using GarmeNix.Responses;
+using GarmeNix.Views;
+
+namespace GarmeNix.ServerMessages
+{
+    /// <summary>
+    /// Handling this message changes no cached data and sends no refresh notification.
+    /// </summary>
+    class DisconnectSessionResponse : ServerResult
+    {
+        public void DoAction(List<string> ProcessParameters)
+        {
+        }
+    }
+}

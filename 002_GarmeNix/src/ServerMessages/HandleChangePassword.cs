@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using GarmeNix.Static;
+using GarmeNix.Entities;
+using GarmeNix.Models;
+using GarmeNix.Responses;
+using GarmeNix.ViewModels;
+using GarmeNix.Views;
+
+namespace GarmeNix.ServerMessages
+{
+    /// <summary>
+    /// Handling this message changes no stored credentials, cached data or screens.
+    /// </summary>
+    class HandleChangePassword : ServerResult
+    {
+        public void DoAction(List<string> ProcessParameters)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace GarmeNix.ServerMessages
+{
+    class HandleUpdateLimitRequest : ServerResult
+
+    {
+        /// <summary>
+        /// This message is received but changes no cached state.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DoAction(List<String> ProcessParameters)
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using GarmeNix.Classes;
+using GarmeNix.Components;
+using GarmeNix.Responses;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GarmeNix.Views
+{
+    public partial class MailDetailsPage : ContentPage
+    {
+        /// <summary>
+        /// The mail message request starts from the constructor, before the page appears.
+        /// </summary>
+        public MailDetailsPage(Mail mail)
+        {
+            InitializeComponent();
+            getMailMessageRequest(mail);
+
+        }
+
+        private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+        }
+
+        private void MailLoaded(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// The modal must be popped before navigating, so the mail screen opens on the main page
+        /// rather than under this dialog.
+        /// </summary>
+        private async void replyButton_Clicked(object sender, EventArgs e)
+        {
+            await Application.Current.MainPage.Navigation.PopModalAsync(true);
+            await (Application.Current.MainPage as MasterPage).NavigatePage("Mail", article);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using Syncfusion.SfNumericUpDown.XForms;
+using GarmeNix.Responses;
+using GarmeNix.Components;
+using Newtonsoft.Json;
+using Syncfusion.SfNumericTextBox.XForms;
+using static GarmeNix.Components.ProxyHelper;
+using Syncfusion.SfBusyIndicator.XForms;
+using Xamarin.Essentials;
+using Acr.UserDialogs;
+using static GarmeNix.Helpers.ServicesHelper;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using GarmeNix.Views;
+using GarmeNix.Classes;
+using System.Security.Cryptography;
+using FocusEventArgs = Syncfusion.SfNumericUpDown.XForms.FocusEventArgs;
+using ValueEventArgs = Syncfusion.SfNumericUpDown.XForms.ValueEventArgs;
+
+namespace GarmeNix.Views
+{
+    public partial class ManagePage : ContentPage
+    {
+        /// <summary>
+        /// Starts as an empty position; the pos constructor argument is not stored here.
+        /// </summary>
+        OpenPosition opos = new OpenPosition();
+
+        /// <summary>
+        /// Marks manage trades as the active trading dialog as soon as the page is built, before it
+        /// is shown.
+        /// </summary>
+        public ManagePage(OpenPosition pos)
+        {
+            InitializeComponent();
+            Constants.CurrentActiveDialog = TradingScreens.MANAGE_TRADES;
+
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+        }
+
+        public void FillData(OpenPosition pos)
+        {
+        }
+
+        private void txtTP_Focused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void txtSL_Focused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void txtAmount_Focused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void txtSL_Unfocused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void txtTP_Unfocused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void txtAmount_ValueChanged(object sender, ValueEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Syncfusion.XForms.ComboBox;
+using GarmeNix.Components;
+using GarmeNix.ViewsModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GarmeNix.Views
+{
+    public partial class NewsPage : ContentPage
+    {
+        /// <summary>
+        /// Page size fields kept public for layout code outside this class.
+        /// </summary>
+        public double Screenheight;
+        public double Screenwidth;
+        public NewsPage()
+        {
+            InitializeComponent();
+
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.CompilerServices;
+
+namespace GarmeNix.style {
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class LightThemeRTL : global::Xamarin.Forms.ResourceDictionary {
+        
+        /// <summary>
+        /// Compiled right-to-left light resource dictionary; InitializeComponent loads its XAML
+        /// resources and must run here.
+        /// </summary>
+        public LightThemeRTL() {
+            this.InitializeComponent();
+        }
+    }
+}
