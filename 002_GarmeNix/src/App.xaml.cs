@@ -7,11 +7,8 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using GarmeNix.Requests;
 using GarmeNix.Responses;
-using GarmeNix.Responses.Tokens;
-using GarmeNix.Responses.Tokens.Notifications;
 using GarmeNix.Views;
 using Xamarin.Forms;
-using GarmeNix.Views.Pages.Login_Pages;
 using Newtonsoft.Json;
 using System.Threading;
 using System.Linq;
@@ -28,25 +25,15 @@ using Newtonsoft.Json.Serialization;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
-using GarmeNix.Views.Pages.Fragment_Pages.History.ActivityDetailsPages;
 using GarmeNix.Views.Pages.Fragment_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Alert_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Webview_Pages;
-using GarmeNix.Views.Pages.Reports.ReportPages.BalanceSummaryReport;
-using GarmeNix.Views.Pages.Fragment_Pages.News;
 using GarmeNix.Pages;
-using GarmeNix.Views.Pages.BalanceSummary;
-using GarmeNix.Views.Pages.Reports;
-using GarmeNix.Pages.Profile.Edit_Profile_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Quote_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Quote_Pages.ChartsPages;
 using GarmeNix.Views.Pages.Fragment_Pages.Home_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Process_Pages.Balance_Pages;
-using GarmeNix.Views.Pages.Fragment_Pages.Process_Pages;
 using GarmeNix.Views.Pages;
-using GarmeNix.Pages.News;
 using System.ComponentModel;
 using Xamarin.Essentials;
+using EditCredentials = GarmeNix.Views.ChangePWpage;
+using LoginViewPage = GarmeNix.Views.LoginPage;
+using MainContainerMasterDetailPage = GarmeNix.FlyoutPage1;
 
 namespace GarmeNix
 {
@@ -69,6 +56,10 @@ namespace GarmeNix
                       "ios=<ios-app-secret>;", typeof(Analytics), typeof(Crashes));
             }
             InitializeComponent();
+            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+            RequestedThemeChanged += Current_RequestedThemeChanged;
+            CrossFirebasePushNotification.Current.OnTokenRefresh += Current_OnTokenRefresh;
 
             SetSelectedLanguage();
             MainPage = new LoginViewPage(this);
@@ -151,10 +142,10 @@ namespace GarmeNix
             switch (theme)
             {
                 case OSAppTheme.Light:
-                    dictionary.Source = new Uri("Style/DefaultTheme/StyleDictionary.xaml", UriKind.Relative);
+                    dictionary = new style.LightTheme();
                     break;
                 default:
-                    dictionary.Source = new Uri("Style/DarkTheme/StyleDictionary.xaml", UriKind.Relative);
+                    dictionary = new style.DarkTheme();
                     break;
             }
 
@@ -726,6 +717,8 @@ namespace GarmeNix
 
     public class FlyoutPage1FlyoutMenuItem : INotifyPropertyChanged
     {
+        public Type TargetType { get; set; }
+
         string name, image;
         int index;
         string _badge;

@@ -14,7 +14,7 @@ namespace GarmeNix
     /// Stored in table UsersInfoList; the same shape is also read from JSON by the key attributes.
     /// </summary>
     [Table("UsersInfoList")]
-    public class UserInfo : INotifyPropertyChanged
+    public partial class UserInfo : INotifyPropertyChanged
     {
         private int id;
         private string _ServerName;

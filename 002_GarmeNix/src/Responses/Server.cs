@@ -92,6 +92,24 @@ namespace GarmeNix.Responses
 		public string WLID { get; set; }
 		[XmlAttribute(AttributeName = "ip")]
 		public string ip { get; set; }
+		/// <summary>
+		/// The names the login and server pages read the address, name, domain and logo by.
+		/// </summary>
+		public string IP => ip;
+		public string Value => ip;
+		public string Name => CompanyName;
+		public string Domain => DomainHostedUrl;
+		public string Logo => CompanyLogo;
+		public string IPAddress => ip;
+		public string Port => port;
+		public string Description => CompanyName;
+		/// <summary>
+		/// The white-label id; 0 when the file gives none.
+		/// </summary>
+		public int ID => int.TryParse(WLID, out var id) ? id : 0;
+		public int Id => ID;
+		[XmlIgnore, JsonIgnore]
+		public bool IsSelected { get; set; }
 
 		[XmlAttribute(AttributeName = "ForceUpgrade")]
 		public bool ForceUpgrade { get; set; }

@@ -133,6 +133,7 @@ namespace GarmeNix.ViewModels
         }
         public Server SelectedServer
         {
+            get => _selectedServer;
             set => _selectedServer = value;
         }
 
@@ -142,7 +143,7 @@ namespace GarmeNix.ViewModels
             // the push has started, not when the modal page is shown.
             await System.Threading.Tasks.Task.Factory.StartNew(async () =>
             {
-                await Application.Current.MainPage.Navigation.PushModalAsync(new SettingsPage(), true);
+                await Application.Current.MainPage.Navigation.PushModalAsync(new SelectServerPage(this), true);
             });
         }
 

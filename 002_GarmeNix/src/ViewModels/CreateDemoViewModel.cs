@@ -4,6 +4,8 @@ using System.Windows.Input;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using Xamarin.Forms;
+using SelectServer = GarmeNix.Views.SelectServerPage;
+using HomePage = GarmeNix.MainPage;
 
 namespace GarmeNix.ViewModels
 {

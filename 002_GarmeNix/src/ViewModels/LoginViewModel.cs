@@ -9,9 +9,10 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using GarmeNix.Responses;
 using GarmeNix.Views;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using SelectServer = GarmeNix.Views.SelectServerPage;
+using HomePage = GarmeNix.MainPage;
 
 namespace GarmeNix.ViewModels
 {

@@ -8,7 +8,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ViewModels
 {
-    public class SelectServerViewModel : BaseViewModel
+    public partial class SelectServerViewModel : BaseViewModel
     {
         private bool _isListEmpty;
         public bool IsListEmpty

@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel;
 using Syncfusion.XForms.ComboBox;
-using GarmeNix.Classes;
-using GarmeNix.Components;
-using GarmeNix.ViewsModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;

@@ -2,14 +2,11 @@ using Plugin.Connectivity.Abstractions;
 using RestSharp;
 using System;
 using System.Collections.Generic;
-using GarmeNix.Helper;
-using GarmeNix.Managers;
 using GarmeNix.Responses;
-using GarmeNix.ResponseCallbackProcessorController;
-using GarmeNix.UserPreferences;
 using GarmeNix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using SelectionDemoPageViewModel = GarmeNix.ViewModels.SelectServerViewModel;
 
 namespace GarmeNix.Views
 {

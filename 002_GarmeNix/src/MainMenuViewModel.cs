@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using GarmeNix.MasterPage;
+using GarmeNix.Views;
+using GarmeNix.Views.Pages.Fragment_Pages.Home_Pages;
+using Xamarin.Forms;
+
+namespace GarmeNix
+{
+    /// <summary>
+    /// The app's view models that outlive a page.
+    /// </summary>
+    public static class vfxvm
+    {
+        public static MainMenuViewModel MainMenuVM { get; } = new MainMenuViewModel();
+    }
+
+    /// <summary>
+    /// Opens the page of a flyout menu entry as the flyout's detail; entries whose page is not
+    /// listed open nothing.
+    /// </summary>
+    public class MainMenuViewModel
+    {
+        static readonly Dictionary<MenuItemTypeEnum, Type> MenuPages = new Dictionary<MenuItemTypeEnum, Type>
+        {
+            { MenuItemTypeEnum.HomePage, typeof(Fragment_HomePage) },
+        };
+
+        public void NavigateToMasterPage(MenuAppPages page)
+        {
+            if (!(Application.Current.MainPage is FlyoutPage1 flyout) || !MenuPages.TryGetValue(page.Index, out var type))
+                return;
+            Fragment_HomePage.HomepageToNavigateTo = type;
+            flyout.Detail = new NavigationPage((Page)Activator.CreateInstance(type));
+            flyout.IsPresented = false;
+        }
+
+        public Task Navigate_LogoutAsync()
+        {
+            Application.Current.MainPage = new LoginPage();
+            return Task.CompletedTask;
+        }
+    }
+}

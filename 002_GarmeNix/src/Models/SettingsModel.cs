@@ -1,0 +1,22 @@
+using Xamarin.Forms;
+
+namespace GarmeNix.Models
+{
+    public static class SettingsModel
+    {
+        /// <summary>
+        /// The focused entries are marked by their placeholder colour; unfocused ones lose it.
+        /// </summary>
+        public static void AppEntryFocused(params Entry[] entries)
+        {
+            foreach (var entry in entries)
+                entry.PlaceholderColor = entry.IsFocused ? Color.Accent : Color.Default;
+        }
+
+        public static void AppEntryUnfocused(params Entry[] entries)
+        {
+            foreach (var entry in entries)
+                entry.PlaceholderColor = Color.Default;
+        }
+    }
+}

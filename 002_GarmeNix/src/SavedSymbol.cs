@@ -1,0 +1,11 @@
+using SQLite;
+
+namespace GarmeNix
+{
+    [Table("SavedSymbols")]
+    public class SavedSymbol
+    {
+        [PrimaryKey]
+        public string Symbol { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarmeNix.ViewModels
+{
+    public partial class AddUserViewModel
+    {
+        void AddUserClicked() => RefreshUserInfoDatabase();
+
+        void LoginButtonClicked() => Login();
+    }
+}

@@ -1,0 +1,24 @@
+// Stands in for Microsoft.AppCenter (with Analytics and Crashes): starting it records nothing and sends nothing.
+using System;
+
+namespace Microsoft.AppCenter
+{
+    public enum LogLevel { Verbose, Debug, Info, Warn, Error, Assert, None }
+
+    public static class AppCenter
+    {
+        public static LogLevel LogLevel { get; set; }
+
+        public static void Start(string appSecret, params Type[] services) { }
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public class Analytics { }
+}
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public class Crashes { }
+}

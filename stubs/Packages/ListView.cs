@@ -1,0 +1,34 @@
+// Stands in for the vendor's list view (Syncfusion.ListView.XForms.SfListView): a Forms ListView whose selection raises SelectionChanged.
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace Syncfusion.ListView.XForms
+{
+    public class ItemSelectionChangedEventArgs : EventArgs
+    {
+        public IList<object> AddedItems { get; } = new List<object>();
+        public IList<object> RemovedItems { get; } = new List<object>();
+    }
+
+    public class SfListView : Xamarin.Forms.ListView
+    {
+        object selected;
+
+        public SfListView()
+        {
+            ItemSelected += (s, e) =>
+            {
+                var args = new ItemSelectionChangedEventArgs();
+                if (selected != null)
+                    args.RemovedItems.Add(selected);
+                if (e.SelectedItem != null)
+                    args.AddedItems.Add(e.SelectedItem);
+                selected = e.SelectedItem;
+                SelectionChanged?.Invoke(this, args);
+            };
+        }
+
+        public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
+    }
+}

@@ -1,0 +1,74 @@
+// Stands in for Acr.UserDialogs: its dialogs are shown through Forms' own page dialogs on the main page, so the phone shows them.
+using System;
+using Color = System.Drawing.Color;
+using Xamarin.Forms;
+
+namespace Acr.UserDialogs
+{
+    public class UserDialogs
+    {
+        public static UserDialogs Instance { get; } = new UserDialogs();
+
+        static void OnTop(Action<Page> show) => Device.BeginInvokeOnMainThread(() =>
+        {
+            var page = Application.Current?.MainPage;
+            if (page != null)
+                show(page);
+        });
+
+        public void Alert(string message, string title = null, string okText = null) =>
+            OnTop(page => page.DisplayAlert(title, message, okText ?? "OK"));
+
+        public void Confirm(ConfirmConfig config) =>
+            OnTop(async page => config.OnAction?.Invoke(await page.DisplayAlert(config.Title, config.Message, config.OkText, config.CancelText)));
+
+        /// <summary>A toast is shown as a message with its action's button (or OK); pressing the action's button runs it.</summary>
+        public void Toast(ToastConfig config) =>
+            OnTop(async page =>
+            {
+                var button = config.ToastAction?.Text ?? "OK";
+                await page.DisplayAlert("", config.Message, button);
+                config.ToastAction?.Action?.Invoke(null);
+            });
+
+        /// <summary>No loading dialog is ever left open by the stand-in, so there is nothing to hide.</summary>
+        public void HideLoading() { }
+    }
+
+    public class ConfirmConfig
+    {
+        public string Title { get; set; }
+        public string Message { get; set; }
+        public string OkText { get; set; } = "OK";
+        public string CancelText { get; set; } = "Cancel";
+        public Action<bool> OnAction { get; set; }
+    }
+
+    public class ToastConfig
+    {
+        public ToastConfig(string message) => Message = message;
+
+        public string Message { get; }
+        public Color BackgroundColor { get; set; }
+        public Color MessageTextColor { get; set; }
+        public TimeSpan Duration { get; set; }
+        public ToastAction ToastAction { get; private set; }
+
+        public ToastConfig SetDuration(int milliseconds) { Duration = TimeSpan.FromMilliseconds(milliseconds); return this; }
+        public ToastConfig SetMessageTextColor(Color color) { MessageTextColor = color; return this; }
+        public ToastConfig SetBackgroundColor(Color color) { BackgroundColor = color; return this; }
+        public ToastConfig Action(ToastAction action) { ToastAction = action; return this; }
+    }
+
+    public class ToastAction
+    {
+        public ToastAction(string text, Action<object> action)
+        {
+            Text = text;
+            Action = action;
+        }
+
+        public string Text { get; }
+        public Action<object> Action { get; }
+    }
+}
