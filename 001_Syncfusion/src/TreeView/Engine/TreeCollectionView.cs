@@ -70,6 +70,7 @@ namespace Syncfusion.TreeView.Engine
             {
                 NodeCollection = value;
                 RootNode.ChildNodes = NodeCollection;
+                RootNode.RecalculateMaxLevel();
             }
         }
 
@@ -137,8 +138,33 @@ namespace Syncfusion.TreeView.Engine
             parentNode.SetIsChecked(isChecked);
         }
 
+        /// <summary>
+        /// An expanded node loads its children and then reports "ItemIsExpanded". A user check is
+        /// pushed to the children and parents in recursive mode. Every change reaches the view.
+        /// </summary>
         internal virtual void Nodes_PropertyChanged(TreeViewNode node, PropertyChangeNotificationSource notificationSource, PropertyChangedEventArgs e)
         {
+            if (!SuspendPropertyChangeProcess)
+            {
+                if (e.PropertyName == "IsExpanded")
+                {
+                    PopulateTreeOnExpanded(node);
+                    node.RaisedOnPropertyChanged("ItemIsExpanded");
+                }
+                else if (e.PropertyName == "IsChecked" && node.ShouldUpdateChildNodes)
+                {
+                    node.ShouldUpdateChildNodes = false;
+                    if (treeView != null && treeView.CheckBoxMode == CheckBoxMode.Recursive)
+                    {
+                        UpdateChildNodes(node, node.IsChecked);
+                        UpdateParentNodesBasedonChildIsCheckedChanged(node, node.IsChecked);
+                    }
+                    if (treeView != null)
+                        treeView.RaiseNodeCheckedEvent(node);
+                }
+            }
+            if (treeView != null)
+                treeView.Node_PropertyChanged(node, notificationSource, e);
         }
 
         internal virtual void UpdateCheckedItems(TreeViewNode node)
@@ -290,6 +316,8 @@ namespace Syncfusion.TreeView.Engine
 
         internal virtual void Nodes_CollectionChanged(TreeViewNode parentNode, int count, NotifyCollectionChangedEventArgs e)
         {
+            if (treeView != null)
+                treeView.Node_CollectionChanged(parentNode, count, e);
         }
 
         internal void ExpandNodes(int level)
@@ -426,7 +454,7 @@ namespace Syncfusion.TreeView.Engine
             // ChildNodes must not be null.
             if (treeNode != null && treeNode.ChildNodes.Count == 0 && treeNode.HasChildNodes == true)
             {
-                TreeViewRequestTreeItemsEventArgs nodeDetails = new TreeViewRequestTreeItemsEventArgs(treeNode, treeNode.Item, true);
+                TreeViewRequestTreeItemsEventArgs nodeDetails = new TreeViewRequestTreeItemsEventArgs(treeNode, treeNode.Item, true) { ChildItems = treeNode.ChildItems };
 
                 RequestTreeItems(nodeDetails);
             }
@@ -471,10 +499,23 @@ namespace Syncfusion.TreeView.Engine
         /// </summary>
         protected internal virtual void EnsureInitialized()
         {
+            PopulateTree();
         }
 
+        /// <summary>
+        /// Adds a node for each item at the end of nodes, one level below parentNode; the
+        /// collection links each node to its owner.
+        /// </summary>
         protected internal virtual void CreateTreeNodes(IEnumerable items, TreeViewNodeCollection nodes, bool isExpanded, TreeViewNode parentNode = null)
         {
+            if (items == null || nodes == null)
+                return;
+            foreach (var item in items)
+            {
+                var node = CreateTreeNode(item, isExpanded, parentNode);
+                node.Index = nodes.Count;
+                nodes.Add(node);
+            }
         }
 
         /// <summary>

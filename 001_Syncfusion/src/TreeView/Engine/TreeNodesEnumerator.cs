@@ -27,7 +27,7 @@ namespace Syncfusion.TreeView.Engine
 
         public TreeViewNodeCollection RootNodes { get; private set; }  
 
-        public TreeViewNode Current { get; }
+        public TreeViewNode Current { get { return current; } }
         #endregion
 
         #region Public Methods
@@ -47,7 +47,7 @@ namespace Syncfusion.TreeView.Engine
 
         object System.Collections.IEnumerator.Current
         {
-            get;
+            get { return current; }
         }
 
         protected virtual void Dispose(bool isDisposing)

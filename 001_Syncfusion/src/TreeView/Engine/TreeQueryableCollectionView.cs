@@ -37,6 +37,7 @@ namespace Syncfusion.TreeView.Engine
         /// <param name="treeView"><see cref="ITreeCollectionView"/> interface.</param>
         public TreeQueryableCollectionView(IEnumerable source, ITreeCollectionView treeView):base(treeView) 
         {
+            SetSource(source);
         }
 
         #endregion
@@ -102,6 +103,7 @@ namespace Syncfusion.TreeView.Engine
                     }
                     break;
             }
+            base.Nodes_PropertyChanged(node, notificationSource, e);
         }
 
         #region PopulateRootNodes
@@ -264,14 +266,21 @@ namespace Syncfusion.TreeView.Engine
         protected internal override void EnsureInitialized()
         {
             // Nodes are created only when a source is set and none exist yet. The setter also
-            // points the root's children at the new collection.
+            // points the root's children at the new collection. The source's items become the
+            // top-level nodes, and the source collections are watched.
             if (this.Source != null)
             {
                 if (this.Nodes == null)
                 {
                     this.Nodes = new TreeViewNodeCollection();
                 }
+                if (this.Nodes.Count == 0)
+                {
+                    PopulateRootNodes(this.Source);
+                    ChildItems_CollectionChanged();
+                }
             }
+            base.EnsureInitialized();
         }
 
         protected virtual void SetSource(IEnumerable source)

@@ -121,7 +121,10 @@ namespace Syncfusion.TreeView.Engine
         /// <summary>
         /// Gets The amount of the visible nodes of this node.
         /// </summary>
-        public int VisibleNodesCount { get; }
+        public int VisibleNodesCount
+        {
+            get { return this.IsExpanded ? this.GetAllVisibleDescendantsCount() : 0; }
+        }
 
         /// <summary>
         /// Gets or sets the child nodes of this node.
@@ -136,6 +139,7 @@ namespace Syncfusion.TreeView.Engine
                 if (childNodes == null)
                 {
                     childNodes = new TreeViewNodeCollection();
+                    childNodes.ParentNode = this;
                     this.hasChildNodes = false;
                 }
 
@@ -383,12 +387,12 @@ namespace Syncfusion.TreeView.Engine
 
         internal void NotifyPropertyChangedToRootNode(TreeViewNode node, string propertyName, PropertyChangeNotificationSource notificationSource = PropertyChangeNotificationSource.Node)
         {
-            // Only handlers attached to this node are called. The sender is this node, and the
-            // args carry the node that changed.
+            // Only handlers attached to this node are called. They receive the node that changed,
+            // the notification source and the args.
             if (TreeViewNodePropertyChanged != null)
             {
                 var args = new TreeViewNodePropertyChangedEventArgs(node, propertyName, notificationSource);
-                TreeViewNodePropertyChanged(this, args);
+                TreeViewNodePropertyChanged(node, notificationSource, args);
             }
         }
 
@@ -398,6 +402,7 @@ namespace Syncfusion.TreeView.Engine
             // through the recursive overload.
             var counter0 = 0;
             RecalculateMaxLevel(this, ref counter0);
+            this.maxLevel = counter0;
         }
 
         internal void SetDirtyOnExpandOrCollapse()
@@ -438,14 +443,32 @@ namespace Syncfusion.TreeView.Engine
             // The counter starts at zero for each full recalculation.
             var counter0 = 0;
             RecalculateYAmount(this, ref counter0);
+            this.yAmountCache = counter0;
         }
 
         private void RecalculateYAmount(TreeViewNode node, ref int counter0)
         {
+            // Counts each child, and the children of expanded children, as one row each.
+            foreach (var child in node.ChildNodes)
+            {
+                counter0++;
+                if (child.IsExpanded)
+                    RecalculateYAmount(child, ref counter0);
+            }
         }
 
         private void RecalculateMaxLevel(TreeViewNode node, ref int counter0)
         {
+            // Links each descendant to its parent one level below it and keeps the deepest level.
+            foreach (var child in node.ChildNodes)
+            {
+                child.parentNode = node;
+                if (child.Level != node.Level + 1)
+                    child.Level = node.Level + 1;
+                if (child.Level > counter0)
+                    counter0 = child.Level;
+                RecalculateMaxLevel(child, ref counter0);
+            }
         }
 
         private void Content_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -101,7 +101,7 @@ namespace Syncfusion.TreeView.Engine
             if (parentNode == null)
                 return;
             this.ParentNode = parentNode;
-            this.ParentNode.PropertyChanged += new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
+            this.ParentNode.TreeViewNodePropertyChanged += new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
             this.ParentNode.TreeViewNodeChildNodesCollectionChanged += new TreeViewNodeChildNodesCollectionChangedEventHandler(Node_TreeViewNodeChildNodesCollectionChanged);
         }
 
@@ -208,6 +208,7 @@ namespace Syncfusion.TreeView.Engine
             if (node == null)
                 return;
             base.InsertItem(index, node);
+            SetParentNode(node);
 
             SetHasChildNodes(node);
 
@@ -286,6 +287,7 @@ namespace Syncfusion.TreeView.Engine
                 return;
 
             base.SetItem(index, item);
+            SetParentNode(item);
 
             SetHasChildNodes(item);
 
@@ -305,7 +307,7 @@ namespace Syncfusion.TreeView.Engine
             this.ClearItems();
             if (isDisposing && this.ParentNode != null)
             {
-                this.ParentNode.PropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
+                this.ParentNode.TreeViewNodePropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
                 this.ParentNode.TreeViewNodeChildNodesCollectionChanged -= new TreeViewNodeChildNodesCollectionChangedEventHandler(Node_TreeViewNodeChildNodesCollectionChanged);
             }
         }
@@ -428,8 +430,8 @@ namespace Syncfusion.TreeView.Engine
 
             // Removing before adding keeps exactly one subscription even if the node is wired
             // twice, because delegates to the same method on the same target compare equal.
-            node.PropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
-            node.PropertyChanged += new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
+            node.TreeViewNodePropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
+            node.TreeViewNodePropertyChanged += new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
 
             node.TreeViewNodeChildNodesCollectionChanged -= new TreeViewNodeChildNodesCollectionChangedEventHandler(Node_TreeViewNodeChildNodesCollectionChanged);
             node.TreeViewNodeChildNodesCollectionChanged += new TreeViewNodeChildNodesCollectionChangedEventHandler(Node_TreeViewNodeChildNodesCollectionChanged);
@@ -443,7 +445,7 @@ namespace Syncfusion.TreeView.Engine
             if (node == null)
                 return;
 
-            node.PropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
+            node.TreeViewNodePropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
             node.TreeViewNodeChildNodesCollectionChanged -= new TreeViewNodeChildNodesCollectionChangedEventHandler(Node_TreeViewNodeChildNodesCollectionChanged);
         }
 
