@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Input;
+using Syncfusion.TreeView.Engine;
+using Xunit;
+
+namespace TreeView.Tests
+{
+    public class EngineTests
+    {
+        // Test double of the tree view that owns a collection view.
+        class Host : ITreeCollectionView
+        {
+            public ICommand LoadOnDemandCommand { get; set; }
+            public CheckBoxMode CheckBoxMode { get; set; }
+            public List<string> Rows = new List<string>();
+            public void RaiseNodeCheckedEvent(TreeViewNode treeViewNode) { }
+            public void Node_PropertyChanged(TreeViewNode node, PropertyChangeNotificationSource notificationSource, PropertyChangedEventArgs e) { }
+            public void ChildItemsSourceChanged(TreeViewNode node, int oldChildNodesCount, int newChildNodescount, PropertyChangedEventArgs e) { }
+            public void Node_CollectionChanged(TreeViewNode parentNode, int count, NotifyCollectionChangedEventArgs e) => Rows.Add(parentNode.Content + "+" + count);
+        }
+
+        public class Folder
+        {
+            public string Name { get; set; }
+            public ObservableCollection<Folder> Children { get; set; } = new ObservableCollection<Folder>();
+            public override string ToString() => Name;
+        }
+
+        static Folder F(string name, params Folder[] children) => new Folder { Name = name, Children = new ObservableCollection<Folder>(children) };
+
+        static TreeNestedCollectionView Bound(ObservableCollection<Folder> source, Host host)
+        {
+            var view = new TreeNestedCollectionView(source, host);
+            view.SetChildPropertyCore("Children");
+            view.EnsureInitialized();
+            return view;
+        }
+
+        static string Shown(TreeCollectionView view)
+        {
+            var names = new List<string>();
+            var e = new TreeNodesEnumerator(view.Nodes);
+            while (e.MoveNext())
+                names.Add(e.Current.Content.ToString());
+            return string.Join(",", names);
+        }
+
+        static TreeViewNode N(string content, params TreeViewNode[] children)
+        {
+            var node = new TreeViewNode { Content = content };
+            foreach (var child in children)
+                node.ChildNodes.Add(child);
+            return node;
+        }
+
+        [Fact]
+        public void NestedSourceBuildsNodesThroughChildProperty()
+        {
+            var view = Bound(new ObservableCollection<Folder> { F("A", F("A1", F("A11")), F("A2")), F("B") }, new Host());
+
+            Assert.Equal("A,B", Shown(view));
+            Assert.True(view.Nodes[0].HasChildNodes);
+            Assert.False(view.Nodes[1].HasChildNodes);
+            view.ExpandNodes(0);
+            Assert.Equal("A,A1,A11,A2,B", Shown(view));
+            Assert.Equal(2, view.Nodes[0].ChildNodes[0].ChildNodes[0].Level);
+            Assert.Same(view.Nodes[0], view.Nodes[0].ChildNodes[1].ParentNode);
+        }
+
+        [Fact]
+        public void UnboundNodesAreLinkedAndLevelled()
+        {
+            var grandChild = N("gc");
+            var nodes = new TreeViewNodeCollection { N("r1", N("c1"), N("c2", grandChild)), N("r2") };
+            var view = new TreeUnboundCollectionView(nodes, new Host());
+
+            Assert.Equal("r1,r2", Shown(view));
+            Assert.Equal(2, grandChild.Level);
+            Assert.Equal("c2", grandChild.ParentNode.Content);
+            Assert.Same(nodes, view.Nodes);
+        }
+
+        [Fact]
+        public void ExpandAndCollapseChangeShownNodes()
+        {
+            var nodes = new TreeViewNodeCollection { N("r1", N("c1"), N("c2", N("gc"))), N("r2", N("c3")) };
+            var view = new TreeUnboundCollectionView(nodes, new Host());
+
+            nodes[0].IsExpanded = true;
+            Assert.Equal("r1,c1,c2,r2", Shown(view));
+            Assert.Equal(2, nodes[0].VisibleNodesCount);
+            view.ExpandNodes(1);
+            Assert.Equal("r1,c1,c2,gc,r2,c3", Shown(view));
+            view.CollapseNodes(0);
+            Assert.Equal("r1,r2", Shown(view));
+            Assert.False(nodes[0].ChildNodes[1].IsExpanded);
+        }
+
+        [Fact]
+        public void CheckingParentChecksChildrenAndMixedChildrenGiveNull()
+        {
+            var view = Bound(new ObservableCollection<Folder> { F("A", F("A1"), F("A2")) }, new Host { CheckBoxMode = CheckBoxMode.Recursive });
+            view.ExpandNodes(0);
+            var parent = view.Nodes[0];
+
+            parent.IsChecked = true;
+            Assert.All(parent.ChildNodes, c => Assert.True(c.IsChecked));
+            parent.ChildNodes[0].IsChecked = false;
+            Assert.Null(parent.IsChecked);
+            parent.ChildNodes[1].IsChecked = false;
+            Assert.False(parent.IsChecked);
+        }
+
+        [Fact]
+        public void ExpandingLoadsChildrenThroughRequestTreeItems()
+        {
+            var host = new Host();
+            var view = Bound(new ObservableCollection<Folder> { F("A", F("A1"), F("A2")) }, host);
+            var node = view.Nodes[0];
+
+            Assert.Empty(node.ChildNodes);
+            node.IsExpanded = true;
+            Assert.Equal(new[] { "A1", "A2" }, node.ChildNodes.Select(c => c.Content.ToString()));
+            Assert.Contains("A+2", host.Rows);
+        }
+
+        [Fact]
+        public void SourceChangesUpdateNodes()
+        {
+            var a = F("A", F("A1"));
+            var b = F("B");
+            var source = new ObservableCollection<Folder> { a, b };
+            var view = Bound(source, new Host());
+            view.Nodes[0].IsExpanded = true;
+
+            source.Insert(1, F("C"));
+            a.Children.Add(F("A2"));
+            a.Children.RemoveAt(0);
+            b.Children.Add(F("B1"));
+            Assert.Equal("A,A2,C,B", Shown(view));
+            Assert.True(view.Nodes[2].HasChildNodes);
+            source.Remove(a);
+            Assert.Equal("C,B", Shown(view));
+        }
+    }
+}
