@@ -128,6 +128,26 @@ namespace TreeView.Tests
             Assert.Contains("A+2", host.Rows);
         }
 
+        class LoadCommand : ICommand
+        {
+            public event System.EventHandler CanExecuteChanged { add { } remove { } }
+            public bool CanExecute(object parameter) => true;
+            public void Execute(object parameter) => ((TreeViewNode)parameter).PopulateChildNodes(new[] { "x", "y" });
+        }
+
+        [Fact]
+        public void ExpandingRunsLoadOnDemandCommand()
+        {
+            var nodes = new TreeViewNodeCollection { N("r1"), N("r2") };
+            var view = new TreeUnboundCollectionView(nodes, new Host { LoadOnDemandCommand = new LoadCommand() });
+            nodes[0].HasChildNodes = true;
+
+            nodes[0].IsExpanded = true;
+            nodes[1].IsExpanded = true;
+            Assert.Equal("r1,x,y,r2", Shown(view));
+            Assert.Equal(1, nodes[0].ChildNodes[1].Level);
+        }
+
         [Fact]
         public void SourceChangesUpdateNodes()
         {
