@@ -1,0 +1,301 @@
+// Stands in for the phone's screen: the shown page as lines of text, and what each line lets the user touch.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Xamarin.Forms;
+
+namespace Handset
+{
+    /// <summary>One thing on the screen: its line, the words that name it, and the list row it sits in.</summary>
+    public sealed class Shown
+    {
+        public object Element;
+        public string Line;
+        public string[] Keys;
+        public bool InRow;
+        public View List;
+        public int Group = -1, Index = -1, Number;
+        public object Item;
+        public Cell Cell;
+    }
+
+    /// <summary>Reads the shown page into lines, in the order a user sees them.</summary>
+    public sealed class Screen
+    {
+        static readonly ConditionalWeakTable<object, View> itemViews = new ConditionalWeakTable<object, View>();
+        readonly Dictionary<object, string> names = new Dictionary<object, string>(ReferenceEqualityComparer.Instance);
+        public readonly List<Shown> Shown = new List<Shown>();
+        public Page Page;
+
+        /// <summary>The page on top: the last modal page, else the main page.</summary>
+        public static Page TopPage(Application app)
+        {
+            var main = app?.MainPage;
+            return main?.Navigation.ModalStack.LastOrDefault() ?? main;
+        }
+
+        /// <summary>The page whose content fills the screen, inside navigation, tab and flyout pages.</summary>
+        public static Page Leaf(Page page) => page switch
+        {
+            FlyoutPage flyout => Leaf(flyout.Detail),
+            IPageContainer<Page> container when container.CurrentPage != null => Leaf(container.CurrentPage),
+            _ => page,
+        };
+
+        public Screen(Application app)
+        {
+            var top = TopPage(app);
+            if (top == null)
+                return;
+            Page = Leaf(top);
+            Add(Page, $"== {Page.GetType().Name}" + (string.IsNullOrEmpty(Page.Title) ? "" : $" \"{Page.Title}\""));
+            for (Page page = Page; page != null; page = page.Parent as Page)
+            {
+                Draw(page);
+                Name(page);
+                if (page is TabbedPage tabs)
+                    foreach (var tab in tabs.Children)
+                        Add(tab, (tab == tabs.CurrentPage ? "tab* " : "tab  ") + tab.Title, tab.Title);
+                if (page is FlyoutPage flyout && flyout.IsPresented)
+                {
+                    Add(page, "-- flyout --");
+                    Walk(flyout.Flyout, 1);
+                    Add(page, "-- page --");
+                }
+            }
+            foreach (var item in ToolbarItems(Page))
+                Add(item, "toolbar: " + item.Text, item.Text, item.AutomationId);
+            Walk(Page, 0);
+        }
+
+        static IEnumerable<ToolbarItem> ToolbarItems(Page page)
+        {
+            for (; page != null; page = page.Parent as Page)
+                foreach (var item in page.ToolbarItems)
+                    yield return item;
+        }
+
+        /// <summary>The text a view shows, for its line and its size.</summary>
+        public static string TextOf(object element) => element switch
+        {
+            Label label => label.FormattedText?.ToString() ?? label.Text,
+            Button button => button.Text,
+            InputView input => (input as Entry)?.IsPassword == true ? new string('*', input.Text?.Length ?? 0) : input.Text,
+            Picker picker => picker.SelectedItem == null ? null : picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items.ElementAtOrDefault(picker.SelectedIndex),
+            DatePicker date => date.Date.ToString(date.Format),
+            TimePicker time => DateTime.Today.Add(time.Time).ToString(time.Format),
+            _ => null,
+        };
+
+        static string PlaceholderOf(object element) => element switch
+        {
+            Entry entry => entry.Placeholder,
+            Editor editor => editor.Placeholder,
+            SearchBar search => search.Placeholder,
+            Picker picker => picker.Title,
+            _ => null,
+        };
+
+        /// <summary>x:Name of the elements a XAML file names: the fields its class holds them in.</summary>
+        void Name(object owner)
+        {
+            for (var type = owner.GetType(); type != null && type.Assembly != typeof(Element).Assembly; type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    if (typeof(BindableObject).IsAssignableFrom(field.FieldType) && field.GetValue(owner) is BindableObject named)
+                        names.TryAdd(named, field.Name);
+        }
+
+        string NameOf(object element) => names.TryGetValue(element, out var name) ? name : (element as Element)?.AutomationId ?? (element as Element)?.StyleId;
+
+        Shown Add(object element, string line, params string[] keys)
+        {
+            var shown = new Shown { Element = element, Line = line, Keys = keys.Append(NameOf(element)).Append((element as Element)?.AutomationId).Where(k => !string.IsNullOrEmpty(k)).ToArray() };
+            Shown.Add(shown);
+            return shown;
+        }
+
+        static string Pad(int depth) => new string(' ', 2 * depth);
+
+        /// <summary>Marks an element as drawn by the platform, as a renderer does: its dialogs are sent and its layout measured from then on.</summary>
+        static void Draw(object element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+        }
+
+        static bool HasTap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        void Walk(Element element, int depth)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                return;
+            Draw(element);
+            Name(element);
+            var name = NameOf(element);
+            var pad = Pad(depth);
+            var text = TextOf(element);
+            switch (element)
+            {
+                case Label label:
+                    if (!string.IsNullOrEmpty(text))
+                        Add(label, pad + (HasTap(label) ? "label (tap): " : "label: ") + text, text);
+                    return;
+                case Button button:
+                    Add(button, pad + $"button: {text}" + (button.IsEnabled ? "" : " (disabled)"), text);
+                    return;
+                case ImageButton image:
+                    Add(image, pad + $"button: {name ?? image.Source?.ToString()}" + (image.IsEnabled ? "" : " (disabled)"));
+                    return;
+                case InputView input:
+                    var kind = input is Editor ? "editor" : input is SearchBar ? "search" : "entry";
+                    Add(input, pad + $"{kind} {name} [{PlaceholderOf(input)}]: \"{text}\"" + (input.IsEnabled ? "" : " (disabled)"), PlaceholderOf(input));
+                    return;
+                case Switch toggle:
+                    Add(toggle, pad + $"switch {name}: {(toggle.IsToggled ? "on" : "off")}");
+                    return;
+                case CheckBox check:
+                    Add(check, pad + $"checkbox {name}: {(check.IsChecked ? "on" : "off")}");
+                    return;
+                case Picker picker:
+                    Add(picker, pad + $"picker {name} [{picker.Title}]: {text}", picker.Title);
+                    for (int i = 0; i < picker.Items.Count; i++)
+                        Add(picker, pad + $"  {i + 1}. {picker.Items[i]}", picker.Items[i]).Index = i;
+                    return;
+                case DatePicker or TimePicker:
+                    Add(element, pad + $"{(element is DatePicker ? "date" : "time")} {name}: {text}");
+                    return;
+                case ActivityIndicator busy:
+                    if (busy.IsRunning)
+                        Add(busy, pad + "(busy)");
+                    return;
+                case ListView list:
+                    Add(list, pad + $"list {name}:");
+                    Rows(list, depth + 1);
+                    return;
+                case ItemsView items:
+                    Add(items, pad + $"list {name}:");
+                    Rows(items, depth + 1);
+                    return;
+            }
+            if (element is View view && HasTap(view) && name != null)
+                Add(view, pad + $"tap {name}:");
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                Walk(child, depth + (element is Page ? 1 : 0));
+        }
+
+        /// <summary>A list's rows, each as one line of what its template shows.</summary>
+        void Rows(ListView list, int depth)
+        {
+            var rows = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            int number = 0;
+            if (!list.IsGroupingEnabled)
+            {
+                for (int i = 0; i < rows.Count; i++)
+                    Row(list, -1, i, ++number, rows[i], rows[i].BindingContext, depth);
+                return;
+            }
+            for (int g = 0; g < rows.Count; g++)
+            {
+                var group = rows.GetGroup(g);
+                Add(list, Pad(depth) + "# " + RowText(group.HeaderContent, group.HeaderContent?.BindingContext, depth));
+                for (int i = 0; i < group.Count; i++)
+                    Row(list, g, i, ++number, group[i], group[i].BindingContext, depth);
+            }
+        }
+
+        void Rows(ItemsView items, int depth)
+        {
+            var groups = (items as GroupableItemsView)?.IsGrouped == true ? items.ItemsSource?.Cast<object>() : new object[] { items.ItemsSource };
+            int g = 0, number = 0;
+            foreach (var group in groups ?? Enumerable.Empty<object>())
+            {
+                if (group != items.ItemsSource)
+                    Add(items, Pad(depth) + "# " + RowText(ItemView(items, ((GroupableItemsView)items).GroupHeaderTemplate, group), group, depth));
+                int i = 0;
+                foreach (var item in (group as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>())
+                    Row(items, g, i++, ++number, ItemView(items, items.ItemTemplate, item), item, depth);
+                g++;
+            }
+        }
+
+        /// <summary>The view a collection view's template makes for an item, kept while the item lives.</summary>
+        static View ItemView(ItemsView owner, DataTemplate template, object item)
+        {
+            if (template == null || item == null)
+                return null;
+            if (itemViews.TryGetValue(item, out var view) && view.Parent == owner)
+                return view;
+            template = template is DataTemplateSelector selector ? selector.SelectTemplate(item, owner) : template;
+            view = template.CreateContent() as View;
+            if (view != null)
+            {
+                view.BindingContext = item;
+                view.Parent = owner;
+                itemViews.AddOrUpdate(item, view);
+            }
+            return view;
+        }
+
+        void Row(View list, int group, int index, int number, object content, object item, int depth)
+        {
+            var row = Add(list, null, item?.ToString());
+            var first = Shown.Count;
+            row.Line = Pad(depth) + $"{number}. " + RowText(content, item, depth);
+            row.Number = number;
+            foreach (var shown in Shown.Skip(first - 1))
+            {
+                shown.List = list;
+                shown.Group = group;
+                shown.Index = index;
+                shown.Item = item;
+                shown.Cell = content as Cell;
+            }
+        }
+
+        /// <summary>The row's shown parts joined on one line; the parts stay touchable, marked as in the row.</summary>
+        string RowText(object content, object item, int depth)
+        {
+            switch (content)
+            {
+                case TextCell cell:
+                    return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
+                case SwitchCell cell:
+                    return $"{cell.Text}: {(cell.On ? "on" : "off")}";
+                case EntryCell cell:
+                    return $"{cell.Label}: \"{cell.Text}\"";
+                case ViewCell cell:
+                    content = cell.View;
+                    break;
+                case null:
+                    return item?.ToString();
+            }
+            var first = Shown.Count;
+            Walk((Element)content, depth);
+            var parts = Shown.Skip(first).ToList();
+            foreach (var part in parts)
+                part.InRow = true;
+            return string.Join(" | ", parts.Select(p => p.Element is Button || p.Element is ImageButton ? "[" + (TextOf(p.Element) ?? NameOf(p.Element)) + "]" : TextOf(p.Element) ?? p.Line.Trim()));
+        }
+
+        public string Text()
+        {
+            var text = new StringBuilder();
+            foreach (var shown in Shown)
+                if (!shown.InRow && shown.Line != null)
+                    text.AppendLine(shown.Line);
+            return text.ToString();
+        }
+
+        /// <summary>The thing a target names: its x:Name, AutomationId, text or placeholder; exact words first, then a part.</summary>
+        public Shown Find(string target)
+        {
+            target = target.Trim();
+            return Shown.FirstOrDefault(s => s.Keys.Any(k => string.Equals(k.Trim(), target, StringComparison.OrdinalIgnoreCase)))
+                ?? Shown.FirstOrDefault(s => s.Keys.Any(k => k.Contains(target, StringComparison.OrdinalIgnoreCase)));
+        }
+    }
+}
