@@ -16,19 +16,20 @@ namespace Handset
         readonly TextWriter output;
         readonly List<(string Line, Action<string> Answer)> dialogs = new List<(string, Action<string>)>();
         Page shownTop, shownLeaf;
-        bool commandRunning;
+        volatile bool commandRunning;
 
         public Application App { get; private set; }
         public bool Quit { get; private set; }
 
         Phone(TextWriter output) => this.output = output;
 
-        /// <summary>Sets up the platform as a phone does, creates the app on the UI thread, shows its main page and prints it.</summary>
+        /// <summary>Sets up the platform as a phone does, creates the app on the UI thread, shows its main page and prints it.
+        /// The app keeps its files (preferences…) in dataDirectory, by default the same temp folder each run, as a phone keeps them.</summary>
         public static Phone Start(Func<Application> createApp, TextWriter output, string dataDirectory = null)
         {
             current?.Stop();
             var phone = current = new Phone(output);
-            AppContext.SetData("Phone.DataDirectory", dataDirectory ?? Path.Combine(Path.GetTempPath(), "phone-" + Environment.ProcessId));
+            AppContext.SetData("Phone.DataDirectory", dataDirectory ?? Path.Combine(Path.GetTempPath(), "phone"));
             phone.Ui.Fault = e => phone.Write($"! {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()}");
             phone.Command(() =>
             {
