@@ -225,6 +225,12 @@ namespace Handset
         public string Back() => Command(() =>
         {
             var top = Screen.TopPage(App);
+            for (var page = Screen.Leaf(top); page != null; page = page.Parent as Page)
+                if (page is FlyoutPage flyout && flyout.IsPresented)
+                {
+                    flyout.IsPresented = false;
+                    return;
+                }
             if (App.MainPage.Navigation.ModalStack.Count > 0)
             {
                 if (!top.SendBackButtonPressed())
@@ -234,8 +240,10 @@ namespace Handset
                 Write("(back leaves the app)");
         });
 
+        /// <summary>Lets the app work for a while; the page is printed once, at the end.</summary>
         public string Wait(double seconds)
         {
+            commandRunning = true;
             Thread.Sleep(TimeSpan.FromSeconds(seconds));
             return Show();
         }

@@ -63,7 +63,7 @@ namespace Handset
                 if (page is FlyoutPage flyout && flyout.IsPresented)
                 {
                     Add(page, "-- flyout --");
-                    Walk(flyout.Flyout, 1);
+                    Walk(flyout.Flyout, 0);
                     Add(page, "-- page --");
                 }
             }
@@ -137,6 +137,7 @@ namespace Handset
             Name(element);
             var name = NameOf(element);
             var pad = Pad(depth);
+            string Named(string kind) => name == null ? kind : kind + " " + name;
             var text = TextOf(element);
             switch (element)
             {
@@ -152,32 +153,32 @@ namespace Handset
                     return;
                 case InputView input:
                     var kind = input is Editor ? "editor" : input is SearchBar ? "search" : "entry";
-                    Add(input, pad + $"{kind} {name} [{PlaceholderOf(input)}]: \"{text}\"" + (input.IsEnabled ? "" : " (disabled)"), PlaceholderOf(input));
+                    Add(input, pad + $"{Named(kind)} [{PlaceholderOf(input)}]: \"{text}\"" + (input.IsEnabled ? "" : " (disabled)"), PlaceholderOf(input));
                     return;
                 case Switch toggle:
-                    Add(toggle, pad + $"switch {name}: {(toggle.IsToggled ? "on" : "off")}");
+                    Add(toggle, pad + $"{Named("switch")}: {(toggle.IsToggled ? "on" : "off")}");
                     return;
                 case CheckBox check:
-                    Add(check, pad + $"checkbox {name}: {(check.IsChecked ? "on" : "off")}");
+                    Add(check, pad + $"{Named("checkbox")}: {(check.IsChecked ? "on" : "off")}");
                     return;
                 case Picker picker:
-                    Add(picker, pad + $"picker {name} [{picker.Title}]: {text}", picker.Title);
+                    Add(picker, pad + $"{Named("picker")} [{picker.Title}]: {text}", picker.Title);
                     for (int i = 0; i < picker.Items.Count; i++)
                         Add(picker, pad + $"  {i + 1}. {picker.Items[i]}", picker.Items[i]).Index = i;
                     return;
                 case DatePicker or TimePicker:
-                    Add(element, pad + $"{(element is DatePicker ? "date" : "time")} {name}: {text}");
+                    Add(element, pad + $"{Named(element is DatePicker ? "date" : "time")}: {text}");
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add(busy, pad + "(busy)");
                     return;
                 case ListView list:
-                    Add(list, pad + $"list {name}:");
+                    Add(list, pad + $"{Named("list")}:");
                     Rows(list, depth + 1);
                     return;
                 case ItemsView items:
-                    Add(items, pad + $"list {name}:");
+                    Add(items, pad + $"{Named("list")}:");
                     Rows(items, depth + 1);
                     return;
             }
