@@ -102,9 +102,10 @@ namespace Handset
             if (top == null)
                 return;
             new Screen(App);
-            top.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
             top.SendAppearing();
             leaf.SendAppearing();
+            try { top.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize)); }
+            catch (Exception e) { Ui.Fault(e); }
             if (!commandRunning)
                 Write(PageText());
         }

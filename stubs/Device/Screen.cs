@@ -105,7 +105,7 @@ namespace Handset
         {
             for (var type = owner.GetType(); type != null && type.Assembly != typeof(Element).Assembly; type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-                    if (typeof(BindableObject).IsAssignableFrom(field.FieldType) && field.GetValue(owner) is BindableObject named)
+                    if (typeof(BindableObject).IsAssignableFrom(field.FieldType) && !field.Name.Contains('<') && field.GetValue(owner) is BindableObject named)
                         names.TryAdd(named, field.Name);
         }
 
