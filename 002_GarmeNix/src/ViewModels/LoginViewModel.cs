@@ -163,7 +163,7 @@ namespace GarmeNix.ViewModels
         public bool Loading { set => loading = value; }
         public bool AutoLogin { set => autologin = value; }
         public bool IsServerSelected { set => _isServerSelected = value; }
-        public Server SelectedServer { get => selectederver; set => selectederver = value; }
+        public Server SelectedServer { get => selectederver; set { selectederver = value; OnPropertyChanged(); } }
         public bool IsUNEmpty { set => isunempty = value; }
         public double LiveWidthRequest { set => livewidthrequest = value; }
         public double DemoWidthRequest { set => demowidthrequest = value; }
