@@ -29,7 +29,7 @@ namespace GarmeNix
     /// one at a time: a new request leaves only after the current one is acknowledged, and replies
     /// are matched to requests by the message number written into the frame.
     /// </summary>
-    public class ClientSession : VFXConnections.TcpClient
+    public partial class ClientSession : VFXConnections.TcpClient
     {
 
         #region Varibles
@@ -1299,6 +1299,8 @@ namespace GarmeNix
             // CurrentClientRequest is set before sending, because ReceiveFromServer hands the
             // reply to whatever request is current when it arrives.
             this.CurrentClientRequest = ClientRequest;
+            // The request keeps its session, through which ServerMessagesHelper hands on the reply.
+            ClientRequest.ServerAppClient = this;
             // The message number is taken from the shared table in ServerMessagesHelper.
             // GenerateServerMessage only handles replies numbered 9 or lower, so this number has
             // to stay in that range to be answered.

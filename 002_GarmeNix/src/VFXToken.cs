@@ -6,7 +6,7 @@ namespace GarmeNix
     /// Describes one server request: its enum id, numeric token, key, expected parameter count and
     /// the type its response is read into.
     /// </summary>
-    public class VFXToken
+    public partial class VFXToken
     {
         public TokensEnum TokenID;
         public int Token;

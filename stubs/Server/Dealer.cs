@@ -1,0 +1,139 @@
+// Stand-in of the dealing server: answers each session command from the request and the state.
+using System.Text.Json;
+
+namespace DealingServer;
+
+/// <summary>What the server knows of one connected session.</summary>
+public class Session
+{
+    public User User;
+    public Client Client;
+    public Account Account;
+}
+
+public class Dealer
+{
+    static readonly JsonSerializerOptions Json = new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+    readonly State state;
+    readonly Dictionary<string, Func<Session, Request, Reply>> commands;
+
+    public Dealer(State state)
+    {
+        this.state = state;
+        // Each command the app's ClientSession sends, by the name its frame starts with.
+        commands = new()
+        {
+            ["SendAuth"] = SendAuth,
+            ["SelectAccount"] = SelectAccount,
+            ["GetAccountSummary"] = GetAccountSummary,
+            ["Logout"] = Logout,
+        };
+    }
+
+    public Reply Handle(Session session, Request request)
+    {
+        lock (state)
+        {
+            if (!commands.TryGetValue(request.Command, out var command))
+                return Reply.Refused("Unknown command " + request.Command + ".");
+            if (session.User == null && request.Command != "SendAuth")
+                return Reply.Refused("Not logged in.");
+            return command(session, request);
+        }
+    }
+
+    Reply SendAuth(Session session, Request request)
+    {
+        var user = state.Users.Find(u => string.Equals(u.Username, request["Username"], StringComparison.OrdinalIgnoreCase));
+        if (user == null || user.Password != request["Password"])
+            return Reply.Refused("Invalid username or password.");
+        session.User = user;
+        session.Client = state.Clients.Find(c => c.ClientId == user.ClientId);
+        session.Account = session.Client.Accounts.FirstOrDefault();
+        var client = session.Client;
+        var login = new Dictionary<string, object>
+        {
+            ["sessionid"] = Guid.NewGuid().ToString("N"),
+            ["Username"] = user.Username,
+            ["UserId"] = user.ClientId.ToString(),
+            ["FName"] = client.FirstName,
+            ["LName"] = client.LastName,
+            ["CompanyName"] = state.CompanyName,
+            ["SelectedAccount"] = session.Account?.AccountId ?? 0,
+            ["LastTickTime"] = DateTime.UtcNow,
+            ["TermsAccepted"] = "1",
+            ["RequireChangePassword"] = "0",
+            ["CommCalcType"] = "1",
+            ["SymbolsTicks"] = state.Symbols,
+            ["ClientTree"] = new Dictionary<string, object>
+            {
+                ["ClientID"] = client.ClientId,
+                ["UserName"] = user.Username,
+                ["FullName"] = client.FirstName + " " + client.LastName,
+                ["FirstName"] = client.FirstName,
+                ["lastName"] = client.LastName,
+                ["Email"] = client.Email,
+                ["Accounts"] = client.Accounts.Select(a => AccountJson(client, a)).ToList(),
+            },
+        };
+        return Ok(Wrapped(login));
+    }
+
+    Reply SelectAccount(Session session, Request request)
+    {
+        var account = session.Client.Accounts.Find(a => a.AccountId.ToString() == request["AccountID"]);
+        if (account == null)
+            return Reply.Refused("Account not found.");
+        session.Account = account;
+        return Ok(JsonSerializer.Serialize(AccountJson(session.Client, account), Json));
+    }
+
+    /// <summary>Balance, credit and what follows from them for the selected account.</summary>
+    Reply GetAccountSummary(Session session, Request request)
+    {
+        var account = session.Account;
+        if (account == null)
+            return Reply.Refused("No account selected.");
+        decimal floatingPL = 0, reqMargin = 0;
+        var equity = account.Balance + account.Credit + floatingPL;
+        return Ok(Wrapped(new Dictionary<string, object>
+        {
+            ["AccountId"] = account.AccountId.ToString(),
+            ["Balance"] = account.Balance,
+            ["Credit"] = account.Credit,
+            ["FloatingPL"] = floatingPL,
+            ["Equity"] = equity,
+            ["ReqMargin"] = reqMargin,
+            ["FreeMargin"] = equity - reqMargin,
+            ["MarginLevel"] = reqMargin == 0 ? 0 : Math.Round(equity / reqMargin * 100, 2),
+        }));
+    }
+
+    Reply Logout(Session session, Request request)
+    {
+        var name = session.User.Username;
+        session.User = null;
+        session.Client = null;
+        session.Account = null;
+        return Ok(name + " logged out.");
+    }
+
+    static Reply Ok(string payload) => new(1, "", payload);
+
+    /// <summary>The app's replies that carry a document wrap it as a string in "d".</summary>
+    static string Wrapped(object inner) =>
+        JsonSerializer.Serialize(new Dictionary<string, string> { ["d"] = JsonSerializer.Serialize(inner, Json) }, Json);
+
+    static Dictionary<string, object> AccountJson(Client client, Account a) => new()
+    {
+        ["LoginId"] = a.AccountId.ToString(),
+        ["AccountId"] = a.AccountId,
+        ["ClientId"] = client.ClientId,
+        ["FirstName"] = client.FirstName,
+        ["LastName"] = client.LastName,
+        ["Email"] = client.Email,
+        ["IsDemo"] = a.IsDemo,
+        ["DemoAccount"] = a.IsDemo,
+        ["MarginAccount"] = true,
+    };
+}

@@ -1,0 +1,47 @@
+// Stand-in of the dealing server: its state in memory, seeded from seed.json beside the program.
+using System.Text.Json;
+
+namespace DealingServer;
+
+public class User
+{
+    public string Username { get; set; }
+    public string Password { get; set; }
+    public long ClientId { get; set; }
+}
+
+public class Account
+{
+    public long AccountId { get; set; }
+    public decimal Balance { get; set; }
+    public decimal Credit { get; set; }
+    public bool IsDemo { get; set; }
+}
+
+public class Client
+{
+    public long ClientId { get; set; }
+    public string FirstName { get; set; }
+    public string LastName { get; set; }
+    public string Email { get; set; }
+    public List<Account> Accounts { get; set; } = new();
+}
+
+public class Symbol
+{
+    public long SymbolId { get; set; }
+    public string Name { get; set; }
+    public decimal Bid { get; set; }
+    public decimal Ask { get; set; }
+}
+
+public class State
+{
+    public string CompanyName { get; set; }
+    public List<User> Users { get; set; } = new();
+    public List<Client> Clients { get; set; } = new();
+    public List<Symbol> Symbols { get; set; } = new();
+
+    public static State Load(string path = null) =>
+        JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
+}
