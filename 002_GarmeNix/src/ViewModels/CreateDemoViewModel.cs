@@ -5,7 +5,7 @@ using GarmeNix.Responses;
 using GarmeNix.Views;
 using Xamarin.Forms;
 using SelectServer = GarmeNix.Views.SelectServerPage;
-using HomePage = GarmeNix.MainPage;
+using HomePage = GarmeNix.Views.Pages.Fragment_Pages.Home_Pages.Fragment_HomePage;
 
 namespace GarmeNix.ViewModels
 {

@@ -12,7 +12,7 @@ using GarmeNix.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using SelectServer = GarmeNix.Views.SelectServerPage;
-using HomePage = GarmeNix.MainPage;
+using HomePage = GarmeNix.Views.Pages.Fragment_Pages.Home_Pages.Fragment_HomePage;
 
 namespace GarmeNix.ViewModels
 {
