@@ -33,7 +33,7 @@ namespace Handset
             phone.Ui.Fault = e => phone.Write($"! {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()}");
             phone.Command(() =>
             {
-                Device.PlatformServices = new PlatformServices(phone.Ui, () => phone.Quit = true);
+                Device.PlatformServices = new PlatformServices(phone.Ui, () => { phone.Write("(the app quits)"); phone.Quit = true; });
                 Device.Info = new Screen360();
                 Device.SetIdiom(TargetIdiom.Phone);
                 Device.SetFlags(Array.Empty<string>());

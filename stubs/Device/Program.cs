@@ -1,9 +1,8 @@
 // Stands in for the phone: starts the app, then reads the user's commands from standard input, one a line.
 using System;
 using Handset;
-using Xamarin.Forms;
 
-var phone = Phone.Start(() => new Application(), Console.Out);
+var phone = Phone.Start(() => new GarmeNix.App(), Console.Out);
 string line;
 while (!phone.Quit && (line = Console.ReadLine()) != null)
 {

@@ -84,6 +84,7 @@ namespace Handset
         {
             Label label => label.FormattedText?.ToString() ?? label.Text,
             Button button => button.Text,
+            ImageButton image => (image.Source as FileImageSource)?.File,
             InputView input => (input as Entry)?.IsPassword == true ? new string('*', input.Text?.Length ?? 0) : input.Text,
             Picker picker => picker.SelectedItem == null ? null : picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items.ElementAtOrDefault(picker.SelectedIndex),
             DatePicker date => date.Date.ToString(date.Format),
@@ -149,7 +150,7 @@ namespace Handset
                     Add(button, pad + $"button: {text}" + (button.IsEnabled ? "" : " (disabled)"), text);
                     return;
                 case ImageButton image:
-                    Add(image, pad + $"button: {name ?? image.Source?.ToString()}" + (image.IsEnabled ? "" : " (disabled)"));
+                    Add(image, pad + $"button: {name ?? text}" + (image.IsEnabled ? "" : " (disabled)"), text);
                     return;
                 case InputView input:
                     var kind = input is Editor ? "editor" : input is SearchBar ? "search" : "entry";
@@ -245,7 +246,13 @@ namespace Handset
         {
             var row = Add(list, null, item?.ToString());
             var first = Shown.Count;
-            row.Line = Pad(depth) + $"{number}. " + RowText(content, item, depth);
+            var selected = list switch
+            {
+                ListView view => view.SelectedItem == item,
+                SelectableItemsView view => view.SelectedItem == item || view.SelectedItems?.Contains(item) == true,
+                _ => false,
+            };
+            row.Line = Pad(depth) + $"{number}.{(selected ? "*" : "")} " + RowText(content, item, depth);
             row.Number = number;
             foreach (var shown in Shown.Skip(first - 1))
             {
@@ -279,7 +286,7 @@ namespace Handset
             var parts = Shown.Skip(first).ToList();
             foreach (var part in parts)
                 part.InRow = true;
-            return string.Join(" | ", parts.Select(p => p.Element is Button || p.Element is ImageButton ? "[" + (TextOf(p.Element) ?? NameOf(p.Element)) + "]" : TextOf(p.Element) ?? p.Line.Trim()));
+            return string.Join(" | ", parts.Select(p => p.Element is Button || p.Element is ImageButton ? "[" + (p.Element is ImageButton ? NameOf(p.Element) ?? TextOf(p.Element) : TextOf(p.Element)) + "]" : TextOf(p.Element) ?? p.Line.Trim()));
         }
 
         public string Text()
