@@ -24,7 +24,8 @@ namespace Handset
         Phone(TextWriter output) => this.output = output;
 
         /// <summary>Sets up the platform as a phone does, creates the app on the UI thread, shows its main page and prints it.
-        /// The app keeps its files (preferences…) in dataDirectory, by default the same temp folder each run, as a phone keeps them.</summary>
+        /// The app keeps its files (preferences…) in dataDirectory, by default the same temp folder each run, as a phone keeps them.
+        /// One phone runs at a time in a process (Forms' platform is static): tests that start it run one after another.</summary>
         public static Phone Start(Func<Application> createApp, TextWriter output, string dataDirectory = null)
         {
             current?.Stop();
@@ -48,7 +49,8 @@ namespace Handset
             return phone;
         }
 
-        public void Stop()
+        /// <summary>Forms' platform is one a process: a phone started after this one takes over its dialogs.</summary>
+        void Stop()
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
@@ -85,9 +87,6 @@ namespace Handset
             dialogs.Add((line, answer));
             Write(line);
         });
-
-        /// <summary>A toast: a line on the screen that goes by itself.</summary>
-        public void Toast(string message) => Write("TOAST: " + message);
 
         /// <summary>After each piece of UI work: when another page has come on top, it appears (and is printed between commands).</summary>
         void PageCheck()
