@@ -45,11 +45,9 @@ namespace GarmeNix
 
             var sqliteFilename = "VFXMobileDB.db3";
 
-            // The database sits in the Library folder beside the Personal folder rather than in
-            // it.
-            string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-
-            string libraryPath = Path.Combine(documentsPath, "..", "Library"); // Library folder
+            // The database sits in the app's data folder, which the phone provides (on iOS the
+            // Library folder beside the Personal folder).
+            string libraryPath = Xamarin.Essentials.FileSystem.AppDataDirectory;
 
             dbPath = Path.Combine(libraryPath, sqliteFilename);
 
@@ -430,7 +428,7 @@ namespace GarmeNix
             /// <summary>
             /// ServerName is the primary key of AllServers and is stored in the column named ID.
             /// </summary>
-            [PrimaryKey, AutoIncrement, Column("ID")]
+            [PrimaryKey, Column("ID")]
             public string ServerName { get => serverName; set => serverName = value; }
 
             [Column("ServerData")]
