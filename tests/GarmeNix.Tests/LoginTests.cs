@@ -32,7 +32,7 @@ namespace GarmeNix.Tests
         public void LoginWithTheLocalServerAsksForTheUserName()
         {
             var phone = StartApp();
-            phone.Tap("ServerName");
+            phone.Tap("All servers");
             phone.Pick("listView", 1);
             var shown = phone.Tap("Select");
             Assert.Contains("Local", shown);
