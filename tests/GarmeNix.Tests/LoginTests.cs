@@ -34,8 +34,8 @@ namespace GarmeNix.Tests
             var phone = StartApp();
             phone.Tap("All servers");
             phone.Pick("listView", 1);
-            var shown = phone.Tap("Select");
-            Assert.Contains("Local", shown);
+            phone.Tap("Select");
+            Assert.Equal("127.0.0.1", ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer.IP);
             Assert.Contains("Please Enter Username", phone.Tap("Login"));
         }
 
