@@ -78,6 +78,11 @@ namespace Syncfusion.XForms.TreeView
         /// </summary>
         void ResetTreeViewItems(object nativetreeview, object dataObject=null);
 
+        /// <summary>
+        /// Reports an exception that a platform step caught, under the name of that step.
+        /// </summary>
+        void HandleException(string source, Exception exception);
+
 
         /// <summary>
         /// Returns the checked nodes as an observable collection, so callers can follow later

@@ -10,12 +10,11 @@ using Foundation;
 using UIKit;
 using CoreGraphics;
 using ObjCRuntime;
-using Syncfusion.SolnoDor.XForms;
 
 namespace Syncfusion.iOS.TreeView
 {
 	[Preserve(AllMembers = true)]
-	internal class LinearLayout : LayoutBase
+	internal partial class LinearLayout : LayoutBase
 	{
 		#region Fields
 

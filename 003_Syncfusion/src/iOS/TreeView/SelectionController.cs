@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using Syncfusion.GridCommon.ScrollAxis;
 using Syncfusion.TreeView.Engine;
 using Foundation;
@@ -7,6 +9,7 @@ using Syncfusion.XForms.TreeView;
 using UIKit;
 using CoreGraphics;
 using Xamarin.Forms;
+using SelectionMode = Syncfusion.XForms.TreeView.SelectionMode;
 
 #if __UNIFIED__
 #else
@@ -18,7 +21,7 @@ using PointF = CoreGraphics.CGPoint;
 namespace Syncfusion.iOS.TreeView
 {
 	[Preserve(AllMembers = true)]
-	public class SelectionController : IDisposable
+	public partial class SelectionController : IDisposable
 	{
 		#region Fields
 
@@ -52,22 +55,83 @@ namespace Syncfusion.iOS.TreeView
 
 		internal void HandleTouchInteraction(TouchGesture gesture, TreeViewItemInfoBase itemInfo, CGPoint position, bool isExpanderView)
 		{
+			var node = itemInfo.Node;
+			switch (gesture)
+			{
+				case TouchGesture.Tapped:
+					if (TreeView.RaiseItemTappedEvent(node, position))
+						return;
+					if (isExpanderView || TreeView.ActualExpandActionTarget == ExpandActionTarget.Node)
+						ExpandOrCollapse(node);
+					if (!isExpanderView)
+						ProcessSelection(itemInfo);
+					break;
+				case TouchGesture.DoubleTapped:
+					if (!TreeView.RaiseItemDoubleTappedEvent(node, position) && TreeView.AllowExpandOnDoubleTap)
+						ExpandOrCollapse(node);
+					break;
+				case TouchGesture.LongPressed:
+					TreeView.RaiseItemHoldingEvent(node, position);
+					break;
+			}
 		}
 
 		internal void ProcessSelection(TreeViewItemInfoBase itemInfo, object itemdata = null)
 		{
+			if (TreeView.SelectionMode == SelectionMode.None)
+				return;
+			if (TreeView.SelectionMode == SelectionMode.Single || TreeView.SelectionMode == SelectionMode.SingleDeselect)
+				ProcessSingleSelection(itemInfo, itemdata);
+			else
+				ProcessMultipleSelection(itemInfo, itemdata);
 		}
 
 		internal void ProcessSingleSelection(TreeViewItemInfoBase itemInfo, object itemdata = null)
 		{
+			var item = itemdata ?? GetItem(itemInfo.Node);
+			var removedItem = SelectedItems.FirstOrDefault();
+			if (removedItem == item)
+			{
+				// A selected item is deselected by a tap only in single deselect mode.
+				if (TreeView.SelectionMode == SelectionMode.SingleDeselect)
+					ProcessItemSelection(null, item);
+				return;
+			}
+			ProcessItemSelection(item, removedItem);
 		}
 
 		internal void ProcessMultipleSelection(TreeViewItemInfoBase itemInfo, object itemdata = null)
 		{
+			var item = itemdata ?? GetItem(itemInfo.Node);
+			if (SelectedItems.Contains(item))
+				ProcessItemSelection(null, item);
+			else
+				ProcessItemSelection(item, null);
 		}
 
 		internal void ProcessItemSelection(object addedItem, object removedItem, bool needtoforcelayout = true, bool needtoresetcurrentitem = false)
 		{
+			var addedItems = addedItem != null ? new List<object> { addedItem } : new List<object>();
+			var removedItems = removedItem != null ? new List<object> { removedItem } : new List<object>();
+			if (TreeView.RaiseSelectionChangingEvent(addedItems, removedItems))
+				return;
+
+			if (removedItem != null)
+			{
+				SelectedItems.Remove(removedItem);
+				SetIsSelected(removedItem, false);
+			}
+			if (addedItem != null)
+			{
+				SelectedItems.Add(addedItem);
+				SetIsSelected(addedItem, true);
+			}
+			TreeView.SelectedItem = SelectedItems.LastOrDefault();
+			if (addedItem != null || needtoresetcurrentitem)
+				TreeView.CurrentItem = addedItem;
+			if (needtoforcelayout)
+				TreeView.RefreshSelection();
+			TreeView.RaiseSelectionChangedEvent(addedItems, removedItems);
 		}
 
 		internal void ProcessSelectionPropertiesChanged(object oldValue, object newValue, bool isSelectedItem)

@@ -51,7 +51,7 @@ namespace Syncfusion.iOS.TreeView
 
         AutoExpandMode autoExpandMode=AutoExpandMode.None;
 
-        TreeNodePopulationMode nodePopulationMode=TreeNodePopulationMode.Default;
+        TreeNodePopulationMode nodePopulationMode=TreeNodePopulationMode.Instant;
 
         NotificationSubscriptionMode notificationSubscriptionMode = NotificationSubscriptionMode.PropertyChange;
 
@@ -122,6 +122,7 @@ namespace Syncfusion.iOS.TreeView
         [Browsable(true)]
         public SolnoDor() : base()
         {
+            Initialize();
         }
 
         /// <summary>
@@ -131,6 +132,7 @@ namespace Syncfusion.iOS.TreeView
         /// <param name="rect"></param>
         public SolnoDor(CGRect rect) : base(rect)
         {
+            Initialize();
         }
 
         /// <summary>
@@ -139,6 +141,7 @@ namespace Syncfusion.iOS.TreeView
         /// <param name="ptr"></param>
         public SolnoDor(IntPtr ptr) : base(ptr)
         {
+            Initialize();
         }
 
         #endregion
@@ -149,6 +152,7 @@ namespace Syncfusion.iOS.TreeView
         /// </summary>
         public AutoExpandMode AutoExpandMode
         {
+            get { return autoExpandMode; }
             set
             {
                 autoExpandMode=value;
@@ -620,9 +624,9 @@ namespace Syncfusion.iOS.TreeView
         /// <param name="level">Represents the level the node to be collpased.</param>
         public void CollapseNodes(int level = -1)
         {
-            if (View != null && (Nodes.Count > 0))
+            if (View != null && (View.Nodes.Count > 0))
             {
-                View.CollapseNodes(null, level);
+                View.CollapseNodes(View.Nodes, level);
             }
         }
 
@@ -632,9 +636,9 @@ namespace Syncfusion.iOS.TreeView
         /// <param name="level">Represents the level the node to be expanded.</param>
         public void ExpandNodes(int level = -1)
         {
-            if (View != null && (Nodes.Count > 0))
+            if (View != null && (View.Nodes.Count > 0))
             {
-                View.ExpandNodes(null, level);
+                View.ExpandNodes(View.Nodes, level);
             }
         }
 
@@ -643,9 +647,9 @@ namespace Syncfusion.iOS.TreeView
         /// </summary>
         public void ExpandAll()
         {
-            if (View != null && (Nodes.Count > 0))
+            if (View != null && (View.Nodes.Count > 0))
             {
-                View.ExpandNodes(null, -1);
+                View.ExpandNodes(View.Nodes, -1);
             }
         }
 
@@ -654,9 +658,9 @@ namespace Syncfusion.iOS.TreeView
         /// </summary>
         public void CollapseAll()
         {
-            if (View != null && (Nodes.Count > 0))
+            if (View != null && (View.Nodes.Count > 0))
             {
-                View.CollapseNodes(null, -1);
+                View.CollapseNodes(View.Nodes, -1);
             }
         }
 
@@ -746,6 +750,7 @@ namespace Syncfusion.iOS.TreeView
         public override void LayoutSubviews()
         {
             base.LayoutSubviews();
+            LoadView();
           }
 
         /// <summary>
@@ -875,7 +880,7 @@ namespace Syncfusion.iOS.TreeView
                 View.TreeViewNodeCollectionChanged -= View_TreeViewNodeCollectionChanged;
                 View.Dispose();
             }
-            View = new TreeCollectionView(this);
+            View = Nodes != null && Nodes.Count > 0 ? (TreeCollectionView)new TreeUnboundCollectionView(Nodes, this) : new TreeNestedCollectionView(itemsSource as System.Collections.IEnumerable, this);
 
             UnWireEvents();
             InitializeTreeView();
@@ -900,7 +905,7 @@ namespace Syncfusion.iOS.TreeView
                 View.TreeViewNodeCollectionChanged -= View_TreeViewNodeCollectionChanged;
                 View.Dispose();
             }
-            View = new TreeCollectionView(this);
+            View = new TreeUnboundCollectionView(Nodes ?? new TreeViewNodeCollection(), this);
 
             UnWireEvents();
             InitializeTreeView();
@@ -1010,7 +1015,7 @@ namespace Syncfusion.iOS.TreeView
             if (newValue != null)
             {
                 TreeViewAdapter = newValue;
-                newValue.TreeView = this.FormsTreeView as ITreeView;
+                newValue.TreeView = this;
                 newValue.MeasureContentInternal(0, 0);
 
             }
@@ -1226,7 +1231,7 @@ namespace Syncfusion.iOS.TreeView
             LayoutManager.IsLayoutInitialized = false;
             LayoutBase.IsLayoutDirty = true;
 
-            LayoutBase.ScrollViewer.SetContentOffset(new CGPoint(0,0), true);
+            LayoutManager.ScrollViewer.SetContentOffset(new CGPoint(0,0), true);
             View.ScrollFromIndex = View.FirstVisibleRow;
             TreeNodeContainer.ScrollByPosition(View.ScrollByIndex);
         }
@@ -1266,9 +1271,9 @@ namespace Syncfusion.iOS.TreeView
 
         private void ExpandParent(TreeViewNode node)
         {
-            if (node.Parent != null)
+            if (node.ParentNode != null)
             {
-                ExpandParent(node.Parent);
+                ExpandParent(node.ParentNode);
             }
             node.IsExpanded = true;
         }

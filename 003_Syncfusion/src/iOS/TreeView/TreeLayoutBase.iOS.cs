@@ -12,7 +12,7 @@ namespace Syncfusion.iOS.TreeView
     /// The class responsible for layout in <see cref="Syncfusion.iOS.TreeView.SolnoDor"/> control.
     /// </summary>
     [Foundation.Preserve(AllMembers = true)]
-    internal abstract class LayoutBase
+    internal abstract partial class LayoutBase
     {
         #region Fields
 

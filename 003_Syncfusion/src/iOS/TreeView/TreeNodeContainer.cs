@@ -15,7 +15,7 @@ using MonoTouch.Foundation;
 namespace Syncfusion.iOS.TreeView
 {
     [Foundation.Preserve(AllMembers = true)]
-    internal class TreeNodeContainer:TreeNodesContainerBase
+    internal partial class TreeNodeContainer:TreeNodesContainerBase
     {
         bool needtoRefresh = false;
 

@@ -58,6 +58,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>Expander View.</value>
         public virtual UIView ExpanderView
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.expanderView;
+            }
             // Setting a new view removes the old one from this view first, so only one expander is
             // hosted at a time.
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -80,6 +85,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>content View.</value>
         public virtual UIView ContentView
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.contentView;
+            }
             // Setting a new view replaces the old content view in the same way as the expander
             // setter.
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -101,6 +111,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>Item info.</value>
         internal TreeViewItemInfoBase TreeViewItemInfo
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.treeViewItemInfo;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -576,6 +591,7 @@ namespace Syncfusion.iOS.TreeView
         private void ProcessTreeViewTouchEvents(bool isExpanderView, TouchGesture touchGesture, UIGestureRecognizer gestureRecognizer)
         {
             var treeView = treeViewItemInfo.TreeView;
+            treeView.Touch.Target(treeViewItemInfo, isExpanderView);
             switch (gestureRecognizer.State)
             {
                 case UIGestureRecognizerState.Possible:

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Syncfusion.SolnoDor.XForms;
 using Syncfusion.TreeView.Engine;
 using Foundation;
 using UIKit;
@@ -9,6 +8,7 @@ using System.Linq;
 using Syncfusion.XForms.TreeView;
 using ObjCRuntime;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.iOS;
 
 #if __UNIFIED__
 #else
@@ -44,6 +44,7 @@ namespace Syncfusion.iOS.TreeView
 
 		public SolnoDor TreeView
 		{
+			get { return treeView; }
 			internal set { treeView = value; }
 		}
 
@@ -57,7 +58,7 @@ namespace Syncfusion.iOS.TreeView
 				}
 				else if (this.TreeView.TopLevelNodes != null)
 				{
-					return this.TreeView.TopLevelNodes.TotalItemsCount;
+					return this.TreeView.TopLevelNodes.GetAllVisibleDescendantsCount();
 				}
 				else
 				{
@@ -253,6 +254,14 @@ namespace Syncfusion.iOS.TreeView
 
 		internal virtual void LayoutTreeViewItem(TreeViewItem treeViewItem)
 		{
+			// The row is placed at its line in the node container and its node view at its indent.
+			var itemInfo = treeViewItem.ItemInfo;
+			var container = this.TreeView.TreeNodeContainer;
+			treeViewItem.Frame = new CGRect(0, itemInfo.Top, container.Frame.Width, itemInfo.Height);
+			if (treeViewItem.Superview != container)
+				container.AddSubview(treeViewItem);
+			treeViewItem.ClipTreeViewItem();
+			treeViewItem.LayoutIfNeeded();
 		}
 
 		protected virtual void UpdateExpanderView(UIView view, TreeViewItemInfoBase itemInfo)

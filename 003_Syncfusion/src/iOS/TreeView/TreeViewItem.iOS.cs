@@ -14,7 +14,7 @@ namespace Syncfusion.iOS.TreeView
     /// gestures.
     /// </summary>
     [Foundation.Preserve(AllMembers = true)]
-    public class TreeViewItem : UIView
+    public partial class TreeViewItem : UIView
     {
         #region Fields
 
@@ -65,6 +65,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>TreeView Item Info.</value>
         public TreeViewItemInfoBase TreeViewItemInfo
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.treeViewItemInfo;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -274,6 +279,7 @@ namespace Syncfusion.iOS.TreeView
         void ProcessTreeViewTouchEvents(TouchGesture touchGesture, UIGestureRecognizer gestureRecognizer)
         {
             var treeView = treeViewItemInfo.TreeView;
+            treeView.Touch.Target(treeViewItemInfo, false);
             switch (gestureRecognizer.State)
             {
                 case UIGestureRecognizerState.Possible:

@@ -5,7 +5,6 @@ using UIKit;
 using CoreGraphics;
 using System.Linq;
 using Syncfusion.XForms.TreeView;
-using Syncfusion.SolnoDor.XForms;
 using Xamarin.Forms.Platform.iOS;
 
 namespace Syncfusion.iOS.TreeView
@@ -18,6 +17,7 @@ namespace Syncfusion.iOS.TreeView
 		public TreeViewItemHolder(TreeViewItem treeViewItem)
 			: base()
 		{
+			this.ChildView = treeViewItem;
 		}
 
 		#endregion

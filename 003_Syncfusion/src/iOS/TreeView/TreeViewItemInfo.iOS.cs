@@ -18,7 +18,7 @@ namespace Syncfusion.iOS.TreeView
     /// Specifies the base class for Container in <see cref="Syncfusion.iOS.TreeView.SolnoDor" /> control.
     /// </summary>
     [Foundation.Preserve(AllMembers = true)]
-    public class TreeViewItemInfoBase : ITreeItemView, IDisposable
+    public partial class TreeViewItemInfoBase : ITreeItemView, IDisposable
     {
         #region Fields
 

@@ -43,7 +43,7 @@ namespace Syncfusion.XForms.iOS.TreeView
                 if (itemInfo.ExpanderTemplate != null)
                 {
                     view.RemoveView();
-                    var formsView = form.ExpanderTemplate.CreateAndBindContent(itemInfo) as Xamarin.Forms.View;
+                    var formsView = itemInfo.ExpanderTemplate.CreateAndBindContent(itemInfo) as Xamarin.Forms.View;
                     view.AddFormsView(formsView, itemInfo.TreeView, itemInfo.ItemIndex);
                 }
                 else
@@ -73,7 +73,7 @@ namespace Syncfusion.XForms.iOS.TreeView
                 {
                     view.RemoveView();
 
-                    var content = form.CreateAndBindContent(itemInfo) as Xamarin.Forms.View;
+                    var content = itemInfo.ContentViewTemplate.CreateAndBindContent(itemInfo) as Xamarin.Forms.View;
                     view.AddFormsView(content, itemInfo.TreeView, itemInfo.ItemIndex);
                 }
                 else

@@ -1,6 +1,7 @@
 using Syncfusion.XForms.TreeView;
 using CoreGraphics;
 using System;
+using System.Collections.ObjectModel;
 using Syncfusion.XForms.iOS.TreeView;
 using Syncfusion.iOS.TreeView;
 using Xamarin.Forms;
@@ -9,7 +10,7 @@ using System.Runtime;
 using System.Runtime.CompilerServices;
 using SolnoDor = Syncfusion.iOS.TreeView.SolnoDor;
 
-[assembly: Dependency(typeof(TreeViewDependencyService))]
+[assembly: Xamarin.Forms.Dependency(typeof(TreeViewDependencyService))]
 namespace Syncfusion.XForms.iOS.TreeView
 {
     ///<summary>
@@ -142,6 +143,38 @@ namespace Syncfusion.XForms.iOS.TreeView
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ResetTreeViewItems(object nativetreeview, object dataObject = null)
         {
+        }
+
+        /// <summary>
+        /// Writes the exception a platform step caught to the device log under the step's name.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void HandleException(string source, Exception exception)
+        {
+            System.Diagnostics.Debug.WriteLine(source + ": " + exception);
+        }
+
+        /// <summary>
+        /// Gets the nodes whose check box is checked, in tree order.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ObservableCollection<TreeViewNode> GetCheckedNodes(object nativetreeview)
+        {
+            var checkedNodes = new ObservableCollection<TreeViewNode>();
+            var treeView = nativetreeview as SolnoDor;
+            if (treeView != null && treeView.View != null)
+                AddCheckedNodes(treeView.View.Nodes, checkedNodes);
+            return checkedNodes;
+        }
+
+        static void AddCheckedNodes(TreeViewNodeCollection nodes, ObservableCollection<TreeViewNode> checkedNodes)
+        {
+            foreach (var node in nodes)
+            {
+                if (node.IsChecked == true)
+                    checkedNodes.Add(node);
+                AddCheckedNodes(node.ChildNodes, checkedNodes);
+            }
         }
 
         #endregion

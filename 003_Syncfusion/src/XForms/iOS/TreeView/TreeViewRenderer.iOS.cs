@@ -86,6 +86,7 @@ namespace Syncfusion.XForms.iOS.TreeView
             nativeTreeView.TreeViewAdapter.HoverEffectColor = this.Element.HoverEffectColor.ToUIColor();
             nativeTreeView.TreeViewAdapter.ExpanderActiveColor = this.Element.ExpanderActiveColor.ToUIColor();
             nativeTreeView.ExpanderDisplayMode = (Syncfusion.iOS.TreeView.ExpanderDisplayMode)this.Element.ExpanderDisplayMode;
+            UpdateFormsDataToNativeView(nativeTreeView);
             // The Forms element frame is applied last, after all settings have been copied.
             this.NativeView.Frame = this.Element.Frame.ToRectangleF();
         }

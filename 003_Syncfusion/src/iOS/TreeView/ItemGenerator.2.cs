@@ -1,0 +1,38 @@
+using Syncfusion.TreeView.Engine;
+
+namespace Syncfusion.iOS.TreeView
+{
+    /// <summary>
+    /// Builds a row's node view: its expander and content from the adapter, placed in the row and
+    /// made to take touches.
+    /// </summary>
+    partial class ItemGenerator
+    {
+        internal void UpdateNodeView(TreeViewItemInfoBase itemInfo, TreeViewNode treeViewNode)
+        {
+            var adapter = this.TreeView.TreeViewAdapter;
+            itemInfo.OwningView?.RemoveFromSuperview();
+            adapter.CreateTreeNodeView(itemInfo);
+            var treeNodeView = itemInfo.OwningView;
+            treeNodeView.TreeViewItemInfo = itemInfo;
+            adapter.TreeNodeView = treeNodeView;
+            adapter.RefreshExpanderAndContentView(itemInfo, this.TreeView, this.TreeView.ExpanderTemplate, this.TreeView.ItemTemplate);
+            itemInfo.Element.AddChild(treeNodeView, 0);
+            treeNodeView.AddNodeViewGestureRecognizer(itemInfo);
+        }
+
+        /// <summary>
+        /// Rebuilds every row with the new adapter.
+        /// </summary>
+        internal void OnAdapterChanged(TreeViewAdapter adapter)
+        {
+            foreach (var itemInfo in this.TreeView.LayoutManager.ItemInfo)
+                itemInfo.NeedToReloadNodeView = true;
+        }
+
+        internal void DrawSelectedBackground(TreeViewItemInfoBase itemInfo, int rowIndex)
+        {
+            itemInfo.OwningView?.UpdateSelectionState(true, false, itemInfo.IsCurrent);
+        }
+    }
+}
