@@ -15,9 +15,8 @@ namespace Syncfusion.iOS.TreeView
             adapter.CreateTreeNodeView(itemInfo);
             var treeNodeView = itemInfo.OwningView;
             treeNodeView.TreeViewItemInfo = itemInfo;
-            adapter.TreeNodeView = treeNodeView;
-            adapter.RefreshExpanderAndContentView(itemInfo, this.TreeView, this.TreeView.ExpanderTemplate, this.TreeView.ItemTemplate);
             itemInfo.Element.AddChild(treeNodeView, 0);
+            adapter.RefreshExpanderAndContentView(itemInfo, this.TreeView, this.TreeView.ExpanderTemplate, this.TreeView.ItemTemplate);
             treeNodeView.AddNodeViewGestureRecognizer(itemInfo);
         }
 

@@ -40,7 +40,7 @@ namespace Syncfusion.iOS.TreeView
 		internal bool IsChildRowContentHeightLoaded { get; set; }
 
 		/// <summary>
-		/// Gets or sets the node view that was generated last.
+		/// Gets or sets the node view the generator fills a row through.
 		/// </summary>
 		internal UIView TreeNodeView { get; set; } = new TreeNodeView();
 
