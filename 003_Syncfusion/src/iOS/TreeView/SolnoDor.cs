@@ -759,7 +759,8 @@ namespace Syncfusion.iOS.TreeView
         /// <param name="treeViewNode">Represents the value that has been changed</param>
         void ITreeCollectionView.RaiseNodeCheckedEvent(TreeViewNode treeViewNode)
         {
-            //nothing to do
+            if (this.FormsTreeView != null)
+                this.FormsTreeView.RaiseNodeCheckedEvent(treeViewNode);
         }
 
         void ITreeCollectionView.Node_PropertyChanged(TreeViewNode node, PropertyChangeNotificationSource notificationSource, PropertyChangedEventArgs e)

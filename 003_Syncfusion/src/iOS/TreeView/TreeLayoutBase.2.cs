@@ -87,6 +87,7 @@ namespace Syncfusion.iOS.TreeView
                 var treeViewItem = new TreeViewItem();
                 treeViewItem.TreeViewItemInfo = itemInfo;
                 itemInfo.Element = treeViewItem;
+                treeViewItem.AddGestureRecognizers();
             }
             ItemContainerTable[itemInfo.Node] = itemInfo.Element;
             return itemInfo.Element;

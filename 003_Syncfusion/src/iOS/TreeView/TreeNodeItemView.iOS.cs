@@ -170,19 +170,19 @@ namespace Syncfusion.iOS.TreeView
             }
             if (expanderView != null)
             {
-                // The expander is first given the full frame; the content offset below uses that
-                // width.
-                expanderView.Frame = new CGRect(this.Frame.X, this.Frame.Y, this.Frame.Width, this.Frame.Height);
+                // The expander takes the tree view's expander width at the start of the node; the
+                // content offset below uses that width.
+                expanderView.Frame = new CGRect(0, 0, this.treeViewItemInfo?.TreeView?.ExpanderViewWidth ?? 0, this.Frame.Height);
             }
 
             if (this.contentView != null)
             {
                 // Content starts after the expander. For example, a 300-wide frame with a 40-wide
-                // expander gives content X+40 and width 260.
+                // expander gives content X 40 and width 260.
                 if (this.expanderView != null)
-                    this.contentView.Frame = new CGRect(this.Frame.X + this.expanderView.Frame.Width, this.Frame.Y, this.Frame.Width - this.expanderView.Frame.Width, this.Frame.Height);
+                    this.contentView.Frame = new CGRect(this.expanderView.Frame.Width, 0, this.Frame.Width - this.expanderView.Frame.Width, this.Frame.Height);
                 else
-                    this.contentView.Frame = new CGRect(this.Frame.X, this.Frame.Y, this.Frame.Width, this.Frame.Height);
+                    this.contentView.Frame = new CGRect(0, 0, this.Frame.Width, this.Frame.Height);
             }
 
             // Handlers are removed before they are added again, so repeated layouts never add a

@@ -54,27 +54,29 @@ namespace Syncfusion.iOS.TreeView
         }
 
         /// <summary>
-        /// Replays a touch on the content view, as its tap recognizer does.
+        /// Shows the row as pressed again, when the row that a touch is still down on is
+        /// regenerated.
         /// </summary>
         internal void Touches(HashSet<UITouch> touches, UIEvent evt)
         {
-            this.contentviewtapGestureRecognizer?.Fire();
+            ShowPressed();
         }
 
         /// <summary>
-        /// Replays a touch gesture on the content view.
+        /// Shows the row as pressed again, when the row a long press is still down on is
+        /// regenerated.
         /// </summary>
         internal void Touches(HashSet<TouchGesture> gestures, CGPoint position)
         {
-            foreach (var gesture in gestures)
-            {
-                if (gesture == TouchGesture.LongPressed)
-                    this.contentviewlongPressGestureRecognizer?.Fire();
-                else if (gesture == TouchGesture.DoubleTapped)
-                    this.contentviewdoubletapGestureRecognizer?.Fire();
-                else
-                    this.contentviewtapGestureRecognizer?.Fire();
-            }
+            ShowPressed();
+        }
+
+        private void ShowPressed()
+        {
+            if (this.treeViewItemInfo?.Node == null)
+                return;
+            this.treeViewItemInfo.Node.IsPressed = true;
+            this.treeViewItemInfo.Element?.ChangeVisualState();
         }
 
         /// <summary>

@@ -33,6 +33,22 @@ namespace Syncfusion.iOS.TreeView
         }
 
         /// <summary>
+        /// Makes the whole row take taps, double taps and long presses, beside those its node
+        /// view's parts take.
+        /// </summary>
+        internal void AddGestureRecognizers()
+        {
+            if (this.tapGestureRecognizer != null)
+                return;
+            this.tapGestureRecognizer = new UITapGestureRecognizer(this.OnTreeViewItemTapped);
+            this.AddGestureRecognizer(this.tapGestureRecognizer);
+            this.doubletapGestureRecognizer = new UITapGestureRecognizer(this.OnTreeViewItemDoubleTapped) { NumberOfTapsRequired = 2 };
+            this.AddGestureRecognizer(this.doubletapGestureRecognizer);
+            this.longPressGestureRecognizer = new UILongPressGestureRecognizer(this.OnTreeViewItemLongPressed);
+            this.AddGestureRecognizer(this.longPressGestureRecognizer);
+        }
+
+        /// <summary>
         /// Takes the item info on and fills the row for it.
         /// </summary>
         internal void CreateItemContainer(TreeViewAdapter adapter, TreeViewItemInfoBase itemInfo)
