@@ -72,6 +72,19 @@ namespace TreeView.iOS.Tests
         }
 
         [Fact]
+        public void NewItemsSourceAndTemplateReachTheShownRows()
+        {
+            var treeView = Bound();
+            var host = new TreeViewHost(treeView, 320, 480);
+
+            treeView.ItemsSource = new ObservableCollection<Folder> { F("C"), F("D"), F("E") };
+            Assert.Equal("C,D,E", Shown(host));
+
+            treeView.ItemTemplate = new DataTemplate(() => new Label { Text = "x" });
+            Assert.Equal("x,x,x", Shown(host));
+        }
+
+        [Fact]
         public void UnboundNodesShowAndExpandFromTheExpander()
         {
             var treeView = new FormsTreeView();

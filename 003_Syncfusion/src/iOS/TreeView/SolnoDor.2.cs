@@ -179,15 +179,26 @@ namespace Syncfusion.iOS.TreeView
 
             if (TreeNodeContainer == null)
                 return;
-            if (TreeNodeContainer.Superview != this)
-                AddSubview(TreeNodeContainer);
-            TreeNodeContainer.Frame = Bounds;
+            HostTreeNodeContainer();
 
             if (!IsLoadedEventFired)
             {
                 IsLoadedEventFired = true;
                 RaiseTreeViewLoadedEvent();
             }
+        }
+
+        /// <summary>
+        /// Shows the current node container in place of one the view was built with before.
+        /// </summary>
+        private void HostTreeNodeContainer()
+        {
+            foreach (var container in Subviews.OfType<TreeNodeContainer>())
+                if (container != TreeNodeContainer)
+                    container.RemoveFromSuperview();
+            if (TreeNodeContainer.Superview != this)
+                AddSubview(TreeNodeContainer);
+            TreeNodeContainer.Frame = Bounds;
         }
 
         internal void AddToUpdatedVisibleLinesCollection()
@@ -199,7 +210,10 @@ namespace Syncfusion.iOS.TreeView
         private void View_TreeViewNodeCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (IsViewLoaded && TreeNodeContainer != null)
+            {
+                HostTreeNodeContainer();
                 RefreshTreeNodeContainer();
+            }
         }
 
         /// <summary>

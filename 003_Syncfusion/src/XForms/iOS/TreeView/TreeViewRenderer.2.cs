@@ -47,6 +47,23 @@ namespace Syncfusion.XForms.iOS.TreeView
             nativeTreeView.SelectedItems = this.Element.SelectedItems;
             nativeTreeView.ActualVisual = this.Element.Visual;
         }
+
+        /// <summary>
+        /// Hands a later change of the Forms control's data or templates to the native view.
+        /// </summary>
+        void OnFormsDataChanged(string propertyName)
+        {
+            if (propertyName == Syncfusion.XForms.TreeView.SolnoDor.ItemsSourceProperty.PropertyName)
+                Control.ItemsSource = this.Element.ItemsSource;
+            else if (propertyName == Syncfusion.XForms.TreeView.SolnoDor.NodesProperty.PropertyName)
+                Control.Nodes = this.Element.Nodes;
+            else if (propertyName == Syncfusion.XForms.TreeView.SolnoDor.ItemTemplateProperty.PropertyName)
+            {
+                Control.ItemTemplate = this.Element.ItemTemplate;
+                Control.LayoutManager.ResetTreeViewItems();
+                Control.RefreshTreeNodeContainer();
+            }
+        }
     }
 
     /// <summary>

@@ -140,6 +140,7 @@ namespace Syncfusion.XForms.iOS.TreeView
             }
             if (this.Element == null || NativeView == null || this.Element.TreeViewAdapter == null)
                 return;
+            OnFormsDataChanged(e.PropertyName);
 
             // Only flow direction changes are mapped at runtime; other settings are copied when
             // the element is attached.
