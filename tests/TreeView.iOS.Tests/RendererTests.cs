@@ -100,6 +100,9 @@ namespace TreeView.iOS.Tests
 
             treeView.ExpandAll();
             Assert.Equal("r1,c1,g1,r2", Shown(host));
+
+            treeView.RefreshView();
+            Assert.Equal("r1,c1,g1,r2", Shown(host));
         }
     }
 }

@@ -879,7 +879,10 @@ namespace Syncfusion.iOS.TreeView
             if (View != null)
             {
                 View.TreeViewNodeCollectionChanged -= View_TreeViewNodeCollectionChanged;
-                View.Dispose();
+                // Disposing a view clears its nodes, so a view over the tree view's own nodes is
+                // left to the new view that takes them on.
+                if (View.Nodes != Nodes)
+                    View.Dispose();
             }
             View = Nodes != null && Nodes.Count > 0 ? (TreeCollectionView)new TreeUnboundCollectionView(Nodes, this) : new TreeNestedCollectionView(itemsSource as System.Collections.IEnumerable, this);
 
@@ -904,7 +907,10 @@ namespace Syncfusion.iOS.TreeView
             if (View != null)
             {
                 View.TreeViewNodeCollectionChanged -= View_TreeViewNodeCollectionChanged;
-                View.Dispose();
+                // Disposing a view clears its nodes, so a view over the tree view's own nodes is
+                // left to the new view that takes them on.
+                if (View.Nodes != Nodes)
+                    View.Dispose();
             }
             View = new TreeUnboundCollectionView(Nodes ?? new TreeViewNodeCollection(), this);
 
