@@ -58,6 +58,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>Expander View.</value>
         public virtual UIView ExpanderView
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.expanderView;
+            }
             // Setting a new view removes the old one from this view first, so only one expander is
             // hosted at a time.
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -80,6 +85,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>content View.</value>
         public virtual UIView ContentView
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.contentView;
+            }
             // Setting a new view replaces the old content view in the same way as the expander
             // setter.
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -101,6 +111,11 @@ namespace Syncfusion.iOS.TreeView
         /// <value>Item info.</value>
         internal TreeViewItemInfoBase TreeViewItemInfo
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.treeViewItemInfo;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -155,19 +170,19 @@ namespace Syncfusion.iOS.TreeView
             }
             if (expanderView != null)
             {
-                // The expander is first given the full frame; the content offset below uses that
-                // width.
-                expanderView.Frame = new CGRect(this.Frame.X, this.Frame.Y, this.Frame.Width, this.Frame.Height);
+                // The expander takes the tree view's expander width at the start of the node; the
+                // content offset below uses that width.
+                expanderView.Frame = new CGRect(0, 0, this.treeViewItemInfo?.TreeView?.ExpanderViewWidth ?? 0, this.Frame.Height);
             }
 
             if (this.contentView != null)
             {
                 // Content starts after the expander. For example, a 300-wide frame with a 40-wide
-                // expander gives content X+40 and width 260.
+                // expander gives content X 40 and width 260.
                 if (this.expanderView != null)
-                    this.contentView.Frame = new CGRect(this.Frame.X + this.expanderView.Frame.Width, this.Frame.Y, this.Frame.Width - this.expanderView.Frame.Width, this.Frame.Height);
+                    this.contentView.Frame = new CGRect(this.expanderView.Frame.Width, 0, this.Frame.Width - this.expanderView.Frame.Width, this.Frame.Height);
                 else
-                    this.contentView.Frame = new CGRect(this.Frame.X, this.Frame.Y, this.Frame.Width, this.Frame.Height);
+                    this.contentView.Frame = new CGRect(0, 0, this.Frame.Width, this.Frame.Height);
             }
 
             // Handlers are removed before they are added again, so repeated layouts never add a
@@ -576,6 +591,7 @@ namespace Syncfusion.iOS.TreeView
         private void ProcessTreeViewTouchEvents(bool isExpanderView, TouchGesture touchGesture, UIGestureRecognizer gestureRecognizer)
         {
             var treeView = treeViewItemInfo.TreeView;
+            treeView.Touch.Target(treeViewItemInfo, isExpanderView);
             switch (gestureRecognizer.State)
             {
                 case UIGestureRecognizerState.Possible:
