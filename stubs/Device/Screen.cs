@@ -176,17 +176,30 @@ namespace Handset
                     return;
                 case ListView list:
                     Add(list, pad + $"{Named("list")}:");
-                    Rows(list, depth + 1);
+                    Around(list.Header, () => Rows(list, depth + 1), list.Footer, depth + 1);
                     return;
                 case ItemsView items:
                     Add(items, pad + $"{Named("list")}:");
-                    Rows(items, depth + 1);
+                    Action rows = items.ItemsSource?.Cast<object>().Any() == true ? () => Rows(items, depth + 1) : () => Around(items.EmptyView, null, null, depth + 1);
+                    Around((items as StructuredItemsView)?.Header, rows, (items as StructuredItemsView)?.Footer, depth + 1);
                     return;
             }
             if (element is View view && HasTap(view) && name != null)
                 Add(view, pad + $"tap {name}:");
             foreach (var child in ((IElementController)element).LogicalChildren)
                 Walk(child, depth + (element is Page ? 1 : 0));
+        }
+
+        /// <summary>A list's header, its rows, then its footer: views shown as views, anything else as its text.</summary>
+        void Around(object header, Action rows, object footer, int depth)
+        {
+            foreach (var part in new[] { header, rows, footer })
+                if (part is Action shown)
+                    shown();
+                else if (part is View view)
+                    Walk(view, depth);
+                else if (part != null)
+                    Add(part, Pad(depth) + part);
         }
 
         /// <summary>A list's rows, each as one line of what its template shows.</summary>
