@@ -19,6 +19,7 @@ namespace Handset
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         readonly Thread thread;
         long lastWork = Environment.TickCount64;
+        volatile bool working;
 
         /// <summary>Called on the UI thread after each work item, and with the fault of one that threw.</summary>
         public Action AfterEach;
@@ -37,11 +38,13 @@ namespace Handset
             SetSynchronizationContext(this);
             foreach (var work in queue.GetConsumingEnumerable())
             {
+                working = true;
                 try { work(); }
                 catch (Exception e) { Fault?.Invoke(e); }
                 try { AfterEach?.Invoke(); }
                 catch (Exception e) { Fault?.Invoke(e); }
                 Interlocked.Exchange(ref lastWork, Environment.TickCount64);
+                working = false;
             }
         }
 
@@ -79,7 +82,7 @@ namespace Handset
             var end = Environment.TickCount64 + limitMs;
             while (Environment.TickCount64 < end)
             {
-                if (queue.Count == 0 && Environment.TickCount64 - Interlocked.Read(ref lastWork) >= quietMs)
+                if (queue.Count == 0 && !working && Environment.TickCount64 - Interlocked.Read(ref lastWork) >= quietMs)
                     return;
                 Thread.Sleep(20);
             }
