@@ -1,12 +1,8 @@
-using FFImageLoading;
-using FFImageLoading.Forms;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Plugin.Connectivity;
 using Plugin.FirebasePushNotification;
 using System.Runtime.CompilerServices;
-using GarmeNix.Helper;
-using GarmeNix.ServerMessages;
 using GarmeNix.Views;
 using VFXConnections;
 using Xamarin.Essentials;
