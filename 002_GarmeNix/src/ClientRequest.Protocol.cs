@@ -29,12 +29,14 @@ namespace GarmeNix
 
         /// <summary>
         /// Takes the server's reply (a ServerResponse, as a thread start argument): the request
-        /// counts as acknowledged and the callback gets the reply.
+        /// counts as acknowledged, the callback gets the reply, and the session sends the request
+        /// queued behind this one.
         /// </summary>
         public void ReceiveResponse(object Response)
         {
             Acknowledged = true;
             CallbackAction?.Invoke(Response as ServerResponse);
+            ServerAppClient?.SendNext();
         }
 
         /// <summary>

@@ -51,8 +51,9 @@ public static class Protocol
     }
 
     /// <summary>
-    /// "N!resultCode;error;payload@": the error text goes plain, the payload encrypted, as the
-    /// app's VFXToken.DecryptServerParameters reads it.
+    /// "N!resultCode;error;payload@": the error text goes plain (so it holds none of ";!@"), the
+    /// payload encrypted, as the app's VFXToken.DecryptServerParameters reads it. The app drops a
+    /// reply with neither, so an answer always carries one.
     /// </summary>
     public static string FormatReply(int number, Reply reply) =>
         $"{number}!{reply.ResultCode};{reply.Error};{(reply.Payload.Length == 0 ? "" : Encrypt(reply.Payload))}@";
