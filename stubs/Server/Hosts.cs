@@ -68,11 +68,11 @@ public class HttpHost
     public const int DefaultPort = 55556;
 
     readonly HttpListener listener = new();
-    // The web paths, by method and path under Base/api.
+    // The web paths, by method and path under Base/api (or api).
     readonly Dictionary<string, Func<HttpListenerRequest, (int, string)>> routes = new()
     {
-        // The log-in page's check that the server answers before it logs in.
-        ["GET TestApi"] = request => (200, "true"),
+        // The API's root: the log-in page's check that the server answers before it logs in.
+        ["GET "] = request => (200, "true"),
     };
 
     public void Start(int port)
@@ -87,8 +87,10 @@ public class HttpHost
                 try { context = await listener.GetContextAsync(); }
                 catch (HttpListenerException) { return; }
                 catch (ObjectDisposedException) { return; }
-                var path = context.Request.Url.AbsolutePath.TrimStart('/');
-                var key = context.Request.HttpMethod + " " + (path.StartsWith("Base/api/") ? path["Base/api/".Length..] : path);
+                var path = context.Request.Url.AbsolutePath.Trim('/');
+                path = path.StartsWith("Base/") ? path[5..] : path;
+                path = path == "api" || path.StartsWith("api/") ? path[3..].TrimStart('/') : path;
+                var key = context.Request.HttpMethod + " " + path;
                 var (status, body) = routes.TryGetValue(key, out var route) ? route(context.Request) : (404, "Not found.");
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
