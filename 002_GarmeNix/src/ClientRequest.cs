@@ -4,8 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using GarmeNix.Requests;
 using GarmeNix.Responses;
-using GarmeNix.Responses.Tokens;
-using GarmeNix.Responses.Tokens.Notifications;
 using System.Diagnostics;
 using System.Collections.Concurrent;
 using GarmeNix.ViewModels;

@@ -34,19 +34,34 @@ namespace GarmeNix
     /// </summary>
     public static class CmdClientManager
     {
-        public static CmdClient GetOrCreate(string deviceId, string serverIp, int timeoutSeconds) => new CmdClient(serverIp);
+        public static CmdClient GetOrCreate(string deviceId, string serverIp, int timeoutSeconds) => new CmdClient(serverIp, timeoutSeconds);
     }
 
     public class CmdClient
     {
-        public CmdClient(string serverIp) => ServerIp = serverIp;
+        readonly int timeoutSeconds;
+
+        public CmdClient(string serverIp, int timeoutSeconds)
+        {
+            ServerIp = serverIp;
+            this.timeoutSeconds = timeoutSeconds;
+        }
 
         public string ServerIp { get; }
 
         /// <summary>
-        /// The login goes through the dealing-server session, which is not part of this build yet.
+        /// Logs in over the app's session (App.TcpClient) and waits for the server's reply: "OK"
+        /// when it lets the user in, else its refusal.
         /// </summary>
-        public OperationResult<string> Cmd_Login(string username, string password, string version, string deviceId) =>
-            OperationResult<string>.Error(new NotSupportedException("The dealing-server session is not built yet."));
+        public OperationResult<string> Cmd_Login(string username, string password, string version, string deviceId)
+        {
+            var reply = App.TcpClient.Login(username, password);
+            if (!reply.Wait(TimeSpan.FromSeconds(timeoutSeconds)) || reply.Result == null)
+                return OperationResult<string>.Error(new TimeoutException("The dealing server at " + ServerIp + " did not answer."));
+            if (reply.Result.ResultCode < 0)
+                return OperationResult<string>.Create(reply.Result.ErrorCode);
+            App.TcpClient.LoggedIn(reply.Result);
+            return OperationResult<string>.Create("OK");
+        }
     }
 }

@@ -9,7 +9,10 @@ namespace GarmeNix
 
         public const string LoginWebAPIProtocol = "http";
 
-        public const string WebAPIPath = "/api";
+        /// <summary>
+        /// The web API's port and path on the chosen server's address.
+        /// </summary>
+        public static string WebAPIPath = ":55556/api";
 
         /// <summary>
         /// The IsDeleted value of a saved user that was removed from the list.

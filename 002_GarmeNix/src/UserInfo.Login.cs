@@ -32,6 +32,11 @@ namespace GarmeNix
         public string Address { get; set; }
 
         /// <summary>
+        /// The kind of login the user makes; "Hidden" logs in hidden.
+        /// </summary>
+        public string UserType { get; set; }
+
+        /// <summary>
         /// The server and settings the user was saved with.
         /// </summary>
         public bool CheckedRetype { get; set; }

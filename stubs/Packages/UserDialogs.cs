@@ -31,7 +31,9 @@ namespace Acr.UserDialogs
                 config.ToastAction?.Action?.Invoke(null);
             });
 
-        /// <summary>No loading dialog is ever left open by the stand-in, so there is nothing to hide.</summary>
+        /// <summary>The phone shows no loading dialog, so there is nothing to show or hide.</summary>
+        public void ShowLoading(string title = null) { }
+
         public void HideLoading() { }
     }
 

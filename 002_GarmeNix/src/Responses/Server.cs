@@ -102,6 +102,8 @@ namespace GarmeNix.Responses
 		public string Logo => CompanyLogo;
 		public string IPAddress => ip;
 		public string Port => port;
+		public string ServerAddress => ip;
+		public string ServerPort => port;
 		public string Description => CompanyName;
 		/// <summary>
 		/// The white-label id; 0 when the file gives none.

@@ -232,6 +232,7 @@ namespace GarmeNix.ViewModels
                 }
 
                 var client = CmdClientManager.GetOrCreate(Service.DeviceID, SelectedServer.IP, 40);
+                App.TcpClient.SetLoginTarget(this, SelectedServer);
                 var result = client.Cmd_Login(UsernameString, PasswordString, Service.ApplicationVersion, Service.DeviceID);
 
                 if (!result.HasError)
