@@ -43,6 +43,7 @@ namespace GarmeNix
         /// </summary>
         public Task<OperationResult<string>> Logout(string deviceId)
         {
+            App.TcpClient.Logout();
             Service.HydraUserID = null;
             return Task.FromResult(OperationResult<string>.Create(deviceId));
         }

@@ -1,4 +1,8 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using DealingServer;
+using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using GarmeNix.Views;
 using Handset;
@@ -7,6 +11,7 @@ using Xunit;
 
 namespace GarmeNix.Tests
 {
+    [Collection("Phone")]
     public class LoginTests
     {
         static Phone StartApp() =>
@@ -49,6 +54,32 @@ namespace GarmeNix.Tests
             Assert.Equal(Color.FromHex("#121212"), phone.Ui.Invoke(() => page.BackgroundColor));
             phone.Ui.Invoke(() => app.SetAppTheme(OSAppTheme.Light));
             Assert.Equal(Color.FromHex("#FFFFFF"), phone.Ui.Invoke(() => page.BackgroundColor));
+        }
+
+        [Fact]
+        public void LoginOverTheSessionOpensTheHomeScreenOnlyForTheRightPassword()
+        {
+            var tcp = new TcpHost(new Dealer(State.Load()));
+            tcp.Start(0);
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            new HttpHost().Start(httpPort);
+            Constants.WebAPIPath = ":" + httpPort + "/api";
+
+            var phone = StartApp();
+            ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = new Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
+            phone.Type("Username", "sara");
+            phone.Type("Password", "wrong");
+            Assert.Contains("Invalid username or password.", phone.Tap("Login"));
+            Assert.IsType<LoginPage>(phone.App.MainPage);
+
+            phone.Type("Password", "sara123");
+            phone.Tap("Login");
+            Assert.IsType<FlyoutPage1>(phone.App.MainPage);
+            Assert.Equal("Sara", App.TcpClient.LoginResponse.FName);
+            tcp.Stop();
         }
     }
 }
