@@ -534,6 +534,7 @@ namespace GarmeNix
                 // is cast to the menu enum.
                 if (index == 17)
                 {
+                    App.TcpClient.Logout();
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         Application.Current.MainPage = new LoginViewPage(null);

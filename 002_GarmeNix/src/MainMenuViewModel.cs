@@ -38,6 +38,7 @@ namespace GarmeNix
 
         public Task Navigate_LogoutAsync()
         {
+            App.TcpClient.Logout();
             Application.Current.MainPage = new LoginPage();
             return Task.CompletedTask;
         }
