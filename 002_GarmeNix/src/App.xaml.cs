@@ -587,6 +587,7 @@ namespace GarmeNix
             NavigateCommand = new Command<int>(NavigationAsync);
             ManageUserCommand = new Command(ManageUserClicked);
             LogoutCommand = new Command(LogoutClicked);
+            SetFlyoutItems();
         }
 
         public void SetFlyoutItems()

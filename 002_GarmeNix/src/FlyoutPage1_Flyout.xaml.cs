@@ -4,9 +4,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GarmeNix.Responses;
-using GarmeNix.Responses.Other_Classes;
-using Xamarin.CommunityToolkit.Extensions;
-using CSharpOperationResult;
 
 namespace GarmeNix
 {

@@ -24,6 +24,11 @@ namespace GarmeNix
 
         public static bool SessionIsLogedIn() => !string.IsNullOrEmpty(LogedInUser);
 
+        /// <summary>
+        /// The account the server sent for the logged-in user; the flyout names its holder.
+        /// </summary>
+        public static Responses.Account SelectedAccount { get; set; }
+
         public static void SavePreferences(string key, string value) => Preferences.Set(key, value);
 
         /// <summary>

@@ -155,6 +155,7 @@ namespace Handset
             switch (shown.Element)
             {
                 case ToolbarItem item: ((IMenuItemController)item).Activate(); return;
+                case FlyoutPage flyout: flyout.IsPresented = true; return;
                 case Page tab when tab.Parent is TabbedPage tabs: tabs.CurrentPage = tab; return;
                 case Picker picker when shown.Index >= 0: picker.SelectedIndex = shown.Index; return;
                 case VisualElement view when !view.IsEnabled: Write($"? \"{target}\" is disabled"); return;

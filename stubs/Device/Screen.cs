@@ -66,6 +66,8 @@ namespace Handset
                     Walk(flyout.Flyout, 0);
                     Add(page, "-- page --");
                 }
+                else if (page is FlyoutPage closed)
+                    Add(closed, "toolbar: " + closed.Flyout.Title, closed.Flyout.Title); // the bar's button that opens the flyout
             }
             foreach (var item in ToolbarItems(Page))
                 Add(item, "toolbar: " + item.Text, item.Text, item.AutomationId);

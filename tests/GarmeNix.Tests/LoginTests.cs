@@ -7,6 +7,7 @@ using Xunit;
 
 namespace GarmeNix.Tests
 {
+    [Collection("Phone")]
     public class LoginTests
     {
         static Phone StartApp() =>

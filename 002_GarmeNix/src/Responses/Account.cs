@@ -22,6 +22,11 @@ namespace GarmeNix.Responses
         internal string parentId;
         internal string username;
 
+        /// <summary>
+        /// The holder's data the flyout names the account by: the account's own name.
+        /// </summary>
+        internal Account userData => this;
+
 
         /// <summary>
         /// Each value states when commission is calculated, on open or on close.
