@@ -62,14 +62,15 @@ namespace GarmeNix
         }
 
         /// <summary>
-        /// A login the server let in: its answer is kept, and the account it named is selected
-        /// and its summary asked for.
+        /// A login the server let in: its answer is kept, the account it named (with its holder's
+        /// name, which the flyout shows) is selected and its summary asked for.
         /// </summary>
         internal void LoggedIn(ServerResponse response)
         {
             var text = LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams);
             LoginResponse = JsonConvert.DeserializeObject<LoginResponse>((string)JObject.Parse(text)["d"]);
             ServerTime = LoginResponse.LastTickTime;
+            VFXClientSession.SelectedAccount = new Account { AccountId = LoginResponse.SelectedAccount, name = LoginResponse.FName + " " + LoginResponse.LName };
             IsLogining = false;
             IsConnectedToServer = true;
             SelectAccount(LoginResponse.SelectedAccount);
