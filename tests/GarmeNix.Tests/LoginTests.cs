@@ -57,7 +57,7 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void LoginOverTheSessionOpensTheHomeScreenOnlyForTheRightPassword()
+        public void LoginOverTheSessionOpensTheHomeScreenOnlyForTheRightPasswordAndLogoutEndsIt()
         {
             var tcp = new TcpHost(new Dealer(State.Load()));
             tcp.Start(0);
@@ -79,6 +79,10 @@ namespace GarmeNix.Tests
             phone.Tap("Login");
             Assert.IsType<FlyoutPage1>(phone.App.MainPage);
             Assert.Equal("Sara", App.TcpClient.LoginResponse.FName);
+            phone.Tap("Menu");
+            phone.Tap("Logout");
+            Assert.IsType<LoginPage>(phone.App.MainPage);
+            Assert.False(App.TcpClient.IsConnected);
             tcp.Stop();
         }
     }
