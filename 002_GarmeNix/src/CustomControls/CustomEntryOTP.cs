@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms;
 
 namespace GarmeNix.CustomControls
@@ -17,7 +18,7 @@ namespace GarmeNix.CustomControls
         public void OnBackspacePressed()
         {
             if (OnBackspace != null)
-                OnBackspace();
+                OnBackspace(this, EventArgs.Empty);
         }
     }
 }

@@ -1,0 +1,17 @@
+using System;
+using System.Globalization;
+
+namespace GarmeNix.Converters
+{
+    public partial class AmountwithDescConverter
+    {
+        /// <summary>
+        /// The amount followed by its description (the converter parameter).
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
+            AmountsConverter.FormatWith(value, parameter, culture);
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
+            throw new NotSupportedException();
+    }
+}
