@@ -56,7 +56,7 @@ namespace GarmeNix.CustomControls
                     MT4_Label.IsVisible = !SelectedAccount.IsMT5;
                     MT5_Label.IsVisible = SelectedAccount.IsMT5;
                     Name.Text = summary.PersonalArea.Name;
-                    AccountNumber.Text = summary.SelectedAccount.LoginID;
+                    AccountNumber.Text = summary.SelectedAccount.LoginId;
                     AddressValue.Text = summary.PersonalArea.Address;
                     // Levels are shown as plain percentages, e.g. a MarginCall of 100 becomes
                     // "100%".

@@ -13,13 +13,11 @@ namespace GarmeNix.Models
     public class Summary : INotifyPropertyChanged
     {
         //! Event Handler And OnAction
-        public event EventHandler SelectedAccountChanged;
+        public static event EventHandler SelectedAccountChanged;
 
-        /// <summary>
-        /// Raises nothing; SelectedAccountChanged is never invoked by this class.
-        /// </summary>
         public virtual void OnSelectedAccountChanged(EventArgs e)
         {
+            SelectedAccountChanged?.Invoke(this, e);
         }
 
         //! Private Variables
@@ -73,6 +71,7 @@ namespace GarmeNix.Models
             set
             {
                 this._selectedAccount = value;
+                OnSelectedAccountChanged(EventArgs.Empty);
             }
         }
 
@@ -431,6 +430,50 @@ namespace GarmeNix.Models
             }
         }
 
+        //! Account panel: the holder's data and which parts of the panel show
+        private PersonalArea personalArea;
+        private bool isVisiblePersonalData;
+        private bool isVisibleMarginCall;
+        private bool isVisibleStopOut;
+        private bool isVisibleDemoAccount;
+        private bool isVisibleAccounts;
+
+        public PersonalArea PersonalArea
+        {
+            get => personalArea;
+            set { personalArea = value; OnPropertyChanged(); }
+        }
+
+        public bool IsVisiblePersonalData
+        {
+            get => isVisiblePersonalData;
+            set { isVisiblePersonalData = value; OnPropertyChanged(); }
+        }
+
+        public bool IsVisibleMarginCall
+        {
+            get => isVisibleMarginCall;
+            set { isVisibleMarginCall = value; OnPropertyChanged(); }
+        }
+
+        public bool IsVisibleStopOut
+        {
+            get => isVisibleStopOut;
+            set { isVisibleStopOut = value; OnPropertyChanged(); }
+        }
+
+        public bool IsVisibleDemoAccount
+        {
+            get => isVisibleDemoAccount;
+            set { isVisibleDemoAccount = value; OnPropertyChanged(); }
+        }
+
+        public bool IsVisibleAccounts
+        {
+            get => isVisibleAccounts;
+            set { isVisibleAccounts = value; OnPropertyChanged(); }
+        }
+
         /// <summary>
         /// Empty body; none of the decimal figures are recalculated here.
         /// </summary>
@@ -444,12 +487,9 @@ namespace GarmeNix.Models
 
         //! Event and onAction
         public event PropertyChangedEventHandler PropertyChanged;
-        /// <summary>
-        /// Empty body, so PropertyChanged is never raised and bound views do not refresh from
-        /// setter changes.
-        /// </summary>
         protected void OnPropertyChanged([CallerMemberName]string propertyName = "")
         {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
 

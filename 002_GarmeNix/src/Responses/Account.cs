@@ -125,6 +125,9 @@ namespace GarmeNix.Responses
         public Boolean EnableHedging { set { cEnableHedging = value; } }
         public string Email { set { cEmail = value; } }
 
+        [Ignore]
+        public AccountLevels SelectedLevels { get; set; }
+
        
        
         /// <summary>
