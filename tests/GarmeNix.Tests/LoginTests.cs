@@ -66,10 +66,12 @@ namespace GarmeNix.Tests
             int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             new HttpHost().Start(httpPort);
+            var webApiPath = Constants.WebAPIPath;
             Constants.WebAPIPath = ":" + httpPort + "/api";
 
             var phone = StartApp();
-            ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = new Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
+            var server = new Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
+            phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
             phone.Type("Username", "sara");
             phone.Type("Password", "wrong");
             Assert.Contains("Invalid username or password.", phone.Tap("Login"));
@@ -84,6 +86,7 @@ namespace GarmeNix.Tests
             Assert.IsType<LoginPage>(phone.App.MainPage);
             Assert.False(App.TcpClient.IsConnected);
             tcp.Stop();
+            Constants.WebAPIPath = webApiPath;
         }
     }
 }
