@@ -63,6 +63,11 @@ namespace GarmeNix
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(action, item));
         }
 
+        private void OnCollectionChanged()
+        {
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
         /// <summary>
         /// Index overload, with no caller in this class.
         /// </summary>

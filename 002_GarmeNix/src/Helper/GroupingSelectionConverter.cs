@@ -1,6 +1,5 @@
 using GarmeNix.Models;
 using GarmeNix.Responses;
-using GarmeNix.Services.Repository;
 using Xamarin.Forms;
 
 namespace GarmeNix.Helper

@@ -7,7 +7,7 @@ namespace GarmeNix.Models
     /// Wraps the embedded lists of a gateway response; either list stays null when its key is
     /// absent from the JSON.
     /// </summary>
-    public class Embedded2
+    public class Embedded
     {
         private List<CnpCapture> _cncpCapture;
         /// <summary>

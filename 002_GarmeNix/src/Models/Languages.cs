@@ -1,7 +1,6 @@
 using System;
 using System.Resources;
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Helpers;
 using GarmeNix.Helpers;
 
 namespace GarmeNix.Models
@@ -22,12 +21,12 @@ namespace GarmeNix.Models
         public static void SetAppMode( Mode mode) // "dark" or "ligh"
         {
 
-            AppTheme appmode = Xamarin.Forms.AppTheme.Dark;
+            OSAppTheme appmode = OSAppTheme.Dark;
 
             if (mode == Mode.Dark)         
-                appmode = Xamarin.Forms.AppTheme.Dark;
+                appmode = OSAppTheme.Dark;
             else
-                appmode = Xamarin.Forms.AppTheme.Light;
+                appmode = OSAppTheme.Light;
 
             App.Current.UserAppTheme = appmode;
         }

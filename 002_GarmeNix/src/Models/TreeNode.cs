@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Syncfusion.DataSource.Extensions;
 using GarmeNix.Models;
 using Xamarin.Essentials;
-using Syncfusion.SolnoDor.XForms;
 using GarmeNix.Services.Repository;
-using GarmeNix.Services.Navigation;
 using GarmeNix.Views;
 using System.Drawing;
 using Newtonsoft.Json;

@@ -8,6 +8,8 @@ using System.ComponentModel;
 
 namespace GarmeNix.Responses
 {
+	using ChartData = ChartCandle;
+
 	public class MWSymbol : INotifyPropertyChanged, System.Collections.Specialized.INotifyCollectionChanged
 	{
 		/// <summary>
@@ -394,7 +396,7 @@ namespace GarmeNix.Responses
 		[JsonProperty("Bid")]
 		public decimal Bid
 		{
-			private get
+			get
 			{
 				return bid;
 			}
@@ -410,7 +412,7 @@ namespace GarmeNix.Responses
 		[JsonProperty("Ask")]
 		public decimal Ask
 		{
-			private get
+			get
 			{
 				return ask;
 			}
@@ -742,6 +744,22 @@ namespace GarmeNix.Responses
 			  
 			}
 		}
+
+		/// <summary>
+		/// Price digits and quote currency as the server sends them; the day's price change.
+		/// </summary>
+		[JsonProperty("Digits")] public int Digits { get; set; }
+		[JsonProperty("QteCurrency")] public string QteCurrency { get; set; }
+		[JsonProperty("PriceDifference")] public decimal PriceDifference { get; set; }
+		[JsonIgnore] public bool HasSelected { get; set; }
+
+		/// <summary>
+		/// A quote is live once one has come, and, where the symbol stops trading without prices,
+		/// while the last one is no older than StopTradeAfterSeconds.
+		/// </summary>
+		public bool IsSpotPriceLive =>
+			bid != 0 && (!StopTradeIfNoPrices || !int.TryParse(StopTradeAfterSeconds, out int seconds)
+				|| DateTime.Now - LastQuote <= TimeSpan.FromSeconds(seconds));
 
 		/// <summary>
 		/// CallerMemberName fills in the calling property's name, so setters can call this with no

@@ -45,5 +45,13 @@ namespace GarmeNix.Responses
             this.yValue = yValue;
         }
         #endregion
+
+        /// <summary>
+        /// A timed point of the quote chart: the time, and the two prices drawn at it.
+        /// </summary>
+        public Model() { }
+        public DateTime Date { get; set; }
+        public decimal High { get; set; }
+        public decimal Low { get; set; }
     }
 }

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
-using Syncfusion.DataSource;
 using System.Xml.Serialization;
-using VFXConnections.Helpers;
 
 namespace GarmeNix.Responses
 {
