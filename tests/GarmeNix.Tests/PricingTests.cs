@@ -1,0 +1,36 @@
+using GarmeNix.Responses;
+using Xunit;
+
+namespace GarmeNix.Tests
+{
+    public class PricingTests
+    {
+        // Quotes come as whole numbers: at 4 digits, 12050 is 1.2050.
+        static MWSymbol Symbol() => new MWSymbol { Digits = 4, Bid = 12050, Ask = 12052 };
+
+        [Theory]
+        [InlineData(1, 5)]   // a buy closes at the bid: (1.2050 - 1.2000) x 1000
+        [InlineData(2, -5.2)]   // a sell closes at the ask: (1.2052 - 1.2000) x 1000, turned over
+        public void PositionBooksTheProfitAtTheLiveQuote(int buySell, double profit)
+        {
+            var position = new OpenPosition { PosSymbol = Symbol(), BuySell = buySell, OpenPrice = 1.2m, Amount = 1000 };
+            position.FormatValues();
+            Assert.Equal((decimal)profit, position.ProfitLoss);
+            Assert.Equal(buySell == 1 ? System.Drawing.Color.Blue : System.Drawing.Color.Red, position.ProfitColor);
+        }
+
+        [Theory]
+        [InlineData(OrderTypesEnum.BuyLimit, 1.2100, true)]    // the bid 1.2050 fell to the limit
+        [InlineData(OrderTypesEnum.BuyLimit, 1.2000, false)]
+        [InlineData(OrderTypesEnum.SellLimit, 1.2000, true)]   // the bid rose to the limit
+        [InlineData(OrderTypesEnum.SellStopLimit, 1.2000, false)]
+        public void PendingOrderFiresWhenTheQuoteReachesItsPrice(OrderTypesEnum type, double price, bool fires)
+        {
+            var order = new PendingOrder { OrderSymbol = Symbol(), OrderType = type, OrderOpenPrice = (decimal)price };
+            bool fired = false;
+            order.OpenOrderPlaced += (s, e) => fired = true;
+            order.FormatValues();
+            Assert.Equal(fires, fired);
+        }
+    }
+}
