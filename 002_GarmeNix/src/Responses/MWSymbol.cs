@@ -746,7 +746,7 @@ namespace GarmeNix.Responses
 		}
 
 		/// <summary>
-		/// Price digits and quote currency as the server sends them; the day's price change.
+		/// Price digits, quote currency and the price difference, as the server sends them.
 		/// </summary>
 		[JsonProperty("Digits")] public int Digits { get; set; }
 		[JsonProperty("QteCurrency")] public string QteCurrency { get; set; }
