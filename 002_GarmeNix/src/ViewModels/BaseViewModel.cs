@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ViewModels
 {
-    public abstract class BaseViewModel : INotifyPropertyChanged
+    public abstract partial class BaseViewModel : INotifyPropertyChanged
     {
         private bool _isLoading;
         private bool isBusy;

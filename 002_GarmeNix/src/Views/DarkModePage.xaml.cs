@@ -1,4 +1,3 @@
-using GarmeNix.Interfaces;
 using GarmeNix.Models;
 using GarmeNix.ViewModels;
 using Xamarin.Forms;

@@ -221,7 +221,7 @@ namespace GarmeNix.Views
         /// </summary>
         private void Button_Clicked_1(object sender, EventArgs e)
         {
-            Application.Current.MainPage = new NavigationPage(new HomePage());
+            Application.Current.MainPage = new NavigationPage(new Pages.Fragment_Pages.Home_Pages.Fragment_HomePage());
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using GarmeNix.Themes;
 using GarmeNix.ViewModels;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

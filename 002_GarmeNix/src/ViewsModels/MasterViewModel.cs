@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using System.ComponentModel;
 using GarmeNix.Helpers;
-using ServiceProtocols;
 using GarmeNix.Models;
 using System.Runtime.CompilerServices;
 using GarmeNix.Services;

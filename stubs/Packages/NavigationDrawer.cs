@@ -1,0 +1,23 @@
+// Stands in for the vendor's navigation drawer (Syncfusion.SfNavigationDrawer.XForms.SfNavigationDrawer): a Forms ContentView that shows its drawer content in place of its main content while open.
+using Xamarin.Forms;
+
+namespace Syncfusion.SfNavigationDrawer.XForms
+{
+    public class SfNavigationDrawer : ContentView
+    {
+        View main;
+
+        public View DrawerContentView { get; set; }
+
+        public bool IsOpen { get; private set; }
+
+        /// <summary>Opens a closed drawer and closes an open one.</summary>
+        public void ToggleDrawer()
+        {
+            if (!IsOpen)
+                main = Content;
+            IsOpen = !IsOpen;
+            Content = IsOpen ? DrawerContentView : main;
+        }
+    }
+}
