@@ -165,7 +165,7 @@ namespace GarmeNix
     /// Has no members, so any JSON object given for Client or SelectedAccountObject yields an empty
     /// instance and its fields are dropped.
     /// </summary>
-    public class Client
+    public partial class Client
     {
     }
 }

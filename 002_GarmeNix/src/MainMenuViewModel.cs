@@ -25,6 +25,8 @@ namespace GarmeNix
         static readonly Dictionary<MenuItemTypeEnum, Type> MenuPages = new Dictionary<MenuItemTypeEnum, Type>
         {
             { MenuItemTypeEnum.HomePage, typeof(Fragment_HomePage) },
+            { MenuItemTypeEnum.Alerts, typeof(AlertsPage) },
+            { MenuItemTypeEnum.Reports, typeof(StatementPage) },
         };
 
         public void NavigateToMasterPage(MenuAppPages page)

@@ -516,7 +516,7 @@ namespace GarmeNix.Responses
     /// A price alert shown in a list: the symbol, the condition, its current price and whether and
     /// when it was hit. Condition and Type are integer codes from the server.
     /// </summary>
-    public class Alert : INotifyPropertyChanged, INotifyCollectionChanged
+    public partial class Alert : INotifyPropertyChanged, INotifyCollectionChanged
     {
         public bool Enabled
         {

@@ -11,9 +11,8 @@ namespace GarmeNix.Views
         public AlertPage(MWSymbol symbol)
         {
             InitializeComponent();
-            // Pre-fills the alert price with the Ask rounded to the symbol's decimals. Ask must
-            // parse as a decimal in the current culture or the constructor throws.
-            priceEntry.Text = decimal.Parse(symbol.Ask).ToRoundedString(symbol.String_Decimals);
+            // Pre-fills the alert price with the Ask rounded to the symbol's decimals.
+            priceEntry.Text = symbol.Ask.ToRoundedString(symbol.String_Decimals);
         }
 
         public AlertPage()

@@ -1,5 +1,4 @@
 using System.Linq;
-using Syncfusion.SfListView.XForms;
 using GarmeNix.Responses;
 using GarmeNix.Services;
 using GarmeNix.ViewsModels;

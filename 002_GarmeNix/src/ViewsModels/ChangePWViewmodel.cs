@@ -29,7 +29,7 @@ namespace GarmeNix.ViewsModels
 
         private void ExecuteBackButton(object obj)
         {
-            Shell.Current.GoToAsync(nameof(MenuPage));
+            Shell.Current.GoToAsync(nameof(FlyoutPage1Flyout));
         }
 
         public bool isEnabled
@@ -126,7 +126,7 @@ namespace GarmeNix.ViewsModels
             // stays open.
             if (userPasswordModel.OkNewPassword == true)
             {
-                Shell.Current.GoToAsync(nameof(ChangePWPage2));
+                Shell.Current.GoToAsync(nameof(ChangePWpage));
             }
         }
         #endregion Constructor
