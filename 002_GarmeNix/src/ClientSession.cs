@@ -301,11 +301,12 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void GetNews()
+        internal void GetNews(Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.DownloadAddictionalParameters, "GetNews"));
@@ -314,11 +315,12 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void GetNews(string ID)
+        internal void GetNews(string ID, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.AccountID, ID));

@@ -32,3 +32,11 @@ namespace Syncfusion.ListView.XForms
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
     }
 }
+
+namespace Syncfusion.ListView.XForms
+{
+    public class ItemTappedEventArgs : EventArgs
+    {
+        public object ItemData { get; set; }
+    }
+}

@@ -1,6 +1,4 @@
 using System;
-using GarmeNix.Classes;
-using GarmeNix.Components;
 using GarmeNix.Responses;
 using Xamarin.Essentials;
 using Xamarin.Forms;

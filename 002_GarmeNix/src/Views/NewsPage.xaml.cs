@@ -1,5 +1,4 @@
 using Syncfusion.XForms.ComboBox;
-using GarmeNix.Components;
 using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

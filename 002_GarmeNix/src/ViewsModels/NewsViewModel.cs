@@ -16,7 +16,7 @@ using Syncfusion.ListView.XForms;
 
 namespace GarmeNix.ViewsModels
 {
-    public class NewsViewModel : BaseViewModel
+    public partial class NewsViewModel : BaseViewModel
     {
         private bool _isListEmpty;
         public bool IsListEmpty
