@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 using GarmeNix.Responses;
 using RestSharp;
 
@@ -20,11 +21,11 @@ namespace GarmeNix
         /// <summary>
         /// Sends the request to the web port of the server the session logged in to.
         /// </summary>
-        public static IRestResponse<T> Execute<T>(IRestRequest request) where T : new()
-        {
-            var baseUrl = Constants.LoginWebAPIProtocol + "://" + App.TcpClient.Address + Constants.WebAPIPath.Split('/')[0];
-            return new RestClient(baseUrl).Execute<T>(request);
-        }
+        public static IRestResponse<T> Execute<T>(IRestRequest request) where T : new() => Web().Execute<T>(request);
+
+        public static Task<IRestResponse> ExecuteAsync(IRestRequest request) => Web().ExecuteAsync(request);
+
+        static RestClient Web() => new RestClient(Constants.LoginWebAPIProtocol + "://" + App.TcpClient.Address + Constants.WebAPIPath.Split('/')[0]);
     }
 
     public class ClientFile

@@ -27,6 +27,7 @@ namespace GarmeNix
             { MenuItemTypeEnum.HomePage, typeof(Fragment_HomePage) },
             { MenuItemTypeEnum.News, typeof(NewsPage) },
             { MenuItemTypeEnum.Alerts, typeof(AlertsPage) },
+            { MenuItemTypeEnum.MailInbox, typeof(MailPage) },
             { MenuItemTypeEnum.Reports, typeof(StatementPage) },
         };
 

@@ -15,7 +15,10 @@ namespace Microsoft.AppCenter
 
 namespace Microsoft.AppCenter.Analytics
 {
-    public class Analytics { }
+    public class Analytics
+    {
+        public static void TrackEvent(string name, System.Collections.Generic.IDictionary<string, string> properties = null) { }
+    }
 }
 
 namespace Microsoft.AppCenter.Crashes

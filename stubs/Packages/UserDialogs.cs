@@ -19,6 +19,13 @@ namespace Acr.UserDialogs
         public void Alert(string message, string title = null, string okText = null) =>
             OnTop(page => page.DisplayAlert(title, message, okText ?? "OK"));
 
+        public System.Threading.Tasks.Task AlertAsync(string message, string title = null, string okText = null, System.Threading.CancellationToken? cancelToken = null)
+        {
+            var shown = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            OnTop(async page => { await page.DisplayAlert(title, message, okText ?? "OK"); shown.TrySetResult(true); });
+            return shown.Task;
+        }
+
         public void Confirm(ConfirmConfig config) =>
             OnTop(async page => config.OnAction?.Invoke(await page.DisplayAlert(config.Title, config.Message, config.OkText, config.CancelText)));
 

@@ -4,7 +4,7 @@ namespace GarmeNix.Responses
     /// Department entry; IsSelected holds selection state alongside server data. No member has a
     /// getter, so values can be written but not read back.
     /// </summary>
-    public class Departement
+    public partial class Departement
     {
         private long iDField;
 

@@ -5,12 +5,14 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 namespace GarmeNix.Responses;
 
-public class Mail : INotifyPropertyChanged, INotifyCollectionChanged
+public partial class Mail : INotifyPropertyChanged, INotifyCollectionChanged
 {
     public long ID
     {
+        get => id;
         set
         {
+            id = value;
         }
     }
 
@@ -23,8 +25,10 @@ public class Mail : INotifyPropertyChanged, INotifyCollectionChanged
 
     public string SenderName
     {
+        get => senderName;
         set
         {
+            senderName = value;
         }
     }
 
@@ -39,8 +43,10 @@ public class Mail : INotifyPropertyChanged, INotifyCollectionChanged
 
     public string Subject
     {
+        get => subject;
         set
         {
+            subject = value;
         }
     }
 

@@ -1,6 +1,4 @@
 using System;
-using GarmeNix.Classes;
-using GarmeNix.Components;
 using GarmeNix.Responses;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -35,7 +33,7 @@ namespace GarmeNix.Views
         private async void replyButton_Clicked(object sender, EventArgs e)
         {
             await Application.Current.MainPage.Navigation.PopModalAsync(true);
-            await (Application.Current.MainPage as MasterPage).NavigatePage("Mail", article);
+            await (Application.Current.MainPage as FlyoutPage1).NavigatePage("Mail", article);
         }
     }
 }

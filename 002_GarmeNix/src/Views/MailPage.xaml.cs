@@ -1,4 +1,3 @@
-using GarmeNix.Components;
 using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -82,7 +82,7 @@ namespace GarmeNix.ViewsModels
             App.MasterPage.IsPresented = false;
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Application.Current.MainPage.Navigation.PushAsync(new ComposePage() { });
+                await Application.Current.MainPage.Navigation.PushAsync(new SendMailPage() { });
             });
         }      
         
@@ -91,13 +91,13 @@ namespace GarmeNix.ViewsModels
         {
             if (Mail != null)
             {
-                // Loads the mail by Identifier into a new, discarded ComposeMailViewModel before
-                // the detail page is pushed; the detail page is created without the mail.
-                new ComposeMailViewModel().GetMailById(Mail.Identifier);
+                // Loads the mail by Identifier into a new, discarded SendMailViewModel before
+                // the detail page is pushed with the mail.
+                new SendMailViewModel().GetMailById(Mail.Identifier);
 
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await Application.Current.MainPage.Navigation.PushAsync(new MailDetailPage());
+                    await Application.Current.MainPage.Navigation.PushAsync(new MailDetailsPage(Mail));
                 });
             }
         }

@@ -17,7 +17,7 @@ namespace GarmeNix.ViewsModels
 	/// View model for sending a message to the user's own account, to selected usernames or to a
 	/// department.
 	/// </summary>
-	public class SendMailViewModel : BaseViewModel
+	public partial class SendMailViewModel : BaseViewModel
 	{
 		private string _senderUsernames;
 		private bool _isPopupVisible;

@@ -1,0 +1,23 @@
+using GarmeNix.Responses;
+
+namespace GarmeNix.Views
+{
+    public partial class MailDetailsPage
+    {
+        /// <summary>
+        /// The mail the page shows, which the reply button answers.
+        /// </summary>
+        Mail article;
+
+        /// <summary>
+        /// Shows the mail and asks the server for its body.
+        /// </summary>
+        void getMailMessageRequest(Mail mail)
+        {
+            article = mail;
+            BindingContext = mail;
+            mail.MailLoaded += MailLoaded;
+            App.TcpClient.GetMailBody(mail.ID.ToString());
+        }
+    }
+}
