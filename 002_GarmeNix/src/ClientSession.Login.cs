@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
@@ -62,14 +63,16 @@ namespace GarmeNix
         }
 
         /// <summary>
-        /// A login the server let in: its answer is kept, the account it named (with its holder's
-        /// name, which the flyout shows) is selected and its summary asked for.
+        /// A login the server let in: its answer is kept (its symbols and their quotes in Cache),
+        /// the account it named (with its holder's name, which the flyout shows) is selected and
+        /// its summary asked for.
         /// </summary>
         internal void LoggedIn(ServerResponse response)
         {
             var text = LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams);
             LoginResponse = JsonConvert.DeserializeObject<LoginResponse>((string)JObject.Parse(text)["d"]);
             ServerTime = LoginResponse.LastTickTime;
+            Cache.Symbols = (LoginResponse.SymbolsTicks ?? new object[0]).OfType<JObject>().Select(tick => tick.ToObject<MWSymbol>()).ToList();
             VFXClientSession.SelectedAccount = new Account { AccountId = LoginResponse.SelectedAccount, name = LoginResponse.FName + " " + LoginResponse.LName };
             IsLogining = false;
             IsConnectedToServer = true;

@@ -1233,7 +1233,8 @@ namespace GarmeNix
                     }
 
                     // Only response numbers 9 or lower are matched against the request table.
-                    // Higher numbers are skipped but still lead to a retry check.
+                    // Higher numbers are the server's own messages, numbered by their token, which
+                    // go to their handlers; either way a retry check follows.
                     if (ResponseNumber <= 9)
                     {
 
@@ -1262,6 +1263,8 @@ namespace GarmeNix
                         thread.Name = "ClearAcknowledgedMessages";
                         thread.Start();
                     }
+                    else if (LocalTokensDictionary.TryGetValue(Username, out VFXToken token2))
+                        ServerMessagesHelper.ReceiveServerMessage(ResponseNumber, ParametersString, token2);
                 }
                 // Runs for every frame, including empty ones, so queued requests move on once the
                 // current one is acknowledged.

@@ -27,6 +27,7 @@ public class Dealer
             ["SelectAccount"] = SelectAccount,
             ["GetAccountSummary"] = GetAccountSummary,
             ["Logout"] = Logout,
+            ["GetSymbolPrice"] = GetSymbolPrice,
         };
     }
 
@@ -64,7 +65,7 @@ public class Dealer
             ["TermsAccepted"] = "1",
             ["RequireChangePassword"] = "0",
             ["CommCalcType"] = "1",
-            ["SymbolsTicks"] = state.Symbols,
+            ["SymbolsTicks"] = state.Symbols.Select(Quote).ToList(),
             ["ClientTree"] = new Dictionary<string, object>
             {
                 ["ClientID"] = client.ClientId,
@@ -117,6 +118,45 @@ public class Dealer
         session.Account = null;
         return Ok(name + " logged out.");
     }
+
+    /// <summary>The quotes of the symbol the request names, or of all for "-1".</summary>
+    Reply GetSymbolPrice(Session session, Request request) =>
+        Ok(JsonSerializer.Serialize(state.Symbols.Where(s => request["Symbol"] is null or "-1" || s.Name == request["Symbol"]).Select(Quote), Json));
+
+    // The app's token of a market-data message (TokensEnum.MARKET_DATA_TOKEN).
+    const int MarketData = 243;
+    readonly Random random = new();
+
+    /// <summary>
+    /// Moves every symbol's price a step of a random walk, up to two of its smallest units either
+    /// way with the spread kept, and gives each new quote as a market-data message.
+    /// </summary>
+    public List<string> Tick()
+    {
+        lock (state)
+            return state.Symbols.Select(s =>
+            {
+                var step = (decimal)random.Next(-2, 3) / s.Divider;
+                if (s.Bid + step > 0)
+                {
+                    s.Bid += step;
+                    s.Ask += step;
+                }
+                return Protocol.FormatMessage(MarketData, s.Name, Whole(s, s.Bid).ToString(), Whole(s, s.Ask).ToString());
+            }).ToList();
+    }
+
+    /// <summary>The symbol as the app reads it: id, name, digits and its quote in whole numbers.</summary>
+    static Dictionary<string, object> Quote(Symbol s) => new()
+    {
+        ["ID"] = s.SymbolId,
+        ["Name"] = s.Name,
+        ["Digits"] = s.Digits,
+        ["Bid"] = Whole(s, s.Bid),
+        ["Ask"] = Whole(s, s.Ask),
+    };
+
+    static long Whole(Symbol s, decimal price) => (long)Math.Round(price * s.Divider);
 
     static Reply Ok(string payload) => new(1, "", payload);
 

@@ -22,6 +22,7 @@ public class TcpHost
     {
         listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
+        _ = Task.Run(PushQuotes);
         _ = Task.Run(async () =>
         {
             while (true)
@@ -35,7 +36,41 @@ public class TcpHost
         });
     }
 
-    public void Stop() => listener.Stop();
+    public void Stop()
+    {
+        stopped = true;
+        listener.Stop();
+    }
+
+    // The connected sessions, each with the lock that keeps a reply and a pushed message apart.
+    readonly Dictionary<Session, (NetworkStream Stream, SemaphoreSlim Lock)> connections = new();
+    volatile bool stopped;
+
+    /// <summary>Every second the prices move, and each logged-in session is sent the new quotes.</summary>
+    async Task PushQuotes()
+    {
+        while (!stopped)
+        {
+            await Task.Delay(TickMilliseconds);
+            var frames = Encoding.UTF8.GetBytes(string.Concat(dealer.Tick()));
+            List<KeyValuePair<Session, (NetworkStream Stream, SemaphoreSlim Lock)>> sessions;
+            lock (connections)
+                sessions = connections.Where(c => c.Key.User != null).ToList();
+            foreach (var (_, connection) in sessions)
+                await Write(connection, frames);
+        }
+    }
+
+    public int TickMilliseconds { get; set; } = 1000;
+
+    static async Task Write((NetworkStream Stream, SemaphoreSlim Lock) connection, byte[] bytes)
+    {
+        await connection.Lock.WaitAsync();
+        try { await connection.Stream.WriteAsync(bytes); }
+        catch (IOException) { }
+        catch (ObjectDisposedException) { }
+        finally { connection.Lock.Release(); }
+    }
 
     /// <summary>Reads the session's frames and answers each in turn, until the app disconnects.</summary>
     async Task Serve(System.Net.Sockets.TcpClient client)
@@ -45,6 +80,9 @@ public class TcpHost
         var session = new Session();
         var pending = new StringBuilder();
         var buffer = new byte[1 << 16];
+        var connection = (stream, new SemaphoreSlim(1));
+        lock (connections)
+            connections[session] = connection;
         try
         {
             int size;
@@ -55,11 +93,16 @@ public class TcpHost
                 {
                     var reply = dealer.Handle(session, request);
                     Console.WriteLine($"{request.Command} #{request.Number} -> {reply.ResultCode} {reply.Error}");
-                    await stream.WriteAsync(Encoding.UTF8.GetBytes(Protocol.FormatReply(request.Number, reply)));
+                    await Write(connection, Encoding.UTF8.GetBytes(Protocol.FormatReply(request.Number, reply)));
                 }
             }
         }
         catch (IOException) { }
+        finally
+        {
+            lock (connections)
+                connections.Remove(session);
+        }
     }
 }
 

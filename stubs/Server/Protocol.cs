@@ -58,6 +58,13 @@ public static class Protocol
     public static string FormatReply(int number, Reply reply) =>
         $"{number}!{reply.ResultCode};{reply.Error};{(reply.Payload.Length == 0 ? "" : Encrypt(reply.Payload))}@";
 
+    /// <summary>
+    /// A message the server sends of its own accord: "TOKEN!field;field…@", numbered by its token
+    /// (above the app's request numbers 0 to 9), each field encrypted as a payload is.
+    /// </summary>
+    public static string FormatMessage(int token, params string[] fields) =>
+        $"{token}!{string.Join(";", fields.Select(Encrypt))}@";
+
     public static string Encrypt(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 
     public static string Decrypt(string text) => Encoding.UTF8.GetString(Convert.FromBase64String(text));

@@ -31,8 +31,12 @@ public class Symbol
 {
     public long SymbolId { get; set; }
     public string Name { get; set; }
+    public int Digits { get; set; }
     public decimal Bid { get; set; }
     public decimal Ask { get; set; }
+
+    /// <summary>The app's quotes are whole numbers: at 2 digits or fewer x100, at 3 x1000, else x10000.</summary>
+    public int Divider => Digits <= 2 ? 100 : Digits == 3 ? 1000 : 10000;
 }
 
 public class State

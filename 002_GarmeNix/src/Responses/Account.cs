@@ -11,7 +11,7 @@ namespace GarmeNix.Responses
     /// Rows are stored in the SelectedAccounts table, keyed by LoginId.
     /// </summary>
     [Table("SelectedAccounts")]
-    public class Account
+    public partial class Account
     {
        
 

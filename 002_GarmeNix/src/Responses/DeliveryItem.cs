@@ -8,7 +8,7 @@ namespace GarmeNix.Responses
     /// MaximumQuantity, ErrorText, HintText and ItemProvider, so bindings to the other setters do
     /// not refresh.
     /// </summary>
-    public class DeliveryItem : INotifyPropertyChanged
+    public partial class DeliveryItem : INotifyPropertyChanged
     {
 
         private long symbolIDField;

@@ -8,7 +8,7 @@ namespace GarmeNix.ServerMessages
     /// Handles this server message without changing any client state or sending any page
     /// notification.
     /// </summary>
-    class AccountLiqResponse : ServerResult
+    partial class AccountLiqResponse : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

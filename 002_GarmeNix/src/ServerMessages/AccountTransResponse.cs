@@ -7,7 +7,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Receiving this message leaves every cached list and open screen unchanged.
     /// </summary>
-    class AccountTransResponse : ServerResult
+    partial class AccountTransResponse : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

@@ -8,7 +8,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// The selectedItem field is never read or written within this class.
     /// </summary>
-    class ChangeSymbolSettingsResponse : ServerResult
+    partial class ChangeSymbolSettingsResponse : ServerResult
     {
 
         private SymbolGroupModel selectedItem;

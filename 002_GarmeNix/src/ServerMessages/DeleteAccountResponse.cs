@@ -8,7 +8,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no cached data and sends no refresh notification.
     /// </summary>
-    class DeleteAccountResponse : ServerResult
+    partial class DeleteAccountResponse : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

@@ -4,7 +4,7 @@ using GarmeNix.Views;
 
 namespace GarmeNix.ServerMessages
 {
-    class GetDeliveryItemsResponse : ServerResult
+    partial class GetDeliveryItemsResponse : ServerResult
     {
         /// <summary>
         /// The itemData field is never read or written within this class.

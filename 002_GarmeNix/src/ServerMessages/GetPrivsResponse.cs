@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GarmeNix.Entities;
 using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.Views;
@@ -11,7 +10,7 @@ namespace GarmeNix.ServerMessages
     /// Handling this message changes no cached data and sends no refresh notification or privilege
     /// change.
     /// </summary>
-    class GetPrivsResponse : ServerResult
+    partial class GetPrivsResponse : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GarmeNix.Entities;
 using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.Views;
@@ -9,7 +8,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no cached data, including the account history list.
     /// </summary>
-    class HandleAccountHisotry : ServerResult
+    partial class HandleAccountHisotry : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

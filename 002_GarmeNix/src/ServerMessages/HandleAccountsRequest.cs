@@ -9,7 +9,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no cached data and sends no refresh notification.
     /// </summary>
-    class HandleAccountsRequest : ServerResult
+    partial class HandleAccountsRequest : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

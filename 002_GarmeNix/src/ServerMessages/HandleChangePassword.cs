@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GarmeNix.Static;
-using GarmeNix.Entities;
 using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
@@ -11,7 +9,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no stored credentials, cached data or screens.
     /// </summary>
-    class HandleChangePassword : ServerResult
+    partial class HandleChangePassword : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

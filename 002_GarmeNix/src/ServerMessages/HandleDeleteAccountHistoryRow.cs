@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleDeleteAccountHistoryRow : ServerResult
+    partial class HandleDeleteAccountHistoryRow : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

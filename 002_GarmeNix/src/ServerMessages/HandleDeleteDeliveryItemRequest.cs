@@ -6,13 +6,13 @@ using GarmeNix.Views;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleDeleteDeliveryItemRequest : ServerResult
+    partial class HandleDeleteDeliveryItemRequest : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {
             // Every item of this type is dropped, not just the first one. The filter builds a new
             // list, so code still holding the old list keeps the old contents.
-            UDA.DeliveryItems = UDA.DeliveryItems.Where(deliveryItem => deliveryItem.ItemType != ProcessParameters[2]).ToList();
+            Cache.DeliveryItems = Cache.DeliveryItems.Where(deliveryItem => deliveryItem.ItemType != ProcessParameters[2]).ToList();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no cached data and sends no refresh notification.
     /// </summary>
-    class HandleDeleteLimitOrderRequest : ServerResult
+    partial class HandleDeleteLimitOrderRequest : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

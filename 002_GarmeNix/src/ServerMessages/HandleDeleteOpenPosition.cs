@@ -5,7 +5,7 @@ using GarmeNix.Views;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleDeleteOpenPosition : ServerResult
+    partial class HandleDeleteOpenPosition : ServerResult
     {
         /// <summary>
         /// The fields col, HistoryRows and Params are never used by DoAction.

@@ -1,22 +1,19 @@
 using System.Collections.Generic;
-using GarmeNix.Static;
-using GarmeNix.Entities;
 using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using Acr.UserDialogs;
-using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Forms;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleDeletePendingOrderResponse : ServerResult
+    partial class HandleDeletePendingOrderResponse : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {
             // The positions page is refreshed only while that page is open. When it is closed,
             // this message produces no visible effect.
-            if (UDA.CurrentPositiomPageOpen)
+            if (Cache.CurrentPositiomPageOpen)
             {
                 // A new sender object is created on each send, so subscribers cannot filter on a
                 // specific sender.

@@ -7,7 +7,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no connection or screen state.
     /// </summary>
-    class HandleDisconnect : ServerResult
+    partial class HandleDisconnect : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

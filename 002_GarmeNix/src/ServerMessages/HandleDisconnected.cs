@@ -8,7 +8,7 @@ namespace GarmeNix.ServerMessages
     /// <summary>
     /// Handling this message changes no connection or screen state.
     /// </summary>
-    class HandleDisconnected : ServerResult
+    partial class HandleDisconnected : ServerResult
     {
         public void DoAction(List<string> ProcessParameters)
         {

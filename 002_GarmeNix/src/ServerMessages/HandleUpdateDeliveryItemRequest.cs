@@ -9,7 +9,7 @@ using GarmeNix.Services;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdateDeliveryItemRequest : ServerResult
+    partial class HandleUpdateDeliveryItemRequest : ServerResult
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoAction(List<String> ProcessParameters)

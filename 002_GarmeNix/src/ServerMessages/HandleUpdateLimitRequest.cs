@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdateLimitRequest : ServerResult
+    partial class HandleUpdateLimitRequest : ServerResult
 
     {
         /// <summary>

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdateOtherClient :ServerResult
+    partial class HandleUpdateOtherClient :ServerResult
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoAction(List<String> ProcessParameters)

@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdatePosition : ServerResult
+    partial class HandleUpdatePosition : ServerResult
 
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

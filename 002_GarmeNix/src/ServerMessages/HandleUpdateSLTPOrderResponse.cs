@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdateSLTPOrderResponse : ServerResult
+    partial class HandleUpdateSLTPOrderResponse : ServerResult
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoAction(List<String> ProcessParameters)

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace GarmeNix.ServerMessages
 {
-    class HandleUpdateUnit : ServerResult
+    partial class HandleUpdateUnit : ServerResult
     {
         /// <summary>
         /// This message is received but changes no cached state.

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ServerMessages
 {
-    class MarketDataReflection : ServerResult
+    partial class MarketDataReflection : ServerResult
     {
         /// <summary>
         /// When Symbol is null, only the subscription below runs and no price or tick state

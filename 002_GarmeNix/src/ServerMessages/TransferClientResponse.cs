@@ -5,7 +5,7 @@ using GarmeNix.Resources;
 
 namespace GarmeNix.ServerMessages
 {
-    class TransferClientResponse : ServerResult
+    partial class TransferClientResponse : ServerResult
 
     {
 

@@ -8,7 +8,7 @@ using GarmeNix.Resources;
 
 namespace GarmeNix.ServerMessages
 {
-    class UpdateAccountInfoResponse : ServerResult
+    partial class UpdateAccountInfoResponse : ServerResult
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoAction(List<String> ProcessParameters)

@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ServerMessages
 {
-    class UpdateClientResponse : ServerResult
+    partial class UpdateClientResponse : ServerResult
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoAction(List<String> ProcessParameters)

@@ -8,7 +8,7 @@ using GarmeNix.Resources;
 
 namespace GarmeNix.ServerMessages
 {
-    class UpdateOfficeResponse : ServerResult
+    partial class UpdateOfficeResponse : ServerResult
     {
         /// <summary>
         /// This message is received but changes no cached state.

@@ -7,7 +7,7 @@ namespace GarmeNix.Services
     /// <summary>
     /// The list of dealing servers the app ships (servers.xml).
     /// </summary>
-    public class ServerService
+    public partial class ServerService
     {
         public List<Server> GetListOfServers()
         {
