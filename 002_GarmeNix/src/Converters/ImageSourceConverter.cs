@@ -2,10 +2,7 @@ using GarmeNix.Services.Repository;
 using GarmeNix.Views;
 using Xamarin.Forms;
 using Syncfusion.Licensing;
-using Syncfusion.DataSource.Helpers;
-using static Xamarin.Forms.PancakeView.PancakeView;
 using System.Security.Principal;
-using FFImageLoading;
 using Xamarin.Essentials;
 using System.Net;
 
