@@ -5,13 +5,16 @@ namespace GarmeNix
 {
     /// <summary>
     /// What the app holds of the server's data while logged in, which the handlers of the server's
-    /// messages keep up to date: the symbols and their quotes, the open positions, the accounts
+    /// messages keep up to date: the symbols and their quotes, the open and closed positions and
+    /// their history rows, the accounts
     /// and the delivery requests.
     /// </summary>
     public static class Cache
     {
         public static List<MWSymbol> Symbols { get; set; } = new List<MWSymbol>();
         public static List<OpenPosition> Positions { get; set; } = new List<OpenPosition>();
+        public static List<OpenPosition> ClosedPositions { get; set; } = new List<OpenPosition>();
+        public static List<AccountHistory> AccountHistory { get; set; } = new List<AccountHistory>();
         public static List<Account> Accounts { get; set; } = new List<Account>();
 
         /// <summary>The accounts whose details the server said changed, in the order it said so.</summary>

@@ -52,6 +52,7 @@ namespace GarmeNix
         static readonly Dictionary<TokensEnum, Func<ServerResult>> Handlers = new Dictionary<TokensEnum, Func<ServerResult>>
         {
             [TokensEnum.MARKET_DATA_TOKEN] = () => new MarketDataReflection(),
+            [TokensEnum.UPDATE_OPEN_POSITION_TOKEN] = () => new HandleUpdatePosition(),
             [TokensEnum.SLTP_ORDER_UPDATED_TOKEN] = () => new HandleUpdateSLTPOrderResponse(),
             [TokensEnum.DELETE_PENDING_ORDER_TOKEN] = () => new HandleDeletePendingOrderResponse(),
             [TokensEnum.DELETE_OPEN_POSITION_TOKEN] = () => new HandleDeleteOpenPosition(),

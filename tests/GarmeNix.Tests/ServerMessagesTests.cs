@@ -1,7 +1,15 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using DealingServer;
+using GarmeNix.Models;
+using GarmeNix.Responses;
+using GarmeNix.ServerMessages;
 using GarmeNix.ViewModels;
 using Handset;
+using Xamarin.Forms;
 using Xunit;
 
 namespace GarmeNix.Tests
@@ -9,14 +17,17 @@ namespace GarmeNix.Tests
     [Collection("Phone")]
     public class ServerMessagesTests
     {
+        static Phone StartApp() =>
+            Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+
         [Fact]
         public void PricesTheServerPushesMoveTheQuotesTheAppKeeps()
         {
             var state = State.Load();
             var tcp = new TcpHost(new Dealer(state)) { TickMilliseconds = 50 };
             tcp.Start(0);
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
-            var server = new Responses.Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
+            var phone = StartApp();
+            var server = new Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
             phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
             phone.Type("Username", "sara");
             phone.Type("Password", "sara123");
@@ -26,11 +37,34 @@ namespace GarmeNix.Tests
             phone.Wait(0.3);
 
             var euro = state.Symbols.Find(s => s.Name == "EURUSD");
-            var quote = phone.Ui.Invoke(() => Responses.MWSymbol.Find("EURUSD"));
+            var quote = phone.Ui.Invoke(() => MWSymbol.Find("EURUSD"));
             Assert.Equal(euro.Bid * 10000, quote.Bid);
             Assert.Equal(euro.Ask * 10000, quote.Ask);
             Assert.Equal(euro.Bid.ToString("F4", System.Globalization.CultureInfo.InvariantCulture), quote.bidPriceVal);
             App.TcpClient.Disconnect();
+        }
+
+        [Fact]
+        public void APositionUpdateChangesTheKeptPositionOrHandsOnANewOne()
+        {
+            var phone = StartApp();
+            var kept = new OpenPosition { PositionTicket = 7, Amount = 1000 };
+            Cache.Positions = new List<OpenPosition> { kept };
+            Position added = null;
+            MessagingCenter.Subscribe<ServerResult, Position>(this, "ADD_POSITION", (sender, position) => added = position);
+            var session = new ClientSession
+            {
+                Username = "sara", Queue = new Queue<ClientRequest>(),
+                LocalTokensDictionary = new ConcurrentDictionary<string, VFXToken> { ["sara"] = new VFXToken() }
+            };
+            string Frame(string json) => "255!" + Convert.ToBase64String(Encoding.UTF8.GetBytes(json)) + "@";
+
+            session.GenerateServerMessage(Frame("{\"TicketNumber\":7,\"Amount\":2500,\"SL\":1.19,\"BuySell\":2}") + Frame("{\"TicketNumber\":8,\"Symbol\":\"EURUSD\",\"BuySell\":1}"));
+            phone.Wait(0.3);
+
+            Assert.Equal((2500m, 1.19m, 2, 1), (kept.Amount, kept.S_L, kept.BuySell, kept.IsPosition));
+            Assert.Equal((8L, "EURUSD", 1), (added.ticketNumber, added.symbol, added.buySell));
+            MessagingCenter.Unsubscribe<ServerResult, Position>(this, "ADD_POSITION");
         }
     }
 }

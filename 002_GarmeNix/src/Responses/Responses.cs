@@ -14,7 +14,7 @@ namespace GarmeNix.Responses
     /// server JSON, and the same shape serves all three kinds. GeneralType tells which kind an
     /// entry is.
     /// </summary>
-    public class AccountHistory : INotifyPropertyChanged, INotifyCollectionChanged
+    public partial class AccountHistory : INotifyPropertyChanged, INotifyCollectionChanged
     {
         [JsonProperty("Ticket")]
         public long Ticket { set; get; }
@@ -22,9 +22,9 @@ namespace GarmeNix.Responses
         [JsonProperty("Type")]
         public string Type { set; get; }
 
-        private long ticket;
+        internal long ticket;
 
-        private string type;
+        internal string type;
 
         private double _OADate;
 
@@ -99,7 +99,7 @@ namespace GarmeNix.Responses
             }
         }
 
-        private decimal amount;
+        internal decimal amount;
 
         private string buySell;
 

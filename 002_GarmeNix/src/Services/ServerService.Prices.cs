@@ -14,5 +14,8 @@ namespace GarmeNix.Services
             int divider = decimalPlaces <= 2 ? 100 : decimalPlaces == 3 ? 1000 : 10000;
             return (price / divider).ToString("F" + Math.Max(decimalPlaces, 2), CultureInfo.InvariantCulture);
         }
+
+        /// <summary>The app keeps no affiliates' names: an affiliate shows as its number.</summary>
+        public static string GetAffilteName(long affiliateId) => affiliateId.ToString(CultureInfo.InvariantCulture);
     }
 }
