@@ -1,0 +1,24 @@
+using System.IO;
+using GarmeNix.Responses;
+using GarmeNix.Views.AddTradesPage;
+using Handset;
+using Xunit;
+
+namespace GarmeNix.Tests
+{
+    [Collection("Phone")]
+    public class OrderTests
+    {
+        [Fact]
+        public void OrderPageQuotesTheSymbolFoundInTheCurrentGroup()
+        {
+            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            App.DMTRepository.CurrentGroup = new[] { new MWSymbol { Name = "GBPUSD", Bid = 1.2641m, Ask = 1.2644m }, new MWSymbol { Name = "EURUSD", Bid = 1.085m, Ask = 1.0852m } };
+            phone.Ui.Invoke(() => phone.App.MainPage = new AddTradePage(new MWSymbol { Name = "EURUSD" }));
+            var screen = phone.Type("txtSL", "1.0801");
+            Assert.Contains("Sell 1.085", screen);
+            Assert.Contains("Buy 1.0852", screen);
+            Assert.Contains("1.0801", screen);
+        }
+    }
+}
