@@ -1,6 +1,6 @@
 namespace GarmeNix
 {
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// Set when the login page must rebuild its form on the next appearance.

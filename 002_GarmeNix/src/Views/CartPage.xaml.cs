@@ -2,7 +2,6 @@ using System;
 using GarmeNix.Helpers;
 using GarmeNix.Responses;
 using GarmeNix.Services;
-using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
