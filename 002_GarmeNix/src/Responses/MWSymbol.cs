@@ -215,6 +215,7 @@ namespace GarmeNix.Responses
 		public long AmountUnitId
 		{
 			set {
+				unitId = value;
 			}
 		}
 
@@ -223,6 +224,7 @@ namespace GarmeNix.Responses
 		public string AmountUnitDescription
 		{
 			set {
+				UnitDescription = value;
 			}
 		}
 

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace GarmeNix.Responses
 {
-    public class Unit
+    public partial class Unit
     {
         /// <summary>
         /// Mapped from the "ID" key of the JSON reply.

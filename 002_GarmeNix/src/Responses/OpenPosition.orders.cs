@@ -1,0 +1,11 @@
+namespace GarmeNix.Responses
+{
+    public partial class OpenPosition
+    {
+        /// <summary>The position's symbol, its take-profit, stop-loss and amount, as the manage screen reads them.</summary>
+        public MWSymbol sym => PosSymbol;
+        public decimal TP => Tp;
+        public decimal SL => Sl;
+        public decimal SymAmount => Amount;
+    }
+}
