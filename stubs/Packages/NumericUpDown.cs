@@ -36,9 +36,13 @@ namespace Syncfusion.SfNumericUpDown.XForms
             {
                 if (string.IsNullOrWhiteSpace(e.NewTextValue))
                     Value = null;
-                else if (double.TryParse(e.NewTextValue, NumberStyles.Float, CultureInfo.CurrentCulture, out var typed)
-                         && !Equals(ToDouble(Value), typed))
-                    Value = typed;
+                else if (double.TryParse(e.NewTextValue, NumberStyles.Float, CultureInfo.CurrentCulture, out var typed))
+                {
+                    if (!Equals(ToDouble(Value), typed))
+                        Value = typed;
+                    if (!Equals(ToDouble(Value), typed))
+                        Text = ToDouble(Value)?.ToString(CultureInfo.CurrentCulture);
+                }
             };
         }
 

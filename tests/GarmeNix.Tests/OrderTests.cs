@@ -1,5 +1,6 @@
 using System.IO;
 using GarmeNix.Responses;
+using GarmeNix.Views;
 using GarmeNix.Views.AddTradesPage;
 using Handset;
 using Xunit;
@@ -19,6 +20,17 @@ namespace GarmeNix.Tests
             Assert.Contains("Sell 1.085", screen);
             Assert.Contains("Buy 1.0852", screen);
             Assert.Contains("1.0801", screen);
+        }
+
+        [Fact]
+        public void PartialCloseStartsAtTheOpenQuantityAndKeepsBelowIt()
+        {
+            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            phone.Ui.Invoke(() => phone.App.MainPage = new PartialClosePage(new OpenPosition { Amount = 10000 }));
+            Assert.Contains("10000", phone.Show());
+            var screen = phone.Type("txtAmount", "25000");
+            Assert.Contains("10000", screen);
+            Assert.DoesNotContain("25000", screen);
         }
     }
 }

@@ -7,5 +7,9 @@ namespace GarmeNix.Responses
         public decimal TP => Tp;
         public decimal SL => Sl;
         public decimal SymAmount => Amount;
+
+        /// <summary>The position and its open quantity, as the partial-close screen reads them.</summary>
+        public OpenPosition OpenPosition1 => this;
+        public decimal QuantityOpen => Amount;
     }
 }

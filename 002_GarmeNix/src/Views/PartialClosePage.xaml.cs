@@ -1,5 +1,4 @@
 using System;
-using GarmeNix.Controls;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using Xamarin.Forms;
@@ -27,9 +26,9 @@ namespace GarmeNix.Views
         /// </summary>
         public void FillData(OpenPosition OpenPosition)
         {
+            Maximum = OpenPosition.OpenPosition1.QuantityOpen;
             txtAmount.Value = (double)OpenPosition.OpenPosition1.QuantityOpen;
             txtAmount.Maximum = (double)OpenPosition.OpenPosition1.QuantityOpen;
-            Maximum = OpenPosition.OpenPosition1.QuantityOpen;
         }
 
         /// <summary>

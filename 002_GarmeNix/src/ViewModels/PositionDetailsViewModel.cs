@@ -1,0 +1,18 @@
+namespace GarmeNix.ViewModels
+{
+    /// <summary>An open position's details screen: whether its partial-close popup shows.</summary>
+    public class PositionDetailsViewModel : BaseViewModel
+    {
+        bool partialClosePopupLayoutVisible;
+
+        public bool PartialClosePopupLayoutVisible
+        {
+            get => partialClosePopupLayoutVisible;
+            set { partialClosePopupLayoutVisible = value; OnPropertyChanged(); }
+        }
+
+        public override void OnCallBack()
+        {
+        }
+    }
+}
