@@ -215,6 +215,7 @@ namespace GarmeNix.Responses
 		public long AmountUnitId
 		{
 			set {
+				unitId = value;
 			}
 		}
 
@@ -223,6 +224,7 @@ namespace GarmeNix.Responses
 		public string AmountUnitDescription
 		{
 			set {
+				UnitDescription = value;
 			}
 		}
 
@@ -287,6 +289,7 @@ namespace GarmeNix.Responses
 		{
 			set
 			{
+				_pipLocation = value;
 			}
 		}
 		
