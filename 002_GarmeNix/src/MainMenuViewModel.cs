@@ -28,6 +28,7 @@ namespace GarmeNix
             { MenuItemTypeEnum.News, typeof(NewsPage) },
             { MenuItemTypeEnum.Alerts, typeof(AlertsPage) },
             { MenuItemTypeEnum.MailInbox, typeof(MailPage) },
+            { MenuItemTypeEnum.Journal, typeof(JournalPage) },
             { MenuItemTypeEnum.Reports, typeof(StatementPage) },
         };
 

@@ -10,7 +10,7 @@ namespace GarmeNix.ViewModels
         private bool _isLoading;
         private bool isBusy;
         private string title;
-        public abstract void OnCallBack();
+        public virtual void OnCallBack() { }
         /// <summary>
         /// Never assigned here, so both back commands stay null unless a subclass sets them.
         /// </summary>

@@ -1,5 +1,4 @@
 using Syncfusion.SfChart.XForms;
-using GarmeNix.Interfaces;
 using GarmeNix.Models;
 using GarmeNix.ViewModels;
 using Xamarin.Essentials;

@@ -1,14 +1,11 @@
-using SqliteDB;
+using static GarmeNix.SqliteDB;
 using System.Collections.Generic;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using TraderVision.Services;
 using Xamarin.Forms;
-using GarmeNix.Helpers.Extension;
 using GarmeNix.Helpers;
-using Plugin.XamarinFormsSaveOpenPDFPackage;
-using GarmeNix.Services.NativeServices;
 using Syncfusion.DataSource;
 using GarmeNix.Responses;
 using Microsoft.AppCenter.Analytics;
@@ -174,7 +171,7 @@ namespace GarmeNix.ViewsModels
             // At the last trade server date of the first account, the right button is disabled and
             // the date is reset to today without a reload. The first account list entry must
             // exist.
-            if (SelectedDate.Date == HomePage.m_TraderAccountsList[0].LastTradeServerDate)
+            if (SelectedDate.Date == MainPage.m_TraderAccountsList[0].LastTradeServerDate)
             {
                 IsRightButtonEnabled = false;
                 SelectedDate = DateTime.Today;
