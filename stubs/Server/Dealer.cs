@@ -11,7 +11,7 @@ public class Session
     public Account Account;
 }
 
-public class Dealer
+public partial class Dealer
 {
     static readonly JsonSerializerOptions Json = new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
     readonly State state;
@@ -28,6 +28,7 @@ public class Dealer
             ["GetAccountSummary"] = GetAccountSummary,
             ["Logout"] = Logout,
             ["GetSymbolPrice"] = GetSymbolPrice,
+            ["DownloadSymbolsParameters"] = DownloadSymbolsParameters,
         };
     }
 
@@ -54,7 +55,7 @@ public class Dealer
         var client = session.Client;
         var login = new Dictionary<string, object>
         {
-            ["sessionid"] = Guid.NewGuid().ToString("N"),
+            ["sessionid"] = WebSession(session),
             ["Username"] = user.Username,
             ["UserId"] = user.ClientId.ToString(),
             ["FName"] = client.FirstName,

@@ -111,6 +111,10 @@ public class HttpHost
     public const int DefaultPort = 55556;
 
     readonly HttpListener listener = new();
+    // The dealer answers the paths a logged-in session's token opens.
+    readonly Dealer dealer;
+
+    public HttpHost(Dealer dealer = null) => this.dealer = dealer;
     // The web paths, by method and path under Base/api (or api).
     readonly Dictionary<string, Func<HttpListenerRequest, (int, string)>> routes = new()
     {
@@ -134,7 +138,7 @@ public class HttpHost
                 path = path.StartsWith("Base/") ? path[5..] : path;
                 path = path == "api" || path.StartsWith("api/") ? path[3..].TrimStart('/') : path;
                 var key = context.Request.HttpMethod + " " + path;
-                var (status, body) = routes.TryGetValue(key, out var route) ? route(context.Request) : (404, "Not found.");
+                var (status, body) = routes.TryGetValue(key, out var route) ? route(context.Request) : dealer?.Web(context.Request, path) ?? (404, "Not found.");
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
                 var bytes = Encoding.UTF8.GetBytes(body);

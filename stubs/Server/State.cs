@@ -39,12 +39,21 @@ public class Symbol
     public int Divider => Digits <= 2 ? 100 : Digits == 3 ? 1000 : 10000;
 }
 
+public class NewsItem
+{
+    public long ID { get; set; }
+    public DateTime Time { get; set; }
+    public string Title { get; set; }
+    public string Details { get; set; }
+}
+
 public class State
 {
     public string CompanyName { get; set; }
     public List<User> Users { get; set; } = new();
     public List<Client> Clients { get; set; } = new();
     public List<Symbol> Symbols { get; set; } = new();
+    public List<NewsItem> News { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));

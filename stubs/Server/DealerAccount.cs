@@ -1,0 +1,68 @@
+// Stand-in of the dealing server: the news it downloads to the app, and the web paths a logged-in session's token opens (password change).
+using System.Collections.Specialized;
+using System.Net;
+using System.Text.Json;
+using System.Web;
+
+namespace DealingServer;
+
+public partial class Dealer
+{
+    // The logged-in sessions by the session id the login gave, which the web paths take as their token.
+    readonly Dictionary<string, Session> webSessions = new();
+
+    string WebSession(Session session)
+    {
+        var id = Guid.NewGuid().ToString("N");
+        webSessions[id] = session;
+        return id;
+    }
+
+    /// <summary>The data the app downloads by name: the news, newest first, or one item's details by its id.</summary>
+    Reply DownloadSymbolsParameters(Session session, Request request) => request["DownloadAddictionalParameters"] switch
+    {
+        "GetNews" when request["AccountID"] is { } id =>
+            state.News.Find(n => n.ID.ToString() == id) is { } item ? Ok(WrappedText(item.Details)) : Reply.Refused("No news " + id + "."),
+        "GetNews" => Ok(Wrapped(state.News.OrderByDescending(n => n.Time))),
+        var name => Reply.Refused("Unknown download " + name + "."),
+    };
+
+    static string WrappedText(string text) => JsonSerializer.Serialize(new Dictionary<string, string> { ["d"] = text }, Json);
+
+    /// <summary>A web path under Base/api, for the session whose token the request carries (query or form).</summary>
+    public (int, string) Web(HttpListenerRequest request, string path)
+    {
+        var form = request.HasEntityBody ? HttpUtility.ParseQueryString(new StreamReader(request.InputStream).ReadToEnd()) : new NameValueCollection();
+        string Field(string name) => request.QueryString[name] ?? form[name];
+        lock (state)
+        {
+            if (Field("token") is not { } token || !webSessions.TryGetValue(token, out var session) || session.User == null)
+                return (401, "\"Not logged in.\"");
+            return (request.HttpMethod + " " + path) switch
+            {
+                "POST account/updateUserPassword" => (200, ChangePassword(session.User, Field("oldPassword"), Field("newPassword"), Field("newPasswordConfirm"))),
+                _ => (404, "\"Not found.\""),
+            };
+        }
+    }
+
+    /// <summary>The old password must be the user's; the new one must be given, confirmed and differ from it.</summary>
+    static string ChangePassword(User user, string oldPassword, string newPassword, string confirm)
+    {
+        var oldError = oldPassword == user.Password ? null : "The old password is wrong.";
+        var newError = string.IsNullOrEmpty(newPassword) ? "Enter a new password."
+            : newPassword != confirm ? "The passwords do not match."
+            : newPassword == oldPassword ? "The new password is the old one." : null;
+        var ok = oldError == null && newError == null;
+        if (ok)
+            user.Password = newPassword;
+        return JsonSerializer.Serialize(new
+        {
+            OldPasswordError = oldError,
+            NewPasswordError = newError,
+            HasOldPasswordError = oldError != null,
+            HasNewPasswordError = newError != null,
+            OkNewPassword = ok,
+        });
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using DealingServer;
+using GarmeNix.ViewModels;
+using GarmeNix.Views;
+using GarmeNix.ViewsModels;
+using Handset;
+using Xunit;
+using static GarmeNix.SqliteDB;
+
+namespace GarmeNix.Tests
+{
+    [Collection("Phone")]
+    public class AccountTests
+    {
+        /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
+        static Phone LoggedIn()
+        {
+            var dealer = new Dealer(State.Load());
+            var tcp = new TcpHost(dealer);
+            tcp.Start(0);
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            new HttpHost(dealer).Start(httpPort);
+            Constants.WebAPIPath = ":" + httpPort + "/api";
+            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            var server = new Responses.Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
+            phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
+            phone.Type("Username", "sara");
+            phone.Type("Password", "sara123");
+            phone.Tap("Login");
+            return phone;
+        }
+
+        [Fact]
+        public void MenuOpensTheServersNewsNewestFirstAndTheSearchKeepsMatchingTitles()
+        {
+            var phone = LoggedIn();
+            phone.Tap("Menu");
+            phone.Tap("News");
+            var page = Assert.IsType<NewsPage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
+            var news = (NewsViewModel)page.BindingContext;
+            Assert.Equal(new[] { "Saturday", "Thursday", "Tuesday" }, news.News.Select(n => n.LongDisplayedTime.Split(',')[0]));
+            phone.Ui.Invoke(() => news.NewsSearchCommand.Execute("EURO"));
+            Assert.Single(news.News);
+        }
+
+        [Fact]
+        public void PasswordChangeShowsTheServersErrorForAnUnconfirmedPassword()
+        {
+            LoggedIn();
+            var change = new ChangePWViewmodel { OldPW = "sara123", NewPW = "sara999", ConfirmedNewPW = "sara998" };
+            change.ChangePWCommand.Execute(null);
+            Assert.True(change._NewPWHasError);
+            Assert.Equal("The passwords do not match.", change._NewPWError);
+        }
+
+        [Fact]
+        public void JournalShowsTheEntriesOfTheChosenDayOnly()
+        {
+            LoggedIn();
+            var day = new DateTime(2026, 3, 2, 10, 0, 0);
+            DatabaseConfiguration.Database.SaveJournal(new Journal { DateTime = day, Information = "Bought gold" });
+            DatabaseConfiguration.Database.SaveJournal(new Journal { DateTime = day.AddDays(-1), Information = "Sold euro" });
+            var journal = new JournalViewModel { SelectedDate = day.Date };
+            journal.RefreshData();
+            Assert.Equal(new[] { "Bought gold" }, journal.JournalList.Select(j => j.Information));
+        }
+    }
+}
