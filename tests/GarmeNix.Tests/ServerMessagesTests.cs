@@ -20,6 +20,16 @@ namespace GarmeNix.Tests
         static Phone StartApp() =>
             Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
 
+        // A session as it stands once logged in, fed the server's frames by hand.
+        static ClientSession Session() => new ClientSession
+        {
+            Username = "sara", Queue = new Queue<ClientRequest>(),
+            LocalTokensDictionary = new ConcurrentDictionary<string, VFXToken> { ["sara"] = new VFXToken() }
+        };
+
+        static string Message(int token, params string[] fields) =>
+            token + "!" + string.Join(";", Array.ConvertAll(fields, f => Convert.ToBase64String(Encoding.UTF8.GetBytes(f)))) + "@";
+
         [Fact]
         public void PricesTheServerPushesMoveTheQuotesTheAppKeeps()
         {
@@ -52,19 +62,26 @@ namespace GarmeNix.Tests
             Cache.Positions = new List<OpenPosition> { kept };
             Position added = null;
             MessagingCenter.Subscribe<ServerResult, Position>(this, "ADD_POSITION", (sender, position) => added = position);
-            var session = new ClientSession
-            {
-                Username = "sara", Queue = new Queue<ClientRequest>(),
-                LocalTokensDictionary = new ConcurrentDictionary<string, VFXToken> { ["sara"] = new VFXToken() }
-            };
-            string Frame(string json) => "255!" + Convert.ToBase64String(Encoding.UTF8.GetBytes(json)) + "@";
+            string Frame(string json) => Message(255, json);
 
-            session.GenerateServerMessage(Frame("{\"TicketNumber\":7,\"Amount\":2500,\"SL\":1.19,\"BuySell\":2}") + Frame("{\"TicketNumber\":8,\"Symbol\":\"EURUSD\",\"BuySell\":1}"));
+            Session().GenerateServerMessage(Frame("{\"TicketNumber\":7,\"Amount\":2500,\"SL\":1.19,\"BuySell\":2}") + Frame("{\"TicketNumber\":8,\"Symbol\":\"EURUSD\",\"BuySell\":1}"));
             phone.Wait(0.3);
 
             Assert.Equal((2500m, 1.19m, 2, 1), (kept.Amount, kept.S_L, kept.BuySell, kept.IsPosition));
             Assert.Equal((8L, "EURUSD", 1), (added.ticketNumber, added.symbol, added.buySell));
             MessagingCenter.Unsubscribe<ServerResult, Position>(this, "ADD_POSITION");
+        }
+
+        [Fact]
+        public void AQuoteTellsItsDirectionFromTheTickBefore()
+        {
+            var phone = StartApp();
+            var euro = new MWSymbol { Name = "EURUSD", Digits = 4 };
+            Cache.Symbols = new List<MWSymbol> { euro };
+            // A rise, a second rise (the colour is spent), then a fall.
+            Session().GenerateServerMessage(Message(243, "EURUSD", "10850", "10852") + Message(243, "EURUSD", "10852", "10854") + Message(243, "EURUSD", "10849", "10851"));
+            phone.Wait(0.3);
+            Assert.Equal(("red", -3m, "1.0849", 10851m), (euro.tickDir, euro.PriceDifference, euro.bidPriceVal, euro.Ask));
         }
     }
 }
