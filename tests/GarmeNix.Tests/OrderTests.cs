@@ -11,15 +11,17 @@ namespace GarmeNix.Tests
     public class OrderTests
     {
         [Fact]
-        public void OrderPageQuotesTheSymbolFoundInTheCurrentGroup()
+        public void OrderPageQuotesTheSymbolOfTheCurrentGroupAndBuyingSetsItsDefaultStopLoss()
         {
             var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
-            App.DMTRepository.CurrentGroup = new[] { new MWSymbol { Name = "GBPUSD", Bid = 1.2641m, Ask = 1.2644m }, new MWSymbol { Name = "EURUSD", Bid = 1.085m, Ask = 1.0852m } };
+            var eurusd = new MWSymbol { Name = "EURUSD", Bid = 1.085m, Ask = 1.0852m, PipLocation = 4, SLInPips = 20 };
+            App.DMTRepository.CurrentGroup = new[] { new MWSymbol { Name = "GBPUSD", Bid = 1.2641m, Ask = 1.2644m }, eurusd };
             phone.Ui.Invoke(() => phone.App.MainPage = new AddTradePage(new MWSymbol { Name = "EURUSD" }));
-            var screen = phone.Type("txtSL", "1.0801");
+            var screen = phone.Show();
             Assert.Contains("Sell 1.085", screen);
             Assert.Contains("Buy 1.0852", screen);
-            Assert.Contains("1.0801", screen);
+            // Buying puts the default stop loss 20 pips below the ask.
+            Assert.Contains("1.0832", phone.Tap("Buy 1.0852"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
 namespace GarmeNix.Views.AddTradesPage
@@ -62,6 +63,23 @@ namespace GarmeNix.Views.AddTradesPage
         double ToPips(double price, int pipLocation) => Math.Round(Math.Abs(price - (Buysell == 0 ? Bid : Ask)).ToPips(pipLocation), 1);
 
         double ToPips(decimal price, int pipLocation) => ToPips(Convert.ToDouble(price), pipLocation);
+
+        /// <summary>A price set as a number (a side's defaults) shows in its text field.</summary>
+        protected override void OnPropertyChanged([CallerMemberName] string propertyName = "")
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(SL)) ShowText(ref _formattedSL, _sl, nameof(FormattedSL));
+            if (propertyName == nameof(TP)) ShowText(ref _formattedTP, _tp, nameof(FormattedTP));
+            if (propertyName == nameof(AtPrice)) ShowText(ref _formatedAtPrice, _atPrice, nameof(FormatedAtPrice));
+        }
+
+        void ShowText(ref string text, decimal? value, string name)
+        {
+            if (Parse(text) == value)
+                return;
+            text = value?.ToString(CultureInfo.CurrentCulture) ?? string.Empty;
+            base.OnPropertyChanged(name);
+        }
 
         static decimal? Parse(string text) =>
             decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out var value) ? value : (decimal?)null;
