@@ -64,10 +64,16 @@ namespace GarmeNix.Views.AddTradesPage
 
         double ToPips(decimal price, int pipLocation) => ToPips(Convert.ToDouble(price), pipLocation);
 
-        /// <summary>A price set as a number (a side's defaults) shows in its text field.</summary>
+        /// <summary>The traded symbol's pip gives the form's decimal places and price step; a price set as a
+        /// number (a side's defaults) shows in its text field.</summary>
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = "")
         {
             base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(TradeSymbol) && _tradeSymbol != null)
+            {
+                PipLocation = (int)Math.Round(-Math.Log10((double)_tradeSymbol.Pip));
+                StepValue = (double)_tradeSymbol.Pip;
+            }
             if (propertyName == nameof(SL)) ShowText(ref _formattedSL, _sl, nameof(FormattedSL));
             if (propertyName == nameof(TP)) ShowText(ref _formattedTP, _tp, nameof(FormattedTP));
             if (propertyName == nameof(AtPrice)) ShowText(ref _formatedAtPrice, _atPrice, nameof(FormatedAtPrice));
