@@ -14,6 +14,9 @@ namespace GarmeNix
 
         public List<SymbolGroup> Groups { get; } = new List<SymbolGroup>();
 
-        public IList<MWSymbol> CurrentGroup { get; set; }
+        IList<MWSymbol> currentGroup;
+
+        /// <summary>The group chosen, or else every symbol the login gave.</summary>
+        public IList<MWSymbol> CurrentGroup { get => currentGroup ?? Cache.Symbols; set => currentGroup = value; }
     }
 }

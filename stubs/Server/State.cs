@@ -37,6 +37,9 @@ public class Symbol
 
     /// <summary>The app's quotes are whole numbers: at 2 digits or fewer x100, at 3 x1000, else x10000.</summary>
     public int Divider => Digits <= 2 ? 100 : Digits == 3 ? 1000 : 10000;
+
+    /// <summary>A pip is the quote's last digit.</summary>
+    public int PipLocation => Digits;
 }
 
 public class State

@@ -1,5 +1,5 @@
-using System.Linq;
 using System.Threading.Tasks;
+using GarmeNix.Responses;
 
 namespace GarmeNix.Common
 {
@@ -7,11 +7,6 @@ namespace GarmeNix.Common
     public static class WB
     {
         /// <summary>The largest amount one deal in the named symbol may take (0 when the symbol is unknown).</summary>
-        public static Task<decimal> CalculateMaxAmount(string symName)
-        {
-            var symbol = App.DMTRepository.Groups.SelectMany(g => g.Symbols).Concat(App.DMTRepository.CurrentGroup ?? new Responses.MWSymbol[0])
-                .FirstOrDefault(s => s.symName == symName);
-            return Task.FromResult(symbol?.symMaxTrade ?? 0m);
-        }
+        public static Task<decimal> CalculateMaxAmount(string symName) => Task.FromResult(MWSymbol.Find(symName)?.symMaxTrade ?? 0m);
     }
 }
