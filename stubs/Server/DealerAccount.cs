@@ -1,4 +1,4 @@
-// Stand-in of the dealing server: the news it downloads to the app, and the web paths a logged-in session's token opens (password change).
+// Stand-in of the dealing server: the news it downloads to the app, and the web paths a logged-in session's token opens (password change, sending a mail).
 using System.Collections.Specialized;
 using System.Net;
 using System.Text.Json;
@@ -41,9 +41,27 @@ public partial class Dealer
             return (request.HttpMethod + " " + path) switch
             {
                 "POST account/updateUserPassword" => (200, ChangePassword(session.User, Field("oldPassword"), Field("newPassword"), Field("newPasswordConfirm"))),
+                "GET SendMessage" => (200, SendMessage(session.User, Field("Username"), Field("DeptIds"), Field("Subject"), Field("Body"))),
                 _ => (404, "\"Not found.\""),
             };
         }
+    }
+
+    /// <summary>A mail from the logged-in user (to a department when one is named) is kept with the next id; one in another user's name is refused.</summary>
+    string SendMessage(User user, string from, string deptId, string subject, string body)
+    {
+        var sent = string.Equals(from, user.Username, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(subject + body);
+        if (sent)
+            state.Mails.Add(new MailItem
+            {
+                ID = state.Mails.Count == 0 ? 1 : state.Mails.Max(m => m.ID) + 1,
+                Time = DateTime.UtcNow,
+                From = user.Username,
+                DeptId = int.TryParse(deptId, out var dept) ? dept : null,
+                Subject = subject,
+                Body = body,
+            });
+        return JsonSerializer.Serialize(new { Successful = sent, ErrorsCount = sent ? 0 : 1 });
     }
 
     /// <summary>The old password must be the user's; the new one must be given, confirmed and differ from it.</summary>

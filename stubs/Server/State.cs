@@ -50,6 +50,16 @@ public class NewsItem
     public string Details { get; set; }
 }
 
+public class MailItem
+{
+    public long ID { get; set; }
+    public DateTime Time { get; set; }
+    public string From { get; set; }
+    public int? DeptId { get; set; }
+    public string Subject { get; set; }
+    public string Body { get; set; }
+}
+
 public class State
 {
     public string CompanyName { get; set; }
@@ -57,6 +67,7 @@ public class State
     public List<Client> Clients { get; set; } = new();
     public List<Symbol> Symbols { get; set; } = new();
     public List<NewsItem> News { get; set; } = new();
+    public List<MailItem> Mails { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));

@@ -17,9 +17,9 @@ namespace GarmeNix.Tests
     public class AccountTests
     {
         /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
-        static Phone LoggedIn()
+        static Phone LoggedIn(State state = null)
         {
-            var dealer = new Dealer(State.Load());
+            var dealer = new Dealer(state ?? State.Load());
             var tcp = new TcpHost(dealer);
             tcp.Start(0);
             var free = new TcpListener(IPAddress.Loopback, 0);
@@ -58,6 +58,21 @@ namespace GarmeNix.Tests
             change.ChangePWCommand.Execute(null);
             Assert.True(change._NewPWHasError);
             Assert.Equal("The passwords do not match.", change._NewPWError);
+        }
+
+        [Fact]
+        public void NewMailGoesToTheServerInTheUsersNameAndTheUserIsToldItWasSent()
+        {
+            var state = State.Load();
+            var phone = LoggedIn(state);
+            var mail = phone.Ui.Invoke(() => new SendMailViewModel { Subject = "Deposit", Message = "Please call me." });
+            phone.Ui.Invoke(() => mail.SendMailCommand.Execute(null));
+            var shown = phone.Wait(1);
+            for (var i = 0; i < 20 && !shown.Contains("Message sent"); i++)
+                shown = phone.Wait(0.25);
+            Assert.Contains("Message sent", shown);
+            var sent = Assert.Single(state.Mails);
+            Assert.Equal(("sara", "Deposit", "Please call me."), (sent.From, sent.Subject, sent.Body));
         }
 
         [Fact]
