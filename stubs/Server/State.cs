@@ -45,7 +45,9 @@ public class Symbol
 public class NewsItem
 {
     public long ID { get; set; }
-    public DateTime Time { get; set; }
+    // The seed dates each item by how long ago it came, so the news stays recent.
+    public double HoursAgo { get; set; }
+    public DateTime Time => DateTime.Now.AddHours(-HoursAgo);
     public string Title { get; set; }
     public string Details { get; set; }
 }

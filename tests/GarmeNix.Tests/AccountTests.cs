@@ -45,7 +45,8 @@ namespace GarmeNix.Tests
             phone.Tap("News");
             var page = Assert.IsType<NewsPage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
             var news = (NewsViewModel)page.BindingContext;
-            Assert.Equal(new[] { "Saturday", "Thursday", "Tuesday" }, news.News.Select(n => n.LongDisplayedTime.Split(',')[0]));
+            Assert.Equal(new[] { 20, 75, 290 }.Select(hours => DateTime.Now.AddHours(-hours).ToLongDateString()),
+                news.News.Select(n => n.LongDisplayedTime.Substring(0, n.LongDisplayedTime.LastIndexOf(' '))));
             phone.Ui.Invoke(() => news.NewsSearchCommand.Execute("EURO"));
             Assert.Single(news.News);
         }
