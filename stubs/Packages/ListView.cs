@@ -11,7 +11,7 @@ namespace Syncfusion.ListView.XForms
         public IList<object> RemovedItems { get; } = new List<object>();
     }
 
-    public class SfListView : Xamarin.Forms.ListView
+    public partial class SfListView : Xamarin.Forms.ListView
     {
         object selected;
 
@@ -54,7 +54,7 @@ namespace Syncfusion.ListView.XForms
 
 namespace Syncfusion.ListView.XForms
 {
-    public class ItemTappedEventArgs : EventArgs
+    public partial class ItemTappedEventArgs : EventArgs
     {
         public object ItemData { get; set; }
     }
