@@ -1116,7 +1116,10 @@ namespace GarmeNix
         /// </summary>
         private void SendToServer()
         {
-
+            // Replies call this from the receive thread while pages call it from the UI thread:
+            // one at a time, so a request is taken from the queue once.
+            lock (this.Queue)
+            {
             if (this.CurrentClientRequest != null)
             {
                 if (!this.CurrentClientRequest.Acknowledged)
@@ -1129,6 +1132,7 @@ namespace GarmeNix
                 return;
 
             this.SendToServer(this.Queue.Dequeue());
+            }
         }
 
 

@@ -52,6 +52,8 @@ public class TcpHost
         while (!stopped)
         {
             await Task.Delay(TickMilliseconds);
+            if (stopped)
+                break;
             var frames = Encoding.UTF8.GetBytes(string.Concat(dealer.Tick()));
             List<KeyValuePair<Session, (NetworkStream Stream, SemaphoreSlim Lock)>> sessions;
             lock (connections)

@@ -86,12 +86,14 @@ namespace VFXConnections
         void Receive(Socket s)
         {
             var buffer = new byte[1 << 16];
+            // Bytes after the last frame end ('@') wait for the rest of their frame.
+            var kept = 0;
             while (true)
             {
                 int size;
                 try
                 {
-                    size = s.Receive(buffer);
+                    size = s.Receive(buffer, kept, buffer.Length - kept, SocketFlags.None);
                 }
                 catch (SocketException e)
                 {
@@ -105,14 +107,21 @@ namespace VFXConnections
                 }
                 if (size == 0)
                     break;
+                size += kept;
+                var end = Array.LastIndexOf(buffer, (byte)'@', size - 1) + 1;
+                if (end == 0 && size == buffer.Length)
+                    end = size;
+                kept = size - end;
                 try
                 {
-                    OnReceived(buffer, 0, size);
+                    if (end > 0)
+                        OnReceived(buffer, 0, end);
                 }
                 catch (Exception e)
                 {
                     Trace.WriteLine($"[VFX-Client{Id}] {e.Message}");
                 }
+                Buffer.BlockCopy(buffer, end, buffer, 0, kept);
             }
             // The server closed the connection: the client is disconnected as by Disconnect.
             if (Interlocked.CompareExchange(ref socket, null, s) == s)
