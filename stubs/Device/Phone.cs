@@ -161,6 +161,7 @@ namespace Handset
                 case VisualElement view when !view.IsEnabled: Write($"? \"{target}\" is disabled"); return;
                 case Button button: ((IButtonController)button).SendClicked(); return;
                 case ImageButton button: ((IButtonController)button).SendClicked(); return;
+                case Syncfusion.iOS.TreeView.TreeViewItem row: Tree.Tap(row); return;
             }
             for (var element = shown.Element as Element; element != null && element != shown.List && !(element is Page); element = element.Parent)
                 if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())

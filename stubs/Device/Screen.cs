@@ -176,6 +176,15 @@ namespace Handset
                     if (busy.IsRunning)
                         Add(busy, pad + "(busy)");
                     return;
+                case Syncfusion.XForms.TreeView.SolnoDor tree:
+                    Add(tree, pad + $"{Named("tree")}:");
+                    foreach (var row in Tree.Rows(tree))
+                    {
+                        var shown = Add(row, null);
+                        var line = RowText(Tree.Content(row), null, depth + 1);
+                        (shown.Line, shown.Keys) = (pad + "  " + Tree.State(row) + line, shown.Keys.Append(line).ToArray());
+                    }
+                    return;
                 case ListView list:
                     Add(list, pad + $"{Named("list")}:");
                     Around(list.Header, () => Rows(list, depth + 1), list.Footer, depth + 1);

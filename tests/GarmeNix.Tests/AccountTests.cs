@@ -52,6 +52,20 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
+        public void AccountTreeShowsTheLoginsClientWithItsAccountsAndAnAccountOpensToItsHolder()
+        {
+            var phone = LoggedIn();
+            phone.Ui.Invoke(() =>
+            {
+                var tree = new TreeViewModel();
+                tree.OnCallBack();
+                ((FlyoutPage1)phone.App.MainPage).Detail.Navigation.PushAsync(new TreePage { BindingContext = tree });
+            });
+            Assert.Contains("tree treeView:\n      Sara Haddad\n    + Sara Haddad(50011)\n    + Sara Haddad(50012)\n", phone.Show().Replace("\r", ""));
+            Assert.Contains("- Sara Haddad(50011)\n        Sara Haddad(1001)\n    + Sara Haddad(50012)\n", phone.Tap("Sara Haddad(50011)").Replace("\r", ""));
+        }
+
+        [Fact]
         public void PasswordChangeShowsTheServersErrorForAnUnconfirmedPassword()
         {
             LoggedIn();

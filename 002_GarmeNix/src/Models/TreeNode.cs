@@ -13,7 +13,7 @@ namespace GarmeNix.Models
 	/// Node of the client account tree; FillIcon must run after ClientType is set, or the icon
 	/// falls to the default.
 	/// </summary>
-	public class TreeNode
+	public partial class TreeNode
 	{
 		public string ClientID { private get; set; }
 		public string ClientType { private get; set; }

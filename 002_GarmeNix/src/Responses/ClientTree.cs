@@ -9,7 +9,7 @@ namespace GarmeNix.Responses
     /// Model of one client node as sent by the server; child clients nest recursively through
     /// ChildClients, so one response can carry a whole account tree.
     /// </summary>
-    public class ClientTree
+    public partial class ClientTree
     {
         private Account[] accountsField;
 

@@ -20,7 +20,7 @@ namespace GarmeNix.ViewModels
     /// Builds the folder/account/client tree for the tree screen and filters it by search text.
     /// Source holds the visible root-level list; _allNodes is the flat list that search walks.
     /// </summary>
-    public class TreeViewModel : BaseViewModel
+    public partial class TreeViewModel : BaseViewModel
     {
         public ICommand SearchCommand { get; }
         public List<TreeNode> SearchList { set { _searchList = value; } }

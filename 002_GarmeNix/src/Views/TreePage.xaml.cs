@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
-using Xamarin.CommunityToolkit.Behaviors;
+using GarmeNix.Resources.Constants;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Syncfusion.TreeView.Engine;

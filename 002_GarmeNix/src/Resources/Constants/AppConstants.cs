@@ -2,7 +2,7 @@ using System;
 
 namespace GarmeNix.Resources.Constants
 {
-    public static class AppConstants
+    public static partial class AppConstants
     {
         #region Server Constants
         public const string DefaultServerName = "Sample Brokerage DEMO";
