@@ -82,6 +82,7 @@ namespace GarmeNix
             [TokensEnum.GET_ACCOUNT_HISTORY_TOKEN] = () => new HandleAccountHisotry(),
             [TokensEnum.GET_ACCOUNT_ANALYTICS_HISTORY_TOKEN] = () => new HandleAccountAnalytics(),
             [TokensEnum.DELETE_CLOSE_POS_TOKEN] = () => new DeleteAccountHistoryResponse(),
+            [TokensEnum.DELETE_ACCOUNT_HISTORY_TOKEN] = () => new HandleDeleteAccountHistoryRow(),
             [TokensEnum.NEW_CLIENT_TOKEN] = () => new CreateNewClientResponse(),
             [TokensEnum.GET_CLIENT_INFO_TOKEN] = () => new GetClientInfoResponse(),
             [TokensEnum.UPDATE_CLIENT_INFO_TOKEN] = () => new UpdateClientResponse(),

@@ -57,6 +57,7 @@ namespace GarmeNix.ServerMessages
     partial class HandleCloseByHedgeRequest : ServerAction { }
     partial class HandleClosePositionRefliction : ServerAction { }
     partial class HandleCloseRequest : ServerAction { }
+    partial class HandleDeleteAccountHistoryRow : ServerAction { }
     partial class HandleDeleteAlerts : ServerAction { }
     partial class HandleDeleteDeliveryItemRequest : ServerAction { }
     partial class HandleDeleteLimitOrderRequest : ServerAction { }
