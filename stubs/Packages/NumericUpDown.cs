@@ -52,6 +52,8 @@ namespace Syncfusion.SfNumericUpDown.XForms
             set => SetValue(ValueProperty, value);
         }
 
+        public bool IsSoftInputShowEnabled { get; set; } = true;
+
         public new event EventHandler<TFocusArgs> Focused;
         public new event EventHandler<TFocusArgs> Unfocused;
         public event EventHandler<TValueArgs> ValueChanged;

@@ -3,18 +3,13 @@ using System.Threading.Tasks;
 using System.Linq;
 using Syncfusion.SfNumericUpDown.XForms;
 using GarmeNix.Responses;
-using GarmeNix.Components;
 using Newtonsoft.Json;
 using Syncfusion.SfNumericTextBox.XForms;
-using static GarmeNix.Components.ProxyHelper;
-using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Essentials;
 using Acr.UserDialogs;
-using static GarmeNix.Helpers.ServicesHelper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GarmeNix.Views;
-using GarmeNix.Classes;
 using FocusEventArgs = Syncfusion.SfNumericUpDown.XForms.FocusEventArgs;
 using ValueEventArgs = Syncfusion.SfNumericUpDown.XForms.ValueEventArgs;
 

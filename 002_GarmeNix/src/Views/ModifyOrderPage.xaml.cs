@@ -1,18 +1,13 @@
 using System;
 using Syncfusion.SfNumericUpDown.XForms;
 using GarmeNix.Responses;
-using GarmeNix.Components;
 using Newtonsoft.Json;
 using Syncfusion.SfNumericTextBox.XForms;
-using static GarmeNix.Components.ProxyHelper;
-using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Essentials;
 using Acr.UserDialogs;
-using static GarmeNix.Helpers.ServicesHelper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GarmeNix.Views;
-using GarmeNix.Classes;
 using System.Security.Cryptography;
 using CSharp.OperationResult;
 using static GarmeNix.Constants;
