@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using GarmeNix.Responses;
 using GarmeNix.Views;
@@ -33,6 +34,22 @@ namespace GarmeNix.Tests
             var screen = phone.Type("txtAmount", "25000");
             Assert.Contains("10000", screen);
             Assert.DoesNotContain("25000", screen);
+        }
+
+        [Fact]
+        public void CloseByHedgeOffersOnlyTheOpposingPositionsOfTheSymbol()
+        {
+            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            var buy = new OpenPosition { Id = 11, SymbolId = 1, BuySell = 1, SymbolName = "EURUSD", Amount = 10000 };
+            Cache.Positions = new List<OpenPosition> { buy,
+                new OpenPosition { Id = 12, SymbolId = 1, BuySell = 0, SymbolName = "EURUSD", Amount = 4000 },
+                new OpenPosition { Id = 13, SymbolId = 1, BuySell = 1, SymbolName = "EURUSD", Amount = 3000 },
+                new OpenPosition { Id = 14, SymbolId = 2, BuySell = 0, SymbolName = "GBPUSD", Amount = 5000 } };
+            phone.Ui.Invoke(() => phone.App.MainPage = new CloseByHedgePage(buy));
+            var screen = phone.Show();
+            Cache.Positions = new List<OpenPosition>();
+            Assert.Matches(@"EURUSD \S+ \(Sell\) +12\b", screen);
+            Assert.DoesNotMatch(@" +1[134]\b", screen);
         }
     }
 }
