@@ -35,6 +35,11 @@ namespace Acr.UserDialogs
         public void ShowLoading(string title = null) { }
 
         public void HideLoading() { }
+
+        public System.Threading.Tasks.Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null) =>
+            Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(title, message, okText ?? "OK", cancelText ?? "Cancel"));
+
+        public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) => ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText);
     }
 
     public class ConfirmConfig

@@ -1,4 +1,3 @@
-using System.Linq;
 using GarmeNix.Responses;
 
 namespace GarmeNix.Views
@@ -9,7 +8,7 @@ namespace GarmeNix.Views
         double ClosePrice, Volume, executionPrice;
 
         /// <summary>The order's symbol, whose latest price the form shows as the close price.</summary>
-        MWSymbol pendingCandle => Cache.Symbols.FirstOrDefault(s => s.ID == pendingOrder?.Symbol) ?? new MWSymbol();
+        MWSymbol pendingCandle => MWSymbol.Find(pendingOrder?.Symbol.ToString(System.Globalization.CultureInfo.InvariantCulture)) ?? new MWSymbol();
 
         /// <summary>Fills the form for the order's type: a limit or stop order's price can be changed, a stop loss's or take profit's can't.</summary>
         void condition(OrderTypesEnum type)

@@ -342,9 +342,9 @@ namespace GarmeNix.ViewsModels
 								// list at the root is refreshed, an open-position page second on
 								// the stack is popped, and a watchlist root is re-enabled and told
 								// the partial close finished.
-								if ((Navigation.Instance.MainDetailPage as MainPage).Detail is NavigationPage)
+								if ((Navigation.Instance.MainDetailPage as FlyoutPage1).Detail is NavigationPage)
 								{
-									NavigationPage n = (NavigationPage)((MainPage)Navigation.Instance.MainDetailPage).Detail;
+									NavigationPage n = (NavigationPage)((FlyoutPage1)Navigation.Instance.MainDetailPage).Detail;
 									if (n != null)
 									{
 										var view = n.Navigation.NavigationStack[0] as MyPositionsPage;
@@ -399,9 +399,9 @@ namespace GarmeNix.ViewsModels
 							{
 								await Position.SellOpenPosition_V12(Bid: symbol.Bid, Ask: symbol.Ask, amount: Position.PartialCloseAmount);
 							}
-							if ((Navigation.Instance.MainDetailPage as MainPage).Detail is NavigationPage)
+							if ((Navigation.Instance.MainDetailPage as FlyoutPage1).Detail is NavigationPage)
 							{
-								NavigationPage n = (NavigationPage)((MainPage)Navigation.Instance.MainDetailPage).Detail;
+								NavigationPage n = (NavigationPage)((FlyoutPage1)Navigation.Instance.MainDetailPage).Detail;
 								if (n != null)
 								{
                                     if (n.Navigation.NavigationStack[0] is MyPositionsPage view)
