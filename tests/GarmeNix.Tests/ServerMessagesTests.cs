@@ -83,5 +83,16 @@ namespace GarmeNix.Tests
             phone.Wait(0.3);
             Assert.Equal(("red", -3m, "1.0849", 10851m), (euro.tickDir, euro.PriceDifference, euro.bidPriceVal, euro.Ask));
         }
+
+        [Fact]
+        public void ADeletedHistoryRowLeavesTheKeptHistory()
+        {
+            var phone = StartApp();
+            var other = new AccountHistory { Ticket = 12 };
+            Cache.AccountHistory = new List<AccountHistory> { new AccountHistory { Ticket = 11 }, other };
+            Session().GenerateServerMessage(Message(252, "", "11") + Message(252, "", "99"));
+            phone.Wait(0.3);
+            Assert.Equal(new[] { other }, Cache.AccountHistory);
+        }
     }
 }
