@@ -25,6 +25,11 @@ namespace GarmeNix
         static readonly Dictionary<MenuItemTypeEnum, Type> MenuPages = new Dictionary<MenuItemTypeEnum, Type>
         {
             { MenuItemTypeEnum.HomePage, typeof(Fragment_HomePage) },
+            { MenuItemTypeEnum.News, typeof(NewsPage) },
+            { MenuItemTypeEnum.Alerts, typeof(AlertsPage) },
+            { MenuItemTypeEnum.MailInbox, typeof(MailPage) },
+            { MenuItemTypeEnum.Journal, typeof(JournalPage) },
+            { MenuItemTypeEnum.Reports, typeof(StatementPage) },
         };
 
         public void NavigateToMasterPage(MenuAppPages page)

@@ -42,12 +42,34 @@ public class Symbol
     public int PipLocation => Digits;
 }
 
+public class NewsItem
+{
+    public long ID { get; set; }
+    // The seed dates each item by how long ago it came, so the news stays recent.
+    public double HoursAgo { get; set; }
+    public DateTime Time => DateTime.Now.AddHours(-HoursAgo);
+    public string Title { get; set; }
+    public string Details { get; set; }
+}
+
+public class MailItem
+{
+    public long ID { get; set; }
+    public DateTime Time { get; set; }
+    public string From { get; set; }
+    public int? DeptId { get; set; }
+    public string Subject { get; set; }
+    public string Body { get; set; }
+}
+
 public class State
 {
     public string CompanyName { get; set; }
     public List<User> Users { get; set; } = new();
     public List<Client> Clients { get; set; } = new();
     public List<Symbol> Symbols { get; set; } = new();
+    public List<NewsItem> News { get; set; } = new();
+    public List<MailItem> Mails { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
