@@ -1,4 +1,6 @@
 // Stands in for the phone's platform code behind the app's DependencyService interfaces.
+using System;
+using System.IO;
 using GarmeNix;
 using Xamarin.Forms;
 
@@ -9,6 +11,7 @@ namespace Handset
         public static void Register()
         {
             DependencyService.Register<IParticularApi, ParticularApi>();
+            DependencyService.Register<GarmeNix.Interfaces.IFileManager, FileManager>();
         }
 
         sealed class ParticularApi : IParticularApi
@@ -19,6 +22,17 @@ namespace Handset
             public void VibrateNow() { }
 
             public int GetScreenHeight() => (int)Device.Info.ScaledScreenSize.Height;
+        }
+
+        /// <summary>Saves an exported file in the phone's data folder, under Exports.</summary>
+        sealed class FileManager : GarmeNix.Interfaces.IFileManager
+        {
+            public void SaveExportedDataToFile(string fileName, MemoryStream stream, string contentType, string folder, string exception)
+            {
+                var dir = Path.Combine((string)AppContext.GetData("Phone.DataDirectory"), "Exports", folder ?? "");
+                Directory.CreateDirectory(dir);
+                File.WriteAllBytes(Path.Combine(dir, fileName), stream.ToArray());
+            }
         }
     }
 }

@@ -43,10 +43,26 @@ namespace Acr.UserDialogs
 
         public void HideLoading() { }
 
+        /// <summary>The phone shows no progress dialog; the dialog keeps the percentage it is given.</summary>
+        public IProgressDialog Progress(string title = null) => new ProgressDialog { Title = title };
+
+        sealed class ProgressDialog : IProgressDialog
+        {
+            public string Title { get; set; }
+            public int PercentComplete { get; set; }
+            public void Hide() { }
+        }
+
         public System.Threading.Tasks.Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null) =>
             Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(title, message, okText ?? "OK", cancelText ?? "Cancel"));
 
         public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) => ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText);
+    }
+
+    public interface IProgressDialog
+    {
+        int PercentComplete { get; set; }
+        void Hide();
     }
 
     public class ConfirmConfig

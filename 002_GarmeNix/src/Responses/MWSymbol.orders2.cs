@@ -13,6 +13,9 @@ namespace GarmeNix.Responses
         [JsonIgnore] public double LotSize => (double)MinAmountPerDeal;
         [JsonIgnore] public double LotStep => LotSize;
 
+        [JsonIgnore] public decimal MaximumPositionSize { get => MaxAmountPerDeal; set => MaxAmountPerDeal = value; }
+        [JsonIgnore] public decimal MinimumPositionSize { get => MinAmountPerDeal; set => MinAmountPerDeal = value; }
+
         /// <summary>"1" when the smallest deal has a fraction, so amounts may too; else "0".</summary>
         [JsonIgnore] public string IsFractional => MinAmountPerDeal % 1 != 0 ? "1" : "0";
     }

@@ -14,8 +14,6 @@ using GarmeNix.Responses;
 using GarmeNix.Services;
 using GarmeNix.ViewModels;
 using Xamarin.Forms;
-using GarmeNix.API;
-using Syncfusion.XForms.PopupLayout;
 
 namespace GarmeNix.Views
 {
