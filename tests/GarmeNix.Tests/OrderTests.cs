@@ -4,6 +4,7 @@ using GarmeNix.Responses;
 using GarmeNix.Views;
 using GarmeNix.Views.AddTradesPage;
 using Handset;
+using Xamarin.Forms;
 using Xunit;
 
 namespace GarmeNix.Tests
@@ -50,6 +51,8 @@ namespace GarmeNix.Tests
             Cache.Positions = new List<OpenPosition>();
             Assert.Matches(@"EURUSD \S+ \(Sell\) +12\b", screen);
             Assert.DoesNotMatch(@" +1[134]\b", screen);
+            // The one opposing position is picked, so the close can be sent.
+            Assert.True(phone.Ui.Invoke(() => ((Button)((CloseByHedgePage)phone.App.MainPage).FindByName("btnUpdate")).IsEnabled));
         }
     }
 }

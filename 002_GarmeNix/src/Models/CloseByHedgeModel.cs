@@ -32,9 +32,11 @@ namespace GarmeNix.Models
             if (pos == null) return;
             foreach (var p in Cache.Positions.Where(p => p.SymbolId == pos.SymbolId && p.BuySell != pos.BuySell))
                 picker.Items.Add($"{p.SymbolName} {p.FormattedAmount} ({(p.BuySell == 1 ? "Buy" : "Sell")})" + p.Id.ToString().PadLeft(IdWidth));
-            amount.Value = (double)pos.Quantity;
             update.IsEnabled = false;
             status.Text = picker.Items.Count == 0 ? "No opposing position to close by" : "";
+            if (picker.Items.Count == 0) return;
+            picker.SelectedIndex = 0;
+            amount.Value = (double)pos.Quantity;
         }
 
         public static void ButtonClicked(Picker picker, Button update, SfNumericTextBox amount, Label status)
