@@ -6,7 +6,7 @@ namespace GarmeNix
     /// <summary>
     /// The app's place in its screens and the language their texts are in.
     /// </summary>
-    public class Navigation
+    public partial class Navigation
     {
         public static Navigation Instance { get; } = new Navigation();
 
