@@ -28,7 +28,7 @@ namespace GarmeNix
         static RestClient Web() => new RestClient(Constants.LoginWebAPIProtocol + "://" + App.TcpClient.Address + Constants.WebAPIPath.Split('/')[0]);
     }
 
-    public class ClientFile
+    public partial class ClientFile
     {
         public AlertsFile AlertsFile { get; } = new AlertsFile();
 

@@ -14,7 +14,7 @@ namespace GarmeNix
     /// Owns the single SQLite connection and in-memory copies of symbols, recent servers, users and
     /// the journal, loaded once at construction.
     /// </summary>
-    public class SqliteDB
+    public partial class SqliteDB
     {
         readonly string dbPath;
 

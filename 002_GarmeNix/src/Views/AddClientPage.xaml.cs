@@ -1,4 +1,3 @@
-using Syncfusion.SfDataGrid.XForms;
 using GarmeNix.Services;
 using GarmeNix.ViewsModels;
 using Xamarin.Forms;

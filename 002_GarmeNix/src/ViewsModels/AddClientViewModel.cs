@@ -2,17 +2,14 @@ using Acr.UserDialogs;
 using MvvmHelpers;
 using Newtonsoft.Json;
 using RestSharp;
-using SqliteDB;
 using System;
 using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
-using GarmeNix.Effects;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static GarmeNix.Effects.PasswordEntryEffect;
 
 namespace GarmeNix.ViewsModels
 {
@@ -162,7 +159,7 @@ namespace GarmeNix.ViewsModels
         }
         private void RefreshUserInfoDatabase()
         {
-            var Classic_db = new DataBaseManagerCrossPlatform();
+            var Classic_db = new SqliteDB();
 
             // The stored user record is deleted before the in-memory copy is replaced, because
             // Delete receives the old instance.
