@@ -172,6 +172,9 @@ namespace Handset
                 case DatePicker or TimePicker:
                     Add(element, pad + $"{Named(element is DatePicker ? "date" : "time")}: {text}");
                     return;
+                case WebView web:
+                    Add(web, pad + $"{Named("web")}: " + web.Source switch { UrlWebViewSource url => url.Url, HtmlWebViewSource html => html.Html, _ => null });
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add(busy, pad + "(busy)");

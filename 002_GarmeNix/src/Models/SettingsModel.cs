@@ -5,6 +5,11 @@ namespace GarmeNix.Models
     public static class SettingsModel
     {
         /// <summary>
+        /// Set by the disclaimer: the chart is hidden until its terms are accepted.
+        /// </summary>
+        public static bool HideChart { get; set; }
+
+        /// <summary>
         /// The focused entries are marked by their placeholder colour; unfocused ones lose it.
         /// </summary>
         public static void AppEntryFocused(params Entry[] entries)

@@ -1,5 +1,4 @@
 using Syncfusion.XForms.ComboBox;
-using GarmeNix.Components;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -12,7 +12,7 @@ namespace GarmeNix.Views
         /// <summary>
         /// The order and the account passed in are not used here; only the XAML is loaded.
         /// </summary>
-        public PaymentPage(OrderResponse order, Account account)
+        public PaymentPage(Models.OrderStatusResponse order, Account account)
         {
             InitializeComponent();
         }

@@ -2,7 +2,6 @@ using Plugin.Connectivity.Abstractions;
 using RestSharp;
 using System;
 using GarmeNix.Helper;
-using GarmeNix.ResponseCallbackProcessorController;
 using GarmeNix.UserPreferences;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

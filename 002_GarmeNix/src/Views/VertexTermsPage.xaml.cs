@@ -1,7 +1,6 @@
 using System;
 using GarmeNix.ViewModels;
 using VFXConnections;
-using VFXConnections.Core.Connections;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

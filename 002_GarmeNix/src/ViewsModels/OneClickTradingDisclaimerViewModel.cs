@@ -42,6 +42,21 @@ namespace GarmeNix.ViewsModels
             Close();
         }
 
+        /// <summary>
+        /// Closes the disclaimer: the modal page when one is open, else the pushed page.
+        /// </summary>
+        private void Close()
+        {
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                var navigation = Application.Current.MainPage.Navigation;
+                if (navigation.ModalStack.Count > 0)
+                    await navigation.PopModalAsync();
+                else
+                    await navigation.PopAsync();
+            });
+        }
+
         public override void OnCallBack()
         {
         }
