@@ -1,6 +1,5 @@
 using System;
 using Acr.UserDialogs;
-using Syncfusion.SfListView.XForms;
 using GarmeNix.Responses;
 using GarmeNix.Services;
 using GarmeNix.ViewsModels;
