@@ -1,5 +1,6 @@
 // Stands in for the phone's platform code behind the app's DependencyService interfaces.
 using GarmeNix;
+using GarmeNix.Interfaces;
 using Xamarin.Forms;
 
 namespace Handset
@@ -9,6 +10,7 @@ namespace Handset
         public static void Register()
         {
             DependencyService.Register<IParticularApi, ParticularApi>();
+            DependencyService.Register<IDeviceService, DeviceService>();
         }
 
         sealed class ParticularApi : IParticularApi
@@ -19,6 +21,13 @@ namespace Handset
             public void VibrateNow() { }
 
             public int GetScreenHeight() => (int)Device.Info.ScaledScreenSize.Height;
+        }
+
+        sealed class DeviceService : IDeviceService
+        {
+            // The stand-in has no mail app: the mail it would open shows as an alert.
+            public void ShowMail(string subject, string to, string body) =>
+                Application.Current.MainPage.DisplayAlert("Mail to " + to, subject + "\n" + body, "OK");
         }
     }
 }

@@ -1,3 +1,4 @@
+using GarmeNix.Interfaces;
 using Xamarin.Forms;
 
 namespace GarmeNix.Models
@@ -8,6 +9,11 @@ namespace GarmeNix.Models
         /// Set by the disclaimer: the chart is hidden until its terms are accepted.
         /// </summary>
         public static bool HideChart { get; set; }
+
+        /// <summary>
+        /// The phone's services (mail), as its platform registers them.
+        /// </summary>
+        public static IDeviceService DeviceService => DependencyService.Get<IDeviceService>();
 
         /// <summary>
         /// The focused entries are marked by their placeholder colour; unfocused ones lose it.

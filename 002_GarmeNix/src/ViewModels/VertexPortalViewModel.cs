@@ -1,0 +1,21 @@
+using GarmeNix.Responses;
+using GarmeNix.Services;
+
+namespace GarmeNix.ViewModels
+{
+    /// <summary>
+    /// What the app's portal pages share.
+    /// </summary>
+    public static partial class VertexPortalViewModel
+    {
+        public static PortalSettings SettingsModel { get; } = new PortalSettings();
+    }
+
+    /// <summary>
+    /// The portal's settings: the company of the server the user chose.
+    /// </summary>
+    public class PortalSettings
+    {
+        public Server CompanyInfo => new ServerService().GetListOfServers().Find(server => server.Name == ServerDomainConfig.Instance.ServerName);
+    }
+}
