@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using System.Collections.Specialized;
 using GarmeNix.ViewModels;
 using GarmeNix.Models.ServerResponses;
-using GarmeNix.AppResources;
 using static System.Net.Mime.MediaTypeNames;
 using System.Diagnostics;
 using GarmeNix.Models;

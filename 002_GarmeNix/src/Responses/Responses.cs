@@ -14,7 +14,7 @@ namespace GarmeNix.Responses
     /// server JSON, and the same shape serves all three kinds. GeneralType tells which kind an
     /// entry is.
     /// </summary>
-    public class AccountHistory : INotifyPropertyChanged, INotifyCollectionChanged
+    public partial class AccountHistory : INotifyPropertyChanged, INotifyCollectionChanged
     {
         [JsonProperty("Ticket")]
         public long Ticket { set; get; }
@@ -46,6 +46,7 @@ namespace GarmeNix.Responses
         /// </summary>
         [JsonProperty("DateTime")]
         private string dateTime;
+        [JsonIgnore]
         public string DateTime
         {
             set { dateTime = value; }

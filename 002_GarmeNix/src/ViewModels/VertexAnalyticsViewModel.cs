@@ -45,7 +45,7 @@ namespace GarmeNix.ViewModels
     /// Chart data for the analytics screen. Picking a filter rebuilds PieChartSeries and, for the
     /// symbol filter, BarChartSeries from the selected account's history.
     /// </summary>
-    public class VertexAnalyticsViewModel : BaseViewModel, INotifyPropertyChanged
+    public partial class VertexAnalyticsViewModel : BaseViewModel, INotifyPropertyChanged
     {
 
         /// <summary>
