@@ -7,7 +7,7 @@ namespace GarmeNix
     /// <summary>
     /// A WebView that passes messages from the page to a single registered callback.
     /// </summary>
-    public class HybridWebView : WebView
+    public partial class HybridWebView : WebView
     {
         Action<string> action;
         public string Uri { set; get; }

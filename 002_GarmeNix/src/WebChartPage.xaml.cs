@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using Plugin.XamarinFormsSaveOpenPDFPackage;
-using Syncfusion.Pdf;
-using Syncfusion.Pdf.Graphics;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -364,12 +362,12 @@ namespace GarmeNix
                 {
                     if (newPrice.Contains("SL"))
                     {
-                        openPos.SL = newPrice;
+                        openPos.FormattedStopLoss = newPrice;
                         break;
                     }
                     else if (newPrice.Contains("TP"))
                     {
-                        openPos.TP = newPrice;
+                        openPos.FormattedTakeProfit = newPrice;
                         break;
                     }
                 }

@@ -35,6 +35,18 @@ namespace Acr.UserDialogs
         public void ShowLoading(string title = null) { }
 
         public void HideLoading() { }
+
+        public IProgressDialog Loading(string title = null) => new ProgressDialog();
+
+        sealed class ProgressDialog : IProgressDialog
+        {
+            public void Hide() { }
+        }
+    }
+
+    public interface IProgressDialog
+    {
+        void Hide();
     }
 
     public class ConfirmConfig

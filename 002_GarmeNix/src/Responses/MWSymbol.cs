@@ -10,7 +10,7 @@ namespace GarmeNix.Responses
 {
 	using ChartData = ChartCandle;
 
-	public class MWSymbol : INotifyPropertyChanged, System.Collections.Specialized.INotifyCollectionChanged
+	public partial class MWSymbol : INotifyPropertyChanged, System.Collections.Specialized.INotifyCollectionChanged
 	{
 		/// <summary>
 		/// This is the value type of the "TradingType" JSON field. Its members map to 0, 1 and 2
@@ -377,7 +377,7 @@ namespace GarmeNix.Responses
 		[JsonProperty("ID")]
 		public long Id
 		{
-			private get { return id; }
+			get { return id; }
 			set
 			{
 				// Only a different value is stored. The id is not otherwise validated.

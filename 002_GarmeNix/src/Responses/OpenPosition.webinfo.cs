@@ -1,0 +1,12 @@
+namespace GarmeNix.Responses
+{
+    /// <summary>
+    /// The position as the chart labels it: its ticket, symbol and amount as shown.
+    /// </summary>
+    public partial class OpenPosition
+    {
+        public string TicketId => Id.ToString();
+        public string Symbol => SymbolName;
+        public string Volume => FormattedAmount;
+    }
+}
