@@ -380,8 +380,6 @@ namespace GarmeNix
             }
             else
             {
-                // Clearing the main page first forces the new container to be built from scratch.
-                App.Current.MainPage = null;
                 App.Current.MainPage = new MainContainerMasterDetailPage();
             }
 

@@ -1,7 +1,6 @@
 using System;
 
 using Xamarin.Forms;
-using GarmeNix.HelperClasses;
 using static GarmeNix.Utils.UIUtils;
 using static GarmeNix.Globals.StaticClass.Globals;
 

@@ -1,6 +1,7 @@
 // Stands in for the phone's platform code behind the app's DependencyService interfaces.
 using GarmeNix;
 using GarmeNix.Interfaces;
+using GarmeNix.Services;
 using Xamarin.Forms;
 
 namespace Handset
@@ -11,6 +12,7 @@ namespace Handset
         {
             DependencyService.Register<IParticularApi, ParticularApi>();
             DependencyService.Register<IDeviceService, DeviceService>();
+            DependencyService.Register<IPathService, PathService>();
         }
 
         sealed class ParticularApi : IParticularApi
@@ -21,6 +23,12 @@ namespace Handset
             public void VibrateNow() { }
 
             public int GetScreenHeight() => (int)Device.Info.ScaledScreenSize.Height;
+        }
+
+        sealed class PathService : IPathService
+        {
+            // The phone's download folder, under the app's data folder.
+            public string DownloadFolder => System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "Download");
         }
 
         sealed class DeviceService : IDeviceService

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using GarmeNix.Models;
+using GarmeNix.Responses;
+using GarmeNix.Views;
+using Handset;
+using Xunit;
+
+namespace GarmeNix.Tests
+{
+    [Collection("Phone")]
+    public class WebPageTests
+    {
+        readonly string data = Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName());
+
+        Phone Start(Func<Xamarin.Forms.Page> page)
+        {
+            var phone = Phone.Start(() => new App(), new StringWriter(), data);
+            phone.Ui.Invoke(() => phone.App.MainPage = page());
+            return phone;
+        }
+
+        [Fact]
+        public void AcceptingTheDisclaimerShowsTheChartAndOpensTheHomeScreen()
+        {
+            var phone = Start(() => new DisclaimerPage());
+            Assert.Contains("button: Accept (disabled)", phone.Show());
+            phone.Toggle("checkBox");
+            phone.Tap("Accept");
+            phone.Wait(4);
+            Assert.IsType<FlyoutPage1>(phone.App.MainPage);
+            Assert.False(SettingsModel.HideChart);
+        }
+
+        [Fact]
+        public void ChartMessagesChangeTheShownSymbolAndSaveTheChartAsAPdf()
+        {
+            WebChartPage page = null;
+            var phone = Start(() => page = new WebChartPage(new MWSymbol { Name = "EURUSD" }));
+            var chart = (HybridWebView)page.FindByName("chart_web");
+            phone.Ui.Invoke(() => chart.InvokeAction("{\"action\":\"changeSymbol\",\"symbol\":{\"Name\":\"GBPUSD\"}}"));
+            Assert.Equal("GBPUSD", App.PortfolioViewModel.SelectedSymbol);
+            Assert.Equal("GBPUSD", App.PortfolioViewModel.CurrentSymbol.Symbol);
+
+            phone.Ui.Invoke(() => chart.InvokeAction("{\"action\":\"saveChart\"}"));
+            var screen = phone.Wait(1);
+            var saved = Path.Combine(data, "Download", "chart_" + DateTime.Today.ToString("yyyyMMdd") + ".pdf");
+            Assert.Contains(saved, screen);
+            Assert.StartsWith("%PDF", File.ReadAllText(saved));
+        }
+    }
+}
