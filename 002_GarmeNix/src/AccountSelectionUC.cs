@@ -8,7 +8,7 @@ namespace GarmeNix
     /// The account picker; the accounts of the logged-in user, by account id, are kept for all its
     /// instances.
     /// </summary>
-    public class AccountSelectionUC : ContentView
+    public partial class AccountSelectionUC : ContentView
     {
         public static readonly Dictionary<long, Account> localUserAccountsDictionary = new Dictionary<long, Account>();
     }

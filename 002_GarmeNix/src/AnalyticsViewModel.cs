@@ -9,7 +9,7 @@ namespace GarmeNix
     /// Backs the analytics screen, with profit, loss, commission and swap shown as pie and bar
     /// charts.
     /// </summary>
-    public class AnalyticsViewModel : BaseViewModel
+    public partial class AnalyticsViewModel : BaseViewModel
     {
         #region Properties
 

@@ -5,12 +5,12 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ViewModels
 {
-    public abstract class BaseViewModel : INotifyPropertyChanged
+    public abstract partial class BaseViewModel : INotifyPropertyChanged
     {
         private bool _isLoading;
         private bool isBusy;
         private string title;
-        public abstract void OnCallBack();
+        public virtual void OnCallBack() { }
         /// <summary>
         /// Never assigned here, so both back commands stay null unless a subclass sets them.
         /// </summary>
@@ -56,6 +56,7 @@ namespace GarmeNix.ViewModels
 
         public bool IsBusy
         {
+            get => isBusy;
             set
             {
                 isBusy = value;

@@ -15,7 +15,7 @@ namespace GarmeNix.ViewsModels
     /// Holds the chart's symbol, period and range and places quick one-click orders. Most setters
     /// here do not raise change notifications, so bound views see only the initial values.
     /// </summary>
-    public class WebChartViewModel : ViewModels.BaseViewModel, INotifyPropertyChanged, INotifyCollectionChanged
+    public partial class WebChartViewModel : ViewModels.BaseViewModel, INotifyPropertyChanged, INotifyCollectionChanged
     {
         private MWSymbol symbol;
         private bool enableDrawing;
