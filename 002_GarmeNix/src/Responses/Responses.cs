@@ -22,9 +22,9 @@ namespace GarmeNix.Responses
         [JsonProperty("Type")]
         public string Type { set; get; }
 
-        private long ticket;
+        internal long ticket;
 
-        private string type;
+        internal string type;
 
         private double _OADate;
 
@@ -100,7 +100,7 @@ namespace GarmeNix.Responses
             }
         }
 
-        private decimal amount;
+        internal decimal amount;
 
         private string buySell;
 
