@@ -6,9 +6,6 @@ using Syncfusion.SfAutoComplete.XForms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.XForms.DataForm;
 using GarmeNix.Classes;
-using GarmeNix.Components;
-using SuggestionMode = Syncfusion.SfAutoComplete.XForms.SuggestionMode;
-using Color = Syncfusion.Drawing.Color;
 
 namespace GarmeNix.Views
 {
@@ -27,7 +24,7 @@ namespace GarmeNix.Views
 			
 			autoComplete.ShowClearButton = true;
 			autoComplete.ClearButtonPath = "CompanyIcon";
-			autoComplete.Behaviors.Add(new NumericUpDownBehavior());
+			autoComplete.Behaviors.Add(new Models.NumericValidationBehavior());
 
 			// Multiple selection is what makes the select-all option and the multi-select clear
 			// button on the next lines take effect.
