@@ -20,7 +20,7 @@ namespace GarmeNix
     /// Opens the page of a flyout menu entry as the flyout's detail; entries whose page is not
     /// listed open nothing.
     /// </summary>
-    public class MainMenuViewModel
+    public partial class MainMenuViewModel
     {
         static readonly Dictionary<MenuItemTypeEnum, Type> MenuPages = new Dictionary<MenuItemTypeEnum, Type>
         {

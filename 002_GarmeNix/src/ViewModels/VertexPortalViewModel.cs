@@ -12,10 +12,10 @@ namespace GarmeNix.ViewModels
     }
 
     /// <summary>
-    /// The portal's settings: the company of the server the user chose.
+    /// The portal's settings: the company of the server the session talks to.
     /// </summary>
     public class PortalSettings
     {
-        public Server CompanyInfo => new ServerService().GetListOfServers().Find(server => server.Name == ServerDomainConfig.Instance.ServerName);
+        public Server CompanyInfo => new ServerService().GetListOfServers().Find(server => server.IP == App.TcpClient.Address);
     }
 }
