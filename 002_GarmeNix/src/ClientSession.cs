@@ -301,11 +301,12 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void GetNews()
+        internal void GetNews(Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.DownloadAddictionalParameters, "GetNews"));
@@ -314,11 +315,12 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void GetNews(string ID)
+        internal void GetNews(string ID, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.AccountID, ID));
@@ -1114,7 +1116,10 @@ namespace GarmeNix
         /// </summary>
         private void SendToServer()
         {
-
+            // Replies call this from the receive thread while pages call it from the UI thread:
+            // one at a time, so a request is taken from the queue once.
+            lock (this.Queue)
+            {
             if (this.CurrentClientRequest != null)
             {
                 if (!this.CurrentClientRequest.Acknowledged)
@@ -1127,6 +1132,7 @@ namespace GarmeNix
                 return;
 
             this.SendToServer(this.Queue.Dequeue());
+            }
         }
 
 

@@ -52,6 +52,8 @@ public class TcpHost
         while (!stopped)
         {
             await Task.Delay(TickMilliseconds);
+            if (stopped)
+                break;
             var frames = Encoding.UTF8.GetBytes(string.Concat(dealer.Tick()));
             List<KeyValuePair<Session, (NetworkStream Stream, SemaphoreSlim Lock)>> sessions;
             lock (connections)
@@ -111,6 +113,10 @@ public class HttpHost
     public const int DefaultPort = 55556;
 
     readonly HttpListener listener = new();
+    // The dealer answers the paths a logged-in session's token opens.
+    readonly Dealer dealer;
+
+    public HttpHost(Dealer dealer = null) => this.dealer = dealer;
     // The web paths, by method and path under Base/api (or api).
     readonly Dictionary<string, Func<HttpListenerRequest, (int, string)>> routes = new()
     {
@@ -134,7 +140,7 @@ public class HttpHost
                 path = path.StartsWith("Base/") ? path[5..] : path;
                 path = path == "api" || path.StartsWith("api/") ? path[3..].TrimStart('/') : path;
                 var key = context.Request.HttpMethod + " " + path;
-                var (status, body) = routes.TryGetValue(key, out var route) ? route(context.Request) : (404, "Not found.");
+                var (status, body) = routes.TryGetValue(key, out var route) ? route(context.Request) : dealer?.Web(context.Request, path) ?? (404, "Not found.");
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
                 var bytes = Encoding.UTF8.GetBytes(body);

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using GarmeNix.Helper;
+using GarmeNix.Validators;
 using Xamarin.Essentials;
 
 namespace GarmeNix.UserPreferences

@@ -2,7 +2,9 @@ using Plugin.Connectivity.Abstractions;
 using RestSharp;
 using System;
 using GarmeNix.Helper;
+using GarmeNix.ResponseCallbackProcessorController;
 using GarmeNix.UserPreferences;
+using GarmeNix.Validators;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,7 @@
-namespace GarmeNix.Helper
+namespace GarmeNix.Validators
 {
     /// <summary>
-    /// The value an unset setting holds.
+    /// The empty value a cleared field starts from.
     /// </summary>
     public static class Empty
     {
