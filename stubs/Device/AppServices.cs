@@ -2,6 +2,8 @@
 using System;
 using System.IO;
 using GarmeNix;
+using GarmeNix.Interfaces;
+using GarmeNix.Services;
 using Xamarin.Forms;
 
 namespace Handset
@@ -12,6 +14,8 @@ namespace Handset
         {
             DependencyService.Register<IParticularApi, ParticularApi>();
             DependencyService.Register<GarmeNix.Interfaces.IFileManager, FileManager>();
+            DependencyService.Register<IDeviceService, DeviceService>();
+            DependencyService.Register<IPathService, PathService>();
         }
 
         sealed class ParticularApi : IParticularApi
@@ -33,6 +37,19 @@ namespace Handset
                 Directory.CreateDirectory(dir);
                 File.WriteAllBytes(Path.Combine(dir, fileName), stream.ToArray());
             }
+        }
+
+        sealed class PathService : IPathService
+        {
+            // The phone's download folder, under the app's data folder.
+            public string DownloadFolder => System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "Download");
+        }
+
+        sealed class DeviceService : IDeviceService
+        {
+            // The stand-in has no mail app: the mail it would open shows as an alert.
+            public void ShowMail(string subject, string to, string body) =>
+                Application.Current.MainPage.DisplayAlert("Mail to " + to, subject + "\n" + body, "OK");
         }
     }
 }

@@ -380,7 +380,7 @@ namespace GarmeNix.Responses
 		[JsonProperty("ID")]
 		public long Id
 		{
-			private get { return id; }
+			get { return id; }
 			set
 			{
 				// Only a different value is stored. The id is not otherwise validated.

@@ -46,6 +46,7 @@ namespace GarmeNix.Responses
         /// </summary>
         [JsonProperty("DateTime")]
         private string dateTime;
+        [JsonIgnore]
         public string DateTime
         {
             set { dateTime = value; }
