@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
+using KeyPair = GarmeNix.ViewModels.KeyPair;
 using Xamarin.Forms;
 
 namespace GarmeNix
@@ -9,7 +10,7 @@ namespace GarmeNix
     /// Backs the analytics screen, with profit, loss, commission and swap shown as pie and bar
     /// charts.
     /// </summary>
-    public class AnalyticsViewModel : BaseViewModel
+    public partial class AnalyticsViewModel : BaseViewModel
     {
         #region Properties
 

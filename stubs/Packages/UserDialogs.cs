@@ -57,6 +57,8 @@ namespace Acr.UserDialogs
             Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(title, message, okText ?? "OK", cancelText ?? "Cancel"));
 
         public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) => ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText);
+
+        public IProgressDialog Loading(string title = null) => new ProgressDialog { Title = title };
     }
 
     public interface IProgressDialog
