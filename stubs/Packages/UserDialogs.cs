@@ -59,6 +59,30 @@ namespace Acr.UserDialogs
         public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) => ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText);
 
         public IProgressDialog Loading(string title = null) => new ProgressDialog { Title = title };
+
+        public System.Threading.Tasks.Task<string> ActionSheetAsync(string title, string cancel, string destructive, System.Threading.CancellationToken? cancelToken = null, params string[] buttons) =>
+            Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayActionSheet(title, cancel, destructive, buttons));
+
+        public System.Threading.Tasks.Task<PromptResult> PromptAsync(PromptConfig config) => Device.InvokeOnMainThreadAsync(async () =>
+        {
+            var text = await Application.Current.MainPage.DisplayPromptAsync(config.Title, config.Message, config.OkText, config.CancelText, config.Placeholder);
+            return new PromptResult { Ok = text != null, Text = text };
+        });
+    }
+
+    public class PromptConfig
+    {
+        public string Title { get; set; }
+        public string Message { get; set; }
+        public string OkText { get; set; } = "OK";
+        public string CancelText { get; set; } = "Cancel";
+        public string Placeholder { get; set; }
+    }
+
+    public class PromptResult
+    {
+        public bool Ok { get; set; }
+        public string Text { get; set; }
     }
 
     public interface IProgressDialog

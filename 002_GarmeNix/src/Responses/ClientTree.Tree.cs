@@ -10,6 +10,8 @@ namespace GarmeNix.Responses
         /// <summary>This client, then each of its child clients' trees.</summary>
         internal IEnumerable<ClientTree> Clients => new[] { this }.Concat((childClientsField?.Values ?? Enumerable.Empty<ClientTree>()).SelectMany(child => child.Clients));
 
+        internal string EmailAddress => emailField;
+
         internal KeyPair Folder => new KeyPair { ID = (int)clientIDField, Value = fullNameField, Parent = (int)parentIDField };
 
         /// <summary>The client's accounts, each named after the client and in the client's folder.</summary>

@@ -2,6 +2,7 @@ using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.Services;
 using GarmeNix.ViewModels;
+using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 

@@ -9,7 +9,6 @@ using System.Net.Http.Headers;
 using GarmeNix.Views;
 using Xamarin.Forms;
 using System.Windows.Input;
-using GarmeNix.Utils;
 using GarmeNix.ViewModels;
 using Acr.UserDialogs;
 
@@ -19,7 +18,7 @@ namespace GarmeNix.ViewsModels
     /// Lets a client fund the account: picks a payment route from an action sheet, then prompts for
     /// an amount.
     /// </summary>
-    public class ChargeAccountViewModel : BaseViewModel
+    public partial class ChargeAccountViewModel : BaseViewModel
     {
         String mail;
 
@@ -60,7 +59,7 @@ namespace GarmeNix.ViewsModels
         /// </summary>
         public ChargeAccountViewModel() : base()
         {
-            client = new RestClient(new RestClientOptions() { BaseUrl = new Uri("https://api-demo.ceca.eu/") });
+            client = new RestClient(new Uri("https://api-demo.ceca.eu/"));
             settings = new JsonSerializerSettings();
             settings.ContractResolver = new CamelCasePropertyNamesContractResolver();
 
