@@ -6,8 +6,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GarmeNix.Responses;
-using GarmeNix.Enumerations;
-using GarmeNix.Responses.Other_Classes;
 
 namespace GarmeNix
 {

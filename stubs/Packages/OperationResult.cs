@@ -14,3 +14,11 @@ namespace CSharp.OperationResult
         public static OperationResult<T> Error(Exception exception) => new OperationResult<T> { Exception = exception };
     }
 }
+
+namespace OperationResult
+{
+    /// <summary>A call's value or its error.</summary>
+    public class Result<TValue, TError>
+    {
+    }
+}

@@ -3,7 +3,6 @@ using CSharp.OperationResult;
 using Newtonsoft.Json;
 using Plugin.Fingerprint;
 using RestSharp;
-using Syncfusion.Compression;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -20,7 +19,7 @@ namespace GarmeNix.ViewModels
     /// orders. Selection state lives on each item's IsSelected flag, and this class derives the
     /// summary texts and flags from those flags.
     /// </summary>
-    public class TradeViewModel : BaseViewModel
+    public partial class TradeViewModel : BaseViewModel
     {
         string Result = "";
         String btw;
@@ -219,7 +218,7 @@ namespace GarmeNix.ViewModels
         {
             // The cast uses "as", so if MainPage is not a TradePage, vm is null and the next line
             // throws NullReferenceException.
-            var vm = MainPage as TradePage;
+            var vm = MainPage as TradeView;
             vm.StartTimer();
         }
 
