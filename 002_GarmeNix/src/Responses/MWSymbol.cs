@@ -10,7 +10,7 @@ namespace GarmeNix.Responses
 {
 	using ChartData = ChartCandle;
 
-	public class MWSymbol : INotifyPropertyChanged, System.Collections.Specialized.INotifyCollectionChanged
+	public partial class MWSymbol : INotifyPropertyChanged, System.Collections.Specialized.INotifyCollectionChanged
 	{
 		/// <summary>
 		/// This is the value type of the "TradingType" JSON field. Its members map to 0, 1 and 2

@@ -1,0 +1,16 @@
+using GarmeNix.Helpers;
+
+namespace GarmeNix.Resources
+{
+    /// <summary>
+    /// The app's strings that the trading screens show, looked up in its resources by name.
+    /// </summary>
+    public class LangResources
+    {
+        static string Get(string name) => LocalizationHelper.MyResMgr.GetString(name) ?? name;
+
+        public static string CTMOpen => Get(nameof(CTMOpen));
+        public static string CTMClosed => Get(nameof(CTMClosed));
+        public static string CTMVolume => Get(nameof(CTMVolume));
+    }
+}
