@@ -287,6 +287,7 @@ namespace GarmeNix.Responses
 		{
 			set
 			{
+				_pipLocation = value;
 			}
 		}
 		

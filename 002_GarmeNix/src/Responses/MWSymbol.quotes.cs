@@ -5,9 +5,6 @@ namespace GarmeNix.Responses
 {
     public partial class MWSymbol
     {
-        /// <summary>The symbol's code.</summary>
-        [JsonProperty("Symbol")] public string Symbol { get; set; }
-
         /// <summary>When the symbol's trading week opens and closes, as the server sends them.</summary>
         [JsonProperty("WeeklyOpeningSession")] public string WeeklyOpeningSession { get; set; }
         [JsonProperty("WeeklyClosingSession")] public string WeeklyClosingSession { get; set; }
