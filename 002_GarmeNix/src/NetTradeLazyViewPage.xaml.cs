@@ -4,13 +4,10 @@ using GarmeNix.DependencyServices;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using GarmeNix.Views;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-
-using static GarmeNix.Views.AddAccountTypePage;
 
 namespace GarmeNix
 {

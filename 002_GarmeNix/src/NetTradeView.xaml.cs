@@ -1,8 +1,6 @@
 using System;
 
-using Syncfusion.SfListView.XForms;
 
-using GarmeNix.DependencyServices;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 

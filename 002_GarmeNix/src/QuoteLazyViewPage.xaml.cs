@@ -2,11 +2,8 @@ using GarmeNix.DependencyServices;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using GarmeNix.Views;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
-
-using static GarmeNix.Views.AddAccountTypePage;
 
 namespace GarmeNix
 {

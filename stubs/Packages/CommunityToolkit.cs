@@ -28,14 +28,33 @@ namespace Xamarin.CommunityToolkit.UI.Views
         protected override void OnParentSet()
         {
             base.OnParentSet();
+            FindPage();
+        }
+
+        /// <summary>
+        /// Follows the page the view sits on (an ancestor may get its own parent later) and loads
+        /// the content when that page appears.
+        /// </summary>
+        void FindPage()
+        {
             if (page != null)
                 page.Appearing -= PageAppearing;
-            Element parent = Parent;
-            while (parent != null && !(parent is Page))
+            Element parent = this;
+            while (parent.Parent != null && !(parent is Page))
                 parent = parent.Parent;
             page = parent as Page;
             if (page != null)
                 page.Appearing += PageAppearing;
+            else if (parent != this)
+                parent.PropertyChanged += AncestorChanged;
+        }
+
+        void AncestorChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(Parent))
+                return;
+            ((Element)sender).PropertyChanged -= AncestorChanged;
+            FindPage();
         }
 
         async void PageAppearing(object sender, EventArgs e)

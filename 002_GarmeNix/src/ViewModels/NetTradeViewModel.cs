@@ -18,7 +18,7 @@ namespace GarmeNix.ViewModels
     /// View model for the net positions list: searching by symbol, a details dialog, and hedging or
     /// squaring off a position.
     /// </summary>
-    public class NetTradeViewModel : BaseViewModel
+    public partial class NetTradeViewModel : BaseViewModel
     {
         public NetTradeView NetTradePage { get; internal set; }
         public ObservableCollection<OpenPosition> NetTrades

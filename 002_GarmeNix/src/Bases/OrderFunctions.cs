@@ -1,0 +1,25 @@
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace GarmeNix.Bases
+{
+    public static class OrderFunctions
+    {
+        /// <summary>
+        /// Hedges a net position: a market order on the given side (0 buy, 1 sell) for the amount, at
+        /// the symbol's live price, sent through the session. False when the session is not logged in.
+        /// </summary>
+        public static Task<bool> HeadgeNetPosition(uint buySell, int protocolSource, double amount, long symbolId)
+        {
+            if (App.TcpClient.LoginResponse == null)
+                return Task.FromResult(false);
+            var symbol = BaseVM.SymbolList.FirstOrDefault(s => s.SymbolID == symbolId);
+            var time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            if (buySell == 0)
+                App.TcpClient.NewBuyOrder(symbolId, 0, (decimal)amount, symbol?.Ask ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
+            else
+                App.TcpClient.newSellOrder(symbolId, 1, (decimal)amount, symbol?.Bid ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
+            return Task.FromResult(true);
+        }
+    }
+}

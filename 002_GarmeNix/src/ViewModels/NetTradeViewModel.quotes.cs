@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using GarmeNix.Bases;
+using GarmeNix.Responses;
+using Xamarin.Forms;
+
+namespace GarmeNix.ViewModels
+{
+    public partial class NetTradeViewModel
+    {
+        /// <summary>The dealing sides, as orders send them.</summary>
+        const uint BUY = 0, SELL = 1;
+
+        static List<MWSymbol> SymbolList => BaseVM.SymbolList;
+
+        ICommand closeAllSelected;
+
+        /// <summary>Closes every net position on the side opposite to its larger leg.</summary>
+        public ICommand CloseAllSelectedCommand => closeAllSelected ?? (closeAllSelected = new Command(() =>
+        {
+            foreach (var netTrade in NetTrades.ToList())
+                CloseSelected(netTrade.SymSymbolID, (int)(netTrade.BuyQty - netTrade.SellQty > 0 ? SELL : BUY));
+        }));
+
+        /// <summary>
+        /// Prices the net position at its live quote: a long one closes at the bid, a short one at
+        /// the ask; the gross profit is the net amount times the move from the open price.
+        /// </summary>
+        static OpenPosition GetOpenPosition(OpenPosition netTrade)
+        {
+            var close = netTrade.NetPosition >= 0 ? netTrade.Bid : netTrade.Ask;
+            netTrade.GrossPL = netTrade.NetPosition * (close - netTrade.OpenPrice);
+            netTrade.GrossPLstring = netTrade.GrossPL.ToString("0.00");
+            return netTrade;
+        }
+    }
+}
