@@ -10,5 +10,8 @@ namespace GarmeNix.Responses
 
         /// <summary>The price source the server deals the symbol through.</summary>
         [JsonProperty("ProtocolSource")] public int ProtocolSource { get; set; }
+
+        /// <summary>A symbol reads as its code where a position's symbol code is compared with it.</summary>
+        public static implicit operator string(MWSymbol symbol) => symbol?._name;
     }
 }
