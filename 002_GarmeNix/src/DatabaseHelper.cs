@@ -39,7 +39,7 @@ namespace GarmeNix
     /// <summary>
     /// The basket settings of the session.
     /// </summary>
-    public static class Settings
+    public static partial class Settings
     {
         public static bool wasChecked;
         public static bool setChecked;

@@ -36,7 +36,7 @@ namespace GarmeNix
     /// The page the flyout's logo and company name open over the app; the first commit holds no
     /// content for it.
     /// </summary>
-    public class FlyoutPage2 : ContentPage
+    public partial class FlyoutPage2 : ContentPage
     {
     }
 }

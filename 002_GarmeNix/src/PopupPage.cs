@@ -29,7 +29,7 @@ namespace GarmeNix
         }
     }
 
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// Turns \uXXXX escapes into the characters they stand for.

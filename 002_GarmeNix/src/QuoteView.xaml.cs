@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Syncfusion.ListView.XForms;
 using GarmeNix.Common;
-using GarmeNix.Enumerations;
 using GarmeNix.HelperClasses;
 using GarmeNix.Responses;
 using Xamarin.CommunityToolkit.Extensions;
@@ -12,7 +11,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static GarmeNix.Globals.StaticClass.Globals;
-using static GarmeNix.Utils.Utils;
+using static GarmeNix.Utils;
 using CM = GarmeNix.HelperClasses.CustomizeMW;
 
 namespace GarmeNix

@@ -6,7 +6,7 @@ namespace GarmeNix
 {
     public partial class TradeView
     {
-        bool isAdvanced => Xamarin.Essentials.Preferences.Get("IsAdvanceTradingMode", false);
+        bool isAdvanced => Settings.IsAdvanceTradingMode;
         bool timerStarted;
 
         protected override void OnBindingContextChanged()

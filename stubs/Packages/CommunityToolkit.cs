@@ -96,6 +96,14 @@ namespace Xamarin.CommunityToolkit.Extensions
 
 namespace Xamarin.CommunityToolkit.ObjectModel
 {
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+
+    public static class ObservableExtensions
+    {
+        public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> items) => new ObservableCollection<T>(items);
+    }
+
     public interface IAsyncCommand<T> : ICommand
     {
         Task ExecuteAsync(T parameter);

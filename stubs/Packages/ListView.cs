@@ -11,12 +11,21 @@ namespace Syncfusion.ListView.XForms
         public IList<object> RemovedItems { get; } = new List<object>();
     }
 
-    public class SfListView : Xamarin.Forms.ListView
+    public partial class SfListView : Xamarin.Forms.ListView
     {
         object selected;
 
+        bool showing;
+
         public SfListView()
         {
+            DataSource = new Syncfusion.DataSource.DataSource();
+            DataSource.Refreshed += (s, e) =>
+            {
+                showing = true;
+                ItemsSource = DataSource.DisplayItems;
+                showing = false;
+            };
             ItemSelected += (s, e) =>
             {
                 var args = new ItemSelectionChangedEventArgs();
@@ -30,5 +39,23 @@ namespace Syncfusion.ListView.XForms
         }
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
+
+        /// <summary>The list's items and its filter; the list shows the items the filter keeps.</summary>
+        public Syncfusion.DataSource.DataSource DataSource { get; }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == ItemsSourceProperty.PropertyName && !showing)
+                DataSource.Source = ItemsSource;
+        }
+    }
+}
+
+namespace Syncfusion.ListView.XForms
+{
+    public partial class ItemTappedEventArgs : EventArgs
+    {
+        public object ItemData { get; set; }
     }
 }

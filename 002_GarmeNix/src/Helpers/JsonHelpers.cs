@@ -12,5 +12,8 @@ namespace GarmeNix.Helpers
         {
             return string.IsNullOrWhiteSpace(json) ? new List<T>() : JsonConvert.DeserializeObject<List<T>>(json);
         }
+
+        /// <summary>The value as JSON text.</summary>
+        public static string ToString(object value) => JsonConvert.SerializeObject(value);
     }
 }

@@ -182,7 +182,7 @@ namespace GarmeNix.Responses
 		[JsonProperty("Name")]
 		public string Name
 		{
-			private get { return _name; }
+			get { return _name; }
 			set
 			{
 				// Assignment is skipped when the name is unchanged. No change notification is
@@ -376,7 +376,7 @@ namespace GarmeNix.Responses
 		public List<DeliveryItem> DeliveryItems;
 		int _index;
 
-		long id;
+		internal long id;
 		[JsonProperty("ID")]
 		public long Id
 		{

@@ -8,7 +8,7 @@ namespace GarmeNix.Responses
     /// <summary>
     /// Class for the SymbolGroupModel
     /// </summary>
-    public class SymbolGroupModel : INotifyPropertyChanged, INotifyCollectionChanged
+    public partial class SymbolGroupModel : MWSymbol, INotifyPropertyChanged, INotifyCollectionChanged
     {
         #region Private Backing Fields
         /// <summary>

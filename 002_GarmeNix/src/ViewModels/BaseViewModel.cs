@@ -56,6 +56,7 @@ namespace GarmeNix.ViewModels
 
         public bool IsBusy
         {
+            get => isBusy;
             set
             {
                 isBusy = value;

@@ -24,7 +24,7 @@ namespace GarmeNix.ViewModels
     /// SymbolGroups for the grouped views, and drives the list item templates, search, hiding,
     /// favourites and the buy/sell confirmation dialogs.
     /// </summary>
-    public class QuoteViewModel : BaseViewModel
+    public partial class QuoteViewModel : BaseViewModel
     {
         #region Private Fields
 
@@ -428,7 +428,7 @@ namespace GarmeNix.ViewModels
                 {
                     // The filtered list is saved to settings before the UI merge runs, so the
                     // saved copy reflects this tick even if the main-thread work has not run yet.
-                    Settings.Quotes = JsonHelper.ToString(symbolTemp);
+                    Settings.Quotes = Helpers.JsonHelpers.ToString(symbolTemp);
                     Queue<MWSymbol> queue = new Queue<MWSymbol>();
                     for (var i = 0; i < symbolTemp.Count; i++)
                         queue.Enqueue(symbolTemp[i].Value);
@@ -474,7 +474,7 @@ namespace GarmeNix.ViewModels
                             }
                         }
 
-                        Settings.QuotesSymbolGroup = JsonHelper.ToString(groupTemp);
+                        Settings.QuotesSymbolGroup = Helpers.JsonHelpers.ToString(groupTemp);
                         // Group metadata is merged by position. Entry i of groupTemp updates
                         // SymbolGroups[i], so both lists must keep the same order.
                         for (int i = 0; i < groupTemp.Count; i++)
@@ -596,7 +596,7 @@ namespace GarmeNix.ViewModels
         private async void ExecuteOpenCart()
         {
             var obj = Symbols.Where(x => x.Value != null && x.Value.Name == SymbolSearchText).FirstOrDefault();
-            await App.NavigatePage.PushAsync(new OrderPage(obj, true));
+            await App.NavigatePage.PushAsync(new Views.AddTradesPage.AddTradePage(obj.Value));
         }
 
         /// <summary>
@@ -617,7 +617,7 @@ namespace GarmeNix.ViewModels
             temp.revision = "";
             temp.categories = null;
             temp.count = FavSymbolDC.Instance.FavSymbols.Count;
-            Settings.QuotesSymbolGroup = JsonHelper.ToString(SymbolGroupCollection.ToList().ToObservableCollection());
+            Settings.QuotesSymbolGroup = Helpers.JsonHelpers.ToString(SymbolGroupCollection.ToList().ToObservableCollection());
             if (item != "All")
             {
                 if (item == "Favourites")
@@ -754,7 +754,7 @@ namespace GarmeNix.ViewModels
         {
             try
             {
-                await App.NavigatePage.PushAsync(new NotificationPage());
+                await App.NavigatePage.PushAsync(new Views.AlertsPage());
             }
             catch (Exception e)
             {
@@ -891,7 +891,7 @@ namespace GarmeNix.ViewModels
 
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await App.NavigatePage.PushAsync(new ChartPage(Common.Instance.candleModel.Data));
+                        await App.NavigatePage.PushAsync(new WebChartPage(Common.Instance.candleModel.Data));
                         IsPageLoaded = false;
                     });
 
@@ -919,7 +919,7 @@ namespace GarmeNix.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await App.NavigatePage.PushAsync(new ChartPage(Common.Instance.candleModel.Data));
+                    await App.NavigatePage.PushAsync(new WebChartPage(Common.Instance.candleModel.Data));
                     IsPageLoaded = false;
                 });
 
@@ -981,7 +981,7 @@ namespace GarmeNix.ViewModels
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await App.NavigatePage.PushAsync(new ChartPage(Common.Instance.candleModel.Data));
+                        await App.NavigatePage.PushAsync(new WebChartPage(Common.Instance.candleModel.Data));
                         IsPageLoaded = false;
                     });
 
@@ -1013,7 +1013,7 @@ namespace GarmeNix.ViewModels
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await App.NavigatePage.PushAsync(new ChartPage(Common.Instance.candleModel.Data));
+                        await App.NavigatePage.PushAsync(new WebChartPage(Common.Instance.candleModel.Data));
                     IsPageLoaded = false;
                     });
 
@@ -1077,7 +1077,7 @@ namespace GarmeNix.ViewModels
                                     else
                                     {
 
-                                        var res = await App.NavigationService.NavigateToAsync<OrderViewModel>(this, symbol, NavigationType.Push);
+                                        var res = await App.NavigationService.NavigateToAsync<Views.AddTradesPage.AddTradesViewModel>(this, symbol, NavigationType.Push);
                                     }
                                 });
                             }).AddButon("Cancel", (x, y) =>
@@ -1139,7 +1139,7 @@ namespace GarmeNix.ViewModels
                                     else
                                     {
 
-                                        var res = await App.NavigationService.NavigateToAsync<OrderViewModel>(this, symbol, NavigationType.Push);
+                                        var res = await App.NavigationService.NavigateToAsync<Views.AddTradesPage.AddTradesViewModel>(this, symbol, NavigationType.Push);
                                     }
                                 });
                             }).AddButon("Cancel", (x, y) =>
@@ -1218,7 +1218,7 @@ namespace GarmeNix.ViewModels
         {
             try
             {
-                await App.NavigatePage.PushAsync(new CustomizeMWPage(SymbolGroupCollection));
+                await App.NavigatePage.PushAsync(new Views.CustomizeMWPage(this));
                 
             }
             catch (Exception e)

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using GarmeNix.Responses;
+using static GarmeNix.Globals.StaticClass.Globals;
+
+namespace GarmeNix
+{
+    public partial class QuoteView
+    {
+        /// <summary>
+        /// A group of the watch list: its instruments under a letter (or a section's header), the
+        /// kind of row the group shows and the list it came from.
+        /// </summary>
+        public class Helper : ObservableCollection<InstrumentInfo>
+        {
+            public Helper(int source, string letter, IEnumerable<InstrumentInfo> items) : this(0, source, letter, items)
+            {
+            }
+
+            public Helper(int kind, int source, string letter, IEnumerable<InstrumentInfo> items) : base(items)
+            {
+                Kind = kind;
+                Source = source;
+                Letter = letter;
+            }
+
+            public int Kind { get; }
+            public int Source { get; }
+            public string Letter { get; }
+            public IList<InstrumentInfo> Items => this;
+        }
+
+        bool built;
+
+        /// <summary>
+        /// Once on its page, the view shows the groups the watch list holds and follows them; typing
+        /// in the search box filters them; the chosen list is built the first time.
+        /// </summary>
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            if (built || Parent == null)
+                return;
+            built = true;
+            ShownChanged += () => QuoteListSfList.ItemsSource = groupedFilteredListView;
+            QuoteListSfList.ItemsSource = groupedFilteredListView;
+            headerCollectionView.ItemsSource = headerItems;
+            informationBox.TextChanged += (s, e) =>
+            {
+                nameFilter = e.NewTextValue ?? "";
+                RefreshGroupCollection();
+            };
+            var advanced = Settings.IsAdvanceTradingMode;
+            QuoteListSfList.ItemTemplate = (Xamarin.Forms.DataTemplate)QuoteListSfList.Resources[advanced ? "AdvancedModeTemplate" : "SimplifiedModeTemplate"];
+            UpdateListView(false, advanced);
+            UpdateCustomButtonLayout(selectedSourceIndex);
+            BuildMW();
+        }
+
+        /// <summary>The customize button shows on the favourites' list, which the user puts together.</summary>
+        void UpdateCustomButtonLayout(int index) => customizeBtn.IsVisible = index == 7;
+    }
+}

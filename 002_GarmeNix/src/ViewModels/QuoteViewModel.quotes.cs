@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using GarmeNix.Enums;
+using GarmeNix.Requests;
+using GarmeNix.Responses;
+using Xamarin.Forms;
+
+namespace GarmeNix.ViewModels
+{
+    public partial class QuoteViewModel
+    {
+        /// <summary>Whether the watch list is shown (it follows quotes then), and whether its quotes have come.</summary>
+        bool _isViewModelActive;
+        bool _isModelLoaded;
+        bool following;
+
+        public bool ContextActionsMayVary { get; set; }
+        public object SelectedItem { get; set; }
+
+        /// <summary>
+        /// Asks the server for every symbol's quote; once they come the list holds them, and from
+        /// then on each moving quote is merged in.
+        /// </summary>
+        public async void GetValue()
+        {
+            _isViewModelActive = true;
+            var reply = await App.TcpClient.GetSymbolPrices("-1");
+            if (reply == null || reply.ResultCode < 0)
+                return;
+            var values = Newtonsoft.Json.Linq.JArray.Parse(App.TcpClient.ReadReply(reply));
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Symbols.Clear();
+                foreach (var quote in QuoteSearchDC.Instance.QuoteList.Where(q => values.Any(v => (long?)v["ID"] == q.Value.SymbolID)))
+                    Symbols.Add(quote);
+                IsListEmpty = Symbols.Count == 0;
+                _isModelLoaded = true;
+            });
+            if (!following)
+            {
+                following = true;
+                MessagingCenter.Subscribe<object, MWSymbol>(this, "UPDATE_MW", (sender, symbol) => OnCallBack());
+            }
+        }
+
+        /// <summary>The toolbar's icons and the grouping as the settings have them.</summary>
+        void UpdateView()
+        {
+            _isGroupingListEnabled = Settings.IsGroupingListEnabled;
+            UpdateMWView();
+        }
+
+        void ExecuteClickMenu() => OpenMenuAsync();
+
+        /// <summary>An error (an exception) is shown to the user; anything else has nothing to show.</summary>
+        Task ErrorDetailsDisplay(object detail) =>
+            detail is Exception e ? Application.Current.MainPage.DisplayAlert("Error", e.Message, "OK") : Task.CompletedTask;
+
+        /// <summary>Choosing "All" shows every symbol again.</summary>
+        void OnSelectedItemChanged(object item)
+        {
+            SymbolSearchText = "";
+            IsListEmpty = !Symbols.Any(s => s.Value != null);
+        }
+
+        ModalBuilder GetModalBuilder() => new ModalBuilder();
+
+        ConfirmPositionRequest CreateConfirmPositionRequest(MWSymbol symbol) =>
+            new ConfirmPositionRequest { Symbol = symbol.Symbol, Price = symbol.Sell };
+
+        /// <summary>Sends the one-click position as a market order on the side given, through the session.</summary>
+        Task ProcessOneClickTradingPosition(OpenPosition position, DealingType side)
+        {
+            var symbol = Cache.Symbols.FirstOrDefault(s => s.Symbol == position.symbol);
+            if (symbol == null)
+                return ErrorDetailsDisplay(new InvalidOperationException("No quote for " + position.symbol));
+            var time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            if (side == DealingType.BUY)
+                App.TcpClient.NewBuyOrder(symbol.SymbolID, 0, (decimal)position.volume, symbol.Ask, 0, time, time, "", "", "", 0, 0, "", "");
+            else
+                App.TcpClient.newSellOrder(symbol.SymbolID, 1, (decimal)position.volume, symbol.Bid, 0, time, time, "", "", "", 0, 0, "", "");
+            return Task.CompletedTask;
+        }
+    }
+}
