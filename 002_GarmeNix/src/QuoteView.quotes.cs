@@ -33,6 +33,10 @@ namespace GarmeNix
 
         bool built;
 
+        /// <summary>The quotes the customize page last chose, and whether the default label is the chosen one.</summary>
+        internal Syncfusion.DataSource.Extensions.GroupResult selectedQuotes;
+        internal bool IsDefaultLabelSelected;
+
         /// <summary>
         /// Once on its page, the view shows the groups the watch list holds and follows them; typing
         /// in the search box filters them; the chosen list is built the first time.
@@ -43,6 +47,7 @@ namespace GarmeNix
             if (built || Parent == null)
                 return;
             built = true;
+            Views.CustomizeMWPage.quoteGridPage = this;
             ShownChanged += () => QuoteListSfList.ItemsSource = groupedFilteredListView;
             QuoteListSfList.ItemsSource = groupedFilteredListView;
             headerCollectionView.ItemsSource = headerItems;
@@ -56,6 +61,18 @@ namespace GarmeNix
             UpdateListView(false, advanced);
             UpdateCustomButtonLayout(selectedSourceIndex);
             BuildMW();
+        }
+
+        /// <summary>The watch list's view model drives this view's lists.</summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is ViewModels.QuoteViewModel viewModel)
+            {
+                viewModel.QuotePage = this;
+                ViewModels.QuoteSearchDC.Instance.GroupedSfListView = GroupedSfListView;
+                ViewModels.QuoteSearchDC.Instance.FavGroupedSfListView = FavGroupedSfListView;
+            }
         }
 
         /// <summary>The customize button shows on the favourites' list, which the user puts together.</summary>

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace Xamarin.CommunityToolkit.UI.Views
 {
-    public abstract class BaseLazyView : ContentView
+    public abstract class BaseLazyView : ContentView, IDisposable
     {
         Page page;
 
@@ -30,6 +30,9 @@ namespace Xamarin.CommunityToolkit.UI.Views
             base.OnParentSet();
             FindPage();
         }
+
+        /// <summary>Lets go of the content it made, where that holds anything to let go of.</summary>
+        public void Dispose() => (Content as IDisposable)?.Dispose();
 
         /// <summary>
         /// Follows the page the view sits on (an ancestor may get its own parent later) and loads

@@ -1,4 +1,4 @@
-// Stands in for more of the vendor's list view: swiping (which a Forms list doesn't do, so it only keeps its settings), the item size as the row height, the selected items, and a tap's item.
+// Stands in for more of the vendor's list view: swiping and scrolling (which a Forms list doesn't report, so it keeps their settings), the row layout, the item size as the row height, the selected items, and a tap's item.
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 
@@ -47,5 +47,17 @@ namespace Syncfusion.ListView.XForms
         {
             ItemData = itemData;
         }
+    }
+}
+
+namespace Syncfusion.ListView.XForms
+{
+    public partial class SfListView
+    {
+        /// <summary>Whether a scroll is under way (saving waits until it ends); a Forms list tells none, so it is what was set.</summary>
+        public bool ImpactsScrolling { get; set; }
+
+        /// <summary>The layout the rows follow (its columns); kept as set.</summary>
+        public Xamarin.Forms.Layout Layout { get; set; }
     }
 }

@@ -28,6 +28,12 @@ namespace Syncfusion.ListView.XForms
             };
             ItemSelected += (s, e) =>
             {
+                // A selection cleared (as the app clears it after handling one) is no user's choice: nothing is raised.
+                if (e.SelectedItem == null)
+                {
+                    selected = null;
+                    return;
+                }
                 var args = new ItemSelectionChangedEventArgs();
                 if (selected != null)
                     args.RemovedItems.Add(selected);

@@ -17,6 +17,10 @@ namespace GarmeNix.ViewModels
         bool _isModelLoaded;
         bool following;
 
+        /// <summary>The quotes the watch list groups: every symbol the app keeps.</summary>
+        public static Syncfusion.DataSource.Extensions.GroupResult source =>
+            new Syncfusion.DataSource.Extensions.GroupResult { Key = "All", Items = Cache.Symbols };
+
         public bool ContextActionsMayVary { get; set; }
         public object SelectedItem { get; set; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Syncfusion.DataSource;
 using Syncfusion.DataSource.Extensions;
-using Syncfusion.SfListView.XForms;
 using GarmeNix.Interfaces;
 using GarmeNix.Models;
 using GarmeNix.ViewModels;

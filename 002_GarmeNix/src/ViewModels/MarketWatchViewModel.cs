@@ -1,0 +1,26 @@
+using System.Linq;
+using Syncfusion.ListView.XForms;
+
+namespace GarmeNix.ViewModels
+{
+    /// <summary>The user's watch list: which symbols it shows.</summary>
+    public static class MarketWatchViewModel
+    {
+        /// <summary>
+        /// Keeps the choices the customize list holds: each symbol shown or hidden, in the app and
+        /// in the local store.
+        /// </summary>
+        public static void SaveUserMarketWatch(SfListView listView)
+        {
+            if (!(listView.BindingContext is ItemGroupingViewModel choices))
+                return;
+            foreach (var choice in choices.ItemsInGroups.SelectMany(group => group.Items))
+            {
+                var symbol = Cache.Symbols.FirstOrDefault(s => s.Symbol == choice.Name);
+                if (symbol != null)
+                    symbol.IsHide = !choice.IsSelected;
+                DatabaseConfiguration.Database.SaveSymbol(new SqliteDB.SymbolDB { SymbolName = choice.Name, IsVisible = choice.IsSelected });
+            }
+        }
+    }
+}
