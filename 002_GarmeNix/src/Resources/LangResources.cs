@@ -5,7 +5,7 @@ namespace GarmeNix.Resources
     /// <summary>
     /// The app's strings that the trading screens show, looked up in its resources by name.
     /// </summary>
-    public class LangResources
+    public partial class LangResources
     {
         static string Get(string name) => LocalizationHelper.MyResMgr.GetString(name) ?? name;
 
