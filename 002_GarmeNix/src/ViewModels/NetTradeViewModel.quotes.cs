@@ -24,12 +24,14 @@ namespace GarmeNix.ViewModels
         }));
 
         /// <summary>
-        /// Prices the net position at its live quote: a long one closes at the bid, a short one at
-        /// the ask; the gross profit is the net amount times the move from the open price.
+        /// Prices the net position at its live quote (whole numbers, as the symbol's digits divide
+        /// them): a long one closes at the bid, a short one at the ask; the gross profit is the net
+        /// amount times the move from the open price.
         /// </summary>
         static OpenPosition GetOpenPosition(OpenPosition netTrade)
         {
-            var close = netTrade.NetPosition >= 0 ? netTrade.Bid : netTrade.Ask;
+            var symbol = SymbolList.FirstOrDefault(s => s.SymbolID == netTrade.SymSymbolID);
+            var close = (netTrade.NetPosition >= 0 ? netTrade.Bid : netTrade.Ask) / (symbol == null ? 1 : OpenPosition.GetDivider(symbol));
             netTrade.GrossPL = netTrade.NetPosition * (close - netTrade.OpenPrice);
             netTrade.GrossPLstring = netTrade.GrossPL.ToString("0.00");
             return netTrade;
