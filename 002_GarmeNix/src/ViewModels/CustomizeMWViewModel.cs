@@ -1,5 +1,4 @@
 using MvvmHelpers;
-using Syncfusion.Data.Extensions;
 using Syncfusion.DataSource.Extensions;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,7 @@ using Xamarin.Forms;
 
 namespace GarmeNix.ViewModels
 {
-    public class CustomizeMWViewModel : BaseViewModel
+    public partial class CustomizeMWViewModel : BaseViewModel
     {
         #region Properties
         public CustomizeMWPage CustomizeMWPage { get => pagereference as CustomizeMWPage; internal set => pagereference = value; }

@@ -15,12 +15,16 @@ namespace GarmeNix.ViewModels
             if (!(listView.BindingContext is ItemGroupingViewModel choices))
                 return;
             foreach (var choice in choices.ItemsInGroups.SelectMany(group => group.Items))
-            {
-                var symbol = Cache.Symbols.FirstOrDefault(s => s.Symbol == choice.Name);
-                if (symbol != null)
-                    symbol.IsHide = !choice.IsSelected;
-                DatabaseConfiguration.Database.SaveSymbol(new SqliteDB.SymbolDB { SymbolName = choice.Name, IsVisible = choice.IsSelected });
-            }
+                Save(choice.Name, choice.IsSelected);
+        }
+
+        /// <summary>Shows or hides the symbol, in the app and in the local store.</summary>
+        public static void Save(string name, bool shown)
+        {
+            var symbol = Cache.Symbols.FirstOrDefault(s => s.Symbol == name);
+            if (symbol != null)
+                symbol.IsHide = !shown;
+            DatabaseConfiguration.Database.SaveSymbol(new SqliteDB.SymbolDB { SymbolName = name, IsVisible = shown });
         }
     }
 }
