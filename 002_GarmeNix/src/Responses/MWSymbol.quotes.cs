@@ -18,8 +18,6 @@ namespace GarmeNix.Responses
         /// <summary>The symbol this one is a child of (ParentID), where the list holds it.</summary>
         [JsonIgnore] public MWSymbol Parent { get; set; }
 
-        [JsonIgnore] public int Digit => Digits;
-
         /// <summary>"0" open, "1" closed, other values a volume mode.</summary>
         [JsonProperty("TradeMod")] public string TradeMod { get; set; }
 

@@ -12,9 +12,12 @@ namespace GarmeNix.Responses
         public decimal SellQty { get; set; }
         public decimal NetPosition => BuyQty - SellQty;
 
-        /// <summary>The live quote the net position is priced at, and its gross profit.</summary>
-        public decimal Ask { get; set; }
-        public decimal Bid { get; set; }
+        /// <summary>
+        /// The live quote the net position is priced at (Ask and Bid are the partial-close screen's
+        /// rounding of the symbol's), and its gross profit.
+        /// </summary>
+        public decimal AskPrice { get; set; }
+        public decimal BidPrice { get; set; }
 
         decimal _grossPL;
         public decimal GrossPL { get { return _grossPL; } set { _grossPL = value; OnPropertyChanged("GrossPL"); } }

@@ -248,8 +248,8 @@ namespace GarmeNix.ViewModels
 
                             if (ClosePriceService.ClosePrices.TryGetValue(NetTrades[i].SymSymbolID, out var tick))
                             {
-                                NetTrades[i].Ask = tick.Ask;
-                                NetTrades[i].Bid = tick.Bid;
+                                NetTrades[i].AskPrice = tick.Ask;
+                                NetTrades[i].BidPrice = tick.Bid;
                             }
 
                             OpenPosition ord = GetOpenPosition(NetTrades[i]);

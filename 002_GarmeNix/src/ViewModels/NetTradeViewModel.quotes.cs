@@ -31,7 +31,7 @@ namespace GarmeNix.ViewModels
         static OpenPosition GetOpenPosition(OpenPosition netTrade)
         {
             var symbol = SymbolList.FirstOrDefault(s => s.SymbolID == netTrade.SymSymbolID);
-            var close = (netTrade.NetPosition >= 0 ? netTrade.Bid : netTrade.Ask) / (symbol == null ? 1 : OpenPosition.GetDivider(symbol));
+            var close = (netTrade.NetPosition >= 0 ? netTrade.BidPrice : netTrade.AskPrice) / (symbol == null ? 1 : OpenPosition.GetDivider(symbol));
             netTrade.GrossPL = netTrade.NetPosition * (close - netTrade.OpenPrice);
             netTrade.GrossPLstring = netTrade.GrossPL.ToString("0.00");
             return netTrade;

@@ -4,6 +4,7 @@ using System;
 using GarmeNix.Helper;
 using GarmeNix.ResponseCallbackProcessorController;
 using GarmeNix.UserPreferences;
+using GarmeNix.Validators;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
