@@ -46,7 +46,7 @@ namespace GarmeNix.ViewModels
             if (!following)
             {
                 following = true;
-                MessagingCenter.Subscribe<object, MWSymbol>(this, "UPDATE_MW", (sender, symbol) => OnCallBack());
+                MessagingCenter.Subscribe<ServerMessages.ServerResult, MWSymbol>(this, "UPDATE_MW", (sender, symbol) => OnCallBack());
             }
         }
 
