@@ -15,7 +15,6 @@ namespace GarmeNix.ViewModels
         /// <summary>Whether the watch list is shown (it follows quotes then), and whether its quotes have come.</summary>
         bool _isViewModelActive;
         bool _isModelLoaded;
-        bool following;
 
         /// <summary>The quotes the watch list groups: every symbol the app keeps.</summary>
         public static Syncfusion.DataSource.Extensions.GroupResult source =>
@@ -25,8 +24,8 @@ namespace GarmeNix.ViewModels
         public object SelectedItem { get; set; }
 
         /// <summary>
-        /// Asks the server for every symbol's quote; once they come the list holds them, and from
-        /// then on each moving quote is merged in.
+        /// Asks the server for every symbol's quote; once they come the list holds them, and each
+        /// callback (OnCallBack) merges the quotes the app keeps into it.
         /// </summary>
         public async void GetValue()
         {
@@ -43,11 +42,6 @@ namespace GarmeNix.ViewModels
                 IsListEmpty = Symbols.Count == 0;
                 _isModelLoaded = true;
             });
-            if (!following)
-            {
-                following = true;
-                MessagingCenter.Subscribe<ServerMessages.ServerResult, MWSymbol>(this, "UPDATE_MW", (sender, symbol) => OnCallBack());
-            }
         }
 
         /// <summary>The toolbar's icons and the grouping as the settings have them.</summary>
