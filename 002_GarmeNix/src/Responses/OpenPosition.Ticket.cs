@@ -9,7 +9,6 @@ namespace GarmeNix.Responses
         [JsonIgnore] public long HistoryTicket { get => Id; set => Id = value; }
         [JsonIgnore] public decimal S_L { get => Sl; set => Sl = value; }
         [JsonIgnore] public decimal T_P { get => Tp; set => Tp = value; }
-        [JsonIgnore] public MWSymbol Symbol => PosSymbol;
         [JsonIgnore] public string Currency { get => SymbolName; set => SymbolName = value; }
         [JsonIgnore] public string OpenTime { get => Time; set => Time = value; }
         [JsonIgnore] public decimal Swap { get => Interest; set => Interest = value; }

@@ -18,7 +18,7 @@ namespace GarmeNix.ViewModels
     /// View model for the net positions list: searching by symbol, a details dialog, and hedging or
     /// squaring off a position.
     /// </summary>
-    public class NetTradeViewModel : BaseViewModel
+    public partial class NetTradeViewModel : BaseViewModel
     {
         public NetTradeView NetTradePage { get; internal set; }
         public ObservableCollection<OpenPosition> NetTrades
@@ -248,8 +248,8 @@ namespace GarmeNix.ViewModels
 
                             if (ClosePriceService.ClosePrices.TryGetValue(NetTrades[i].SymSymbolID, out var tick))
                             {
-                                NetTrades[i].Ask = tick.Ask;
-                                NetTrades[i].Bid = tick.Bid;
+                                NetTrades[i].AskPrice = tick.Ask;
+                                NetTrades[i].BidPrice = tick.Bid;
                             }
 
                             OpenPosition ord = GetOpenPosition(NetTrades[i]);
