@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
+using KeyPair = GarmeNix.ViewModels.KeyPair;
 using Xamarin.Forms;
 
 namespace GarmeNix
