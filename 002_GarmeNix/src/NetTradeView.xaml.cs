@@ -1,6 +1,6 @@
 using System;
 
-
+using GarmeNix.DependencyServices;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 
