@@ -17,11 +17,14 @@ namespace GarmeNix.Tests
     public class AccountTests
     {
         /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
-        internal static Phone LoggedIn(State state = null)
+        internal static Phone LoggedIn(State state = null, TcpHost tcp = null)
         {
             var dealer = new Dealer(state ?? State.Load());
-            var tcp = new TcpHost(dealer);
-            tcp.Start(0);
+            if (tcp == null)
+            {
+                tcp = new TcpHost(dealer);
+                tcp.Start(0);
+            }
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;

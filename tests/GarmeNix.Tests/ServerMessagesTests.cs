@@ -36,13 +36,9 @@ namespace GarmeNix.Tests
             var state = State.Load();
             var tcp = new TcpHost(new Dealer(state)) { TickMilliseconds = 50 };
             tcp.Start(0);
-            var phone = StartApp();
-            var server = new Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
-            phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
-            phone.Type("Username", "sara");
-            phone.Type("Password", "sara123");
-            phone.Tap("Login");
-            phone.Wait(0.5);
+            var phone = AccountTests.LoggedIn(state, tcp);
+            // Past the home screen's own price requests, only the pushed quotes move the prices.
+            phone.Wait(1.5);
             tcp.Stop();
             phone.Wait(0.3);
 
