@@ -30,6 +30,7 @@ namespace GarmeNix
             { MenuItemTypeEnum.MailInbox, typeof(MailPage) },
             { MenuItemTypeEnum.Journal, typeof(JournalPage) },
             { MenuItemTypeEnum.Reports, typeof(StatementPage) },
+            { MenuItemTypeEnum.OneClickSettings, typeof(SettingPage) },
         };
 
         public void NavigateToMasterPage(MenuAppPages page)

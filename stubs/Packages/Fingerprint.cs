@@ -42,4 +42,14 @@ namespace Plugin.Fingerprint
                 Task.FromResult(new FingerprintAuthenticationResult { Status = FingerprintAuthenticationResultStatus.NotAvailable });
         }
     }
+
+    public static class FingerprintExtensions
+    {
+        /// <summary>Whether a sensor is there: asks it with an empty request and sees whether it is available.</summary>
+        public static async Task<bool> IsAvailableAsync(this IFingerprint fingerprint) =>
+            (await fingerprint.AuthenticateAsync(new AuthenticationRequestConfiguration("", "")).ConfigureAwait(false)).Status != FingerprintAuthenticationResultStatus.NotAvailable;
+
+        public static Task<FingerprintAuthenticationResult> AuthenticateAsync(this IFingerprint fingerprint, string reason) =>
+            fingerprint.AuthenticateAsync(new AuthenticationRequestConfiguration("", reason));
+    }
 }

@@ -17,7 +17,7 @@ namespace GarmeNix.Tests
     public class AccountTests
     {
         /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
-        static Phone LoggedIn(State state = null)
+        internal static Phone LoggedIn(State state = null)
         {
             var dealer = new Dealer(state ?? State.Load());
             var tcp = new TcpHost(dealer);

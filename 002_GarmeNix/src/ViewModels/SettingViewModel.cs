@@ -1,11 +1,9 @@
 using System.Windows.Input;
 using GarmeNix.Services;
 using GarmeNix.Resources;
-using Xamarin.CommunityToolkit.Extensions;
 using System.Globalization;
-using GarmeNix.Utils;
+using GarmeNix.Resources.Constants;
 using GarmeNix.Views.BuyApp;
-using FFImageLoading.Forms;
 using Analytics = Microsoft.AppCenter.Analytics.Analytics;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
@@ -14,7 +12,7 @@ using Xamarin.Forms.Internals;
 namespace GarmeNix.ViewModels
 {
     [Preserve(AllMembers = true)]
-    public class SettingViewModel : BaseViewModel
+    public partial class SettingViewModel : BaseViewModel
     {
         long _Digits;
         bool _IsFilter;

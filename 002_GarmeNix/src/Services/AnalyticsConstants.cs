@@ -1,0 +1,7 @@
+namespace GarmeNix.Services
+{
+    public static class AnalyticsConstants
+    {
+        public const string ChangeLangIOS = "ChangeLangIOS";
+    }
+}

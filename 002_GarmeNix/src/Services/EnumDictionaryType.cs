@@ -1,0 +1,7 @@
+namespace GarmeNix.Services
+{
+    public enum EnumDictionaryType
+    {
+        menu
+    }
+}

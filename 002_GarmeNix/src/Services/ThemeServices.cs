@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+
+namespace GarmeNix.Services
+{
+    public class ThemeServices
+    {
+        /// <summary>Loads the chosen theme's dictionary again.</summary>
+        public void UpdateTheme() => ((App)Application.Current).SetAppTheme(Application.Current.UserAppTheme);
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace GarmeNix.ViewModels
+{
+    public abstract partial class BaseViewModel
+    {
+        public bool IsMenuShown { get; set; }
+
+        protected Application Current => Application.Current;
+    }
+}

@@ -1,0 +1,8 @@
+namespace GarmeNix.Views
+{
+    public enum MessageViewType
+    {
+        AuthenticationPop,
+        UpdateMWView
+    }
+}
