@@ -7,7 +7,7 @@ namespace GarmeNix.Common
     /// App-wide settings the screens share: the one-time password's countdown, the departments a
     /// mail goes to, and who is logged in.
     /// </summary>
-    public class GlobalSetting
+    public partial class GlobalSetting
     {
         public static GlobalSetting Instance { get; } = new GlobalSetting();
 

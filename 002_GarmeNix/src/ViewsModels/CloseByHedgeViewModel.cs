@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using GarmeNix.Utils;
+using GarmeNix.Common;
 using GarmeNix.Helpers;
 using GarmeNix.Responses;
 using GarmeNix.Themes;
@@ -23,7 +23,7 @@ namespace GarmeNix.ViewsModels
     /// Closes a position against a hedge. The amount steps up or down by the live bid/ask ratio,
     /// limited by MaxAmount above and zero below.
     /// </summary>
-    class CloseByHedgeViewModel : BaseViewModel, INotifyPropertyChanged, INotifyCollectionChanged
+    partial class CloseByHedgeViewModel : BaseViewModel, INotifyPropertyChanged, INotifyCollectionChanged
     {
         public ICommand IncreaseAmountCommand { get; } 
         public ICommand DecreaseAmountCommand { get; }
