@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 
 using Plugin.XamarinFormsSaveOpenPDFPackage;
 
-using Syncfusion.SfListView.XForms;
 using Syncfusion.XForms.Buttons;
 
 using GarmeNix.Responses;
