@@ -14,6 +14,9 @@ namespace GarmeNix
                 case NetTradeLazyViewPage netTrades:
                     netTrades.LoadPage();
                     break;
+                case HistoryLazyViewPage history:
+                    history.LoadPage();
+                    break;
             }
         }
     }
