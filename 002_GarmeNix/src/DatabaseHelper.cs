@@ -47,7 +47,7 @@ namespace GarmeNix
         public static string AppearanceBasket;
     }
 
-    public static class Strings
+    public static partial class Strings
     {
         /// <summary>
         /// The hash key a production server expects from the app.

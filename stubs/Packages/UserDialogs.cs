@@ -56,7 +56,18 @@ namespace Acr.UserDialogs
         public System.Threading.Tasks.Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null) =>
             Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(title, message, okText ?? "OK", cancelText ?? "Cancel"));
 
-        public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) => ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText);
+        public System.Threading.Tasks.Task<bool> ConfirmAsync(ConfirmConfig config) =>
+            ConfirmAsync(config.Message, config.Title, config.OkText, config.CancelText).ContinueWith(t => { config.OnAction?.Invoke(t.Result); return t.Result; });
+
+        public void Alert(AlertConfig config) => Alert(config.Message, config.Title, config.OkText);
+
+        public System.Threading.Tasks.Task AlertAsync(AlertConfig config) => AlertAsync(config.Message, config.Title, config.OkText);
+
+        public void Toast(string message, TimeSpan? duration = null) => Toast(new ToastConfig(message) { Duration = duration ?? TimeSpan.FromSeconds(3) });
+
+        /// <summary>The input type is a keyboard hint only; the prompt reads text as it is.</summary>
+        public System.Threading.Tasks.Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", InputType inputType = InputType.Default) =>
+            PromptAsync(new PromptConfig { Message = message, Title = title, OkText = okText ?? "OK", CancelText = cancelText ?? "Cancel", Placeholder = placeholder });
 
         public IProgressDialog Loading(string title = null) => new ProgressDialog { Title = title };
 
@@ -68,6 +79,19 @@ namespace Acr.UserDialogs
             var text = await Application.Current.MainPage.DisplayPromptAsync(config.Title, config.Message, config.OkText, config.CancelText, config.Placeholder);
             return new PromptResult { Ok = text != null, Text = text };
         });
+    }
+
+    public enum InputType
+    {
+        Default,
+        Name
+    }
+
+    public class AlertConfig
+    {
+        public string Title { get; set; }
+        public string Message { get; set; }
+        public string OkText { get; set; } = "OK";
     }
 
     public class PromptConfig

@@ -27,7 +27,7 @@ namespace GarmeNix.Responses
         }
 	}
 
-	public class Server
+	public partial class Server
 	{
 		[XmlAttribute(AttributeName = "companyName")]
 		public string CompanyName { get; set; }

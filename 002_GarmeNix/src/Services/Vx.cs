@@ -11,12 +11,13 @@ namespace GarmeNix.Services
         /// <summary>
         /// The user the session logged in.
         /// </summary>
-        public static VxUser Userinfo => new VxUser
+        public static Userinfo Userinfo { get => userinfo ?? new Userinfo
         {
             Clienthash = App.TcpClient.LoginResponse?.Sessionid,
             Login = App.TcpClient.Username,
             Password = App.TcpClient.Password
-        };
+        }; set => userinfo = value; }
+        static Userinfo userinfo;
 
         /// <summary>
         /// The order a trade makes at the symbol's live quote: a buy (order type 1) at the ask, a
@@ -41,7 +42,7 @@ namespace GarmeNix.Services
         }
     }
 
-    public class VxUser
+    public partial class Userinfo
     {
         public string Clienthash { get; set; }
         public string Login { get; set; }

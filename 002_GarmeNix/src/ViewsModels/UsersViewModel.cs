@@ -13,6 +13,7 @@ using GarmeNix.ViewModels;
 using GarmeNix.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using NavigationPage = GarmeNix.Services.NavPages.NavigationPage;
 
 namespace GarmeNix.ViewsModels
 
