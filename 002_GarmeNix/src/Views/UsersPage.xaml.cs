@@ -1,15 +1,11 @@
 using System;
 using System.ComponentModel;
-using Syncfusion.SfBusyIndicator.XForms;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using VFXConnections;
-using VFXConnections.Core.Connections;
-using VFXConnections.Core.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static GarmeNix.AppConstants;
 
 namespace GarmeNix.Views
 {
