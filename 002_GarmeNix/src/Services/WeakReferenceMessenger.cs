@@ -1,29 +1,16 @@
-using System;
-using System.Collections.Generic;
-
 namespace GarmeNix.Services
 {
     /// <summary>
-    /// Hands a message to the handlers registered for its type.
+    /// Hands a message on to the app's messaging centre, under its type's name, to the pages that
+    /// subscribe to it there.
     /// </summary>
     public class WeakReferenceMessenger
     {
         public static WeakReferenceMessenger Default { get; } = new WeakReferenceMessenger();
 
-        readonly Dictionary<Type, List<Action<object>>> handlers = new Dictionary<Type, List<Action<object>>>();
-
-        public void Register<T>(Action<T> handler)
+        public T Send<T>(T message) where T : class
         {
-            if (!handlers.TryGetValue(typeof(T), out var list))
-                handlers[typeof(T)] = list = new List<Action<object>>();
-            list.Add(message => handler((T)message));
-        }
-
-        public T Send<T>(T message)
-        {
-            if (handlers.TryGetValue(typeof(T), out var list))
-                foreach (var handler in list.ToArray())
-                    handler(message);
+            Xamarin.Forms.MessagingCenter.Send<object, T>(this, typeof(T).Name, message);
             return message;
         }
     }
