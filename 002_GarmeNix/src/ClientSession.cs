@@ -209,7 +209,8 @@ namespace GarmeNix
         {
                 var request = new ClientRequest
                 {
-                    VFXCommand = VFXCommand.GetOpenPositions
+                    VFXCommand = VFXCommand.GetOpenPositions,
+                    CallbackAction = ReceiveOpenPositions
                 };
 
                 this.Queue.Enqueue(request);

@@ -29,6 +29,7 @@ public partial class Dealer
             ["Logout"] = Logout,
             ["GetSymbolPrice"] = GetSymbolPrice,
             ["DownloadSymbolsParameters"] = DownloadSymbolsParameters,
+            ["GetOpenPositions"] = GetOpenPositions,
         };
     }
 

@@ -42,6 +42,22 @@ public class Symbol
     public int PipLocation => Digits;
 }
 
+/// <summary>A trade of an account: open while it has no close time, then a row of its history.</summary>
+public class Trade
+{
+    public long Ticket { get; set; }
+    public long AccountId { get; set; }
+    public long SymbolId { get; set; }
+    // 1 buy, 2 sell, as the app's orders give it.
+    public int BuySell { get; set; }
+    public decimal Amount { get; set; }
+    public decimal OpenPrice { get; set; }
+    public DateTime OpenTime { get; set; }
+    public decimal ClosePrice { get; set; }
+    public DateTime? CloseTime { get; set; }
+    public decimal Profit { get; set; }
+}
+
 public class NewsItem
 {
     public long ID { get; set; }
@@ -70,6 +86,8 @@ public class State
     public List<Symbol> Symbols { get; set; } = new();
     public List<NewsItem> News { get; set; } = new();
     public List<MailItem> Mails { get; set; } = new();
+    public List<Trade> Positions { get; set; } = new();
+    public List<Trade> History { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));

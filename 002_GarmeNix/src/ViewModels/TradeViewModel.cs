@@ -165,6 +165,8 @@ namespace GarmeNix.ViewModels
             SelectItemCommand = new Command<OpenPosition>(SelectItemAsync);
             SelectOrderItemCommand = new Command<PendingOrder>(SelectOrderItemAsync);
             OrdersSelectAll = new Command(OrderSelectAllCommand);
+            MessagingCenter.Subscribe<ClientSession>(this, "GetOpenPositions", s => ShowPositions());
+            ShowPositions();
             #endregion
         }
 
