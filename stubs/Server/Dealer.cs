@@ -30,6 +30,9 @@ public partial class Dealer
             ["GetSymbolPrice"] = GetSymbolPrice,
             ["DownloadSymbolsParameters"] = DownloadSymbolsParameters,
             ["GetOpenPositions"] = GetOpenPositions,
+            ["NewBuyOrder"] = NewOrder,
+            ["NewSellOrder"] = NewOrder,
+            ["CloseOrder"] = CloseOrder,
         };
     }
 

@@ -26,4 +26,69 @@ public partial class Dealer
 
     /// <summary>What the trade makes if closed now: a buy closes at the bid, a sell at the ask.</summary>
     static decimal Profit(Trade t, Symbol s) => ((t.BuySell == 1 ? s.Bid : s.Ask) - t.OpenPrice) * t.Amount * (t.BuySell == 1 ? 1 : -1);
+
+    /// <summary>A market order opens a position of the lots asked at the current price: a buy at the ask, a sell at the bid.</summary>
+    Reply NewOrder(Session session, Request request)
+    {
+        var symbol = state.Symbols.Find(s => s.SymbolId.ToString() == request["SymbolId"]);
+        if (session.Account == null || symbol == null)
+            return Reply.Refused(session.Account == null ? "No account selected." : "Unknown symbol.");
+        if (!decimal.TryParse(request["Lots"], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var lots) || lots <= 0)
+            return Reply.Refused("Invalid lots.");
+        var buy = request.Command == "NewBuyOrder";
+        var trade = new Trade
+        {
+            Ticket = state.Positions.Concat(state.History).Select(t => t.Ticket).DefaultIfEmpty(7000).Max() + 1,
+            AccountId = session.Account.AccountId,
+            SymbolId = symbol.SymbolId,
+            BuySell = buy ? 1 : 2,
+            Amount = lots,
+            OpenPrice = buy ? symbol.Ask : symbol.Bid,
+            OpenTime = DateTime.UtcNow,
+        };
+        state.Positions.Add(trade);
+        return Ok(Wrapped(PositionJson(trade)));
+    }
+
+    /// <summary>
+    /// Closes the lots asked (all when none or more) of the account's position at the current
+    /// price: the profit goes into the balance, the closed part into the history.
+    /// </summary>
+    Reply CloseOrder(Session session, Request request)
+    {
+        var account = session.Client.Accounts.Find(a => a.AccountId.ToString() == request["AccountID"]);
+        var trade = state.Positions.Find(t => t.Ticket.ToString() == request["OrderID"] && t.AccountId == account?.AccountId);
+        if (trade == null)
+            return Reply.Refused("Position not found.");
+        var symbol = state.Symbols.Find(s => s.SymbolId == trade.SymbolId);
+        var lots = decimal.TryParse(request["OriginalLots"], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var l) && l > 0 && l < trade.Amount ? l : trade.Amount;
+        var closed = new Trade
+        {
+            Ticket = trade.Ticket,
+            AccountId = trade.AccountId,
+            SymbolId = trade.SymbolId,
+            BuySell = trade.BuySell,
+            Amount = lots,
+            OpenPrice = trade.OpenPrice,
+            OpenTime = trade.OpenTime,
+            ClosePrice = trade.BuySell == 1 ? symbol.Bid : symbol.Ask,
+            CloseTime = DateTime.UtcNow,
+        };
+        closed.Profit = Profit(closed, symbol);
+        trade.Amount -= lots;
+        if (trade.Amount == 0)
+            state.Positions.Remove(trade);
+        state.History.Add(closed);
+        account.Balance += closed.Profit;
+        return Ok(Wrapped(HistoryJson(closed)));
+    }
+
+    Dictionary<string, object> HistoryJson(Trade t)
+    {
+        var row = PositionJson(t);
+        row["ClosePrice"] = t.ClosePrice;
+        row["CloseTime"] = t.CloseTime?.ToString("yyyy-MM-dd HH:mm:ss");
+        row["ProfitLoss"] = t.Profit;
+        return row;
+    }
 }
