@@ -1,4 +1,5 @@
 using System.Linq;
+using GarmeNix.Helpers;
 using GarmeNix.Responses;
 using VFXConnections;
 using Newtonsoft.Json.Linq;
@@ -34,6 +35,22 @@ namespace GarmeNix
             {
                 Cache.Positions = positions;
                 MessagingCenter.Send(this, "GetOpenPositions");
+            });
+        }
+   
+        /// <summary>
+        /// The account's history rows (a list) become the kept history; the history screen is
+        /// told on the UI thread.
+        /// </summary>
+        void ReceiveAccountHistory(ServerResponse response)
+        {
+            if (response == null || response.ResultCode <= 0)
+                return;
+            var rows = JsonHelpers.DeserializeList<AccountHistory>(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams).Trim());
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Cache.AccountHistory = rows;
+                MessagingCenter.Send(this, "GetAccountHistory");
             });
         }
     }

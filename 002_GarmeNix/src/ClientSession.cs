@@ -468,7 +468,8 @@ namespace GarmeNix
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.GetTradesHistoryFirst
+                VFXCommand = VFXCommand.GetTradesHistoryFirst,
+                CallbackAction = ReceiveAccountHistory
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.AccountID, v1));

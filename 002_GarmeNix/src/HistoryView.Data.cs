@@ -85,6 +85,20 @@ namespace GarmeNix
             {
                 this.view = view;
                 SelectedtionChangeCommand = new Command(view.GetHistory);
+                // The kept history rows, and again at each reply to the history request (then the chosen period shown again).
+                TakeRows();
+                MessagingCenter.Subscribe<ClientSession>(this, "GetAccountHistory", s =>
+                {
+                    TakeRows();
+                    view.segmentTimeRange_SelectionChanged(view, null);
+                });
+            }
+
+            void TakeRows()
+            {
+                listHistoryPageData.Clear();
+                foreach (var row in Cache.AccountHistory)
+                    listHistoryPageData.Add(row);
             }
 
             public ObservableCollection<AccountHistory> listHistoryPageData { get; } = new ObservableCollection<AccountHistory>();

@@ -33,6 +33,7 @@ public partial class Dealer
             ["NewBuyOrder"] = NewOrder,
             ["NewSellOrder"] = NewOrder,
             ["CloseOrder"] = CloseOrder,
+            ["GetTradesHistoryFirst"] = GetTradesHistoryFirst,
         };
     }
 

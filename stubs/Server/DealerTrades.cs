@@ -91,4 +91,32 @@ public partial class Dealer
         row["ProfitLoss"] = t.Profit;
         return row;
     }
+
+    /// <summary>
+    /// The account's history rows closed in the last days asked (all for 0), as a plain list of
+    /// rows (prices and profit as text, the side as the trade opened).
+    /// </summary>
+    Reply GetTradesHistoryFirst(Session session, Request request)
+    {
+        var days = int.TryParse(request["DownloadAdditionalCount"], out var d) ? d : 0;
+        var from = DateTime.UtcNow.AddDays(-days);
+        var invariant = System.Globalization.CultureInfo.InvariantCulture;
+        return Ok(System.Text.Json.JsonSerializer.Serialize(state.History
+            .Where(t => t.AccountId.ToString() == request["AccountID"] && session.Client.Accounts.Exists(a => a.AccountId == t.AccountId) && (days == 0 || t.CloseTime >= from))
+            .Select(t => new Dictionary<string, object>
+            {
+                ["Ticket"] = t.Ticket,
+                ["Type"] = "Close",
+                ["DateTime"] = t.CloseTime,
+                ["SymbolID"] = t.SymbolId,
+                ["Symbol"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Name,
+                ["Digit"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Digits ?? 0,
+                ["Amount"] = t.Amount,
+                ["BuySell"] = t.BuySell == 1 ? "B" : "S",
+                ["TradeType"] = t.BuySell == 1 ? "Buy" : "Sell",
+                ["OpenPrice"] = t.OpenPrice.ToString(invariant),
+                ["Profit"] = t.Profit.ToString(invariant),
+                ["ClosedTime"] = t.CloseTime?.ToString("yyyy-MM-dd HH:mm:ss"),
+            }).ToList(), Json));
+    }
 }
