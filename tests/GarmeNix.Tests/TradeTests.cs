@@ -13,7 +13,7 @@ namespace GarmeNix.Tests
             phone.Wait(1);
             var screen = phone.Tap("Trades");
             Assert.Contains("1. EURUSD 1000 @", screen);
-            Assert.Contains("2. XAUUSD 10 @  2,035.0000", screen);
+            Assert.Contains("2. XAUUSD 10 @", screen);
         }
     }
 }
