@@ -56,6 +56,10 @@ public class Trade
     public decimal ClosePrice { get; set; }
     public DateTime? CloseTime { get; set; }
     public decimal Profit { get; set; }
+    public decimal? StopLoss { get; set; }
+    public decimal? TakeProfit { get; set; }
+    // A pending order's type, as the app's OrderTypesEnum numbers it (OpenPrice is its at-price); null for a position.
+    public int? OrderType { get; set; }
 }
 
 public class NewsItem
@@ -88,6 +92,8 @@ public class State
     public List<MailItem> Mails { get; set; } = new();
     public List<Trade> Positions { get; set; } = new();
     public List<Trade> History { get; set; } = new();
+    // Pending orders: trades that open a position when the price reaches their OpenPrice.
+    public List<Trade> Orders { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
