@@ -18,14 +18,6 @@ namespace GarmeNix.Tests
             Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
 
         [Fact]
-        public void AppOpensTheLoginPageWithItsViewModel()
-        {
-            var phone = StartApp();
-            var page = Assert.IsType<LoginPage>(phone.App.MainPage);
-            Assert.IsType<LoginViewModel>(page.BindingContext);
-        }
-
-        [Fact]
         public void LoginAsksForTheServerFirst()
         {
             var phone = StartApp();

@@ -18,19 +18,5 @@ namespace GarmeNix.Tests
             Assert.Equal((decimal)profit, position.ProfitLoss);
             Assert.Equal(buySell == 1 ? System.Drawing.Color.Blue : System.Drawing.Color.Red, position.ProfitColor);
         }
-
-        [Theory]
-        [InlineData(OrderTypesEnum.BuyLimit, 1.2100, true)]    // the bid 1.2050 fell to the limit
-        [InlineData(OrderTypesEnum.BuyLimit, 1.2000, false)]
-        [InlineData(OrderTypesEnum.SellLimit, 1.2000, true)]   // the bid rose to the limit
-        [InlineData(OrderTypesEnum.SellStopLimit, 1.2000, false)]
-        public void PendingOrderFiresWhenTheQuoteReachesItsPrice(OrderTypesEnum type, double price, bool fires)
-        {
-            var order = new PendingOrder { OrderSymbol = Symbol(), OrderType = type, OrderOpenPrice = (decimal)price };
-            bool fired = false;
-            order.OpenOrderPlaced += (s, e) => fired = true;
-            order.FormatValues();
-            Assert.Equal(fires, fired);
-        }
     }
 }

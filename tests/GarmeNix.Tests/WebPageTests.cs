@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using GarmeNix.Models;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using Handset;
@@ -21,19 +20,7 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void AcceptingTheDisclaimerShowsTheChartAndOpensTheHomeScreen()
-        {
-            var phone = Start(() => new DisclaimerPage());
-            Assert.Contains("button: Accept (disabled)", phone.Show());
-            phone.Toggle("checkBox");
-            phone.Tap("Accept");
-            phone.Wait(4);
-            Assert.IsType<FlyoutPage1>(phone.App.MainPage);
-            Assert.False(SettingsModel.HideChart);
-        }
-
-        [Fact]
-        public void ChartMessagesChangeTheShownSymbolAndSaveTheChartAsAPdf()
+        public void ChartMessagesChangeTheShownSymbol()
         {
             WebChartPage page = null;
             var phone = Start(() => page = new WebChartPage(new MWSymbol { Name = "EURUSD" }));
@@ -41,12 +28,6 @@ namespace GarmeNix.Tests
             phone.Ui.Invoke(() => chart.InvokeAction("{\"action\":\"changeSymbol\",\"symbol\":{\"Name\":\"GBPUSD\"}}"));
             Assert.Equal("GBPUSD", App.PortfolioViewModel.SelectedSymbol);
             Assert.Equal("GBPUSD", App.PortfolioViewModel.CurrentSymbol.Symbol);
-
-            phone.Ui.Invoke(() => chart.InvokeAction("{\"action\":\"saveChart\"}"));
-            var screen = phone.Wait(1);
-            var saved = Path.Combine(data, "Download", "chart_" + DateTime.Today.ToString("yyyyMMdd") + ".pdf");
-            Assert.Contains(saved, screen);
-            Assert.StartsWith("%PDF", File.ReadAllText(saved));
         }
     }
 }

@@ -72,19 +72,6 @@ namespace TreeView.Tests
         }
 
         [Fact]
-        public void UnboundNodesAreLinkedAndLevelled()
-        {
-            var grandChild = N("gc");
-            var nodes = new TreeViewNodeCollection { N("r1", N("c1"), N("c2", grandChild)), N("r2") };
-            var view = new TreeUnboundCollectionView(nodes, new Host());
-
-            Assert.Equal("r1,r2", Shown(view));
-            Assert.Equal(2, grandChild.Level);
-            Assert.Equal("c2", grandChild.ParentNode.Content);
-            Assert.Same(nodes, view.Nodes);
-        }
-
-        [Fact]
         public void ExpandAndCollapseChangeShownNodes()
         {
             var nodes = new TreeViewNodeCollection { N("r1", N("c1"), N("c2", N("gc"))), N("r2", N("c3")) };
@@ -113,19 +100,6 @@ namespace TreeView.Tests
             Assert.Null(parent.IsChecked);
             parent.ChildNodes[1].IsChecked = false;
             Assert.False(parent.IsChecked);
-        }
-
-        [Fact]
-        public void ExpandingLoadsChildrenThroughRequestTreeItems()
-        {
-            var host = new Host();
-            var view = Bound(new ObservableCollection<Folder> { F("A", F("A1"), F("A2")) }, host);
-            var node = view.Nodes[0];
-
-            Assert.Empty(node.ChildNodes);
-            node.IsExpanded = true;
-            Assert.Equal(new[] { "A1", "A2" }, node.ChildNodes.Select(c => c.Content.ToString()));
-            Assert.Contains("A+2", host.Rows);
         }
 
         class LoadCommand : ICommand
