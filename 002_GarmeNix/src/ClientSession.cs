@@ -288,11 +288,12 @@ namespace GarmeNix
 
         #region Get News and Mails 
 
-        internal void GetMails()
+        internal void GetMails(Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.DownloadAddictionalParameters, "GetMails"));
@@ -365,11 +366,12 @@ namespace GarmeNix
         #endregion
 
         #region MailSupp
-        internal void GetMailBody(string MailID)
+        internal void GetMailBody(string MailID, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = callback
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.AccountID, MailID));
@@ -1354,6 +1356,16 @@ namespace GarmeNix
                 VFXCommand = VFXCommand.GetAlerts,
                 CallbackAction = new Action<ServerResponse>((s) =>
                 {
+                    // The account's alerts (a list) become the kept alerts, on the UI thread.
+                    if (s == null || s.ResultCode <= 0)
+                        return;
+                    var alerts = JsonHelpers.DeserializeList<Alert>(LocalTokensDictionary[Username].DecryptServerParameters(s.ResultParams));
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                    {
+                        var kept = Client.getInstance().cliFile.AlertsFile.Alerts;
+                        kept.Clear();
+                        alerts.ForEach(kept.Add);
+                    });
                 })
             };
 

@@ -1,6 +1,7 @@
-// Stands in for the vendor's list view (Syncfusion.ListView.XForms.SfListView): a Forms ListView whose selection raises SelectionChanged.
+// Stands in for the vendor's list view (Syncfusion.ListView.XForms.SfListView): a Forms ListView whose selection raises SelectionChanged and whose tap runs its TapCommand.
 using System;
 using System.Collections.Generic;
+using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace Syncfusion.ListView.XForms
@@ -42,6 +43,16 @@ namespace Syncfusion.ListView.XForms
                 selected = e.SelectedItem;
                 SelectionChanged?.Invoke(this, args);
             };
+            ItemTapped += (s, e) => TapCommand?.Execute(new ItemTappedEventArgs(this, e.Item));
+        }
+
+        public static readonly BindableProperty TapCommandProperty = BindableProperty.Create(nameof(TapCommand), typeof(ICommand), typeof(SfListView));
+
+        /// <summary>Run with the tapped item when a row is tapped.</summary>
+        public ICommand TapCommand
+        {
+            get => (ICommand)GetValue(TapCommandProperty);
+            set => SetValue(TapCommandProperty, value);
         }
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;

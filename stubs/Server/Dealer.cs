@@ -34,6 +34,7 @@ public partial class Dealer
             ["NewSellOrder"] = NewOrder,
             ["CloseOrder"] = CloseOrder,
             ["GetTradesHistoryFirst"] = GetTradesHistoryFirst,
+            ["GetAlerts"] = GetAlerts,
         };
     }
 

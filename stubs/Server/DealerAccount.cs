@@ -1,4 +1,4 @@
-// Stand-in of the dealing server: the news it downloads to the app, and the web paths a logged-in session's token opens (password change, sending a mail).
+// Stand-in of the dealing server: the news and mail it downloads to the app, and the web paths a logged-in session's token opens (password change, sending a mail, the bank accounts).
 using System.Collections.Specialized;
 using System.Net;
 using System.Text.Json;
@@ -18,12 +18,14 @@ public partial class Dealer
         return id;
     }
 
-    /// <summary>The data the app downloads by name: the news, newest first, or one item's details by its id.</summary>
+    /// <summary>The data the app downloads by name: the news, or the user's mails, newest first; one item's details or one mail's body by its id.</summary>
     Reply DownloadSymbolsParameters(Session session, Request request) => request["DownloadAddictionalParameters"] switch
     {
         "GetNews" when request["AccountID"] is { } id =>
             state.News.Find(n => n.ID.ToString() == id) is { } item ? Ok(WrappedText(item.Details)) : Reply.Refused("No news " + id + "."),
         "GetNews" => Ok(Wrapped(state.News.OrderByDescending(n => n.Time))),
+        "GetMails" => Ok(Wrapped(Inbox(session).OrderByDescending(m => m.Time).Select(m => new { m.ID, SenderName = m.From, m.Subject, m.Time }))),
+        "GetMailBody" => Inbox(session).Find(m => m.ID.ToString() == request["AccountID"]) is { } mail ? Ok(WrappedText(mail.Body)) : Reply.Refused("No mail " + request["AccountID"] + "."),
         var name => Reply.Refused("Unknown download " + name + "."),
     };
 
@@ -41,6 +43,7 @@ public partial class Dealer
             return (request.HttpMethod + " " + path) switch
             {
                 "POST account/updateUserPassword" => (200, ChangePassword(session.User, Field("oldPassword"), Field("newPassword"), Field("newPasswordConfirm"))),
+                "GET System/GetBankAccounts" => (200, JsonSerializer.Serialize(new { Data = state.BankAccounts, Error = (object)null })),
                 "GET SendMessage" => (200, SendMessage(session.User, Field("Username"), Field("DeptIds"), Field("Subject"), Field("Body"))),
                 _ => (404, "\"Not found.\""),
             };

@@ -77,6 +77,8 @@ public class MailItem
     public long ID { get; set; }
     public DateTime Time { get; set; }
     public string From { get; set; }
+    // The user the mail is to; none for one sent to the desk.
+    public string To { get; set; }
     public int? DeptId { get; set; }
     public string Subject { get; set; }
     public string Body { get; set; }
@@ -90,6 +92,8 @@ public class State
     public List<Symbol> Symbols { get; set; } = new();
     public List<NewsItem> News { get; set; } = new();
     public List<MailItem> Mails { get; set; } = new();
+    public List<AlertItem> Alerts { get; set; } = new();
+    public List<BankAccount> BankAccounts { get; set; } = new();
     public List<Trade> Positions { get; set; } = new();
     public List<Trade> History { get; set; } = new();
     // Pending orders: trades that open a position when the price reaches their OpenPrice.

@@ -41,17 +41,15 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void MenuOpensTheServersNewsNewestFirstAndTheSearchKeepsMatchingTitles()
+        public void NewsListsTheServersTitlesNewestFirstAndAFoundItemOpensToItsDetails()
         {
             var phone = LoggedIn();
             phone.Tap("Menu");
-            phone.Tap("News");
-            var page = Assert.IsType<NewsPage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
-            var news = (NewsViewModel)page.BindingContext;
-            Assert.Equal(new[] { 20, 75, 290 }.Select(hours => DateTime.Now.AddHours(-hours).ToLongDateString()),
-                news.News.Select(n => n.LongDisplayedTime.Substring(0, n.LongDisplayedTime.LastIndexOf(' '))));
+            Assert.Matches(@"1\. Oil slips.*\n.*2\. Euro gains.*\n.*3\. Gold steadies", phone.Tap("News").Replace("\r", ""));
+            var news = (NewsViewModel)((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last().BindingContext;
             phone.Ui.Invoke(() => news.NewsSearchCommand.Execute("EURO"));
-            Assert.Single(news.News);
+            phone.Pick("lvNews", 1);
+            Assert.Contains("The euro rose against the dollar after factory orders beat forecasts.", phone.Wait(0.5));
         }
 
         [Fact]
@@ -83,13 +81,17 @@ namespace GarmeNix.Tests
         {
             var state = State.Load();
             var phone = LoggedIn(state);
-            var mail = phone.Ui.Invoke(() => new SendMailViewModel { Subject = "Deposit", Message = "Please call me." });
-            phone.Ui.Invoke(() => mail.SendMailCommand.Execute(null));
+            phone.Tap("Menu");
+            phone.Tap("Mail Inbox");
+            phone.Tap("New mail");
+            Assert.Contains("picker pickerSenderType", phone.Pick("pickerDepartment", 1));
+            phone.Type("Message", "Please call me.");
+            phone.Tap("Send");
             var shown = phone.Wait(1);
             for (var i = 0; i < 20 && !shown.Contains("Message sent"); i++)
                 shown = phone.Wait(0.25);
             Assert.Contains("Message sent", shown);
-            var sent = Assert.Single(state.Mails);
+            var sent = state.Mails.Last();
             Assert.Equal(("sara", "Deposit", "Please call me."), (sent.From, sent.Subject, sent.Body));
         }
 

@@ -18,8 +18,11 @@ public partial class Mail : INotifyPropertyChanged, INotifyCollectionChanged
 
     public string Body
     {
+        get => body;
         set
         {
+            body = value;
+            OnPropertyChanged();
         }
     }
 
@@ -61,6 +64,7 @@ public partial class Mail : INotifyPropertyChanged, INotifyCollectionChanged
     {
         set
         {
+            time = value;
         }
     }
 

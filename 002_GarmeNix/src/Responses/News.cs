@@ -29,8 +29,8 @@ namespace GarmeNix.Responses
         #region Properties
 
         /// <summary>
-        /// The setters are write-only, so ID, Time, DisplayedTime, Title and Details cannot be read
-        /// back from outside.
+        /// The setters of ID, Time and DisplayedTime are write-only, so they cannot be read back
+        /// from outside.
         /// </summary>
         public long ID { set { _id = value; } }
         public DateTime Time { set { _time = value; } }
@@ -39,8 +39,8 @@ namespace GarmeNix.Responses
         /// Hour and minute are not zero-padded, so 9:05 shows as "9:5".
         /// </summary>
         public string LongDisplayedTime { get { return _time.ToLongDateString() + " " + _time.Hour + ":" + _time.Minute; } }
-        public string Title { set { _title = value; } }
-        public string Details { set { _details = value; } }
+        public string Title { get { return _title; } set { _title = value; } }
+        public string Details { get { return _details; } set { _details = value; OnPropertyChanged(); } }
 
         #endregion
         #region Event Handler

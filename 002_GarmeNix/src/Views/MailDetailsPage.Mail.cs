@@ -10,14 +10,15 @@ namespace GarmeNix.Views
         Mail article;
 
         /// <summary>
-        /// Shows the mail and asks the server for its body.
+        /// Shows the mail and asks the server for its body, which fills it when it comes.
         /// </summary>
-        void getMailMessageRequest(Mail mail)
+        async void getMailMessageRequest(Mail mail)
         {
             article = mail;
             BindingContext = mail;
             mail.MailLoaded += MailLoaded;
-            App.TcpClient.GetMailBody(mail.ID.ToString());
+            mail.Body = await App.TcpClient.Ask(reply => App.TcpClient.GetMailBody(mail.ID.ToString(), reply));
+            mail.LoadMailDetails();
         }
     }
 }

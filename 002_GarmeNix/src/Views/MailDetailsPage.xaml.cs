@@ -27,12 +27,12 @@ namespace GarmeNix.Views
         }
 
         /// <summary>
-        /// The modal must be popped before navigating, so the mail screen opens on the main page
-        /// rather than under this dialog.
+        /// This page is popped before navigating, so the mail screen opens over the inbox rather
+        /// than over this mail.
         /// </summary>
         private async void replyButton_Clicked(object sender, EventArgs e)
         {
-            await Application.Current.MainPage.Navigation.PopModalAsync(true);
+            await App.NavigatePage.PopAsync(true);
             await (Application.Current.MainPage as FlyoutPage1).NavigatePage("Mail", article);
         }
     }

@@ -48,6 +48,7 @@ namespace GarmeNix.ViewsModels
             CreateAlertCommand = new Command(ExecuteCreateAlert);
 
             AlertsTapCommand = new Command<Alert>(AlertTapped);
+            App.TcpClient.GetAlerts();
         }
 
         #endregion Constructor
@@ -56,7 +57,7 @@ namespace GarmeNix.ViewsModels
 
         private async void ExecuteCreateAlert(object obj)
         {
-            await Shell.Current.GoToAsync(nameof(Alert));
+            await App.NavigatePage.PushAsync(new AlertPage());
         }
 
         public async void AlertTapped(Alert alert)
@@ -65,9 +66,7 @@ namespace GarmeNix.ViewsModels
             // alert page.
             if (alert != null)
             {
-                // The alert's ID goes to the Alert route as a query parameter so the page can load
-                // that alert.
-                await Shell.Current.GoToAsync($"{nameof(Alert)}?ID={alert.ID}", true);
+                await App.NavigatePage.PushAsync(new AlertPage(), true);
             }
             else
             {

@@ -71,6 +71,18 @@ namespace GarmeNix.ViewsModels
             OpenNewMailCommand = new Command(ExecuteOpenNewMail);
             MailSearchCommand = new Command<string>(ExecuteMailSearch);
             TapCommand = new Command<Syncfusion.ListView.XForms.ItemTappedEventArgs>(ExecuteTap);
+            Mails = new ObservableCollection<Mail>();
+            LoadMails();
+        }
+
+        /// <summary>
+        /// Asks the server for the user's mails and lists them.
+        /// </summary>
+        async void LoadMails()
+        {
+            foreach (var mail in JsonHelpers.DeserializeList<Mail>(await App.TcpClient.Ask(App.TcpClient.GetMails)))
+                Mails.Add(mail);
+            IsListEmpty = Mails.Count == 0;
         }
 
         string searchText;
@@ -82,7 +94,7 @@ namespace GarmeNix.ViewsModels
             App.MasterPage.IsPresented = false;
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Application.Current.MainPage.Navigation.PushAsync(new SendMailPage() { });
+                await App.NavigatePage.PushAsync(new SendMailPage() { });
             });
         }      
         
@@ -97,7 +109,7 @@ namespace GarmeNix.ViewsModels
 
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await Application.Current.MainPage.Navigation.PushAsync(new MailDetailsPage(Mail));
+                    await App.NavigatePage.PushAsync(new MailDetailsPage(Mail));
                 });
             }
         }

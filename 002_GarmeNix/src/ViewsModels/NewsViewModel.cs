@@ -34,18 +34,11 @@ namespace GarmeNix.ViewsModels
         public ObservableCollection<News> News { get; }
 
         /// <summary>
-        /// Opens the details page without animation, passing the item and MainPage as the route to
-        /// return to.
+        /// Opens the item's details page in the flyout's detail.
         /// </summary>
         private async void NavigateToNews(News news)
         {
-            Shell.SetPresentationMode(NewsPage, PresentationMode.NotAnimated);
-            var parameters = new Dictionary<string, object>();
-            parameters.Add("Cancel", false);
-            parameters.Add("ReturnTo", nameof(MainPage));
-            parameters.Add("News", news);
-
-            await Shell.Current.GoToAsync($"//{nameof(MainPage)}/{nameof(NewsPage)}/NewsDetailsPage", parameters);
+            await App.NavigatePage.PushAsync(new NewsDetailsPage(news));
         }
 
         public NewsPage NewsPage { get; internal set; }
@@ -56,6 +49,7 @@ namespace GarmeNix.ViewsModels
         public NewsViewModel()
         {
             NewsSearchCommand = new Command<string>(ExecuteNewsSearch);
+            TapCommand = new Command<Syncfusion.ListView.XForms.ItemTappedEventArgs>(FirstImageTapped);
             News = new ObservableCollection<News>();
             CallBackMethod();
         }
