@@ -31,6 +31,7 @@ namespace GarmeNix
             { MenuItemTypeEnum.Journal, typeof(JournalPage) },
             { MenuItemTypeEnum.Reports, typeof(StatementPage) },
             { MenuItemTypeEnum.OneClickSettings, typeof(SettingPage) },
+            { MenuItemTypeEnum.About, typeof(AboutPage) },
         };
 
         public void NavigateToMasterPage(MenuAppPages page)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -8,13 +9,20 @@ using Xamarin.Forms;
 namespace GarmeNix.ViewModels
 {
     /// <summary>
-    /// Exposes read-only about-page data and link commands; every getter-only member here is left
-    /// at its default because the constructor assigns nothing.
+    /// Exposes read-only about-page data and link commands: the app's version, and the site, mail
+    /// and phone of the server the session is connected to.
     /// </summary>
     public class AboutViewModel : INotifyPropertyChanged
     {
         public AboutViewModel()
         {
+            var server = new Services.ServerService().GetListOfServers().FirstOrDefault(s => s.IP == App.TcpClient.Address);
+            Version = App.AppVersion;
+            CompanyLogo = server?.CompanyLogo;
+            Site = server?.Site;
+            OpenWebsiteCommand = new Command(async () => await Browser.OpenAsync(Site));
+            SendEmailCommand = new Command(async () => await Email.ComposeAsync("", "", server?.Email));
+            MakePhoneCallCommand = new Command(() => PhoneDialer.Open(server?.PhoneNumber));
         }
 
         /// <summary>

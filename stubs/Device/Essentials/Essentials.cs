@@ -159,6 +159,27 @@ namespace Xamarin.Essentials
             new DisplayInfo(Forms.Device.Info.PixelScreenSize.Width, Forms.Device.Info.PixelScreenSize.Height, Forms.Device.Info.ScalingFactor);
     }
 
+    /// <summary>The browser, mail app and dialer are the phone's: each opens its address, which the phone prints.</summary>
+    public static class Browser
+    {
+        public static Task OpenAsync(string uri)
+        {
+            Forms.Device.OpenUri(new Uri(uri));
+            return Task.CompletedTask;
+        }
+    }
+
+    public static class Email
+    {
+        public static Task ComposeAsync(string subject, string body, params string[] to) =>
+            Browser.OpenAsync("mailto:" + string.Join(",", to) + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
+    }
+
+    public static class PhoneDialer
+    {
+        public static void Open(string number) => Browser.OpenAsync("tel:" + number);
+    }
+
     public enum HapticFeedbackType { Click, LongPress }
 
     public static class HapticFeedback
