@@ -587,6 +587,8 @@ namespace GarmeNix
             ManageUserCommand = new Command(ManageUserClicked);
             LogoutCommand = new Command(LogoutClicked);
             SetFlyoutItems();
+            // The Process entry's badge is the margin of the account summary, which may come after the menu.
+            MessagingCenter.Subscribe<ClientSession>(this, "GetAccountSummary", s => { SetFlyoutItems(); OnPropertyChanged(nameof(MenuItems)); });
         }
 
         public void SetFlyoutItems()

@@ -42,16 +42,10 @@ namespace GarmeNix
         /// The account's history rows (a list) become the kept history; the history screen is
         /// told on the UI thread.
         /// </summary>
-        void ReceiveAccountHistory(ServerResponse response)
+        void ReceiveAccountHistory(ServerResponse response) => ReceiveRows(response, rows =>
         {
-            if (response == null || response.ResultCode <= 0)
-                return;
-            var rows = JsonHelpers.DeserializeList<AccountHistory>(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams).Trim());
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                Cache.AccountHistory = rows;
-                MessagingCenter.Send(this, "GetAccountHistory");
-            });
-        }
+            Cache.AccountHistory = rows;
+            MessagingCenter.Send(this, "GetAccountHistory");
+        });
     }
 }

@@ -1041,7 +1041,8 @@ namespace GarmeNix
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.GetAccountSummary
+                VFXCommand = VFXCommand.GetAccountSummary,
+                CallbackAction = ReceiveAccountSummary
             };
 
             this.Queue.Enqueue(request);
@@ -1366,7 +1367,8 @@ namespace GarmeNix
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = ReceiveStatement
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.ClientID, ClientId));

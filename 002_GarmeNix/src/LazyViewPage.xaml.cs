@@ -29,6 +29,8 @@ namespace GarmeNix
         public async void LoadPage()
         {
             contenthost.ObtainView();
+            if (contenthost.Content is HistoryView history)
+                history.SelectedAccountChanged = true;
         }
     }
 }

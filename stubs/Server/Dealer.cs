@@ -95,13 +95,14 @@ public partial class Dealer
         return Ok(JsonSerializer.Serialize(AccountJson(session.Client, account), Json));
     }
 
-    /// <summary>Balance, credit and what follows from them for the selected account.</summary>
+    /// <summary>Balance, credit, the open positions' floating P/L and margin, and what follows from them for the selected account.</summary>
     Reply GetAccountSummary(Session session, Request request)
     {
         var account = session.Account;
         if (account == null)
             return Reply.Refused("No account selected.");
-        decimal floatingPL = 0, reqMargin = 0;
+        var open = state.Positions.Where(p => p.AccountId == account.AccountId).Select(p => (p, s: state.Symbols.Find(s => s.SymbolId == p.SymbolId))).ToList();
+        decimal floatingPL = open.Sum(o => Profit(o.p, o.s)), reqMargin = open.Sum(o => Margin(o.p, o.s));
         var equity = account.Balance + account.Credit + floatingPL;
         return Ok(Wrapped(new Dictionary<string, object>
         {

@@ -24,6 +24,7 @@ public partial class Dealer
         "GetNews" when request["AccountID"] is { } id =>
             state.News.Find(n => n.ID.ToString() == id) is { } item ? Ok(WrappedText(item.Details)) : Reply.Refused("No news " + id + "."),
         "GetNews" => Ok(Wrapped(state.News.OrderByDescending(n => n.Time))),
+        "STATEMENT" => Statement(session, request),
         var name => Reply.Refused("Unknown download " + name + "."),
     };
 

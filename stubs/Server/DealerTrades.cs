@@ -100,23 +100,30 @@ public partial class Dealer
     {
         var days = int.TryParse(request["DownloadAdditionalCount"], out var d) ? d : 0;
         var from = DateTime.UtcNow.AddDays(-days);
-        var invariant = System.Globalization.CultureInfo.InvariantCulture;
         return Ok(System.Text.Json.JsonSerializer.Serialize(state.History
             .Where(t => t.AccountId.ToString() == request["AccountID"] && session.Client.Accounts.Exists(a => a.AccountId == t.AccountId) && (days == 0 || t.CloseTime >= from))
-            .Select(t => new Dictionary<string, object>
-            {
-                ["Ticket"] = t.Ticket,
-                ["Type"] = "Close",
-                ["DateTime"] = t.CloseTime,
-                ["SymbolID"] = t.SymbolId,
-                ["Symbol"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Name,
-                ["Digit"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Digits ?? 0,
-                ["Amount"] = t.Amount,
-                ["BuySell"] = t.BuySell == 1 ? "B" : "S",
-                ["TradeType"] = t.BuySell == 1 ? "Buy" : "Sell",
-                ["OpenPrice"] = t.OpenPrice.ToString(invariant),
-                ["Profit"] = t.Profit.ToString(invariant),
-                ["ClosedTime"] = t.CloseTime?.ToString("yyyy-MM-dd HH:mm:ss"),
-            }).ToList(), Json));
+            .Select(HistoryRow).ToList(), Json));
+    }
+
+    /// <summary>A closed trade as a history row: prices and profit as text, dated by its close (the phone's local time).</summary>
+    Dictionary<string, object> HistoryRow(Trade t)
+    {
+        var invariant = System.Globalization.CultureInfo.InvariantCulture;
+        return new()
+        {
+            ["Ticket"] = t.Ticket,
+            ["Type"] = "Close",
+            ["DateTime"] = t.CloseTime,
+            ["TransactionDate"] = t.CloseTime?.ToLocalTime(),
+            ["SymbolID"] = t.SymbolId,
+            ["Symbol"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Name,
+            ["Digit"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Digits ?? 0,
+            ["Amount"] = t.Amount,
+            ["BuySell"] = t.BuySell == 1 ? "B" : "S",
+            ["TradeType"] = t.BuySell == 1 ? "Buy" : "Sell",
+            ["OpenPrice"] = t.OpenPrice.ToString(invariant),
+            ["Profit"] = t.Profit.ToString(invariant),
+            ["ClosedTime"] = t.CloseTime?.ToString("yyyy-MM-dd HH:mm:ss"),
+        };
     }
 }

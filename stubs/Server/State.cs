@@ -34,6 +34,8 @@ public class Symbol
     public int Digits { get; set; }
     public decimal Bid { get; set; }
     public decimal Ask { get; set; }
+    // The part of a position's value (price x amount) held as its margin.
+    public decimal MarginRate { get; set; }
 
     /// <summary>The app's quotes are whole numbers: at 2 digits or fewer x100, at 3 x1000, else x10000.</summary>
     public int Divider => Digits <= 2 ? 100 : Digits == 3 ? 1000 : 10000;

@@ -9,7 +9,6 @@ using GarmeNix.Views;
 using GarmeNix.ViewsModels;
 using Handset;
 using Xunit;
-using static GarmeNix.SqliteDB;
 
 namespace GarmeNix.Tests
 {
@@ -94,15 +93,13 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void JournalShowsTheEntriesOfTheChosenDayOnly()
+        public void JournalListsWhatTheAppWroteToday()
         {
-            LoggedIn();
-            var day = new DateTime(2026, 3, 2, 10, 0, 0);
-            DatabaseConfiguration.Database.SaveJournal(new Journal { DateTime = day, Information = "Bought gold" });
-            DatabaseConfiguration.Database.SaveJournal(new Journal { DateTime = day.AddDays(-1), Information = "Sold euro" });
-            var journal = new JournalViewModel { SelectedDate = day.Date };
-            journal.RefreshData();
-            Assert.Equal(new[] { "Bought gold" }, journal.JournalList.Select(j => j.Information));
+            var phone = LoggedIn();
+            Service.Instance().Log("Login Page Error: no connection");
+            phone.Tap("Menu");
+            phone.Tap("Journal");
+            Assert.Contains("Login Page Error: no connection", phone.Tap("Show"));
         }
     }
 }

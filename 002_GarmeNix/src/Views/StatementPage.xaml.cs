@@ -34,6 +34,8 @@ namespace GarmeNix.Views
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             navigationDrawer.ToggleDrawer();
+            if (!navigationDrawer.IsOpen)
+                ((BaseViewModel)BindingContext).OnCallBack();
         }
 
         private void SfCheckBox_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -52,6 +52,13 @@ namespace GarmeNix.ViewsModels
         public StatementsViewModel()
         {
             History = new ObservableCollection<AccountHistory>();
+            _FDate = _TDate = DateTime.Today;
+            Xamarin.Forms.MessagingCenter.Subscribe<ClientSession, System.Collections.Generic.List<AccountHistory>>(this, "GetStatementReport", (s, rows) =>
+            {
+                History.Clear();
+                foreach (var row in rows)
+                    History.Add(row);
+            });
         }
        
         public ObservableCollection<OpenPosition> Positions {
@@ -91,9 +98,10 @@ namespace GarmeNix.ViewsModels
             }
         }
 
+        /// <summary>Asks for the statement of the selected account from FDate to TDate; the reply fills History.</summary>
         public override async void OnCallBack()
         {
-           
+            App.TcpClient.GetStatementReport(Convert.ToInt64(App.TcpClient.LoginResponse?.UserId), VFXClientSession.SelectedAccount?.AccID.ToString(), FDate.ToString("yyyy-MM-dd"), TDate.ToString("yyyy-MM-dd"));
         }
 
         #region INotifyPropertyChanged Implementation

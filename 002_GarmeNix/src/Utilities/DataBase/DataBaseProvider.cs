@@ -1,38 +1,24 @@
 using System;
-using System.IO;
-using SQLite;
-using Xamarin.Essentials;
 
 namespace GarmeNix.Utilities.DataBase
 {
     /// <summary>
-    /// The app's journal store: one SQLite file in the app's data folder.
+    /// The app's journal store: the local store's Journal table (SqliteDB), which the journal screen reads.
     /// </summary>
     public class DataBaseProvider
     {
         static DataBaseProvider dataProvider;
 
-        readonly SQLiteConnection db;
-
         public static DataBaseProvider DataProvider => dataProvider ?? (dataProvider = new DataBaseProvider());
 
-        DataBaseProvider()
-        {
-            db = new SQLiteConnection(Path.Combine(FileSystem.AppDataDirectory, "VFXJournal.db3"));
-            db.CreateTable<LogHistory>();
-        }
-
         /// <summary>
-        /// Returns the number of rows added.
+        /// Keeps the entry as a journal entry of its time; returns the number of rows added.
         /// </summary>
-        public int Save(LogHistory entry) => db.Insert(entry);
+        public int Save(LogHistory entry) => DatabaseConfiguration.Database.db.Insert(new SqliteDB.Journal { DateTime = entry.Time_Stamp, Information = entry.Message });
     }
 
     public class LogHistory
     {
-        [PrimaryKey, AutoIncrement]
-        public int ID { get; set; }
-
         public string Message { get; set; }
 
         public string StackTrace { get; set; }
