@@ -1043,7 +1043,8 @@ namespace GarmeNix
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.GetAccountSummary
+                VFXCommand = VFXCommand.GetAccountSummary,
+                CallbackAction = ReceiveAccountSummary
             };
 
             this.Queue.Enqueue(request);
@@ -1378,7 +1379,8 @@ namespace GarmeNix
         {
             var request = new ClientRequest
             {
-                VFXCommand = VFXCommand.DownloadSymbolsParameters
+                VFXCommand = VFXCommand.DownloadSymbolsParameters,
+                CallbackAction = ReceiveStatement
             };
 
             request.Parameters.Add(new VFXParameter(VFXParameters.ClientID, ClientId));

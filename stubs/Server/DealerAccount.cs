@@ -26,6 +26,7 @@ public partial class Dealer
         "GetNews" => Ok(Wrapped(state.News.OrderByDescending(n => n.Time))),
         "GetMails" => Ok(Wrapped(Inbox(session).OrderByDescending(m => m.Time).Select(m => new { m.ID, SenderName = m.From, m.Subject, m.Time }))),
         "GetMailBody" => Inbox(session).Find(m => m.ID.ToString() == request["AccountID"]) is { } mail ? Ok(WrappedText(mail.Body)) : Reply.Refused("No mail " + request["AccountID"] + "."),
+        "STATEMENT" => Statement(session, request),
         var name => Reply.Refused("Unknown download " + name + "."),
     };
 
