@@ -34,6 +34,7 @@ using Xamarin.Essentials;
 using EditCredentials = GarmeNix.Views.ChangePWpage;
 using LoginViewPage = GarmeNix.Views.LoginPage;
 using MainContainerMasterDetailPage = GarmeNix.FlyoutPage1;
+using MasterDetailPage = Xamarin.Forms.FlyoutPage;
 
 namespace GarmeNix
 {
@@ -412,14 +413,14 @@ namespace GarmeNix
     // XAML page class
     public partial class FlyoutPage1 : FlyoutPage
     {
-        public FlyoutPage1()
+        public FlyoutPage1(Page home = null)
         {
             // Initialize the UI controls
             InitializeComponent();
 
             // Bind an etailsPage to the flyout menu.
             // The information on the page is updated when an item is selected from the menu.
-            Detail = new NavigationPage((Page)Activator.CreateInstance(Views.Pages.Fragment_Pages.Home_Pages.Fragment_HomePage.HomepageToNavigateTo));
+            Detail = new NavigationPage(home ?? (Page)Activator.CreateInstance(Views.Pages.Fragment_Pages.Home_Pages.Fragment_HomePage.HomepageToNavigateTo));
 
             this.IsPresentedChanged += FlyoutPage_IsPresentedChanged;
         }

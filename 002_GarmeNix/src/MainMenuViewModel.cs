@@ -17,8 +17,8 @@ namespace GarmeNix
     }
 
     /// <summary>
-    /// Opens the page of a flyout menu entry as the flyout's detail; entries whose page is not
-    /// listed open nothing.
+    /// Opens the page of a flyout menu entry as the flyout's detail (the account tree with the
+    /// login's accounts loaded); entries whose page is not listed open nothing.
     /// </summary>
     public partial class MainMenuViewModel
     {
@@ -31,6 +31,7 @@ namespace GarmeNix
             { MenuItemTypeEnum.Journal, typeof(JournalPage) },
             { MenuItemTypeEnum.Reports, typeof(StatementPage) },
             { MenuItemTypeEnum.OneClickSettings, typeof(SettingPage) },
+            { MenuItemTypeEnum.BalanceSummary, typeof(TreePage) },
         };
 
         public void NavigateToMasterPage(MenuAppPages page)
@@ -38,7 +39,14 @@ namespace GarmeNix
             if (!(Application.Current.MainPage is FlyoutPage1 flyout) || !MenuPages.TryGetValue(page.Index, out var type))
                 return;
             Fragment_HomePage.HomepageToNavigateTo = type;
-            flyout.Detail = new NavigationPage((Page)Activator.CreateInstance(type));
+            var opened = (Page)Activator.CreateInstance(type);
+            if (opened is TreePage tree)
+            {
+                var model = new ViewModels.TreeViewModel();
+                model.OnCallBack();
+                tree.BindingContext = model;
+            }
+            flyout.Detail = new NavigationPage(opened);
             flyout.IsPresented = false;
         }
 

@@ -48,12 +48,12 @@ namespace GarmeNix
         public static bool IsInternetConnected() => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         /// <summary>
-        /// The home page becomes the detail of the flyout page, which becomes the main page.
+        /// The flyout page, made with the home page as its detail, becomes the main page.
         /// </summary>
         public static void LoginToHomePage(Page homePage)
         {
             Device.BeginInvokeOnMainThread(() =>
-                Application.Current.MainPage = new FlyoutPage1 { Detail = new NavigationPage(homePage) });
+                Application.Current.MainPage = new FlyoutPage1(homePage));
         }
 
         public void Log(string message) => App.SaveInJournal(message);

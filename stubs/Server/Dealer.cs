@@ -68,9 +68,10 @@ public partial class Dealer
             ["CompanyName"] = state.CompanyName,
             ["SelectedAccount"] = session.Account?.AccountId ?? 0,
             ["LastTickTime"] = DateTime.UtcNow,
-            ["TermsAccepted"] = "1",
-            ["RequireChangePassword"] = "0",
-            ["CommCalcType"] = "1",
+            ["TermsAccepted"] = user.TermsAccepted ? "1" : "0",
+            ["RequireChangePassword"] = user.RequireChangePassword ? "1" : "0",
+            ["CommCalcType"] = user.CommCalcType.ToString(),
+            ["DemoClient"] = session.Account?.IsDemo == true ? "1" : "0",
             ["SymbolsTicks"] = state.Symbols.Select(Quote).ToList(),
             ["ClientTree"] = new Dictionary<string, object>
             {
@@ -180,6 +181,6 @@ public partial class Dealer
         ["Email"] = client.Email,
         ["IsDemo"] = a.IsDemo,
         ["DemoAccount"] = a.IsDemo,
-        ["MarginAccount"] = true,
+        ["MarginAccount"] = a.MarginAccount,
     };
 }

@@ -8,6 +8,10 @@ public class User
     public string Username { get; set; }
     public string Password { get; set; }
     public long ClientId { get; set; }
+    public bool TermsAccepted { get; set; }
+    public bool RequireChangePassword { get; set; }
+    // How the client's commission is computed, as the login reply gives it.
+    public int CommCalcType { get; set; }
 }
 
 public class Account
@@ -16,6 +20,7 @@ public class Account
     public decimal Balance { get; set; }
     public decimal Credit { get; set; }
     public bool IsDemo { get; set; }
+    public bool MarginAccount { get; set; }
 }
 
 public class Client

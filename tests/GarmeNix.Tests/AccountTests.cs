@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using DealingServer;
 using GarmeNix.ViewModels;
 using GarmeNix.Views;
+using GarmeNix.Views.Pages.Fragment_Pages.Home_Pages;
 using GarmeNix.ViewsModels;
 using Handset;
 using Xunit;
@@ -55,27 +56,29 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void AccountTreeShowsTheLoginsClientWithItsAccountsAndAnAccountOpensToItsHolder()
+        public void BalanceSummaryShowsTheLoginsClientWithItsAccountsAndAnAccountOpensToItsHolder()
         {
             var phone = LoggedIn();
-            phone.Ui.Invoke(() =>
-            {
-                var tree = new TreeViewModel();
-                tree.OnCallBack();
-                ((FlyoutPage1)phone.App.MainPage).Detail.Navigation.PushAsync(new TreePage { BindingContext = tree });
-            });
-            Assert.Contains("tree treeView:\n      Sara Haddad\n    + Sara Haddad(50011)\n    + Sara Haddad(50012)\n", phone.Show().Replace("\r", ""));
+            phone.Tap("Menu");
+            Assert.Contains("tree treeView:\n      Sara Haddad\n    + Sara Haddad(50011)\n    + Sara Haddad(50012)\n", phone.Tap("Balance Summary").Replace("\r", ""));
             Assert.Contains("- Sara Haddad(50011)\n        Sara Haddad(1001)\n    + Sara Haddad(50012)\n", phone.Tap("Sara Haddad(50011)").Replace("\r", ""));
         }
 
         [Fact]
-        public void PasswordChangeShowsTheServersErrorForAnUnconfirmedPassword()
+        public void PasswordChangeShowsTheServersErrorForAWrongOldPasswordAndARightOneReturnsHome()
         {
-            LoggedIn();
-            var change = new ChangePWViewmodel { OldPW = "sara123", NewPW = "sara999", ConfirmedNewPW = "sara998" };
-            change.ChangePWCommand.Execute(null);
-            Assert.True(change._NewPWHasError);
-            Assert.Equal("The passwords do not match.", change._NewPWError);
+            var state = State.Load();
+            var phone = LoggedIn(state);
+            phone.Tap("Menu");
+            phone.Tap("Change password");
+            phone.Type("Old password", "sara000");
+            phone.Type("New password", "sara999");
+            phone.Type("Confirm password", "sara999");
+            Assert.Contains("label: The old password is wrong.", phone.Tap("Change"));
+            phone.Type("Old password", "sara123");
+            phone.Tap("Change");
+            Assert.IsType<Fragment_HomePage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
+            Assert.Equal("sara999", state.Users.Find(u => u.Username == "sara").Password);
         }
 
         [Fact]

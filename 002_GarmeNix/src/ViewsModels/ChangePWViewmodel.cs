@@ -29,7 +29,7 @@ namespace GarmeNix.ViewsModels
 
         private void ExecuteBackButton(object obj)
         {
-            Shell.Current.GoToAsync(nameof(FlyoutPage1Flyout));
+            App.NavigatePage.PopAsync();
         }
 
         public bool isEnabled
@@ -47,7 +47,8 @@ namespace GarmeNix.ViewsModels
         public bool _NewPWHasError;
         public string NewPWError
         {
-            set => _NewPWError = value;
+            get => _NewPWError;
+            set { _NewPWError = value; OnPropertyChanged(); }
         }
         public string _NewPWError;
         public string NewPW
@@ -90,7 +91,8 @@ namespace GarmeNix.ViewsModels
 
         public string OldPWError
         {
-            set => _OldPWError = value;
+            get => _OldPWError;
+            set { _OldPWError = value; OnPropertyChanged(); }
         }
         private string _OldPWError;
 
@@ -126,7 +128,7 @@ namespace GarmeNix.ViewsModels
             // stays open.
             if (userPasswordModel.OkNewPassword == true)
             {
-                Shell.Current.GoToAsync(nameof(ChangePWpage));
+                App.NavigatePage.PopAsync();
             }
         }
         #endregion Constructor
