@@ -1,6 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using CSharp.OperationResult;
+using GarmeNix.Services;
+using Newtonsoft.Json;
+using RestSharp;
 
 namespace GarmeNix
 {
@@ -32,11 +35,27 @@ namespace GarmeNix
         }
 
         /// <summary>
-        /// The servers the app ships offer no demo accounts (createdemo is false), so the request
-        /// is refused.
+        /// Asks the shipped server the details name (by its white-label id) to open a demo account:
+        /// its answer's content and message, or why there is none.
         /// </summary>
-        public Task<OperationResult<DemoAccountReply>> RequestDemoAccount(CreateDemoData details) =>
-            Task.FromResult(OperationResult<DemoAccountReply>.Error(new NotSupportedException("The server offers no demo accounts.")));
+        public async Task<OperationResult<DemoAccountReply>> RequestDemoAccount(CreateDemoData details)
+        {
+            try
+            {
+                var server = new ServerService().GetListOfServers().Find(s => s.ID == details.WebsiteId);
+                var web = new RestClient(Constants.LoginWebAPIProtocol + "://" + server.IP + Constants.WebAPIPath.Split('/')[0]);
+                var response = await web.ExecuteAsync(new RestRequest("Base/api/account/createDemo", Method.POST).AddObject(details));
+                if (response.ErrorException != null)
+                    return OperationResult<DemoAccountReply>.Error(response.ErrorException);
+                var reply = JsonConvert.DeserializeObject<DemoAccountReply>(response.Content);
+                reply.Content = response.Content;
+                return OperationResult<DemoAccountReply>.Create(reply);
+            }
+            catch (Exception ex)
+            {
+                return OperationResult<DemoAccountReply>.Error(ex);
+            }
+        }
 
         /// <summary>
         /// Ends the device's session with the server.

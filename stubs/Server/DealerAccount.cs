@@ -29,13 +29,15 @@ public partial class Dealer
 
     static string WrappedText(string text) => JsonSerializer.Serialize(new Dictionary<string, string> { ["d"] = text }, Json);
 
-    /// <summary>A web path under Base/api, for the session whose token the request carries (query or form).</summary>
+    /// <summary>A web path under Base/api: a demo account's opening, or one for the session whose token the request carries (query or form).</summary>
     public (int, string) Web(HttpListenerRequest request, string path)
     {
         var form = request.HasEntityBody ? HttpUtility.ParseQueryString(new StreamReader(request.InputStream).ReadToEnd()) : new NameValueCollection();
         string Field(string name) => request.QueryString[name] ?? form[name];
         lock (state)
         {
+            if (request.HttpMethod + " " + path == "POST account/createDemo")
+                return (200, CreateDemo(Field));
             if (Field("token") is not { } token || !webSessions.TryGetValue(token, out var session) || session.User == null)
                 return (401, "\"Not logged in.\"");
             return (request.HttpMethod + " " + path) switch

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using DealingServer;
 using GarmeNix.ViewModels;
 using GarmeNix.Views;
@@ -17,8 +18,8 @@ namespace GarmeNix.Tests
     [Collection("Phone")]
     public class AccountTests
     {
-        /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
-        internal static Phone LoggedIn(State state = null, TcpHost tcp = null)
+        /// <summary>The app logged in as sara (or only on its login page) on a server stand-in (session and web paths) of its own.</summary>
+        internal static Phone LoggedIn(State state = null, TcpHost tcp = null, bool logIn = true)
         {
             var dealer = new Dealer(state ?? State.Load());
             if (tcp == null)
@@ -35,6 +36,8 @@ namespace GarmeNix.Tests
             var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
             var server = new Responses.Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
             phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
+            if (!logIn)
+                return phone;
             phone.Type("Username", "sara");
             phone.Type("Password", "sara123");
             phone.Tap("Login");
@@ -79,6 +82,26 @@ namespace GarmeNix.Tests
             phone.Tap("Change");
             Assert.IsType<Fragment_HomePage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
             Assert.Equal("sara999", state.Users.Find(u => u.Username == "sara").Password);
+        }
+
+        [Fact]
+        public void DemoAccountTheServerOpensLogsInAsADemoClient()
+        {
+            var phone = LoggedIn(logIn: false);
+            phone.Tap("Demo Account");
+            phone.Pick("listView", 1);
+            phone.Tap("Select");
+            phone.Type("Full name", "Lina Saleh");
+            var shown = phone.Tap("Create");
+            for (var i = 0; i < 20 && !shown.Contains("opened"); i++)
+                shown = phone.Wait(0.25);
+            var password = Regex.Match(shown, "Demo account 50022 opened: user demo50022, password (\\d+)").Groups[1].Value;
+            Assert.Contains("demo50022 | [Use]", phone.Answer("OK"));
+            phone.Type("Username", "demo50022");
+            phone.Type("Password", password);
+            phone.Tap("Login");
+            Assert.IsType<FlyoutPage1>(phone.App.MainPage);
+            Assert.Equal(("Lina", "1"), (App.TcpClient.LoginResponse.FName, App.TcpClient.LoginResponse.DemoClient));
         }
 
         [Fact]

@@ -2,12 +2,16 @@ using System.Collections.Generic;
 using CSharp.OperationResult;
 using GarmeNix.Models;
 using GarmeNix.Views;
+using Xamarin.Forms;
 
 namespace GarmeNix.ViewModels
 {
     public partial class CreateDemoViewModel
     {
-        CreateDemoPage pagereference;
+        /// <summary>
+        /// The page showing this view model (CreateDemoPage hands itself on once bound).
+        /// </summary>
+        internal CreateDemoPage pagereference;
 
         /// <summary>
         /// A demo account can be asked for when a shipped server offers one.
@@ -26,12 +30,14 @@ namespace GarmeNix.ViewModels
         public static Country SelectedCountry { get; set; }
 
         /// <summary>
-        /// Back from the demo page: the login form again, or the server choice when it was not
-        /// opened from the login page.
+        /// Back from the demo page: the login form again (the demo page over it closes), or the
+        /// server choice when it was not opened from the login page.
         /// </summary>
         public void CheckPageFromWhere(bool fromLogin)
         {
-            if (!fromLogin)
+            if (fromLogin)
+                Application.Current.MainPage.Navigation.PopModalAsync();
+            else
                 SelectServerCommand.Execute(null);
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using GarmeNix.Responses;
 using Xamarin.Forms;
@@ -71,12 +72,14 @@ namespace GarmeNix.ViewModels
         }
 
         /// <summary>
-        /// Closes the page once a server is chosen.
+        /// Closes the page once a server is chosen, then opens the page it was chosen for.
         /// </summary>
         async void Done()
         {
-            if (SelectedDemoServer != null)
-                await navigation.PopModalAsync();
+            if (SelectedDemoServer == null)
+                return;
+            await navigation.PopModalAsync();
+            await (SelectServerPage?.OpenTarget() ?? Task.CompletedTask);
         }
     }
 

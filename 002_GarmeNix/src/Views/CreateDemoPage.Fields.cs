@@ -23,6 +23,16 @@ namespace GarmeNix.Views
         public CreateDemoPage() : this((Server)null)
         {
         }
+
+        /// <summary>
+        /// Bound to the demo form's view model, the page is the one it works on.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is ViewModels.CreateDemoViewModel viewModel)
+                viewModel.pagereference = this;
+        }
     }
 
     public static class LocationGridPage

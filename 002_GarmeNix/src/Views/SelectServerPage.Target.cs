@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
+using Xamarin.Forms;
 
 namespace GarmeNix.Views
 {
@@ -32,6 +34,19 @@ namespace GarmeNix.Views
         /// The page the chosen server is for.
         /// </summary>
         public void SetTargetPage(Xamarin.Forms.Page page) => targetPage = page;
+
+        /// <summary>
+        /// The page the server was chosen for opens over the main page with its view model, unless
+        /// the main page shows that view model already (the login page choosing its server).
+        /// </summary>
+        internal Task OpenTarget()
+        {
+            var viewModel = (object)ViewModel.CreateDemoViewModel ?? ViewModel.LoginViewModel;
+            if (targetPage == null || Application.Current.MainPage.BindingContext == viewModel)
+                return Task.CompletedTask;
+            targetPage.BindingContext = viewModel;
+            return Application.Current.MainPage.Navigation.PushModalAsync(targetPage);
+        }
 
         public void SetTargetViewmodel(LoginViewModel viewModel) => ViewModel.LoginViewModel = viewModel;
 
