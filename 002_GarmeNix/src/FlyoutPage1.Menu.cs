@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms;
 
 namespace GarmeNix
@@ -20,6 +21,11 @@ namespace GarmeNix
             if (Parent is FlyoutPage1 flyoutPage)
                 flyoutPage.IsPresented = !flyoutPage.IsPresented;
         }
+
+        /// <summary>
+        /// The header's users button opens the users saved on this phone.
+        /// </summary>
+        void UsersClicked(object sender, EventArgs e) => App.NavigatePage.PushAsync(new Views.UsersPage());
 
         /// <summary>
         /// Once in its flyout page, the header names the holder of the account the session holds.

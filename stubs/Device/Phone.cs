@@ -42,11 +42,20 @@ namespace Handset
                 AppServices.Register();
                 phone.Listen();
                 phone.App = createApp();
+                phone.App.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(Application.MainPage)) phone.DropModals(); };
                 phone.Ui.AfterEach = phone.PageCheck;
                 phone.PageCheck();
                 phone.App.SendStart();
             });
             return phone;
+        }
+
+        /// <summary>A new main page is shown afresh, as a platform shows it: the modal pages over the old one go.</summary>
+        void DropModals()
+        {
+            var navigation = App.MainPage.Navigation;
+            while (navigation.ModalStack.Count > 0)
+                navigation.PopModalAsync(false);
         }
 
         /// <summary>Forms' platform is one a process: a phone started after this one takes over its dialogs.</summary>

@@ -105,6 +105,24 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
+        public void UsersPageListsTheSavedUsersAndItsAddClientLogsInAnother()
+        {
+            var phone = LoggedIn();
+            phone.Tap("Menu");
+            Assert.Contains("1. sara", phone.Tap("Users"));
+            phone.Tap("Clients");
+            phone.Tap("Add client");
+            phone.Tap("Select server");
+            phone.Pick("listView", 1);
+            phone.Tap("Select");
+            phone.Type("Username", "omar");
+            phone.Type("Password", "omar456");
+            phone.Tap("Login");
+            Assert.Equal("Omar", App.TcpClient.LoginResponse.FName);
+            Assert.IsType<Fragment_HomePage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
+        }
+
+        [Fact]
         public void NewMailGoesToTheServerInTheUsersNameAndTheUserIsToldItWasSent()
         {
             var state = State.Load();

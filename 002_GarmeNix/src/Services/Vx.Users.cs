@@ -142,15 +142,24 @@ namespace GarmeNix.Services
             var user = Find(account.login, account.server);
             if (user == null)
                 return false;
+            MakeCurrent(user);
+            account.is_selected = true;
+            user.Password = account.pass;
+            DatabaseConfiguration.Database.SaveUser(user);
+            return true;
+        }
+
+        /// <summary>
+        /// The user becomes the current one; the saved others stop being current.
+        /// </summary>
+        internal void MakeCurrent(UserInfo user)
+        {
             foreach (var other in Saved().Where(u => u.IsCurrentLogin && u.ID != user.ID).ToList())
             {
                 other.IsCurrentLogin = false;
                 DatabaseConfiguration.Database.SaveUser(other);
             }
-            user.IsCurrentLogin = account.is_selected = true;
-            user.Password = account.pass;
-            DatabaseConfiguration.Database.SaveUser(user);
-            return true;
+            user.IsCurrentLogin = true;
         }
 
         public bool DeleteAccount(UserInfo selected)

@@ -19,7 +19,7 @@ namespace GarmeNix.ViewModels
 
         /// <summary>
         /// Takes the server's reply to the login (or to the OTP that completes it). A login it lets
-        /// in is saved in the users of the chosen server.
+        /// in is saved in the users of the chosen server, as the current one.
         /// </summary>
         public void ReceiveLogin(ServerResponse s)
         {
@@ -35,6 +35,7 @@ namespace GarmeNix.ViewModels
             user.Password = password;
             user.IP = SelectedServer.IP;
             user.IsDeleted = 0;
+            Services.Vx.VxDatabase.MakeCurrent(user);
             Service.Instance().ClientAccessManager.UpdateRecord(user);
         }
     }

@@ -88,7 +88,7 @@ namespace GarmeNix.ViewModels
         }
         public LoginViewModel LoginViewModel { get; internal set; }
         public CreateDemoViewModel CreateDemoViewModel { get; internal set; }
-        public AddUserViewModel AddClientViewModel { private get; set; }
+        public ViewsModels.AddClientViewModel AddClientViewModel { private get; set; }
         public override void OnCallBack()
         {
         }

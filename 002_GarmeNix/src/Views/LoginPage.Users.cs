@@ -13,8 +13,7 @@ namespace GarmeNix.Views
             if (BindingContext is LoginViewModel viewModel)
             {
                 viewModel.SelectedServer = Vx.VxDatabase.FindServer(user.Server) ?? viewModel.SelectedServer;
-                viewModel.UsernameString = user.Login;
-                viewModel.PasswordString = user.Password;
+                viewModel.FavoriteCommand.Execute(new UserInfo { UserName = user.Login, Password = user.Password });
             }
         }
     }

@@ -51,5 +51,7 @@ namespace GarmeNix.Views
         public void SetTargetViewmodel(LoginViewModel viewModel) => ViewModel.LoginViewModel = viewModel;
 
         public void SetTargetViewmodel(CreateDemoViewModel viewModel) => ViewModel.CreateDemoViewModel = viewModel;
+
+        public void SetTargetViewmodel(ViewsModels.AddClientViewModel viewModel) => ViewModel.AddClientViewModel = viewModel;
     }
 }

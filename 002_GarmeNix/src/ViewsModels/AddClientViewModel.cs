@@ -27,7 +27,9 @@ namespace GarmeNix.ViewsModels
         }
         async void SelectServerClicked()
         {
-            await Shell.Current.GoToAsync(nameof(SelectServerPage));
+            var page = new SelectServerPage();
+            page.SetTargetViewmodel(this);
+            await App.NavigatePage.PushModalAsync(page);
         }
 
         public void Login()
@@ -39,7 +41,7 @@ namespace GarmeNix.ViewsModels
             }
 
             /* Start the connection process.*/
-            Shell.Current.Navigation.PushModalAsync(new ConnectionLoader(Client.connector.Localize("AppResourceMobile", "Updating Database")), false);
+            Application.Current.MainPage.Navigation.PushModalAsync(new ConnectionLoader(Client.connector.Localize("AppResourceMobile", "Updating Database")), false);
 
             // Client is reset with the entered credentials before the network check, so a failed
             // check still leaves the client holding the new server and user.
@@ -49,7 +51,7 @@ namespace GarmeNix.ViewsModels
             if (!Connectivity.NetworkAccess.HasFlag(NetworkAccess.Internet))
             {
                 UserDialogs.Instance.AlertAsync(null, Client.connector.Localize("AppResourceMobile", "LBL_SERVERCONNECTIONERROR"), "Ok", null);
-                Shell.Current.Navigation.PopModalAsync(false);
+                Application.Current.MainPage.Navigation.PopModalAsync(false);
                 return;
             }
 
@@ -60,14 +62,14 @@ namespace GarmeNix.ViewsModels
             Settings.settings.SetLoginData(Client.getInstance().cliFile.loginConfigs.Index);
             Settings.settings.WriteConfig();
 
-            // The loader modal is closed before navigating, so the profile page is not shown
+            // The loader modal is closed before navigating, so the home page is not shown
             // underneath it.
-            Shell.Current.Navigation.PopModalAsync(false);
+            Application.Current.MainPage.Navigation.PopModalAsync(false);
 
             ShellStyling.Styling();
             Shell.SetTabBarIsVisible(Application.Current.MainPage, false);
-            Shell.SetNavBarIsVisible(Shell.Current.CurrentPage, true);
-            Shell.Current.GoToAsync("//MainPage/ProfilePage", false);
+            Shell.SetNavBarIsVisible(Application.Current.MainPage, true);
+            Service.LoginToHomePage(new Views.Pages.Fragment_Pages.Home_Pages.Fragment_HomePage());
 
             PopupDisplay.OpenClientSide(_UsernameString, _selectedServer.Index, _PasswordString);
 

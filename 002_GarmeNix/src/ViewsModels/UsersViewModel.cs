@@ -185,6 +185,7 @@ namespace GarmeNix.ViewsModels
 
         public ObservableCollection<UserInfo> AllUserinfo
         {
+            get => allUserinfo;
             set
             {
                 if (allUserinfo != value)
@@ -286,9 +287,9 @@ namespace GarmeNix.ViewsModels
                             // A non-null FTR on the returned user chooses the FTR login page over
                             // the plain one.
                             if (x.FTR != null)
-                                await Shell.Current.Navigation.PushModalAsync(new FTRLoginPage(x, logos));
+                                await Current.MainPage.Navigation.PushModalAsync(new FTRLoginPage(x, logos));
                             else
-                                await Shell.Current.Navigation.PushModalAsync(new LoginPage(x, logos));
+                                await Current.MainPage.Navigation.PushModalAsync(new LoginPage(x, logos));
                         });
                     }
                     else
@@ -298,9 +299,9 @@ namespace GarmeNix.ViewsModels
                         Device.BeginInvokeOnMainThread(async () =>
                         {
                             if (x.FTR != null)
-                                await Shell.Current.Navigation.PushModalAsync(new FTRLoginPage(x, new Logos()));
+                                await Current.MainPage.Navigation.PushModalAsync(new FTRLoginPage(x, new Logos()));
                             else
-                                await Shell.Current.Navigation.PushModalAsync(new LoginPage(x, new Logos()));
+                                await Current.MainPage.Navigation.PushModalAsync(new LoginPage(x, new Logos()));
                         });
                     }
                 },
@@ -528,18 +529,18 @@ namespace GarmeNix.ViewsModels
                         {
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                // Pops one Shell level first so the login modal sits on the page
-                                // beneath the accounts screen.
-                                await Shell.Current.GoToAsync("..");
-                                await Shell.Current.Navigation.PushModalAsync(new FTRLoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
+                                // Pops the accounts screen first so the login modal sits on the
+                                // page beneath it.
+                                await App.NavigatePage.PopAsync();
+                                await Current.MainPage.Navigation.PushModalAsync(new FTRLoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
                             });
                         }
                         else
                         {
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await Shell.Current.GoToAsync("..");
-                                await Shell.Current.Navigation.PushModalAsync(new LoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
+                                await App.NavigatePage.PopAsync();
+                                await Current.MainPage.Navigation.PushModalAsync(new LoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
                             });
 
                         }
@@ -551,18 +552,18 @@ namespace GarmeNix.ViewsModels
                         {
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await Shell.Current.GoToAsync("..");
+                                await App.NavigatePage.PopAsync();
                                 // On failed logout the account type comes from the login prefix: a
                                 // login starting with "1" gets Type 0, any other gets 1.
-                                await Shell.Current.Navigation.PushModalAsync(new FTRLoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = account.login.StartsWith("1") ? 0 : 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
+                                await Current.MainPage.Navigation.PushModalAsync(new FTRLoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = account.login.StartsWith("1") ? 0 : 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
                             });
                         }
                         else
                         {
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await Shell.Current.GoToAsync("..");
-                                await Shell.Current.Navigation.PushModalAsync(new LoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = account.login.StartsWith("1") ? 0 : 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
+                                await App.NavigatePage.PopAsync();
+                                await Current.MainPage.Navigation.PushModalAsync(new LoginPage(new Userinfo { Login = account.login, Password = account.pass, Type = account.login.StartsWith("1") ? 0 : 1, Server = account.server, SaveDetails = true, Balance = 0 }, logos));
                             });
 
                         }
