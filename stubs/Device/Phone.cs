@@ -58,6 +58,19 @@ namespace Handset
             Ui.AfterEach = null;
         }
 
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<WebView, object> scripted = new System.Runtime.CompilerServices.ConditionalWeakTable<WebView, object>();
+
+        /// <summary>A shown web view runs no script: each one its page evaluates on it is printed, one a line.</summary>
+        internal static void Scripts(WebView web)
+        {
+            if (scripted.TryAdd(web, null))
+                ((IWebViewController)web).EvaluateJavaScriptRequested += script =>
+                {
+                    current?.Write("script: " + script);
+                    return System.Threading.Tasks.Task.FromResult<string>(null);
+                };
+        }
+
         void Write(string line)
         {
             lock (output)
@@ -103,6 +116,9 @@ namespace Handset
             new Screen(App);
             top.SendAppearing();
             leaf.SendAppearing();
+            // A flyout page's renderer gives its flyout and detail the screen.
+            if (top is FlyoutPage flyout)
+                ((IFlyoutPageController)flyout).FlyoutBounds = ((IFlyoutPageController)flyout).DetailBounds = new Rectangle(Point.Zero, Device.Info.ScaledScreenSize);
             try { top.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize)); }
             catch (Exception e) { Ui.Fault(e); }
             if (!commandRunning)
@@ -201,7 +217,7 @@ namespace Handset
 
         public string Toggle(string target) => On(target, shown =>
         {
-            switch (shown.Cell ?? shown.Element)
+            switch (shown.Cell as SwitchCell ?? shown.Element)
             {
                 case Switch toggle: toggle.IsToggled = !toggle.IsToggled; break;
                 case CheckBox check: check.IsChecked = !check.IsChecked; break;

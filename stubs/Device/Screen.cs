@@ -173,6 +173,7 @@ namespace Handset
                     Add(element, pad + $"{Named(element is DatePicker ? "date" : "time")}: {text}");
                     return;
                 case WebView web:
+                    Phone.Scripts(web);
                     Add(web, pad + $"{Named("web")}: " + web.Source switch { UrlWebViewSource url => url.Url, HtmlWebViewSource html => html.Html, _ => null });
                     return;
                 case ActivityIndicator busy:

@@ -34,6 +34,7 @@ public partial class Dealer
             ["NewSellOrder"] = NewOrder,
             ["CloseOrder"] = CloseOrder,
             ["GetTradesHistoryFirst"] = GetTradesHistoryFirst,
+            ["NewLimitOrder"] = NewLimitOrder,
         };
     }
 
@@ -152,7 +153,7 @@ public partial class Dealer
             }).ToList();
     }
 
-    /// <summary>The symbol as the app reads it: id, name, digits and its quote in whole numbers.</summary>
+    /// <summary>The symbol as the app reads it: id, name, digits, its quote in whole numbers and what its orders go by.</summary>
     static Dictionary<string, object> Quote(Symbol s) => new()
     {
         ["ID"] = s.SymbolId,
@@ -160,6 +161,11 @@ public partial class Dealer
         ["Digits"] = s.Digits,
         ["Bid"] = Whole(s, s.Bid),
         ["Ask"] = Whole(s, s.Ask),
+        ["SLInPips"] = s.SLInPips,
+        ["StopLoss"] = s.StopLoss,
+        ["StopLossPercent"] = s.StopLossPercent,
+        ["PlaceOrderPercent"] = s.PlaceOrderPercent,
+        ["MarginCurrency"] = s.MarginCurrency,
     };
 
     static long Whole(Symbol s, decimal price) => (long)Math.Round(price * s.Divider);

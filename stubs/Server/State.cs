@@ -40,6 +40,14 @@ public class Symbol
 
     /// <summary>A pip is the quote's last digit.</summary>
     public int PipLocation => Digits;
+
+    // What an order on the symbol goes by: the default and least stop-loss distances in pips, the
+    // premium percentages (of the order's value, of bid x lots) and the margin's currency.
+    public decimal SLInPips { get; set; }
+    public decimal StopLoss { get; set; }
+    public decimal StopLossPercent { get; set; }
+    public decimal PlaceOrderPercent { get; set; }
+    public string MarginCurrency { get; set; }
 }
 
 /// <summary>A trade of an account: open while it has no close time, then a row of its history.</summary>
