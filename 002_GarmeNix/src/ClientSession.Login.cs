@@ -73,6 +73,9 @@ namespace GarmeNix
             LoginResponse = JsonConvert.DeserializeObject<LoginResponse>((string)JObject.Parse(text)["d"]);
             ServerTime = LoginResponse.LastTickTime;
             Cache.Symbols = (LoginResponse.SymbolsTicks ?? new object[0]).OfType<JObject>().Select(tick => tick.ToObject<MWSymbol>()).ToList();
+            // The watch list's instruments follow the symbols kept before: its lists are asked for again.
+            foreach (var list in Globals.StaticClass.Globals.headerItems.Concat(Globals.StaticClass.Globals.newItemsArray))
+                list.Items = new System.Collections.Generic.List<InstrumentInfo>();
             VFXClientSession.SelectedAccount = new Account { AccountId = LoginResponse.SelectedAccount, name = LoginResponse.FName + " " + LoginResponse.LName };
             IsLogining = false;
             IsConnectedToServer = true;

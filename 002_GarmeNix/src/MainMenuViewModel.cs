@@ -25,6 +25,7 @@ namespace GarmeNix
         static readonly Dictionary<MenuItemTypeEnum, Type> MenuPages = new Dictionary<MenuItemTypeEnum, Type>
         {
             { MenuItemTypeEnum.HomePage, typeof(Fragment_HomePage) },
+            { MenuItemTypeEnum.Quote, typeof(QuoteLazyViewPage) },
             { MenuItemTypeEnum.News, typeof(NewsPage) },
             { MenuItemTypeEnum.Alerts, typeof(AlertsPage) },
             { MenuItemTypeEnum.MailInbox, typeof(MailPage) },

@@ -39,7 +39,8 @@ namespace GarmeNix
 
         /// <summary>
         /// Once on its page, the view shows the groups the watch list holds and follows them; typing
-        /// in the search box filters them; the chosen list is built the first time.
+        /// in the search box filters them; the rows take the mode the settings hold (its segment
+        /// shown chosen); the chosen list is built the first time.
         /// </summary>
         protected override void OnParentSet()
         {
@@ -56,9 +57,14 @@ namespace GarmeNix
                 nameFilter = e.NewTextValue ?? "";
                 RefreshGroupCollection();
             };
+            foreach (var list in new[] { FavrouteSfListView, GroupedSfListView, FavGroupedSfListView })
+                list.Resources.MergedDictionaries.Add(QuoteListSfList.Resources);
+            var oneClick = Settings.OneClickTrading == "true";
             var advanced = Settings.IsAdvanceTradingMode;
-            QuoteListSfList.ItemTemplate = (Xamarin.Forms.DataTemplate)QuoteListSfList.Resources[advanced ? "AdvancedModeTemplate" : "SimplifiedModeTemplate"];
-            UpdateListView(false, advanced);
+            QuoteListSfList.ItemTemplate = (Xamarin.Forms.DataTemplate)QuoteListSfList.Resources[advanced || oneClick ? "AdvancedModeTemplate" : "SimplifiedModeTemplate"];
+            UpdateListView(oneClick, advanced);
+            modeSegment.SelectedIndex = advanced ? 1 : 0;
+            modeSegment.SelectionChanged += ModeSegment_SelectionChanged;
             UpdateCustomButtonLayout(selectedSourceIndex);
             BuildMW();
         }
@@ -70,10 +76,19 @@ namespace GarmeNix
             if (BindingContext is ViewModels.QuoteViewModel viewModel)
             {
                 viewModel.QuotePage = this;
+                viewModel.SegSource = new ObservableCollection<Syncfusion.XForms.Buttons.SfSegmentItem>(modeSegment.Items.Prepend(new Syncfusion.XForms.Buttons.SfSegmentItem { Text = "Mode" }));
                 ViewModels.QuoteSearchDC.Instance.GroupedSfListView = GroupedSfListView;
                 ViewModels.QuoteSearchDC.Instance.FavGroupedSfListView = FavGroupedSfListView;
             }
         }
+
+        /// <summary>Another mode chosen (simple or advanced) goes to the watch list's view model.</summary>
+        void ModeSegment_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e) =>
+            ((ViewModels.QuoteViewModel)BindingContext).SelectModeCommand.Execute(e);
+
+        /// <summary>A tapped row opens its symbol's details.</summary>
+        void QuoteListSfList_ItemTapped(object sender, Xamarin.Forms.ItemTappedEventArgs e) =>
+            ((ViewModels.QuoteViewModel)BindingContext).QuotesTapCommand.Execute(new Syncfusion.ListView.XForms.ItemTappedEventArgs(sender, ((InstrumentInfo)e.Item).Pair));
 
         /// <summary>The customize button shows on the favourites' list, which the user puts together.</summary>
         void UpdateCustomButtonLayout(int index) => customizeBtn.IsVisible = index == 7;

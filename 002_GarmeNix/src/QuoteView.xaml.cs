@@ -121,7 +121,10 @@ namespace GarmeNix
                 return;
 
             UpdateCustomButtonLayout(selectedSourceIndex);
-            BuildMW();
+            if (selectedSourceIndex == 7)
+                MakeFavCollection();
+            else
+                BuildMW();
         }
 
         /// <summary>

@@ -29,14 +29,14 @@ namespace GarmeNix
                 .GroupBy(instrument => instrument.Id).Select(group => group.First()).ToList();
 
         /// <summary>
-        /// Groups the chosen list by the names' first letters, keeps the favourites for the search
-        /// (its first section), and shows the groups.
+        /// Groups the chosen list's symbols the user did not hide by the names' first letters, keeps
+        /// the favourites for the search (its first section), and shows the groups.
         /// </summary>
         public static void SearchAndSetSource()
         {
             var items = headerItems[selectedSourceIndex].Items;
             groupedWatchList.Clear();
-            foreach (var group in items.Where(i => !string.IsNullOrEmpty(i.Name)).OrderBy(i => i.Name).GroupBy(i => i.Name[0]))
+            foreach (var group in items.Where(i => !string.IsNullOrEmpty(i.Name) && !i.Symbol.IsHide).OrderBy(i => i.Name).GroupBy(i => i.Name[0]))
                 groupedWatchList.Add(new QuoteView.Helper(selectedSourceIndex == 7 ? selectedSourceIndex : 1, group.Key.ToString(), group));
             searchHeaders[0] = new ObservableCollection<InstrumentInfo>(GetFavouritedInstruments());
             instrumentsEmpty = items.Count == 0;

@@ -17,7 +17,7 @@ namespace GarmeNix.Tests
     public class AccountTests
     {
         /// <summary>The app logged in as sara on a server stand-in (session and web paths) of its own.</summary>
-        internal static Phone LoggedIn(State state = null, TcpHost tcp = null)
+        internal static Phone LoggedIn(State state = null, TcpHost tcp = null, TextWriter output = null)
         {
             var dealer = new Dealer(state ?? State.Load());
             if (tcp == null)
@@ -31,7 +31,7 @@ namespace GarmeNix.Tests
             free.Stop();
             new HttpHost(dealer).Start(httpPort);
             Constants.WebAPIPath = ":" + httpPort + "/api";
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            var phone = Phone.Start(() => new App(), output ?? new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
             var server = new Responses.Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
             phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
             phone.Type("Username", "sara");

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using DealingServer;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using GarmeNix.Views.AddTradesPage;
@@ -12,6 +14,14 @@ namespace GarmeNix.Tests
     [Collection("Phone")]
     public class OrderTests
     {
+        /// <summary>The app logged in as sara on a server whose prices hold still.</summary>
+        internal static Phone Still(State state, TextWriter output = null)
+        {
+            var tcp = new TcpHost(new Dealer(state)) { TickMilliseconds = Timeout.Infinite };
+            tcp.Start(0);
+            return AccountTests.LoggedIn(state, tcp, output);
+        }
+
         [Fact]
         public void OrderPageQuotesTheSymbolOfTheCurrentGroupAndBuyingSetsItsDefaultStopLoss()
         {

@@ -1,3 +1,4 @@
+using DealingServer;
 using Xunit;
 
 namespace GarmeNix.Tests
@@ -15,6 +16,40 @@ namespace GarmeNix.Tests
             screen = phone.Type("Search", "gb");
             Assert.Contains("GBPUSD", screen);
             Assert.DoesNotContain("EURUSD", screen);
+        }
+
+        [Fact]
+        public void FavouritesListTheStarredSymbolAndCustomizeDropsTheUntickedOne()
+        {
+            var phone = AccountTests.LoggedIn();
+            phone.Type("Search", "gb");
+            phone.Tap("star_empty.png");
+            phone.Type("Search", "");
+            var screen = phone.Pick("headerCollectionView", 8);
+            Assert.Contains("GBPUSD", screen);
+            Assert.DoesNotContain("EURUSD", screen);
+            phone.Pick("headerCollectionView", 1);
+            phone.Pick("headerCollectionView", 9);
+            phone.Toggle("USDJPY");
+            screen = phone.Tap("Save");
+            Assert.Contains("EURUSD", screen);
+            Assert.DoesNotContain("USDJPY", screen);
+        }
+
+        [Fact]
+        public void AdvancedRowsShowWhatTheLotsChosenSellAndBuyFor()
+        {
+            var phone = OrderTests.Still(State.Load());
+            phone.Tap("Advanced");
+            Assert.Contains("GBPUSD | 1.2641 | 1.2644 | 12.64 | 12.64 | [Sell] | [Buy]", phone.Tap("10"));
+        }
+
+        [Fact]
+        public void ARowOpensItsSymbolsDetails()
+        {
+            var phone = AccountTests.LoggedIn();
+            phone.Type("Search", "gb");
+            Assert.Contains("== SymbolsDetailsPage", phone.Tap("GBPUSD"));
         }
     }
 }

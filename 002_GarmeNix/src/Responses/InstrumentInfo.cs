@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using GarmeNix.Services;
 
@@ -31,6 +32,9 @@ namespace GarmeNix.Responses
 
         public MWSymbol Symbol { get; }
         public long Id { get; }
+
+        /// <summary>The row as the watch list's commands take a symbol: its id and symbol.</summary>
+        public KeyValuePair<long, MWSymbol> Pair => new KeyValuePair<long, MWSymbol>(Id, Symbol);
 
         /// <summary>Whether the server has the instrument among the user's favourites.</summary>
         public bool Favourite { get; set; }

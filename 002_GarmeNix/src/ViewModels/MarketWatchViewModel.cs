@@ -8,7 +8,7 @@ namespace GarmeNix.ViewModels
     {
         /// <summary>
         /// Keeps the choices the customize list holds: each symbol shown or hidden, in the app and
-        /// in the local store.
+        /// in the local store; the watch list then shows the symbols kept.
         /// </summary>
         public static void SaveUserMarketWatch(SfListView listView)
         {
@@ -16,6 +16,7 @@ namespace GarmeNix.ViewModels
                 return;
             foreach (var choice in choices.ItemsInGroups.SelectMany(group => group.Items))
                 Save(choice.Name, choice.IsSelected);
+            Utils.SearchAndSetSource();
         }
 
         /// <summary>Shows or hides the symbol, in the app and in the local store.</summary>

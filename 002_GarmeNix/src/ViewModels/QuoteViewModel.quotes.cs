@@ -25,11 +25,13 @@ namespace GarmeNix.ViewModels
 
         /// <summary>
         /// Asks the server for every symbol's quote; once they come the list holds them, and each
-        /// callback (OnCallBack) merges the quotes the app keeps into it.
+        /// callback (OnCallBack) merges the quotes the app keeps into it. A row's tap opens its
+        /// details again (once) from here.
         /// </summary>
         public async void GetValue()
         {
             _isViewModelActive = true;
+            EnableClick = true;
             var reply = await App.TcpClient.GetSymbolPrices("-1");
             if (reply == null || reply.ResultCode < 0)
                 return;
@@ -44,10 +46,11 @@ namespace GarmeNix.ViewModels
             });
         }
 
-        /// <summary>The toolbar's icons and the grouping as the settings have them.</summary>
+        /// <summary>The toolbar's icons, the grouping and the mode as the settings have them.</summary>
         void UpdateView()
         {
             _isGroupingListEnabled = Settings.IsGroupingListEnabled;
+            _isAdvancedModeEnabled = Settings.IsAdvanceTradingMode;
             UpdateMWView();
         }
 

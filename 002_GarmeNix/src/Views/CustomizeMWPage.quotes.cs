@@ -1,5 +1,3 @@
-using System.Threading.Tasks;
-
 namespace GarmeNix.Views
 {
     /// <summary>Compiled, so its view's handlers are this page's also when a page derived from it shows.</summary>
@@ -18,9 +16,6 @@ namespace GarmeNix.Views
             _ = Navigation.PopModalAsync();
             return true;
         }
-
-        /// <summary>Whether the user's email is verified: the server tells nothing of it, so it is not known to be.</summary>
-        Task<bool> IsEmailVerified() => Task.FromResult(false);
     }
 
     public class MarketWatchConfiguration

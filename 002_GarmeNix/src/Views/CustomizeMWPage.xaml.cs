@@ -40,9 +40,6 @@ namespace GarmeNix.Views
             await App.Current.MainPage.Navigation.PopModalAsync();
 
             listView.ImpactsScrolling = false;
-            // The verification result is ignored, so the market watch is saved whether the email
-            // is verified or not.
-            await IsEmailVerified();
             MarketWatchViewModel.SaveUserMarketWatch(listView);
         }
 

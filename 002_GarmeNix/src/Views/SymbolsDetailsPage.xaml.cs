@@ -7,11 +7,12 @@ namespace GarmeNix.Views
     public partial class SymbolsDetailsPage : ContentPage
     {
         /// <summary>
-        /// The symbol argument is accepted but not stored; both constructors only build the XAML.
+        /// The page shows the symbol's details through their view model.
         /// </summary>
         public SymbolsDetailsPage(MWSymbol symbol)
         {
             InitializeComponent();
+            BindingContext = new ViewsModels.SymbolsDetailsViewModel(symbol) { Symbol = symbol };
         }
 
         public SymbolsDetailsPage()
