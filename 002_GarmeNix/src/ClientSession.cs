@@ -721,12 +721,13 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void newSellOrder(long SymID, int BuySell, decimal lots, decimal Price, decimal EffMargin, string LastTickTime, string ClientLastQuoteTime, string TransTag, string Comment, string delveryItem, long ticket, long DealerDeptID, string ClientFullName, string ParentName)
+        internal void newSellOrder(long SymID, int BuySell, decimal lots, decimal Price, decimal EffMargin, string LastTickTime, string ClientLastQuoteTime, string TransTag, string Comment, string delveryItem, long ticket, long DealerDeptID, string ClientFullName, string ParentName, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
                 VFXCommand = VFXCommand.NewSellOrder
             };
+            request.CallbackAction = callback;
             request.Parameters.Add(new VFXParameter(VFXParameters.SymbolId, SymID));
             request.Parameters.Add(new VFXParameter(VFXParameters.Action, BuySell));
             request.Parameters.Add(new VFXParameter(VFXParameters.Lots, lots));
@@ -746,12 +747,13 @@ namespace GarmeNix
             this.SendToServer();
         }
 
-        internal void NewBuyOrder(long SymID, int BuySell, decimal lots, decimal Price, decimal EffMargin, string LastTickTime, string ClientLastQuoteTime, string TransTag, string Comment, string delveryItem, long ticket, long DealerDeptID, string ClientFullName, string ParentName)
+        internal void NewBuyOrder(long SymID, int BuySell, decimal lots, decimal Price, decimal EffMargin, string LastTickTime, string ClientLastQuoteTime, string TransTag, string Comment, string delveryItem, long ticket, long DealerDeptID, string ClientFullName, string ParentName, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
                 VFXCommand = VFXCommand.NewBuyOrder
             };
+            request.CallbackAction = callback;
             request.Parameters.Add(new VFXParameter(VFXParameters.SymbolId, SymID));
             request.Parameters.Add(new VFXParameter(VFXParameters.Action, BuySell));
             request.Parameters.Add(new VFXParameter(VFXParameters.Lots, lots));
@@ -933,12 +935,13 @@ namespace GarmeNix
 
         #endregion
 
-        internal void newLimitOrder(long SymID, int BuySell, string lots, string Price, string SL, string TP, string LastTickTime, string lastQuoteTime, string TransTag, string Comment)
+        internal void newLimitOrder(long SymID, int BuySell, string lots, string Price, string SL, string TP, string LastTickTime, string lastQuoteTime, string TransTag, string Comment, Action<ServerResponse> callback = null)
         {
             var request = new ClientRequest
             {
                 VFXCommand = VFXCommand.NewLimitOrder
             };
+            request.CallbackAction = callback;
             request.Parameters.Add(new VFXParameter(VFXParameters.SymbolId, SymID));
             request.Parameters.Add(new VFXParameter(VFXParameters.Action, BuySell));
             request.Parameters.Add(new VFXParameter(VFXParameters.Lots, lots));

@@ -9,12 +9,13 @@ namespace GarmeNix
         public static string Quotes { get => Preferences.Get(nameof(Quotes), ""); set => Preferences.Set(nameof(Quotes), value); }
         public static string QuotesSymbolGroup { get => Preferences.Get(nameof(QuotesSymbolGroup), ""); set => Preferences.Set(nameof(QuotesSymbolGroup), value); }
 
-        /// <summary>One-click trading: whether it is on ("true"), created ("1"/"0"), and its amount.</summary>
-        public static string OneClickTrading { get => Preferences.Get(nameof(OneClickTrading), "false"); set => Preferences.Set(nameof(OneClickTrading), value); }
+        /// <summary>One-click trading: whether the settings' switch has it on ("true"), created ("1"/"0"), and its amount.</summary>
+        public static string OneClickTrading { get => Preferences.Get(nameof(OneClickTrading), false) ? "true" : "false"; set => Preferences.Set(nameof(OneClickTrading), value == "true"); }
         public static string IsOneClickTradingCreate { get => Preferences.Get(nameof(IsOneClickTradingCreate), "0"); set => Preferences.Set(nameof(IsOneClickTradingCreate), value); }
         public static string OneClickTradingAmount { get => Preferences.Get(nameof(OneClickTradingAmount), "1"); set => Preferences.Set(nameof(OneClickTradingAmount), value); }
 
-        public static bool IsGroupingListEnabled { get => Preferences.Get(nameof(IsGroupingListEnabled), false); set => Preferences.Set(nameof(IsGroupingListEnabled), value); }
+        /// <summary>Grouping, as the settings' switch keeps it.</summary>
+        public static bool IsGroupingListEnabled { get => Resources.Constants.AppConstants.GroupingEnabled; set => Preferences.Set(nameof(Resources.Constants.AppConstants.GroupingEnabled), value); }
         public static bool IsAdvanceTradingMode { get => Preferences.Get(nameof(IsAdvanceTradingMode), false); set => Preferences.Set(nameof(IsAdvanceTradingMode), value); }
         public static string CartID { get => Preferences.Get(nameof(CartID), ""); set => Preferences.Set(nameof(CartID), value); }
 

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using DealingServer;
 using GarmeNix.Responses;
 using GarmeNix.Views;
-using GarmeNix.Views.AddTradesPage;
 using Handset;
 using Xamarin.Forms;
 using Xunit;
@@ -22,18 +22,73 @@ namespace GarmeNix.Tests
             return AccountTests.LoggedIn(state, tcp, output);
         }
 
-        [Fact]
-        public void OrderPageQuotesTheSymbolOfTheCurrentGroupAndBuyingSetsItsDefaultStopLoss()
+        /// <summary>The order page of GBPUSD, from its quote row's Buy in advanced mode.</summary>
+        static string OrderPage(Phone phone)
         {
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
-            var eurusd = new MWSymbol { Name = "EURUSD", Bid = 1.085m, Ask = 1.0852m, PipLocation = 4, SLInPips = 20 };
-            App.DMTRepository.CurrentGroup = new[] { new MWSymbol { Name = "GBPUSD", Bid = 1.2641m, Ask = 1.2644m }, eurusd };
-            phone.Ui.Invoke(() => phone.App.MainPage = new AddTradePage(new MWSymbol { Name = "EURUSD" }));
-            var screen = phone.Show();
-            Assert.Contains("Sell 1.085", screen);
-            Assert.Contains("Buy 1.0852", screen);
-            // Buying puts the default stop loss 20 pips below the ask.
-            Assert.Contains("1.0832", phone.Tap("Buy 1.0852"));
+            phone.Tap("Advanced");
+            phone.Type("Search", "gb");
+            phone.Tap("Buy");
+            return phone.Answer("Review & Confirm");
+        }
+
+        static string Told(Phone phone)
+        {
+            var screen = phone.Wait(0.25);
+            for (var i = 0; i < 20 && !screen.Contains("ALERT \"Order\""); i++)
+                screen = phone.Wait(0.25);
+            return screen;
+        }
+
+        [Fact]
+        public void OrderPageQuotesTheRowsSymbolAndItsMarketBuyOpensAPositionOnTheServer()
+        {
+            var state = State.Load();
+            var phone = Still(state);
+            phone.Tap("Menu");
+            phone.Tap("Quote");
+            var screen = OrderPage(phone);
+            Assert.Contains("button: Sell 12641", screen);
+            // Buying puts GBPUSD's default stop loss 25 pips below the ask.
+            Assert.Contains("[Stop loss]: \"12619\"", phone.Tap("Buy 12644"));
+            phone.Type("txtAmount", "2");
+            phone.Tap("Place Order");
+            Assert.Contains("#7003 GBPUSD 2 @ 1.2644", Told(phone));
+            var position = state.Positions.Last();
+            Assert.Equal((2L, 1, 2m, 1.2644m), (position.SymbolId, position.BuySell, position.Amount, position.OpenPrice));
+        }
+
+        [Fact]
+        public void BuyLimitFromTheOrderPageIsKeptAsThePendingOrderAtItsPrice()
+        {
+            var state = State.Load();
+            var phone = Still(state);
+            OrderPage(phone);
+            phone.Tap("Buy Limit");
+            phone.Type("txtAmount", "3");
+            phone.Type("txtAtPrice", "12500");
+            phone.Type("txtSL", "12400");
+            phone.Tap("Place Order");
+            Told(phone);
+            var order = state.Orders.Last();
+            Assert.Equal((2L, 0, 3m, 1.25m, 1.24m), (order.SymbolId, order.OrderType, order.Amount, order.OpenPrice, order.StopLoss));
+        }
+
+        [Fact]
+        public void WithOneClickOnBuyOpensThePositionWithoutTheOrderPage()
+        {
+            var state = State.Load();
+            var phone = AccountTests.LoggedIn(state);
+            phone.Tap("Menu");
+            phone.Tap("OneClick Settings");
+            phone.Toggle("oneClickTradingSwitch");
+            phone.Tap("Menu");
+            phone.Tap("Quote");
+            phone.Type("Search", "gb");
+            phone.Tap("Buy");
+            Assert.DoesNotContain("AddTradePage", phone.Answer("Review & Confirm"));
+            for (var i = 0; i < 20 && state.Positions.Count < 3; i++)
+                phone.Wait(0.25);
+            Assert.Equal((2L, 1m), (state.Positions.Last().SymbolId, state.Positions.Last().Amount));
         }
 
         [Fact]

@@ -16,6 +16,12 @@ namespace GarmeNix.Responses
         [JsonProperty("TPInPips")] public decimal TPInPips { get; set; }
         [JsonProperty("PipValue")] public decimal PipValue { get; set; }
 
+        /// <summary>The least stop-loss distance in pips, an order's premium percentages and the currency of its margin.</summary>
+        [JsonProperty("StopLoss")] public double StopLoss { get; set; }
+        [JsonProperty("StopLossPercent")] public double StopLossPercent { get; set; }
+        [JsonProperty("PlaceOrderPercent")] public double PlaceOrderPercent { get; set; }
+        [JsonProperty("MarginCurrency")] public string MarginCurrency { get; set; }
+
         /// <summary>The lot amount a new order starts with.</summary>
         [JsonProperty("DefLotAmount")] public string DefLotAmount { get; set; }
     }

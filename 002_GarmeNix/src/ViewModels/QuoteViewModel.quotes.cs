@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using GarmeNix.Enums;
@@ -46,10 +45,11 @@ namespace GarmeNix.ViewModels
             });
         }
 
-        /// <summary>The toolbar's icons, the grouping and the mode as the settings have them.</summary>
+        /// <summary>The toolbar's icons, the grouping, one-click trading and the mode as the settings have them.</summary>
         void UpdateView()
         {
             _isGroupingListEnabled = Settings.IsGroupingListEnabled;
+            _isOneClickTradingEnabled = Settings.OneClickTrading == "true";
             _isAdvancedModeEnabled = Settings.IsAdvanceTradingMode;
             UpdateMWView();
         }
@@ -78,11 +78,7 @@ namespace GarmeNix.ViewModels
             var symbol = Cache.Symbols.FirstOrDefault(s => s.Symbol == position.symbol);
             if (symbol == null)
                 return ErrorDetailsDisplay(new InvalidOperationException("No quote for " + position.symbol));
-            var time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-            if (side == DealingType.BUY)
-                App.TcpClient.NewBuyOrder(symbol.SymbolID, 0, (decimal)position.volume, symbol.Ask, 0, time, time, "", "", "", 0, 0, "", "");
-            else
-                App.TcpClient.newSellOrder(symbol.SymbolID, 1, (decimal)position.volume, symbol.Bid, 0, time, time, "", "", "", 0, 0, "", "");
+            App.TcpClient.MarketOrder(symbol, side == DealingType.BUY, (decimal)position.volume);
             return Task.CompletedTask;
         }
     }

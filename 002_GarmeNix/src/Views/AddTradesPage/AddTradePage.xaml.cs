@@ -38,8 +38,10 @@ namespace GarmeNix.Views.AddTradesPage
         {
         }
 
+        /// <summary>The tab chosen is the order's type: market, or a pending buy/sell limit or stop.</summary>
         private void scHistory_SelectionChanged(object sender, global::Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
         {
+            ((AddTradesViewModel)rmlHost.BindingContext).SelectedPendingOrderType = e.Index;
         }
 
         public void SetTabs()

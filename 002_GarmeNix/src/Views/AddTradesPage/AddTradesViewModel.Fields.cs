@@ -40,12 +40,12 @@ namespace GarmeNix.Views.AddTradesPage
         public Color SLMainColor { get => _slMainColor; set { _slMainColor = value; OnPropertyChanged(); } }
         public Color TPMainColor { get => _tpMainColor; set { _tpMainColor = value; OnPropertyChanged(); } }
 
-        /// <summary>The least stop-loss distance in pips, the premium percentages and the label and currency of the estimate.</summary>
-        public double StopLoss { get; set; }
-        public double StopLossPercent { get; set; }
-        public double PlaceOrderPercent { get; set; }
+        /// <summary>The symbol's least stop-loss distance in pips, its premium percentages and margin currency; the estimate's label.</summary>
+        public double StopLoss => _tradeSymbol?.StopLoss ?? 0;
+        public double StopLossPercent => _tradeSymbol?.StopLossPercent ?? 0;
+        public double PlaceOrderPercent => _tradeSymbol?.PlaceOrderPercent ?? 0;
         public string VL_Label { get; set; } = "Premium";
-        public string MarginCurrency { get; set; } = "$";
+        public string MarginCurrency => _tradeSymbol?.MarginCurrency;
 
         /// <summary>The traded symbol's live quote.</summary>
         public double Bid => Convert.ToDouble(_tradeSymbol?.Bid ?? 0m);

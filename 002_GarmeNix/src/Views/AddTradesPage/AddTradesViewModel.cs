@@ -330,7 +330,7 @@ namespace GarmeNix.Views.AddTradesPage
         }
         private void PlaceOrder()
         {
-
+            SendOrder();
         }
 
         /// <summary>
