@@ -1,3 +1,4 @@
+using System.IO;
 using DealingServer;
 using Xunit;
 
@@ -45,11 +46,16 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void ARowOpensItsSymbolsDetails()
+        public void ARowOpensItsSymbolsDetailsAndItsChartIsToldTheSymbol()
         {
-            var phone = AccountTests.LoggedIn();
+            var output = new StringWriter();
+            var phone = OrderTests.Still(State.Load(), output);
             phone.Type("Search", "gb");
             Assert.Contains("== SymbolsDetailsPage", phone.Tap("GBPUSD"));
+            phone.Back();
+            Assert.Contains("== WebChartPage", phone.Tap("Chart"));
+            phone.Wait(1);
+            Assert.Matches(@"script: ChangeSymbolList\('\[.*\\""Name\\"":\\""GBPUSD\\""", output.ToString());
         }
     }
 }

@@ -17,7 +17,20 @@ namespace GarmeNix.ViewModels
         public ObservableCollection<MWSymbol> SymbolsBuffer { get; } = new ObservableCollection<MWSymbol>();
         public List<MWSymbol> TamperSymbols { get; } = new List<MWSymbol>();
 
-        public MWSymbol CurrentSymbol { get; set; }
+        MWSymbol currentSymbol;
+
+        /// <summary>The symbol the chart shows, which is among the symbols it knows.</summary>
+        public MWSymbol CurrentSymbol
+        {
+            get => currentSymbol;
+            set
+            {
+                currentSymbol = value;
+                if (value != null && !TamperSymbols.Contains(value))
+                    TamperSymbols.Add(value);
+            }
+        }
+
         /// <summary>
         /// The symbol the chart shows: a position's symbol name, or an order's symbol id.
         /// </summary>
