@@ -18,7 +18,7 @@ namespace GarmeNix.Tests
     public class AccountTests
     {
         /// <summary>The app logged in as sara (or only on its login page) on a server stand-in (session and web paths) of its own.</summary>
-        internal static Phone LoggedIn(State state = null, TcpHost tcp = null, bool logIn = true)
+        internal static Phone LoggedIn(State state = null, TcpHost tcp = null, TextWriter output = null, bool logIn = true)
         {
             var dealer = new Dealer(state ?? State.Load());
             if (tcp == null)
@@ -32,7 +32,7 @@ namespace GarmeNix.Tests
             free.Stop();
             new HttpHost(dealer).Start(httpPort);
             Constants.WebAPIPath = ":" + httpPort + "/api";
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
+            var phone = Phone.Start(() => new App(), output ?? new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
             var server = new Responses.Server { CompanyName = "Test", ip = "127.0.0.1", port = tcp.Port.ToString() };
             phone.Ui.Invoke(() => ((LoginViewModel)phone.App.MainPage.BindingContext).SelectedServer = server);
             if (!logIn)
