@@ -34,6 +34,12 @@ public partial class Dealer
             ["NewSellOrder"] = NewOrder,
             ["CloseOrder"] = CloseOrder,
             ["GetTradesHistoryFirst"] = GetTradesHistoryFirst,
+            ["GetActiveOrders"] = GetActiveOrders,
+            ["CancelSelectedLimits"] = CancelSelectedLimits,
+            ["CloseSelectedOrders"] = CloseSelectedOrders,
+            ["NewManageOrder"] = ManageOrder,
+            ["UpdateManageOrder"] = ManageOrder,
+            ["CloseByHedge"] = CloseByHedge,
         };
     }
 
@@ -135,7 +141,8 @@ public partial class Dealer
 
     /// <summary>
     /// Moves every symbol's price a step of a random walk, up to two of its smallest units either
-    /// way with the spread kept, and gives each new quote as a market-data message.
+    /// way with the spread kept (setting off what the new price reaches), and gives each new quote
+    /// as a market-data message.
     /// </summary>
     public List<string> Tick()
     {
@@ -148,6 +155,7 @@ public partial class Dealer
                     s.Bid += step;
                     s.Ask += step;
                 }
+                Trigger(s);
                 return Protocol.FormatMessage(MarketData, s.Name, Whole(s, s.Bid).ToString(), Whole(s, s.Ask).ToString());
             }).ToList();
     }

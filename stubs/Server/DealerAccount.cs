@@ -18,12 +18,13 @@ public partial class Dealer
         return id;
     }
 
-    /// <summary>The data the app downloads by name: the news, newest first, or one item's details by its id.</summary>
+    /// <summary>The data the app downloads by name: the news, newest first, or one item's details by its id; the dealing end points.</summary>
     Reply DownloadSymbolsParameters(Session session, Request request) => request["DownloadAddictionalParameters"] switch
     {
         "GetNews" when request["AccountID"] is { } id =>
             state.News.Find(n => n.ID.ToString() == id) is { } item ? Ok(WrappedText(item.Details)) : Reply.Refused("No news " + id + "."),
         "GetNews" => Ok(Wrapped(state.News.OrderByDescending(n => n.Time))),
+        "GetEndPoints" => Ok(Wrapped(state.EndPoints)),
         var name => Reply.Refused("Unknown download " + name + "."),
     };
 

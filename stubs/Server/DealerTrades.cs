@@ -21,6 +21,8 @@ public partial class Dealer
             ["OpenPrice"] = t.OpenPrice,
             ["Time"] = t.OpenTime.ToString("yyyy-MM-dd HH:mm:ss"),
             ["ProfitLoss"] = symbol == null ? 0 : Profit(t, symbol),
+            ["SL"] = t.StopLoss ?? 0,
+            ["TP"] = t.TakeProfit ?? 0,
         };
     }
 
@@ -50,18 +52,27 @@ public partial class Dealer
         return Ok(Wrapped(PositionJson(trade)));
     }
 
-    /// <summary>
-    /// Closes the lots asked (all when none or more) of the account's position at the current
-    /// price: the profit goes into the balance, the closed part into the history.
-    /// </summary>
+    /// <summary>Closes the lots asked (all when none or more) of the account's position at the current price.</summary>
     Reply CloseOrder(Session session, Request request)
     {
         var account = session.Client.Accounts.Find(a => a.AccountId.ToString() == request["AccountID"]);
         var trade = state.Positions.Find(t => t.Ticket.ToString() == request["OrderID"] && t.AccountId == account?.AccountId);
         if (trade == null)
             return Reply.Refused("Position not found.");
+        return Ok(Wrapped(HistoryJson(Close(trade, Lots(request["OriginalLots"], trade.Amount)))));
+    }
+
+    /// <summary>The lots asked when they are fewer than the amount, else the whole amount.</summary>
+    static decimal Lots(string asked, decimal amount) =>
+        decimal.TryParse(asked, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var l) && l > 0 && l < amount ? l : amount;
+
+    /// <summary>
+    /// Closes the lots of the position at the current price: the profit goes into its account's
+    /// balance, the closed part into the history.
+    /// </summary>
+    Trade Close(Trade trade, decimal lots)
+    {
         var symbol = state.Symbols.Find(s => s.SymbolId == trade.SymbolId);
-        var lots = decimal.TryParse(request["OriginalLots"], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var l) && l > 0 && l < trade.Amount ? l : trade.Amount;
         var closed = new Trade
         {
             Ticket = trade.Ticket,
@@ -79,8 +90,8 @@ public partial class Dealer
         if (trade.Amount == 0)
             state.Positions.Remove(trade);
         state.History.Add(closed);
-        account.Balance += closed.Profit;
-        return Ok(Wrapped(HistoryJson(closed)));
+        state.Clients.SelectMany(c => c.Accounts).First(a => a.AccountId == trade.AccountId).Balance += closed.Profit;
+        return closed;
     }
 
     Dictionary<string, object> HistoryJson(Trade t)

@@ -94,6 +94,8 @@ public class State
     public List<Trade> History { get; set; } = new();
     // Pending orders: trades that open a position when the price reaches their OpenPrice.
     public List<Trade> Orders { get; set; } = new();
+    // The dealing end points (type, curr1, curr2, minamount): the banks a position can be hedged with.
+    public List<Dictionary<string, object>> EndPoints { get; set; } = new();
 
     public static State Load(string path = null) =>
         JsonSerializer.Deserialize<State>(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
