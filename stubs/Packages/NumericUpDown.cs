@@ -72,7 +72,7 @@ namespace Syncfusion.SfNumericUpDown.XForms
         object Clamp(object value)
         {
             var number = ToDouble(value);
-            if (number == null || Lowest > Highest) return value;
+            if (number == null) return value;
             return number < Lowest ? Lowest : number > Highest ? Highest : value;
         }
 
