@@ -13,6 +13,7 @@ namespace GarmeNix
     {
         public static List<MWSymbol> Symbols { get; set; } = new List<MWSymbol>();
         public static List<OpenPosition> Positions { get; set; } = new List<OpenPosition>();
+        public static List<PendingOrder> Orders { get; set; } = new List<PendingOrder>();
         public static List<OpenPosition> ClosedPositions { get; set; } = new List<OpenPosition>();
         public static List<AccountHistory> AccountHistory { get; set; } = new List<AccountHistory>();
         public static List<Account> Accounts { get; set; } = new List<Account>();

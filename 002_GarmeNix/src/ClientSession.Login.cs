@@ -78,6 +78,7 @@ namespace GarmeNix
             IsConnectedToServer = true;
             SelectAccount(LoginResponse.SelectedAccount);
             GetAccountSummary();
+            GetEndPoints();
         }
     }
 }

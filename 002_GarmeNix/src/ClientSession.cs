@@ -227,7 +227,8 @@ namespace GarmeNix
         {
                 var request = new ClientRequest
                 {
-                    VFXCommand = VFXCommand.GetActiveOrders
+                    VFXCommand = VFXCommand.GetActiveOrders,
+                    CallbackAction = ReceiveOrders
                 };
                 request.Parameters.Add(new VFXParameter(VFXParameters.Reconnect, false));
                 this.Queue.Enqueue(request);

@@ -30,7 +30,8 @@ namespace GarmeNix
 
         /// <summary>
         /// Groups the chosen list by the names' first letters, keeps the favourites for the search
-        /// (its first section), and shows the groups.
+        /// (its first section), and shows the groups through the quote view (which asks for the
+        /// account's positions and orders).
         /// </summary>
         public static void SearchAndSetSource()
         {
@@ -41,7 +42,7 @@ namespace GarmeNix
             searchHeaders[0] = new ObservableCollection<InstrumentInfo>(GetFavouritedInstruments());
             instrumentsEmpty = items.Count == 0;
             SetSELLBUYValues();
-            groupedFilteredListView = new ObservableCollection<QuoteView.Helper>(groupedWatchList);
+            Views.CustomizeMWPage.quoteGridPage.RefreshGroupCollection();
         }
 
         /// <summary>The chosen list's rows trade its chosen amount.</summary>

@@ -21,8 +21,8 @@ namespace GarmeNix.Common
             }
         }
 
-        /// <summary>The dealing end points (banks and their currency pairs); none is sent to the app yet.</summary>
-        public List<EndPoint> EndPoints { get; } = new List<EndPoint>();
+        /// <summary>The dealing end points (banks and their currency pairs), as the server sends them after the login.</summary>
+        public List<EndPoint> EndPoints { get; set; } = new List<EndPoint>();
     }
 
     public class Symbol

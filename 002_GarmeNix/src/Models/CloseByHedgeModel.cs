@@ -50,6 +50,7 @@ namespace GarmeNix.Models
             }
             var sym = pos.PosSymbol ?? new MWSymbol();
             App.TcpClient.CloseByHedge(pos.Id.ToString(), other.Id.ToString(), Convert.ToString(amount.Value), (decimal)sym.askValue, (decimal)sym.bidValue);
+            App.TcpClient.GetOpenPositions();
             update.IsEnabled = false;
             status.Text = "Sent";
         }

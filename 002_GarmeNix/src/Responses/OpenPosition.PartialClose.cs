@@ -36,6 +36,7 @@ namespace GarmeNix.Responses
         Task Close(double amount)
         {
             App.TcpClient.CloseOrder(VFXClientSession.SelectedAccount?.AccID ?? 0, amount.ToString(System.Globalization.CultureInfo.InvariantCulture), Id);
+            App.TcpClient.GetOpenPositions();
             return Task.CompletedTask;
         }
     }

@@ -330,6 +330,8 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FillData(OpenPosition pos1)
         {
+            Position = pos1;
+            SetTPSL();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

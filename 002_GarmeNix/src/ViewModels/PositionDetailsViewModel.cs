@@ -1,6 +1,6 @@
 namespace GarmeNix.ViewModels
 {
-    /// <summary>An open position's details screen: whether its partial-close popup shows.</summary>
+    /// <summary>An open position's details screen (the partial close's among them): whether its partial-close popup shows.</summary>
     public class PositionDetailsViewModel : BaseViewModel
     {
         bool partialClosePopupLayoutVisible;

@@ -9,6 +9,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using VFXConnections;
 using GarmeNix.Responses;
+using GarmeNix.Views;
+using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Syncfusion.XForms.Buttons;
 
@@ -50,9 +52,9 @@ namespace GarmeNix.ViewModels
         private ObservableCollection<SfSegmentItem> _segmantItems;
         public ObservableCollection<SfSegmentItem> segmantItems { [MethodImpl(MethodImplOptions.NoInlining)] set => _segmantItems = value; }
 
-        private string _selectUnselectText;
+        private string _selectUnselectText = "Select All";
         public string SelectUnselectText
-        { [MethodImpl(MethodImplOptions.NoInlining)] set => _selectUnselectText = value; }
+        { [MethodImpl(MethodImplOptions.NoInlining)] get => _selectUnselectText; [MethodImpl(MethodImplOptions.NoInlining)] set { _selectUnselectText = value; OnPropertyChanged(); } }
         /// <summary>
         /// This holds the number of selected positions, not a list position. It is only written in
         /// SelectItemAsync.
@@ -65,9 +67,9 @@ namespace GarmeNix.ViewModels
         { [MethodImpl(MethodImplOptions.NoInlining)] set => _ordersSelectUnselectText = value; }
         public ObservableCollection<OpenPosition> Positions { [MethodImpl(MethodImplOptions.NoInlining)] get; } = new ObservableCollection<OpenPosition>();
 
-        private string _closeButtonText;
+        private string _closeButtonText = "Close All";
         public string CloseButtonText
-        { [MethodImpl(MethodImplOptions.NoInlining)] set => _closeButtonText = value; }
+        { [MethodImpl(MethodImplOptions.NoInlining)] get => _closeButtonText; [MethodImpl(MethodImplOptions.NoInlining)] set { _closeButtonText = value; OnPropertyChanged(); } }
         public ObservableCollection<PendingOrder> PendingOrders { [MethodImpl(MethodImplOptions.NoInlining)] get; } = new ObservableCollection<PendingOrder>();
         public ObservableCollection<FixedOrder> FixedOrders { [MethodImpl(MethodImplOptions.NoInlining)] get; } = new ObservableCollection<FixedOrder>();
 
@@ -166,7 +168,10 @@ namespace GarmeNix.ViewModels
             SelectOrderItemCommand = new Command<PendingOrder>(SelectOrderItemAsync);
             OrdersSelectAll = new Command(OrderSelectAllCommand);
             MessagingCenter.Subscribe<ClientSession>(this, "GetOpenPositions", s => ShowPositions());
+            MessagingCenter.Subscribe<ClientSession>(this, "GetActiveOrders", s => ShowOrders());
+            MessagingCenter.Subscribe<ClientSession>(this, "GetAccountHistory", s => OnPropertyChanged(nameof(History)));
             ShowPositions();
+            ShowOrders();
             #endregion
         }
 
@@ -242,7 +247,7 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void GoToMarketCall(OpenPosition pos)
         {
-
+            OpenDetail(pos);
         }
         /// <summary>
         /// This will close trade by hedging 
@@ -275,15 +280,28 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         void SelectAllCommand()
         {
-
+            // The text offers the action: "Select All" selects every position, "Unselect All"
+            // clears them all.
+            var select = SelectUnselectText == "Select All";
+            foreach (var position in Positions)
+                position.IsSelected = select;
+            SelectUnselectText = select ? "Unselect All" : "Select All";
+            CloseButtonText = select ? "Close Selected" : "Close All";
         }
         /// <summary>
         /// Closes the selected.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void CloseSelected()
+        private async void CloseSelected()
         {
-
+            // The selected positions (every one while none is selected, as the button says) close
+            // all, or only the profitable or the losing ones.
+            switch (await Application.Current.MainPage.DisplayActionSheet(CloseButtonText, "Cancel", null, "All", "Profitable", "Losing"))
+            {
+                case "All": ClosePositions(p => true); break;
+                case "Profitable": CloseProfitSelected(); break;
+                case "Losing": CloseUnProfitSelected(); break;
+            }
         }
         /// <summary>
         /// Closes the profit selected.
@@ -291,7 +309,7 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CloseProfitSelected()
         {
-
+            ClosePositions(p => p.ProfitLoss > 0);
         }
         /// <summary>
         /// Closes the un profit selected.
@@ -299,7 +317,7 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CloseUnProfitSelected()
         {
-
+            ClosePositions(p => p.ProfitLoss < 0);
         }
 
         /// <summary>
@@ -350,7 +368,8 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CancelSelected()
         {
-
+            App.TcpClient.CancelSelectedLimits(string.Join(",", Chosen(PendingOrders, o => o.IsSelected).Select(o => o.Id)));
+            App.TcpClient.GetOrders();
         }
         /// <summary>
         /// Goes to fixed.
@@ -402,10 +421,30 @@ namespace GarmeNix.ViewModels
         /// </summary>
         /// <param name="position"></param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OpenDetail(OpenPosition position)
+        private async void OpenDetail(OpenPosition position)
         {
-
-
+            // A cleared selection passes no position. Close by hedge is offered where its view
+            // model finds the symbol can be hedged.
+            if (position == null)
+                return;
+            var hedge = new CloseByHedgeViewModel(position);
+            var actions = hedge.IncreaseAmountCommand.CanExecute(null) ? new[] { "Partial close", "Manage", "Close by hedge" } : new[] { "Partial close", "Manage" };
+            switch (await Application.Current.MainPage.DisplayActionSheet(position.PosDesc, "Cancel", null, actions))
+            {
+                case "Partial close":
+                    var partialClose = new PartialCloseViewModel();
+                    partialClose.FillData(position);
+                    await App.NavigatePage.PushAsync(new PartialClosePage(position) { BindingContext = partialClose });
+                    break;
+                case "Manage":
+                    var manage = new ManageOrderViewModel(position);
+                    manage.FillData(position);
+                    await App.NavigatePage.PushAsync(new ManagePage(position) { BindingContext = manage });
+                    break;
+                case "Close by hedge":
+                    await App.NavigatePage.PushAsync(new CloseByHedgePage(position) { BindingContext = hedge });
+                    break;
+            }
         }
         /// <summary>
         /// This carries a single TicketID per entry and is nested because only this view model uses

@@ -28,6 +28,7 @@ namespace GarmeNix.Views
         {
             InitializeComponent();
             Constants.CurrentActiveDialog = TradingScreens.MANAGE_TRADES;
+            FillData(pos);
 
         }
 
@@ -36,8 +37,12 @@ namespace GarmeNix.Views
             base.OnDisappearing();
         }
 
+        /// <summary>The boxes start at the position's amount and its stop loss and take profit (empty for none).</summary>
         public void FillData(OpenPosition pos)
         {
+            txtAmount.Value = (double)pos.Amount;
+            txtSL.Value = pos.Sl == 0 ? null : (object)(double)pos.Sl;
+            txtTP.Value = pos.Tp == 0 ? null : (object)(double)pos.Tp;
         }
 
         private void txtTP_Focused(object sender, FocusEventArgs e)

@@ -17,7 +17,7 @@ namespace GarmeNix.ViewsModels
 	/// View model for partially closing an open position after the user confirms, showing live ask
 	/// and bid prices and the allowed amount range.
 	/// </summary>
-	public class PartialCloseViewModel : BaseViewModel
+	public class PartialCloseViewModel : PositionDetailsViewModel
 	{
 		private OpenPosition _OpenPosition;
 		private string _ButtonDesc;
