@@ -1,6 +1,4 @@
-using System.Collections.Generic;
-using GarmeNix.Responses;
-using GarmeNix.ViewModels;
+using System.Linq;
 using Xunit;
 
 namespace GarmeNix.Tests
@@ -8,16 +6,19 @@ namespace GarmeNix.Tests
     [Collection("Phone")]
     public class NetTradeTests
     {
-        [Theory]
-        [InlineData(3, 1, 0.01)]      // net long 2 closes at the bid: 2 x (1.2050 - 1.2000)
-        [InlineData(1, 3, -0.0104)]   // net short 2 closes at the ask: -2 x (1.2052 - 1.2000)
-        public void NetPositionIsPricedAtTheLiveQuote(int bought, int sold, double grossPL)
+        [Fact]
+        public void NetPositionsListOneRowPerSymbolAndSidePricedAtTheQuoteAndClosingOneClosesItsPositions()
         {
-            Cache.Symbols = new List<MWSymbol> { new MWSymbol { Id = 7, Digits = 4, Bid = 12050, Ask = 12052 } };
-            var viewModel = new NetTradeViewModel();
-            viewModel.NetTrades.Add(new OpenPosition { SymbolId = 7, BuyQty = bought, SellQty = sold, OpenPrice = 1.2m });
-            viewModel.OnCallBack();
-            Assert.Equal((decimal)grossPL, viewModel.NetTrades[0].GrossPL);
+            var (phone, state, _) = TradeTests.OnTrades();
+            var screen = phone.Tap("Net Positions");
+            // A long closes at the bid, a short at the ask (EURUSD 1.0850/1.0852, XAUUSD 2031.40/2031.90).
+            Assert.Contains("1. EURUSD | 1000 | 1.00", screen);
+            Assert.Contains("2. XAUUSD | -10 | 31.00", screen);
+            Assert.Contains("3. EURUSD | -1000 | 0.80", screen);
+            phone.Pick("netTradesList", 1);
+            phone.Tap("Close positions");
+            Assert.DoesNotContain("EURUSD | 1000", phone.Wait(1));
+            Assert.Equal(new long[] { 7002, 7003 }, state.Positions.Where(p => p.AccountId == 50011).Select(p => p.Ticket));
         }
     }
 }

@@ -118,8 +118,10 @@ namespace GarmeNix.ViewModels
 
         }
 
+        /// <summary>A deal on the side given (BUY or SELL) closes the symbol's positions of the other side.</summary>
         private void CloseSelected(long symID, int buySell)
         {
+            App.TcpClient.ClosePositions(Cache.Positions.Where(p => p.SymbolId == symID && p.IsBuy == (buySell == SELL)));
         }
 
         /// <summary>
@@ -215,6 +217,7 @@ namespace GarmeNix.ViewModels
                     {
                         HedgeNetPos(req.OpenPosition);
                     };
+                    NetDetailDialog.CloseRequest += (sender, req) => CloseNet(req.OpenPosition);
 
                     await App.Current.MainPage.Navigation.PushModalAsync(NetDetailDialog);
 
@@ -226,6 +229,8 @@ namespace GarmeNix.ViewModels
 
 
             SearchCommand = new Command(ExecuteSearch);
+            MessagingCenter.Subscribe<ClientSession>(this, "GetOpenPositions", s => ShowNetTrades());
+            ShowNetTrades();
 
 
         }

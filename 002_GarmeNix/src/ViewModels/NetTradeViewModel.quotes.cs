@@ -16,12 +16,38 @@ namespace GarmeNix.ViewModels
 
         ICommand closeAllSelected;
 
-        /// <summary>Closes every net position on the side opposite to its larger leg.</summary>
+        /// <summary>Closes every net position.</summary>
         public ICommand CloseAllSelectedCommand => closeAllSelected ?? (closeAllSelected = new Command(() =>
         {
             foreach (var netTrade in NetTrades.ToList())
-                CloseSelected(netTrade.SymSymbolID, (int)(netTrade.BuyQty - netTrade.SellQty > 0 ? SELL : BUY));
+                CloseNet(netTrade);
         }));
+
+        /// <summary>Closes a net position: a deal on the side opposite to its larger leg.</summary>
+        void CloseNet(OpenPosition netTrade) => CloseSelected(netTrade.SymSymbolID, (int)(netTrade.BuyQty - netTrade.SellQty > 0 ? SELL : BUY));
+
+        /// <summary>
+        /// One row per symbol and side of the kept positions: the amount bought or sold, the average
+        /// open price, and the profit at the live quote.
+        /// </summary>
+        void ShowNetTrades()
+        {
+            NetTrades.Clear();
+            foreach (var side in Cache.Positions.GroupBy(p => (p.SymbolId, p.IsBuy)))
+            {
+                var amount = side.Sum(p => p.Amount);
+                NetTrades.Add(new OpenPosition
+                {
+                    SymSymbolID = side.Key.SymbolId,
+                    Symbol = side.First().SymbolName,
+                    BuyQty = side.Key.IsBuy ? amount : 0,
+                    SellQty = side.Key.IsBuy ? 0 : amount,
+                    OpenPrice = side.Sum(p => p.OpenPrice * p.Amount) / amount,
+                });
+            }
+            IsListEmpty = NetTrades.Count == 0;
+            OnCallBack();
+        }
 
         /// <summary>
         /// Prices the net position at its live quote (whole numbers, as the symbol's digits divide

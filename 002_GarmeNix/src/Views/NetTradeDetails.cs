@@ -5,12 +5,13 @@ using Xamarin.Forms;
 namespace GarmeNix.Views
 {
     /// <summary>
-    /// A net position's details: its symbol, bought, sold and net amounts and gross profit, with a
-    /// button that asks to hedge it and one that closes the page.
+    /// A net position's details: its symbol, bought, sold and net amounts and gross profit, with
+    /// buttons that ask to hedge it or to close its positions, and one that closes the page.
     /// </summary>
     public class NetTradeDetails : ContentPage
     {
         public event EventHandler<NetPositionSelected> HedgeRequest;
+        public event EventHandler<NetPositionSelected> CloseRequest;
 
         public NetTradeDetails(OpenPosition position)
         {
@@ -20,6 +21,12 @@ namespace GarmeNix.Views
             {
                 await Navigation.PopModalAsync();
                 HedgeRequest?.Invoke(this, new NetPositionSelected { OpenPosition = position });
+            };
+            var closePositions = new Button { Text = "Close positions" };
+            closePositions.Clicked += async (s, e) =>
+            {
+                await Navigation.PopModalAsync();
+                CloseRequest?.Invoke(this, new NetPositionSelected { OpenPosition = position });
             };
             var close = new Button { Text = "Close" };
             close.Clicked += async (s, e) => await Navigation.PopModalAsync();
@@ -32,6 +39,7 @@ namespace GarmeNix.Views
                     new Label { Text = "Net " + position.NetPosition.ToString("0.###") },
                     new Label { Text = position.GrossPLstring },
                     hedge,
+                    closePositions,
                     close,
                 }
             };

@@ -10,7 +10,9 @@ namespace GarmeNix.Views
             Title = "Open Positions";
             var close = new Button { Text = "Close" };
             close.Clicked += async (s, e) => await Navigation.PopModalAsync();
-            Content = new StackLayout { Children = { new TradeView(), close } };
+            var trades = new TradeView();
+            trades.tradeTabView.SelectedIndex = 0;
+            Content = new StackLayout { Children = { trades, close } };
         }
     }
 }
