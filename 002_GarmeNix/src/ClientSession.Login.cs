@@ -81,6 +81,7 @@ namespace GarmeNix
             IsConnectedToServer = true;
             SelectAccount(LoginResponse.SelectedAccount);
             GetAccountSummary();
+            GetEndPoints();
         }
     }
 }

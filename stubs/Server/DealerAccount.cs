@@ -18,7 +18,7 @@ public partial class Dealer
         return id;
     }
 
-    /// <summary>The data the app downloads by name: the news, or the user's mails, newest first; one item's details or one mail's body by its id.</summary>
+    /// <summary>The data the app downloads by name: the news, or the user's mails, newest first; one item's details or one mail's body by its id; the statement; the dealing end points.</summary>
     Reply DownloadSymbolsParameters(Session session, Request request) => request["DownloadAddictionalParameters"] switch
     {
         "GetNews" when request["AccountID"] is { } id =>
@@ -27,6 +27,7 @@ public partial class Dealer
         "GetMails" => Ok(Wrapped(Inbox(session).OrderByDescending(m => m.Time).Select(m => new { m.ID, SenderName = m.From, m.Subject, m.Time }))),
         "GetMailBody" => Inbox(session).Find(m => m.ID.ToString() == request["AccountID"]) is { } mail ? Ok(WrappedText(mail.Body)) : Reply.Refused("No mail " + request["AccountID"] + "."),
         "STATEMENT" => Statement(session, request),
+        "GetEndPoints" => Ok(Wrapped(state.EndPoints)),
         var name => Reply.Refused("Unknown download " + name + "."),
     };
 

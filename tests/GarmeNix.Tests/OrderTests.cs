@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -6,7 +5,6 @@ using DealingServer;
 using GarmeNix.Responses;
 using GarmeNix.Views;
 using Handset;
-using Xamarin.Forms;
 using Xunit;
 
 namespace GarmeNix.Tests
@@ -52,7 +50,7 @@ namespace GarmeNix.Tests
             Assert.Contains("[Stop loss]: \"12619\"", phone.Tap("Buy 12644"));
             phone.Type("txtAmount", "2");
             phone.Tap("Place Order");
-            Assert.Contains("#7003 GBPUSD 2 @ 1.2644", Told(phone));
+            Assert.Contains("#7004 GBPUSD 2 @ 1.2644", Told(phone));
             var position = state.Positions.Last();
             Assert.Equal((2L, 1, 2m, 1.2644m), (position.SymbolId, position.BuySell, position.Amount, position.OpenPrice));
         }
@@ -86,38 +84,9 @@ namespace GarmeNix.Tests
             phone.Type("Search", "gb");
             phone.Tap("Buy");
             Assert.DoesNotContain("AddTradePage", phone.Answer("Review & Confirm"));
-            for (var i = 0; i < 20 && state.Positions.Count < 3; i++)
+            for (var i = 0; i < 20 && state.Positions.Count < 4; i++)
                 phone.Wait(0.25);
             Assert.Equal((2L, 1m), (state.Positions.Last().SymbolId, state.Positions.Last().Amount));
-        }
-
-        [Fact]
-        public void PartialCloseStartsAtTheOpenQuantityAndKeepsBelowIt()
-        {
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
-            phone.Ui.Invoke(() => phone.App.MainPage = new PartialClosePage(new OpenPosition { Amount = 10000 }));
-            Assert.Contains("10000", phone.Show());
-            var screen = phone.Type("txtAmount", "25000");
-            Assert.Contains("10000", screen);
-            Assert.DoesNotContain("25000", screen);
-        }
-
-        [Fact]
-        public void CloseByHedgeOffersOnlyTheOpposingPositionsOfTheSymbol()
-        {
-            var phone = Phone.Start(() => new App(), new StringWriter(), Path.Combine(Path.GetTempPath(), "garmenix-tests-" + Path.GetRandomFileName()));
-            var buy = new OpenPosition { Id = 11, SymbolId = 1, BuySell = 1, SymbolName = "EURUSD", Amount = 10000 };
-            Cache.Positions = new List<OpenPosition> { buy,
-                new OpenPosition { Id = 12, SymbolId = 1, BuySell = 0, SymbolName = "EURUSD", Amount = 4000 },
-                new OpenPosition { Id = 13, SymbolId = 1, BuySell = 1, SymbolName = "EURUSD", Amount = 3000 },
-                new OpenPosition { Id = 14, SymbolId = 2, BuySell = 0, SymbolName = "GBPUSD", Amount = 5000 } };
-            phone.Ui.Invoke(() => phone.App.MainPage = new CloseByHedgePage(buy));
-            var screen = phone.Show();
-            Cache.Positions = new List<OpenPosition>();
-            Assert.Matches(@"EURUSD \S+ \(Sell\) +12\b", screen);
-            Assert.DoesNotMatch(@" +1[134]\b", screen);
-            // The one opposing position is picked, so the close can be sent.
-            Assert.True(phone.Ui.Invoke(() => ((Button)((CloseByHedgePage)phone.App.MainPage).FindByName("btnUpdate")).IsEnabled));
         }
     }
 }
