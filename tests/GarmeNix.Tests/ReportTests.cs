@@ -45,10 +45,10 @@ namespace GarmeNix.Tests
         [Fact]
         public void MenuShowsTheMarginTheAccountsPositionsHold()
         {
-            var phone = AccountTests.LoggedIn();
+            var phone = OrderTests.Still(State.Load());
             phone.Wait(1);
-            // 1000 EURUSD at about 1.085 x 0.01 and 10 XAUUSD at about 2031.9 x 0.02.
-            Assert.Matches(@"Process \| 41[67]\.\d\d", phone.Tap("Menu"));
+            // EURUSD 1000 bought at the bid 1.0850 and 1000 sold at the ask 1.0852, x 0.01; 10 XAUUSD sold at 2031.90, x 0.02.
+            Assert.Contains("Process | 428.08", phone.Tap("Menu"));
         }
     }
 }
