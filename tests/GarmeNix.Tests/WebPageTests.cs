@@ -12,7 +12,6 @@ namespace GarmeNix.Tests
         public void ChartMessagesChangeTheShownSymbol()
         {
             var phone = AccountTests.LoggedIn();
-            phone.Type("Search", "eur");
             phone.Tap("Chart");
             var page = Assert.IsType<WebChartPage>(((FlyoutPage)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
             var chart = (HybridWebView)page.FindByName("chart_web");
