@@ -21,7 +21,7 @@ namespace GarmeNix
             if (response == null || response.ResultCode <= 0)
                 return;
             // Read field by field: OpenPosition names some members twice (Note, Time) for a serializer.
-            var positions = JArray.Parse((string)JObject.Parse(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams))["d"])
+            var positions = JArray.Parse((string)JObject.Parse(ReadReply(response))["d"])
                 .Select(p => new OpenPosition
                 {
                     Id = (long)p["ID"],

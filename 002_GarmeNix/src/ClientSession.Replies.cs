@@ -19,7 +19,7 @@ namespace GarmeNix
                 if (response == null || response.ErrorCode != "")
                     reply.TrySetException(new InvalidOperationException(response?.ErrorCode ?? "No reply."));
                 else
-                    reply.TrySetResult((string)JObject.Parse(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams))["d"]);
+                    reply.TrySetResult((string)JObject.Parse(ReadReply(response))["d"]);
             });
             return reply.Task;
         }

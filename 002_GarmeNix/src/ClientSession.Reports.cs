@@ -20,7 +20,7 @@ namespace GarmeNix
         {
             if (response == null || response.ResultCode <= 0)
                 return;
-            var rows = JsonHelpers.DeserializeList<AccountHistory>(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams).Trim());
+            var rows = JsonHelpers.DeserializeList<AccountHistory>(ReadReply(response).Trim());
             Device.BeginInvokeOnMainThread(() => take(rows));
         }
 
@@ -29,7 +29,7 @@ namespace GarmeNix
         {
             if (response == null || response.ResultCode <= 0)
                 return;
-            var summary = JsonConvert.DeserializeObject<AccountSummary>(LocalTokensDictionary[Username].DecryptServerParameters(response.ResultParams));
+            var summary = JsonConvert.DeserializeObject<AccountSummary>(ReadReply(response));
             var margin = (decimal)JObject.Parse(summary.SummaryData)["ReqMargin"];
             Device.BeginInvokeOnMainThread(() =>
             {

@@ -1364,7 +1364,7 @@ namespace GarmeNix
                     // The account's alerts (a list) become the kept alerts, on the UI thread.
                     if (s == null || s.ResultCode <= 0)
                         return;
-                    var alerts = JsonHelpers.DeserializeList<Alert>(LocalTokensDictionary[Username].DecryptServerParameters(s.ResultParams));
+                    var alerts = JsonHelpers.DeserializeList<Alert>(ReadReply(s));
                     Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                     {
                         var kept = Client.getInstance().cliFile.AlertsFile.Alerts;
