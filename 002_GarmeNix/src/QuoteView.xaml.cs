@@ -163,17 +163,19 @@ namespace GarmeNix
                     int index = headerItems[selectedSourceIndex].Items.FindIndex(instrument => instrument.Name == ride.Name);
                     headerItems[selectedSourceIndex].Items[index].IsFav = !headerItems[selectedSourceIndex].Items[index].IsFav;
 
-                    // The flag is flipped on the first match in every header list. That includes
-                    // the list just toggled, so its entry is flipped twice when this branch runs.
+                    // The first match in every other header list is flipped too, each instrument
+                    // once: the favourites' list holds the instruments of the lists they came from.
                     if (index == 0)
                     {
+                        var flipped = new HashSet<InstrumentInfo> { headerItems[selectedSourceIndex].Items[index] };
                         foreach (var header in headerItems)
                         {
                             foreach (var instrument in header.Items)
                             {
                                 if (instrument.Name == ride.Name)
                                 {
-                                    instrument.IsFav = !instrument.IsFav;
+                                    if (flipped.Add(instrument))
+                                        instrument.IsFav = !instrument.IsFav;
                                     break;
                                 }
                             }
@@ -197,13 +199,15 @@ namespace GarmeNix
 
                     if (index == 0)
                     {
+                        var flipped = new HashSet<InstrumentInfo> { headerItems[selectedSourceIndex].Items[index] };
                         foreach (var header in headerItems)
                         {
                             foreach (var instrument in header.Items)
                             {
                                 if (instrument.Name == ride.Name)
                                 {
-                                    instrument.IsFav = !instrument.IsFav;
+                                    if (flipped.Add(instrument))
+                                        instrument.IsFav = !instrument.IsFav;
                                     break;
                                 }
                             }

@@ -23,12 +23,10 @@ namespace GarmeNix.Tests
         public void FavouritesListTheStarredSymbolAndCustomizeDropsTheUntickedOne()
         {
             var phone = AccountTests.LoggedIn();
-            phone.Type("Search", "gb");
             phone.Tap("star_empty.png");
-            phone.Type("Search", "");
             var screen = phone.Pick("headerCollectionView", 8);
-            Assert.Contains("GBPUSD", screen);
-            Assert.DoesNotContain("EURUSD", screen);
+            Assert.Contains("EURUSD", screen);
+            Assert.DoesNotContain("GBPUSD", screen);
             phone.Pick("headerCollectionView", 1);
             phone.Pick("headerCollectionView", 9);
             phone.Toggle("USDJPY");
