@@ -169,6 +169,7 @@ namespace Handset
         {
             switch (shown.Element)
             {
+                case SearchBar bar: bar.Text = text; ((ISearchBarController)bar).OnSearchButtonPressed(); break;
                 case InputView input: input.Text = text; break;
                 case EntryCell cell: cell.Text = text; break;
                 default: Write($"? \"{target}\" takes no text"); break;
