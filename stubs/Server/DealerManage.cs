@@ -40,8 +40,7 @@ public partial class Dealer
         var trade = Position(session, request["AccountID"]);
         if (trade == null)
             return Reply.Refused("Position not found.");
-        static decimal? Level(string text) =>
-            decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var p) && p > 0 ? p : null;
+        static decimal? Level(string text) => Price(text, 1) is decimal p && p > 0 ? p : null;
         trade.StopLoss = Level(request["StopLoss"]);
         trade.TakeProfit = Level(request["MLimitPrice"]);
         return Ok(Wrapped(PositionJson(trade)));

@@ -63,8 +63,7 @@ public partial class Dealer
     }
 
     /// <summary>The lots asked when they are fewer than the amount, else the whole amount.</summary>
-    static decimal Lots(string asked, decimal amount) =>
-        decimal.TryParse(asked, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var l) && l > 0 && l < amount ? l : amount;
+    static decimal Lots(string asked, decimal amount) => Price(asked, 1) is decimal l && l > 0 && l < amount ? l : amount;
 
     /// <summary>
     /// Closes the lots of the position at the current price: the profit goes into its account's
@@ -120,6 +119,7 @@ public partial class Dealer
     Dictionary<string, object> HistoryRow(Trade t)
     {
         var invariant = System.Globalization.CultureInfo.InvariantCulture;
+        var symbol = state.Symbols.Find(s => s.SymbolId == t.SymbolId);
         return new()
         {
             ["Ticket"] = t.Ticket,
@@ -127,8 +127,8 @@ public partial class Dealer
             ["DateTime"] = t.CloseTime,
             ["TransactionDate"] = t.CloseTime?.ToLocalTime(),
             ["SymbolID"] = t.SymbolId,
-            ["Symbol"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Name,
-            ["Digit"] = state.Symbols.Find(s => s.SymbolId == t.SymbolId)?.Digits ?? 0,
+            ["Symbol"] = symbol?.Name,
+            ["Digit"] = symbol?.Digits ?? 0,
             ["Amount"] = t.Amount,
             ["BuySell"] = t.BuySell == 1 ? "B" : "S",
             ["TradeType"] = t.BuySell == 1 ? "Buy" : "Sell",
