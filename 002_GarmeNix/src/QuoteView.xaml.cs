@@ -184,6 +184,11 @@ namespace GarmeNix
                 }
 
                 SetListIconsBasedOnFav();
+
+                if (selectedSourceIndex == 7)
+                    MakeFavCollection();
+                else
+                    BuildMW();
             }
             else
             {

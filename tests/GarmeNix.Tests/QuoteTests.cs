@@ -33,6 +33,7 @@ namespace GarmeNix.Tests
             screen = phone.Tap("Save");
             Assert.Contains("EURUSD", screen);
             Assert.DoesNotContain("USDJPY", screen);
+            Assert.Contains("[star_empty.png] | EURUSD", phone.Tap("star_filled.png"));
         }
 
         [Fact]
