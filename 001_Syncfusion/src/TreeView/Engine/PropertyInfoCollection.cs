@@ -34,7 +34,7 @@ namespace Syncfusion.TreeView.Engine
 
         #region Public Properties
 
-        public static PropertyInfoCollection Empty { get; }
+        public static PropertyInfoCollection Empty { get; } = new PropertyInfoCollection();
 
         public Type Type
         {
