@@ -139,6 +139,10 @@ namespace TreeView.Tests
             Assert.True(view.Nodes[2].HasChildNodes);
             source.Remove(a);
             Assert.Equal("C,B", Shown(view));
+            // A disposed view no longer follows its source.
+            view.Dispose();
+            source.Add(F("D"));
+            Assert.Empty(view.Nodes);
         }
     }
 }

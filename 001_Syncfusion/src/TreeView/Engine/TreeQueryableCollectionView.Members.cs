@@ -38,6 +38,22 @@ namespace Syncfusion.TreeView.Engine
             }
         }
 
+        private void UnwatchChildItems(TreeViewNodeCollection nodes)
+        {
+            foreach (var node in nodes)
+            {
+                UnwatchItems(node.ChildItems);
+                UnwatchChildItems(node.ChildNodes);
+            }
+        }
+
+        private void UnwatchItems(IEnumerable items)
+        {
+            var notifier = items as INotifyCollectionChanged;
+            if (notifier != null)
+                notifier.CollectionChanged -= ChildItems_CollectionChanged;
+        }
+
         /// <summary>
         /// Mirrors a change of the source or of a node's child items in the nodes. A node whose
         /// children are not loaded only updates HasChildNodes; they load when it expands.

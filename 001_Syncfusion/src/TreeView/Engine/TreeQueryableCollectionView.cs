@@ -304,6 +304,10 @@ namespace Syncfusion.TreeView.Engine
                     this.checkedItems.CollectionChanged -= this.CheckedItems_CollectionChanged;
                     this.checkedItems = null;
                 }
+                // The source and the nodes' child items stop reaching this view.
+                UnwatchItems(this.Source);
+                if (this.Nodes != null)
+                    UnwatchChildItems(this.Nodes);
             }
             base.Dispose(isDisposing);
         }

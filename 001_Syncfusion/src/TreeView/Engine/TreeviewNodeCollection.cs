@@ -305,6 +305,7 @@ namespace Syncfusion.TreeView.Engine
             // Items are cleared even when isDisposing is false; the owner's events are removed
             // only on an explicit dispose.
             this.ClearItems();
+            this.ChildItems = null;
             if (isDisposing && this.ParentNode != null)
             {
                 this.ParentNode.TreeViewNodePropertyChanged -= new TreeViewNodePropertyChangedEventHandler(Node_PropertyChanged);
@@ -368,8 +369,10 @@ namespace Syncfusion.TreeView.Engine
             // other property goes to NodePropertyChanged.
             if (e.PropertyName == "ChildItems")
             {
-                if (this.ParentNode.IsExpanded.IsNotNullAndTrue() && (!this.ParentNode.HasChildNodes || this.ParentNode.ChildNodes.Count > 0))
+                if (this.ParentNode != null && this.ParentNode.IsExpanded.IsNotNullAndTrue() && (!this.ParentNode.HasChildNodes || this.ParentNode.ChildNodes.Count > 0))
                 {
+                    if (node.IsExpanded != true)
+                        return;
                     if (ParentNode.Index != 0 && ParentNode.IsExpanded == true)
                         node.notificationsource = PropertyChangeNotificationSource.ChildNodesCollectionCollectionChanged;
                     // Setting false then true forces a real change, so the expand path runs again
@@ -381,7 +384,7 @@ namespace Syncfusion.TreeView.Engine
                 {
                     // A queryable child collection is left alone. Otherwise the owner is collapsed
                     // and then re-expanded only if it was expanded before.
-                    if (ParentNode != null && ParentNode.ChildNodes != null && ParentNode.ChildNodes.IsQueryable())
+                    if (ParentNode == null || (ParentNode.ChildNodes != null && ParentNode.ChildNodes.IsQueryable()))
                         return;
                     var nodeExpansionState = ParentNode.IsExpanded;
                     ParentNode.IsExpanded = false;
