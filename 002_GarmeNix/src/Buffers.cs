@@ -780,12 +780,10 @@ namespace GarmeNix
                 if (PositionsBuffer[i].Quantity != null)
                 {
                     PositionsBuffer[i].CurrentProfit =
-                        (Double) (CurrentAccount.AvailableFunds +
-                                  Operator * conversionRate * (PositionsBuffer[i].currentPrice - PositionsBuffer[i].currentPrice) * PositionsBuffer[i].Quantity);
+                        (Double) (Operator * conversionRate * (PositionsBuffer[i].currentPrice - PositionsBuffer[i].Price) * PositionsBuffer[i].Quantity);
                     PositionsBuffer[i].Profit =
                         (Double)
-                            (CurrentAccount.AvailableFunds +
-                             Operator * conversionRate * (PositionsBuffer[i].currentPrice - PositionsBuffer[i].Price) * PositionsBuffer[i].Quantity);
+                            (Operator * conversionRate * (PositionsBuffer[i].currentPrice - PositionsBuffer[i].Price) * PositionsBuffer[i].Quantity);
                 }
                 double conversionRate2 = PositionsBuffer[i].CloseConversionRate.GetValueOrDefault(1);
                 if (PositionsBuffer[i].Quantity != null)
@@ -850,13 +848,11 @@ namespace GarmeNix
                 if (StatementPositionsBuffer[i].Quantity != null)
                 {
                     StatementPositionsBuffer[i].CurrentProfit =
-                        (Double) (CurrentAccount.AvailableFunds +
-                            Operator * conversionRate *
-                            (StatementPositionsBuffer[i].currentPrice - StatementPositionsBuffer[i].currentPrice) *
+                        (Double) (Operator * conversionRate *
+                            (StatementPositionsBuffer[i].currentPrice - StatementPositionsBuffer[i].Price) *
                             StatementPositionsBuffer[i].Quantity);
                     StatementPositionsBuffer[i].Profit =
-                        (Double) (CurrentAccount.AvailableFunds +
-                            Operator * conversionRate *
+                        (Double) (Operator * conversionRate *
                             (StatementPositionsBuffer[i].currentPrice - StatementPositionsBuffer[i].Price) *
                             StatementPositionsBuffer[i].Quantity);
 
@@ -915,7 +911,7 @@ namespace GarmeNix
                             DateTime now = DateTime.Now;
                             // Both sides are compared in UTC, so the local time zone does not move
                             // the expiry point. An order expiring exactly now is removed.
-                            if (((DateTime) PendingOrdersBuffer[i].ValDt).ToUniversalTime() <= now.ToUniversalTime())
+                            if (PendingOrdersBuffer[i].ValDt != null && ((DateTime) PendingOrdersBuffer[i].ValDt).ToUniversalTime() <= now.ToUniversalTime())
                             {
                                 PendingOrdersBuffer.Remove(PendingOrdersBuffer[i]);
                                 // After a removal the next order moves into index i. Stepping back
