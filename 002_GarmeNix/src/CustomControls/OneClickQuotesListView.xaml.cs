@@ -19,8 +19,8 @@ namespace GarmeNix.CustomControls
         }
 
         /// <summary>
-        /// Each click adds another TouchEffect to the button, so repeated clicks stack handlers and
-        /// a single touch can open several popups.
+        /// Each click replaces the TouchEffect on the button, so handlers do not stack and a single
+        /// touch opens one popup.
         /// </summary>
         void sellButton_Clicked(System.Object sender, System.EventArgs e)
         {
@@ -57,6 +57,9 @@ namespace GarmeNix.CustomControls
                         break;
                 }
             };
+            for (int i = sellButton.Effects.Count - 1; i >= 0; i--)
+                if (sellButton.Effects[i] is TouchEffect)
+                    sellButton.Effects.RemoveAt(i);
             sellButton.Effects.Add(viewQuoteHoldingAreaBehavior);
         }
        
