@@ -22,12 +22,14 @@ namespace GarmeNix.CustomControls
         }
 
         /// <summary>
-        /// Despite the name, the effect and colour changes go to the sell button field; only the
-        /// popup's buy button gets the quote context.
+        /// The effect and press colour go to the buy button field; only the popup's buy button
+        /// gets the quote context.
         /// </summary>
         async void buyButton_Clicked(System.Object sender, System.EventArgs e)
         {
-            // A new effect is added on every click, so handlers accumulate across clicks.
+            // A TouchEffect is attached only once, so handlers do not accumulate across clicks.
+            foreach (var effect in buyButton.Effects)
+                if (effect is TouchEffect) return;
             var viewQuoteHoldingAreaBehavior = new TouchEffect();
 
             viewQuoteHoldingAreaBehavior.TouchAction += async (touchSender, touchState, point) =>
@@ -36,7 +38,7 @@ namespace GarmeNix.CustomControls
                 {
                     case TouchState.Began:
                         if (App.Current.Resources.TryGetValue("TransparentColorStatic", out object Transparent))
-                            sellButton.BackgroundColor = (Color)Transparent;
+                            buyButton.BackgroundColor = (Color)Transparent;
                         break;
                     case TouchState.Up:
                         if (touchSender is View holdingAreaView)
@@ -48,7 +50,7 @@ namespace GarmeNix.CustomControls
                             buyButton.BindingContext = holdingAreaView.BindingContext;
                             confirmationPopupView.IsOpen = true;
                             if (App.Current.Resources.TryGetValue("TransparentColorStatic", out object transparentColor))
-                                sellButton.BackgroundColor = (Color)transparentColor;
+                                buyButton.BackgroundColor = (Color)transparentColor;
                             if (touchSender is View view && view.BindingContext is QuoteViewModel clickedQuote)
                             {
                                 // Haptic click only on iOS, and only when the touched view carries
@@ -60,13 +62,14 @@ namespace GarmeNix.CustomControls
                         break;
                 }
             };
-            sellButton.Effects.Add(viewQuoteHoldingAreaBehavior);
+            buyButton.Effects.Add(viewQuoteHoldingAreaBehavior);
         }
 
         void sellButton_Clicked(System.Object sender, System.EventArgs e)
         {
-            // Same stacking behaviour as the buy handler: every click attaches one more
-            // TouchEffect.
+            // As in the buy handler, a TouchEffect is attached only once.
+            foreach (var effect in sellButton.Effects)
+                if (effect is TouchEffect) return;
             var viewQuoteHoldingAreaBehavior = new TouchEffect();
 
             viewQuoteHoldingAreaBehavior.TouchAction += async (touchSender, touchState, point) =>
