@@ -33,7 +33,7 @@ namespace GarmeNix.CustomControls
         async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             SnapSwipe swipeOffSet;
-            var width = DeviceDisplay.MainDisplayInfo.Width;
+            var width = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
 
             try
             {
@@ -52,8 +52,8 @@ namespace GarmeNix.CustomControls
 
             _swipedItem = new SwipedItem();
             oneClickTradingQuoteList.ResetSwipe();
-            // Snaps the row open to the display width minus 100, e.g. 1080 wide gives an offset of
-            // 980.
+            // Snaps the row open to the display width in device-independent units minus 100, e.g.
+            // 1080 pixels at density 3 give an offset of 260.
             swipeOffSet = new SnapSwipe { Offset = width - 100 };
             // Opens the first selected row; SelectedIndex must hold at least one entry or indexing
             // it throws.
@@ -71,7 +71,9 @@ namespace GarmeNix.CustomControls
 
         void oneClickTradingQuoteList_SwipeStarted(object sender, SwipeStartedEventArgs e)
         {
-            // Assumes a swipe follows a tap; if _swipedItem is null here this line throws.
+            // Only a swipe that follows a tap is recorded; a direct swipe leaves _swipedItem null.
+            if (_swipedItem == null)
+                return;
             _swipedItem.RowIndex = e.RowIndex;
             _swipedItem.ItemData = e.ItemData;
         }
