@@ -29,7 +29,7 @@ namespace GarmeNix.CustomControls
         async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             SnapSwipe swipeOffSet;
-            var width = DeviceDisplay.MainDisplayInfo.Width;
+            var width = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
 
             try
             {
@@ -48,8 +48,8 @@ namespace GarmeNix.CustomControls
 
             _swipedItem = new SwipedItem();
             oneClickTradingQuoteList.ResetSwipe();
-            // Snaps the row open to the display width minus 100, e.g. 1080 wide gives an offset of
-            // 980.
+            // Snaps the row open to the display width in device-independent units minus 100, e.g.
+            // 1080 pixels at density 3 give an offset of 260.
             swipeOffSet = new SnapSwipe { Offset = width - 100 };
             // Opens the first selected row; SelectedIndex must hold at least one entry or indexing
             // it throws.
@@ -67,7 +67,9 @@ namespace GarmeNix.CustomControls
 
         void oneClickTradingQuoteList_SwipeStarted(object sender, SwipeStartedEventArgs e)
         {
-            // Assumes a swipe follows a tap; if _swipedItem is null here this line throws.
+            // A manual swipe may start without a prior tap, so the tracked item is created on demand.
+            if (_swipedItem == null)
+                _swipedItem = new SwipedItem();
             _swipedItem.RowIndex = e.RowIndex;
             _swipedItem.ItemData = e.ItemData;
         }
