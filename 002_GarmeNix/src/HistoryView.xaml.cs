@@ -302,10 +302,8 @@ namespace GarmeNix
 
                     try
                     {
-                        // Digit + '.' adds the char's numeric code to the number instead of
-                        // joining two strings, so this key is not built the way the 24-hour method
-                        // builds it.
-                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + '.' + item.Symbol);
+                        // Digit, a dot and the symbol are joined as strings to build the key.
+                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + "." + item.Symbol);
                     }
                     catch (Exception e)
                     {
@@ -389,7 +387,7 @@ namespace GarmeNix
 
                     try
                     {
-                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + '.' + item.Symbol);
+                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + "." + item.Symbol);
                     }
                     catch (Exception e)
                     {
@@ -469,7 +467,7 @@ namespace GarmeNix
 
                     try
                     {
-                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + '.' + item.Symbol);
+                        item.ImageInstrument = helper.GetImageForInstrumentSymbol(item.Digit + "." + item.Symbol);
                     }
                     catch (Exception e)
                     {
