@@ -15,15 +15,15 @@ namespace GarmeNix.Models
 	/// </summary>
 	public partial class TreeNode
 	{
-		public string ClientID { private get; set; }
-		public string ClientType { private get; set; }
-		public string ParentID { private get; set; }
-		public System.Drawing.Color TextColor { private get; set; }
-		public System.Drawing.Color BGColor { private get; set; }
-		public string Icon { private get; set; }
-		public string ClientName { private get; set; }
-		public string NameOnly { private get; set; }
-		public string Username { private get; set; }
+		public string ClientID { get; set; }
+		public string ClientType { get; set; }
+		public string ParentID { get; set; }
+		public System.Drawing.Color TextColor { get; set; }
+		public System.Drawing.Color BGColor { get; set; }
+		public string Icon { get; set; }
+		public string ClientName { get; set; }
+		public string NameOnly { get; set; }
+		public string Username { get; set; }
 		/// <summary>
 		/// Root and direct-client nodes are containers, so they can never be picked; every other
 		/// type can.
@@ -36,14 +36,14 @@ namespace GarmeNix.Models
 					this.ClientType != GetClientAccount.DirectClient;
 			}
 		}
-		public TreeNode ParentClient { private get; set; }
-		public List<TreeNode> Children{ private get; set; }
-		public long AccountID { private get; set; }
-		public long AccountType { private get; set; }
-		public bool IsMargin { private get; set; }
-		public bool DemoAccount { private get; set; }
-		public bool DontLiquidate { private get; set; }
-		public bool LockLiquidate { private get; set; }
+		public TreeNode ParentClient { get; set; }
+		public List<TreeNode> Children{ get; set; }
+		public long AccountID { get; set; }
+		public long AccountType { get; set; }
+		public bool IsMargin { get; set; }
+		public bool DemoAccount { get; set; }
+		public bool DontLiquidate { get; set; }
+		public bool LockLiquidate { get; set; }
 
 		public void FillIcon()
 		{
