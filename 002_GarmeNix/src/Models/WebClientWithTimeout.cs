@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 
 namespace GarmeNix.Models
@@ -9,6 +10,16 @@ namespace GarmeNix.Models
 	{
 		
 		public int Timeout { private get; set; }
+		
+		protected override WebRequest GetWebRequest(Uri address)
+		{
+			WebRequest request = base.GetWebRequest(address);
+			if (request != null && Timeout > 0)
+			{
+				request.Timeout = Timeout;
+			}
+			return request;
+		}
 		
 		public WebClientWithTimeout()
 		{
