@@ -14,6 +14,8 @@ namespace GarmeNix
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NetTradeLazyViewPage : ContentPage
     {
+        private bool itemTappedHandlerAdded;
+
         public NetTradeLazyViewPage()
         {
             InitializeComponent();
@@ -23,12 +25,16 @@ namespace GarmeNix
         {
             base.OnAppearing();
             indicatorNetTradeView.Show();
-            // Each time the page appears, a new ItemTapped handler is added. After several visits
-            // one tap pushes several modal OpenPositionInfo pages.
+            // The ItemTapped handler is added only the first time the page appears, so one tap
+            // pushes a single modal OpenPositionInfo page.
             _ = MainThread.InvokeOnMainThreadAsync(() =>
             {
                 _ = ((App)Application.Current).netTradeReloadAllData.Execute();
-                swipeListView.ItemTapped += (send, args) => { _ = Navigation.PushModalAsync(new OpenPositionInfo()); };
+                if (!itemTappedHandlerAdded)
+                {
+                    itemTappedHandlerAdded = true;
+                    swipeListView.ItemTapped += (send, args) => { _ = Navigation.PushModalAsync(new OpenPositionInfo()); };
+                }
             });
         }
 

@@ -20,5 +20,16 @@ namespace GarmeNix.Tests
             Assert.DoesNotContain("EURUSD | 1000", phone.Wait(1));
             Assert.Equal(new long[] { 7002, 7003 }, state.Positions.Where(p => p.AccountId == 50011).Select(p => p.Ticket));
         }
+
+        [Fact]
+        public void APositionRowOpensOneInfoPageAfterTheTabIsShownAgain()
+        {
+            var (phone, _, _) = TradeTests.OnTrades();
+            phone.Tap("Net Positions");
+            phone.Tap("Trades");
+            phone.Tap("Net Positions");
+            phone.Pick("swipeListView", 1);
+            Assert.Single(phone.Ui.Invoke(() => phone.App.MainPage.Navigation.ModalStack));
+        }
     }
 }
