@@ -118,9 +118,9 @@ namespace GarmeNix.Responses
                     // check but does not split and the whole text is kept.
                     var parsedString = value.Split(new string[] { "<br>" }, StringSplitOptions.RemoveEmptyEntries);
 
-                    // With RemoveEmptyEntries, "<br>Gold" yields "Gold", but a note of only "<br>"
-                    // gives an empty array and this throws.
-                    this.noteField = parsedString[0];
+                    // With RemoveEmptyEntries, "<br>Gold" yields "Gold", and a note of only "<br>"
+                    // gives an empty array, leaving an empty note.
+                    this.noteField = parsedString.Length > 0 ? parsedString[0] : string.Empty;
                 }
 
             }
@@ -219,13 +219,13 @@ namespace GarmeNix.Responses
 
         /// <summary>
         /// Strips trailing zeros from the formatted amounts, e.g. "12.500" becomes "12.5". Throws
-        /// if either field is null. "100" becomes "1", and "5.000" becomes "5." with a trailing
+        /// if either field is null. "100" stays "100", and "5.000" becomes "5" without a trailing
         /// dot.
         /// </summary>
         public void FormatValues()
         {
-            FormattedAmount = formattedAmountField.TrimEnd('0');
-            FormattedRemainingAmount = formattedRemainingAmountField.TrimEnd('0');
+            FormattedAmount = formattedAmountField.Contains(".") ? formattedAmountField.TrimEnd('0').TrimEnd('.') : formattedAmountField;
+            FormattedRemainingAmount = formattedRemainingAmountField.Contains(".") ? formattedRemainingAmountField.TrimEnd('0').TrimEnd('.') : formattedRemainingAmountField;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
