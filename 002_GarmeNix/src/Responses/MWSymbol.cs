@@ -571,6 +571,7 @@ namespace GarmeNix.Responses
 		public List<ChartData> ChartHistoryList {
 			get { return chartHistoryList; }
 			internal set {
+				chartHistoryList = value;
 			}
 		}
 
@@ -583,6 +584,7 @@ namespace GarmeNix.Responses
 		public int ChartPeriod {
 			get { return chartPeriod; }
 			internal set {
+				chartPeriod = value;
 			}
 		}
 
