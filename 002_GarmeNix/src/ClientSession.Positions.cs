@@ -20,7 +20,7 @@ namespace GarmeNix
         {
             if (response == null || response.ResultCode <= 0)
                 return;
-            // Read field by field: OpenPosition names some members twice (Note, Time) for a serializer.
+            // Read field by field: a serializer would put the reply's Time into Ftime, not Time.
             var positions = JArray.Parse((string)JObject.Parse(ReadReply(response))["d"])
                 .Select(p => new OpenPosition
                 {
@@ -51,7 +51,7 @@ namespace GarmeNix
         {
             if (response == null || response.ResultCode <= 0)
                 return;
-            // Read field by field: PendingOrder names SL and TP twice for a serializer.
+            // Read field by field, as the open positions are.
             var orders = JArray.Parse((string)JObject.Parse(ReadReply(response))["d"])
                 .Select(o => new PendingOrder
                 {

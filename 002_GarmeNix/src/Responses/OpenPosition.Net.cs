@@ -1,9 +1,11 @@
+using Newtonsoft.Json;
+
 namespace GarmeNix.Responses
 {
     public partial class OpenPosition
     {
         /// <summary>The position's symbol code.</summary>
-        public string Symbol { get { return SymbolName; } set { SymbolName = value; } }
+        [JsonIgnore] public string Symbol { get { return SymbolName; } set { SymbolName = value; } }
 
         public long SymSymbolID { get { return SymbolId; } set { SymbolId = value; } }
 

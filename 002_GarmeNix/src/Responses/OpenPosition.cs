@@ -79,7 +79,7 @@ namespace GarmeNix.Responses
         [JsonProperty("ClosePrice")]
         public decimal ClosePrice { get { return FormattedClosePrice == null ? default(decimal) : Convert.ToDecimal(FormattedClosePrice); } set { FormattedClosePrice = value.ToString(); } }
         [JsonProperty("ProfitLoss")]
-        public decimal ProfitLoss { get { return _formattedProfit == null ? default(decimal) : Convert.ToDecimal(_formattedProfit); } set { _formattedProfit = value.ToString(); } }
+        public decimal ProfitLoss { get { return _formattedProfit == null ? default(decimal) : Convert.ToDecimal(_formattedProfit, new System.Globalization.CultureInfo("en-US")); } set { _formattedProfit = value.ToString(new System.Globalization.CultureInfo("en-US")); } }
         [JsonProperty("Commission")]
         public decimal Commission { get; set; }
         [JsonProperty("Interest")]
@@ -112,6 +112,7 @@ namespace GarmeNix.Responses
         /// The setter discards the value, so Note is filled only by JSON writing the private field
         /// directly.
         /// </summary>
+        [JsonIgnore]
         public string Note { get { return note; } set { }}
         [JsonProperty("ID")]
         public long Id { get { return _id; } set { _id = value; } }
@@ -196,6 +197,7 @@ namespace GarmeNix.Responses
         }
         #endregion
         #region PoroOnProperty
+        [JsonIgnore]
         public string Time { get { return time; } set { time = value; } }
         public string PosDesc => $"{(SymbolName)}" + " " + FormattedAmount 
                                                    + " @ " 
@@ -210,11 +212,11 @@ namespace GarmeNix.Responses
             set { _CloseButtonDesc = value; } 
         }
         [JsonProperty("Amount")]
-        public decimal Amount { get { return _formattedAmount == null ? 0 : Convert.ToDecimal(_formattedAmount); } set { _formattedAmount = value.ToString(); } }
+        public decimal Amount { get { return _formattedAmount == null ? 0 : Convert.ToDecimal(_formattedAmount, new System.Globalization.CultureInfo("en-US")); } set { _formattedAmount = value.ToString(new System.Globalization.CultureInfo("en-US")); } }
         /// <summary>
         /// The value must be parseable as an int, and it is shown with thousands separators, for
         /// example "1500000" becomes "1,500,000". Amount then parses this comma-separated text in
-        /// the current culture.
+        /// the en-US culture.
         /// </summary>
         public string FormattedAmount { get { return _formattedAmount; } set { _formattedAmount = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:n0}", Convert.ToInt32(value)); } }
         /// <summary>
@@ -261,7 +263,7 @@ namespace GarmeNix.Responses
                 if (this.updateFormattedValues())
                 {
                     // A profit of exactly zero is coloured red.
-                    ProfitColor = Convert.ToDecimal(this.FormattedProfit) > 0 ? System.Drawing.Color.Blue : System.Drawing.Color.Red;
+                    ProfitColor = Convert.ToDecimal(this.FormattedProfit, new System.Globalization.CultureInfo("en-US")) > 0 ? System.Drawing.Color.Blue : System.Drawing.Color.Red;
                 }
             }
             else

@@ -8,8 +8,8 @@ namespace GarmeNix.Responses
     public partial class PendingOrder
     {
         public string TicketId => Id.ToString();
-        public string SL => FormattedStopLoss ?? "-";
-        public string TP => FormattedTakeProfit ?? "-";
+        [Newtonsoft.Json.JsonIgnore] public string SL => FormattedStopLoss ?? "-";
+        [Newtonsoft.Json.JsonIgnore] public string TP => FormattedTakeProfit ?? "-";
         public string Volume => FormattedAmount;
         public string Status => TypeDesc ?? "";
 
