@@ -89,12 +89,12 @@ namespace GarmeNix.Responses
             {
                 // For USDZAR quoted in USD the difference is multiplied, while the other branch
                 // divides it.
-                CurrentPrice += DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference * val : 0;
+                CurrentPrice = (OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0) + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference * val : 0);
                 FormattedCurrentAndOpenPrice = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:R#,###,##0.0000}", Convert.ToDecimal(CurrentPrice));
             }
             else
             {
-                CurrentPrice += DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference / val : 0;
+                CurrentPrice = (OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0) + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference / val : 0);
                 FormattedCurrentAndOpenPrice = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:R#,###,##0.0000}", Convert.ToDecimal(CurrentPrice));
             }
         }
