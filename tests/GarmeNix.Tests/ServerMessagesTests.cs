@@ -81,6 +81,22 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
+        public void AQuoteTellsTheScreensOnceEachTimeItsColourIsSpent()
+        {
+            var phone = StartApp();
+            var euro = new MWSymbol { Name = "EURUSD", Digits = 4 };
+            Cache.Symbols = new List<MWSymbol> { euro };
+            var told = 0;
+            MessagingCenter.Subscribe<ServerResult, MWSymbol>(this, "UPDATE_MW", (sender, symbol) => told++);
+            // Four rises: the colour is spent on the second and on the fourth.
+            Session().GenerateServerMessage(Message(243, "EURUSD", "10850", "10852") + Message(243, "EURUSD", "10852", "10854")
+                + Message(243, "EURUSD", "10853", "10855") + Message(243, "EURUSD", "10854", "10856"));
+            phone.Wait(0.3);
+            MessagingCenter.Unsubscribe<ServerResult, MWSymbol>(this, "UPDATE_MW");
+            Assert.Equal(2, told);
+        }
+
+        [Fact]
         public void ADeletedHistoryRowLeavesTheKeptHistory()
         {
             var phone = StartApp();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using GarmeNix.Responses;
 using GarmeNix.Services;
@@ -16,6 +17,10 @@ namespace GarmeNix.ServerMessages
         private MWSymbol Symbol;
         private List<MWSymbol> symbolList;
         private string oldtick;
+        // A new instance handles each tick (ServerMessagesHelper.Handlers), so the symbols that
+        // already carry the handler are kept across instances.
+        private static readonly ConditionalWeakTable<MWSymbol, PropertyChangedEventHandler> priceHandlers =
+            new ConditionalWeakTable<MWSymbol, PropertyChangedEventHandler>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 
@@ -79,14 +84,13 @@ namespace GarmeNix.ServerMessages
                 if (Symbol.averageValue ==0)
                 Symbol.averageValue =  BidPrice;
 
-                // With a seeded average of 1.2 and a bid of 1.2 this gives 0; the spread is then
-                // the truncated integer part of that result.
-                Symbol.averageValue = ((Symbol.averageValue + BidPrice) / 2) - Symbol.averageValue ;
-                Symbol.spreadValue = (int)Symbol.averageValue;
+                // With a seeded average of 12000 and a bid of 12000 this gives 12000; the spread is
+                // ask minus bid in the quote's whole-number form, e.g. 10851 - 10849 gives 2.
+                Symbol.averageValue = (Symbol.averageValue + BidPrice) / 2;
+                Symbol.spreadValue = (int)Math.Round(deff);
 
 
-                // A handler is attached on every tick that has a symbol, so the same symbol can
-                // end up with several handlers firing together.
+                // A handler is attached once per symbol; later ticks reuse it.
                 this.SetPrcies(ProcessParameters);
 
 
@@ -106,7 +110,9 @@ namespace GarmeNix.ServerMessages
           
 
                
-                Symbol.PropertyChanged += (s, args) =>
+                if (priceHandlers.TryGetValue(Symbol, out _))
+                    return;
+                PropertyChangedEventHandler priceHandler = (s, args) =>
                 {
                     // Runs only once the countdown is reported finished; clearing tickDir first
                     // means the screens below get a symbol with no direction set.
@@ -126,6 +132,8 @@ namespace GarmeNix.ServerMessages
                         MessagingCenter.Send<ServerResult, MWSymbol>(this, "UPDATE_ORDER", Symbol);
                     }
                 };
+                priceHandlers.Add(Symbol, priceHandler);
+                Symbol.PropertyChanged += priceHandler;
 
         }
    
