@@ -139,9 +139,9 @@ namespace GarmeNix.ViewModels
 
         private async void SelectServerClicked()
         {
-            // StartNew with an async lambda returns a Task of Task, so this await finishes once
-            // the push has started, not when the modal page is shown.
-            await System.Threading.Tasks.Task.Factory.StartNew(async () =>
+            // The push runs on the UI thread, and this await finishes once the modal push has
+            // completed.
+            await Device.InvokeOnMainThreadAsync(async () =>
             {
                 await Application.Current.MainPage.Navigation.PushModalAsync(new SelectServerPage(this), true);
             });
