@@ -17,12 +17,12 @@ namespace GarmeNix.ViewModels
         public ICommand BackCommand { get; }
         public ICommand BackModalCommand { get; }
         /// <summary>
-        /// StartNew returns at once and the pop runs on a pool thread; callers cannot await the
+        /// Returns at once and the pop is queued on the UI thread; callers cannot await the
         /// navigation or see its exceptions.
         /// </summary>
         public void BackAsync()
         {
-            System.Threading.Tasks.Task.Factory.StartNew(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await Application.Current.MainPage.Navigation.PopAsync();
             });
@@ -32,7 +32,7 @@ namespace GarmeNix.ViewModels
         /// </summary>
         public void BackModelAsync()
         {
-            System.Threading.Tasks.Task.Factory.StartNew(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await Application.Current.MainPage.Navigation.PopModalAsync();
             });
