@@ -21,11 +21,11 @@ namespace GarmeNix.ViewModels
         private bool _isListEmpty;
         private string searchText;
 
-        public string SelectUnselectText { get => _SelectUnselectText; set => _SelectUnselectText = value; }
+        public string SelectUnselectText { get => _SelectUnselectText; set => SetProperty(ref _SelectUnselectText, value); }
 
         public List<MWSymbol> Symbols { get; } = new List<MWSymbol>();
 
-        public bool IsListEmpty { set => _isListEmpty = value; }
+        public bool IsListEmpty { get => _isListEmpty; set => SetProperty(ref _isListEmpty, value); }
 
         #endregion
 
