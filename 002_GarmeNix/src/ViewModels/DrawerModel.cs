@@ -15,14 +15,17 @@ namespace GarmeNix.ViewModels
         {
             // Raising with an empty name tells bindings that every property of this item changed,
             // so all of them are refreshed, not just Image.
+            get { return image; }
             set { image = value; OnPropertyChanged(""); }
         }
         public string Name
         {
+            get { return name; }
             set { name = value; OnPropertyChanged(""); }
         }
         public string Badge
         {
+            get { return _Badge; }
             set { _Badge = value; OnPropertyChanged(""); }
         }
         #endregion
