@@ -261,22 +261,21 @@ namespace GarmeNix.ViewModels
                 if (value != null && value!="")
                 {
                     // The stored amount is rounded by the unit, but the range and step checks
-                    // below use the raw entered value. This parse uses the current culture and
+                    // below use the raw entered value. This parse uses en-US, as the checks do, and
                     // throws on non-numeric text, before the en-US TryParse is ever reached.
-                    amount = unitItem.Round((decimal.Parse(value))).ToString();
+                    amount = unitItem.Round(decimal.Parse(value, NumberStyles.Any, new CultureInfo("en-US"))).ToString();
                     // Limits and step are only enforced for split units; for other units the
                     // enabled flag is left as it was.
                     if (unitItem.IsSplit == true)
                     {
                         // Parsing with en-US means a comma is read as a group separator, so "1,5"
-                        // becomes 15 here while the parse above may read it differently under
-                        // another culture.
+                        // becomes 15 here, as in the parse above.
                         if (value != null && value != "" && decimal.TryParse(value, NumberStyles.Any, new CultureInfo("en-US"), out decimal CV))
                         {
                             // The checks run in order: below the minimum, off-step, then above the
                             // maximum. Bounds are inclusive, so the minimum and maximum themselves
                             // are valid.
-                            if (decimal.Parse(value) < minAmount)
+                            if (CV < minAmount)
                             {
                                 isEnabled = false;
                             }
@@ -284,7 +283,7 @@ namespace GarmeNix.ViewModels
                             {
                                 isEnabled = false; ;
                             }
-                            else if (decimal.Parse(value) > maxAmount)
+                            else if (CV > maxAmount)
                             {
                                 isEnabled = false;
                             }
