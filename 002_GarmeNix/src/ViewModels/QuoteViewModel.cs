@@ -467,21 +467,24 @@ namespace GarmeNix.ViewModels
                             {
                                 // A quote with no matching row is appended with a key one greater
                                 // than the last row's key. For example, if the last key is 41, the
-                                // new row gets key 42. Last() throws when Symbols is empty.
-                                Symbols.Add(new KeyValuePair<long, MWSymbol>(Symbols.Last().Key + 1, queue.Peek()));
+                                // new row gets key 42. An empty Symbols starts at key 0.
+                                Symbols.Add(new KeyValuePair<long, MWSymbol>(Symbols.Count > 0 ? Symbols.Last().Key + 1 : 0, queue.Peek()));
                                 if (queue.Count != 0)
                                     queue.Dequeue();
                             }
                         }
 
                         Settings.QuotesSymbolGroup = Helpers.JsonHelpers.ToString(groupTemp);
-                        // Group metadata is merged by position. Entry i of groupTemp updates
-                        // SymbolGroups[i], so both lists must keep the same order.
+                        // Group metadata is merged by id. Entry i of groupTemp updates the
+                        // SymbolGroups entry with the same id; groups not listed are skipped.
                         for (int i = 0; i < groupTemp.Count; i++)
                         {
-                            if (SymbolGroups[i].Value != null)
+                            var groupIndex = SymbolGroups.IndexOf(SymbolGroups.FirstOrDefault(x => x.Value != null && x.Value.id == groupTemp[i].id));
+                            if (groupIndex < 0)
+                                continue;
+                            if (SymbolGroups[groupIndex].Value != null)
                             {
-                                var item1 = SymbolGroups[i];
+                                var item1 = SymbolGroups[groupIndex];
                                 var tempItem1 = groupTemp[i];
                                 item1.Value.name = tempItem1.name;
                                 item1.Value.desc = tempItem1.desc;
@@ -490,7 +493,7 @@ namespace GarmeNix.ViewModels
                                 item1.Value.revision = tempItem1.revision;
                                 item1.Value.state = tempItem1.state;
                                 item1.Value.category_id = tempItem1.category_id;
-                                SymbolGroups[i] = new KeyValuePair<long, MWSymbol>(SymbolGroups[i].Key, item1.Value);
+                                SymbolGroups[groupIndex] = new KeyValuePair<long, MWSymbol>(SymbolGroups[groupIndex].Key, item1.Value);
                             }
                             else
                             {
@@ -926,6 +929,7 @@ namespace GarmeNix.ViewModels
             }
             else
             {
+                if (Common.Instance.candleModel != null)
                 await Common.Instance.ShowError(Enum.GetName(typeof(Currency), Common.Instance.candleModel.ErrorResponse.currency));
                 IsPageLoaded = false;
             }
@@ -938,8 +942,8 @@ namespace GarmeNix.ViewModels
         {
             if (symbol == null)
                 return;
-            FavSymbolDC.Instance.AddFavSymbol(symbol);
             FavoriteAsync(new KeyValuePair<long, MWSymbol>(0,symbol));
+            FavSymbolDC.Instance.AddFavSymbol(symbol);
             UpdateSymbolDB(symbol);
             OnPropertyChanged("Symbols");
         }
@@ -953,8 +957,8 @@ namespace GarmeNix.ViewModels
                 var symbol = Symbols.Where(x => x.Value.Name == SymbolSearchText).FirstOrDefault().Value;
                 if (symbol != null)
                 {
-                    FavSymbolDC.Instance.AddFavSymbol(symbol);
                     FavoriteAsync(new KeyValuePair<long, MWSymbol>(0,symbol));
+                    FavSymbolDC.Instance.AddFavSymbol(symbol);
                     UpdateSymbolDB(symbol);
                     OnPropertyChanged("Symbols");
                 }
@@ -1340,16 +1344,16 @@ namespace GarmeNix.ViewModels
             {
             if (FavSymbolDC.Instance.CheckIsInFavSymbol(symbol.Value))
             {
-                QuotePage.FavrouteSfListView.Resources["AdvancedModeTemplate"] = null;
-                QuotePage.FavrouteSfListView.Resources["SimplifiedModeTemplate"] = null;
+                QuotePage.FavrouteSfListView.ItemTemplate = null;
+                SetListView(IsOneClickTradingEnabled, IsAdvancedModeEnabled);
                 // Item size 0 is used when removing and 47 when adding.
                 QuotePage.FavrouteSfListView.ItemSize = 0;
                 FavSymbolDC.Instance.RemoveFavSymbol(symbol.Value);
             }
             else
             {
-                QuotePage.FavrouteSfListView.Resources["AdvancedModeTemplate"] = null;
-                QuotePage.FavrouteSfListView.Resources["SimplifiedModeTemplate"] = null;
+                QuotePage.FavrouteSfListView.ItemTemplate = null;
+                SetListView(IsOneClickTradingEnabled, IsAdvancedModeEnabled);
 
 
                 QuotePage.FavrouteSfListView.ItemSize = 47;
@@ -1361,12 +1365,12 @@ namespace GarmeNix.ViewModels
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await ErrorDetailsDisplay(Symbols);
-                    // Replaces the first row whose Name contains the search text with the same
-                    // symbol, keyed by its index, so the row redraws. If nothing matches, IndexOf
-                    // returns -1 and the assignment throws.
-                    var item = Symbols.Where(x => x.Value != null && x.Value.Name != null && x.Value.Name.Contains(SymbolSearchText)).FirstOrDefault();
-                    var index = Symbols.IndexOf(Symbols.Where(x => x.Key == item.Key).FirstOrDefault());
-                    Symbols[index] = new KeyValuePair<long, MWSymbol>(index, item.Value);
+                    // Replaces the row holding the toggled symbol with the same pair, so the row
+                    // redraws. If no row holds it, nothing is replaced.
+                    var item = Symbols.Where(x => x.Value != null && symbol.Value != null && x.Value.Symbol == symbol.Value.Symbol).FirstOrDefault();
+                    var index = Symbols.IndexOf(item);
+                    if (index >= 0 && item.Value != null)
+                        Symbols[index] = new KeyValuePair<long, MWSymbol>(item.Key, item.Value);
                 });
             }
             else
