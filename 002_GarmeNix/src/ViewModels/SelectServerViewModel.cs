@@ -54,9 +54,9 @@ namespace GarmeNix.ViewModels
             {
                 SelectServerPage.mySearchListview.ItemsSource = _Servers;
             }
-            // This is true when the full server list has entries, regardless of how many matches
-            // the filter returned.
-            IsListEmpty = _Servers != null && _Servers.Count > 0;
+            // This is true when the list being shown has no entries.
+            var shown = SelectServerPage.mySearchListview.ItemsSource;
+            IsListEmpty = shown == null || !shown.GetEnumerator().MoveNext();
         }
 
         internal async void SelectServer(string Server)
