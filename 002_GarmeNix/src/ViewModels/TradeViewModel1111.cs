@@ -529,7 +529,7 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        private void CloseProfitSelected()
+        private async void CloseProfitSelected()
         {
             foreach (var item in Positions.Where(p => p.IsSelected == true).ToList())
             {
@@ -541,11 +541,9 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value > 0)
                     {
-                        // The call is not awaited. IsCompleted is read straight away, so the row
-                        // is removed only if the task had already finished by then. It is not
-                        // checked for success.
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        // The close is awaited, and the row is removed only when it succeeds.
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -558,8 +556,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value < 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -568,7 +566,7 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        private void CloseUnProfitSelected()
+        private async void CloseUnProfitSelected()
         {
             foreach (var item in Positions.Where(p => p.IsSelected == true).ToList())
             {
@@ -577,8 +575,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value < 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -589,8 +587,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value > 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -599,7 +597,7 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        private void CloseProfitablePositions()
+        private async void CloseProfitablePositions()
         {
             foreach (var item in Positions.ToList())
             {
@@ -610,8 +608,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice.Replace(",", "")));
                     if (value > 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -624,8 +622,8 @@ namespace GarmeNix.ViewModels
                     var value = (Convert.ToInt32(item.EntryPrice.Replace(",", "")) - BidPrice);
                     if (value > 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -636,7 +634,7 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        private void CloseUnProfitablePositions()
+        private async void CloseUnProfitablePositions()
         {
             foreach (var item in Positions.ToList())
             {
@@ -645,8 +643,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value < 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -657,8 +655,8 @@ namespace GarmeNix.ViewModels
                     var value = (AskPrice - Convert.ToInt32(item.EntryPrice));
                     if (value > 0)
                     {
-                        var res = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res.IsCompleted)
+                        var res = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, item.TicketId, Convert.ToUInt64(item.CalcPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res.ActionCompleted)
                         {
                             Positions.Remove(item);
                         }
@@ -822,7 +820,7 @@ namespace GarmeNix.ViewModels
             await App.Current.MainPage.Navigation.PushModalAsync(fixedTradeDetails);
         }
 
-        void LoadTrades(string query)
+        async void LoadTrades(string query)
         {
             try
             {
@@ -834,9 +832,9 @@ namespace GarmeNix.ViewModels
                     // UseSSL is forced on the shared environment connection object before the
                     // request, so later users of DataConn see it set.
                     _moneyString.DataConn.UseSSL = true;
-                    // This call is not awaited. IsCompleted only reflects whether the task had
-                    // already finished, and Result blocks if it had not.
+                    // The request is awaited, so its result is ready when it is read.
                     var res =  DependencyService.Get<IENV>().GetMarketWatchData(_moneyString.DataConn, traDataReq);
+                    await res;
                     if (res.IsCompleted)
                     {
                         var temp = Newtonsoft.Json.JsonConvert.DeserializeObject<TradingDataMessage>(res.Result);
@@ -867,6 +865,7 @@ namespace GarmeNix.ViewModels
                         // empty without any message.
                         _moneyString.DataConn.UseSSL = true;
                         var res1 =  DependencyService.Get<IENV>().GetMarketWatchData(_moneyString.DataConn, traDataReq);
+                        await res1;
                         if (res1.IsCompleted)
                         {
                             var temp1 = Newtonsoft.Json.JsonConvert.DeserializeObject<TradingDataMessage>(res1.Result);
@@ -910,7 +909,7 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        void LoadOrders(string query)
+        async void LoadOrders(string query)
         {
             try
             {
@@ -919,6 +918,7 @@ namespace GarmeNix.ViewModels
                 var _moneyString = Session.MapLatestData.Environments.Find(p => p.Name == App.SELECTEDENV);
                 // Orders are fetched over TLSConn, while trades and fixed orders use DataConn.
                 var res =  DependencyService.Get<IENV>().GetMarketWatchData(_moneyString.TLSConn, odrDataReq);
+                await res;
                 if (res.IsCompleted)
                 {
                     var temp = Newtonsoft.Json.JsonConvert.DeserializeObject<OrderDataMessage>(res.Result);
@@ -967,19 +967,20 @@ namespace GarmeNix.ViewModels
             }
         }
 
-        void LoadFixedOrders(string query)
+        async void LoadFixedOrders(string query)
         {
-            // Only the view's FixedOrders is cleared. Results are appended to
-            // Session.MapLatestData.FixedOrders, which this method does not clear, so a repeated
-            // load adds the same orders again.
+            // The view's FixedOrders is cleared here, and Session.MapLatestData.FixedOrders is
+            // cleared before the response is added to it.
             FixedOrders.Clear();
             ActivityIndicator = true;
             var fordataReq = new DataRequest(this.Session.MapLatestData.SelectedMWAccountName, "FixedData");
             var _moneyString = Session.MapLatestData.Environments.Find(p => p.Name == App.SELECTEDENV);
             var res =  DependencyService.Get<IENV>().GetMarketWatchData(_moneyString.DataConn, fordataReq);
-            if (res.IsCompleted)
+            await System.Threading.Tasks.Task.WhenAny(res);
+            if (res.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 var temp = Newtonsoft.Json.JsonConvert.DeserializeObject<FixedOrderDataMessage>(res.Result);
+                Session.MapLatestData.FixedOrders.Clear();
 
 
                 if (temp.TradingData != null)
@@ -1022,12 +1023,11 @@ namespace GarmeNix.ViewModels
             {
                 var Options = new System.Collections.Generic.List<ActionSheetOption>
                 {
-                    new ActionSheetOption("Close", () =>
+                    new ActionSheetOption("Close", async () =>
                     {
-                        // Not awaited. The row is removed only if the task had already completed
-                        // at this point, whatever the outcome of the close.
-                        var res2 = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, pos1111.TicketId, (pos1111.TradeType == "Sell" ? AskPrice : BidPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                    if (res2.IsCompleted)
+                        // The close is awaited, and the row is removed only when it succeeds.
+                        var res2 = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, pos1111.TicketId, (pos1111.TradeType == "Sell" ? AskPrice : BidPrice), GenerateReqID(), Session.MapLatestData.VertexConnection);
+                    if (res2.ActionCompleted)
                         {
                             var _position = Positions.First(p => p.TicketId == pos1111.TicketId);
                             Positions.Remove(_position);
@@ -1035,17 +1035,20 @@ namespace GarmeNix.ViewModels
                     }),
                     new ActionSheetOption("Close With New Price", async () =>
                     {
-                        // An empty entry is rejected. Convert.ToUInt64 throws on decimals or
-                        // negative input, and the throw happens inside the callback, outside the
-                        // surrounding try.
+                        // A dismissed prompt is ignored, and an empty or non-numeric entry is
+                        // rejected. The callback runs outside the surrounding try.
                         var NewPrice = await UserDialogs.Instance.PromptAsync("Enter New Price", "", "Okay");
-                        if (NewPrice.Value == "")
+                        if (!NewPrice.Ok)
+                        {
+                            return;
+                        }
+                        if (NewPrice.Value == "" || !ulong.TryParse(NewPrice.Value, out ulong newPriceValue))
                         {
                             await App.Current.MainPage.DisplayAlert("Alert", "PLease set new price", "Ok");
                             return;
                         }
-                        var res1 = DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, pos1111.TicketId, Convert.ToUInt64(NewPrice.Value), GenerateReqID(), Session.MapLatestData.VertexConnection);
-                        if (res1.IsCompleted)
+                        var res1 = await DependencyService.Get<IENV>().CloseTrade(Session.MapLatestData.VertexConnection.GatewayIP, pos1111.TicketId, newPriceValue, GenerateReqID(), Session.MapLatestData.VertexConnection);
+                        if (res1.ActionCompleted)
                         {
                             var _position = Positions.First(p => p.TicketId == pos1111.TicketId);
                             Positions.Remove(_position);
