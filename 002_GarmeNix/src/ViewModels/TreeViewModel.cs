@@ -56,6 +56,7 @@ namespace GarmeNix.ViewModels
             {
                 if (string.IsNullOrEmpty(SearchText))
                 {
+                    _allNodes.ForEach(accItem => accItem.IsVisible = true);
                     SearchList = Source;
                 }
                 else
@@ -260,8 +261,8 @@ namespace GarmeNix.ViewModels
                     // AccountCategory is 1-based into AccountCategoryListStrings, so 1 maps to
                     // element 0. Folder names are lower-cased before the compare, so the list
                     // entries must be lower case. If no folder matches, FirstOrDefault returns
-                    // null and .ID throws, which the catch below swallows.
-                    int CategoryId = _source.FirstOrDefault(cr => (cr.Type == NodeType.Folder && cr.Name.ToLower() == CategoryReference.AccountCategoryListStrings()[AccountCategory - 1]) == true).ID;
+                    // null, CategoryId is null and no folder is opened.
+                    var CategoryId = _source.FirstOrDefault(cr => (cr.Type == NodeType.Folder && cr.Name.ToLower() == CategoryReference.AccountCategoryListStrings()[AccountCategory - 1]) == true)?.ID;
                     foreach (var item in _source.Where(cr => cr.ID == CategoryId))
                     {
                         item.IsVisible = true;
@@ -307,7 +308,7 @@ namespace GarmeNix.ViewModels
                         // account's Nodes and is not added to _source.
                         TreeNode.ParentFolderId = item.ID;
                         TreeNode.Type = NodeType.Client;
-                        var filteredList = _source.Where(cr => cr.ID == item.ID).ToList();
+                        var filteredList = _source.Where(cr => cr.ID == item.ID && cr.Type == NodeType.Account && item.Type == NodeType.Account).ToList();
 
                         if (filteredList.Count() > 0)
                         {
@@ -345,6 +346,7 @@ namespace GarmeNix.ViewModels
                 // Sorting here fixes the order ConvertIntoSimpleList copies into _allNodes.
                 _source = _source.OrderBy(x => x.Name).ToList();
 
+                _allNodes = new List<TreeNode>();
                 ConvertIntoSimpleList(_source);
 
                 // Snapshot of visible nodes, taken before _allNodes is replaced, so search only
