@@ -454,7 +454,7 @@ namespace GarmeNix.Views.AddTradesPage
                 // Counts the characters after the last '.' of _sl as text; a value with no point
                 // is measured whole. More than 6 returns at once, and the TP and ordering checks
                 // are then skipped.
-                string formatted_sl = _sl.ToString();
+                string formatted_sl = _sl?.ToString(System.Globalization.CultureInfo.InvariantCulture) ?? "";
                 string secondbrant  = formatted_sl.Split('.').LastOrDefault();
                 if (secondbrant.Length > 6)
                 {
@@ -507,7 +507,7 @@ namespace GarmeNix.Views.AddTradesPage
             if (FormattedTP != string.Empty && isTPerror == false)
             {
                 PlaceOrderEnabled = true;
-                string formatted_tp = _tp.ToString();
+                string formatted_tp = _tp?.ToString(System.Globalization.CultureInfo.InvariantCulture) ?? "";
                 string secondbrant  = formatted_tp.Split('.').LastOrDefault();
                 if (secondbrant.Length > 6)
                 {
@@ -912,9 +912,9 @@ namespace GarmeNix.Views.AddTradesPage
                     }
                     if (_sl != null)
                     {
-                        // Placing is blocked when an SL is set and the entry is above Bid; the
-                        // check at 844 also blocks an entry at or below Bid.
-                        if (_atPrice.Value > Convert.ToDecimal(Bid))
+                        // Placing is blocked when an SL is set and the entry is at or below Bid;
+                        // the check below also blocks an entry at or below Bid.
+                        if (_atPrice.Value <= Convert.ToDecimal(Bid))
                         {
                             PlaceOrderEnabled = false;
                         }
@@ -1098,7 +1098,7 @@ namespace GarmeNix.Views.AddTradesPage
                         // smaller gap only warns.
                         if (_atPrice.Value <= Convert.ToDecimal(_tp))
                         {
-                            var tpdistance = Math.Floor((Convert.ToDouble(_atPrice).ToPips(_PipLocation) - Convert.ToDouble(_tp).ToPips(_PipLocation))) / 0.1;
+                            var tpdistance = Math.Floor((Convert.ToDouble(_tp).ToPips(_PipLocation) - Convert.ToDouble(_atPrice).ToPips(_PipLocation))) / 0.1;
                             if (tpdistance < 30)
                             {
                                 TPHelper = $"TP Distance from At Price is {tpdistance} Would be Inactivated";
