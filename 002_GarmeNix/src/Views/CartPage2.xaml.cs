@@ -13,6 +13,7 @@ namespace GarmeNix.Views
 {
     public partial class CartPage2 : Xamarin.Forms.ContentPage
     {
+        private bool isRunningScheduledAdd;
         /// <summary>
         /// Opens the cart editor for one open position. The grid page holds the position as its
         /// source, and the quantity limits, the hint text and the cart state below all read it from
@@ -51,9 +52,8 @@ namespace GarmeNix.Views
             // is held at 5000.
             quantityNumeric.MaximumValue = (double)cart_GridPage.bucketListViewModel.FindMaximumQuantity(position);
             quantityNumeric.MinimumValue = 5000;
-            // The hint's lower figure is the value from FindMaximumQuantity, not the 5000 minimum
-            // set above.
-            quantityNumeric.PlaceholderText = "From " + cart_GridPage.bucketListViewModel.FindMaximumQuantity(position) + " to 10 000 000 000 " + cart_GridPage.source.QuoteCurrency;
+            // The hint shows the minimum and maximum set above.
+            quantityNumeric.PlaceholderText = "From " + quantityNumeric.MinimumValue + " to " + quantityNumeric.MaximumValue + " " + cart_GridPage.source.QuoteCurrency;
 
             // Loads the position's quantity into the control and then runs UpdateStatus, so the
             // close-by state is worked out once the limits above are in place.
@@ -432,9 +432,9 @@ namespace GarmeNix.Views
                 {
                     foreach (var positionHolder in tempListOriginalRelatedForCartLogic)
                     {
-                        // Appends without checking for duplicates, so each call adds the same ids
-                        // again to the matching cart row.
-                        item.OriginalPosition.Add(positionHolder);
+                        // Appends only ids that the matching cart row does not hold yet.
+                        if (!item.OriginalPosition.Contains(positionHolder))
+                            item.OriginalPosition.Add(positionHolder);
                     }
                 }
             }
@@ -471,13 +471,18 @@ namespace GarmeNix.Views
             CartViewModel.AddToCartList(cart_GridPage.source);
             foreach (var item in CartViewModel.CartList)
             {
-                if (item.QuoteId == cart_GridPage.source.QuoteId)
+                if (!isRunningScheduledAdd && item.QuoteId == cart_GridPage.source.QuoteId)
                 {
                     // Schedules the add-to-cart handler 1.2 seconds later on the UI context, once
-                    // for each cart row with the source's quote id, so duplicate rows cause
-                    // repeated clicks.
+                    // when a cart row has the source's quote id, and not from within that handler.
                     Task.Delay(TimeSpan.FromSeconds(1.2f))
-                        .ContinueWith(t => addToCartButton_Clicked(this, null), TaskScheduler.FromCurrentSynchronizationContext());
+                        .ContinueWith(t =>
+                        {
+                            isRunningScheduledAdd = true;
+                            try { addToCartButton_Clicked(this, null); }
+                            finally { isRunningScheduledAdd = false; }
+                        }, TaskScheduler.FromCurrentSynchronizationContext());
+                    break;
                 }
             }
         }
@@ -608,7 +613,7 @@ namespace GarmeNix.Views
             {
                 await Application.Current.MainPage.Navigation.PushModalAsync(
                     new CloseByHedgePage(VertexPortalViewModel.OpenPositionCollection
-                        .Where(x => PositionViewModel.source.OriginalPosition.Contains(x.PositionId))
+                        ?.Where(x => PositionViewModel.source.OriginalPosition.Contains(x.PositionId))
                         .FirstOrDefault()));
             }
             else
