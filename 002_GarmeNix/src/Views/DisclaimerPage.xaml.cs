@@ -12,6 +12,8 @@ namespace GarmeNix.Views
     [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class DisclaimerPage : ContentPage
     {
+        bool pushScheduled;
+
         public DisclaimerPage()
         {
             InitializeComponent();
@@ -72,8 +74,11 @@ namespace GarmeNix.Views
                 SettingsModel.HideChart = false;
             }
 
-            // Moves on to the tab page 3.2 seconds later on the UI context. Each click schedules
-            // another push.
+            // Moves on to the tab page 3.2 seconds later on the UI context. Only one push is
+            // scheduled at a time.
+            if (pushScheduled)
+                return;
+            pushScheduled = true;
             Task.Delay(TimeSpan.FromSeconds(3.2f))
                 .ContinueWith(t => AcceptButton_Clicked(this, null), TaskScheduler.FromCurrentSynchronizationContext());
         }
@@ -81,6 +86,7 @@ namespace GarmeNix.Views
         void AcceptButton_Clicked(object sender, EventArgs e)
         {
             btnClose.IsEnabled = checkBox.IsChecked;
+            pushScheduled = false;
             NavigationService.PushToTabpage();
         }
         #endregion
