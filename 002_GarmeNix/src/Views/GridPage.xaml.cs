@@ -103,11 +103,11 @@ namespace GarmeNix.Views
                 source.Item.MinimumPositionSize = 0;
                 if (BucketListViewModel.source.IsCloseByAvailable == false)
                 {
-                    // FirstOrDefault can return null if no position matches, and temp is then
-                    // dereferenced.
+                    // FirstOrDefault can return null if no position matches, and nothing is then
+                    // capped.
                     OpenPosition temp =
                         VertexPortalViewModel.OpenPositionCollection.FirstOrDefault(x => cartSP.OriginalPosition.Equals(x.PositionId));
-                    if (temp.Quantity > BucketListViewModel.CurrentMaxQuantity)
+                    if (temp != null && temp.Quantity > BucketListViewModel.CurrentMaxQuantity)
                     {
                         temp.Quantity = (decimal) BucketListViewModel.CurrentMaxQuantity;
                     }
