@@ -177,12 +177,15 @@ namespace GarmeNix.Views
             });
         }
         /// <summary>
-        /// Setters only raise change notifications, with nothing stored, so bindings get no fresh
-        /// value from them.
+        /// Seconds stores its value for bindings; the Minutes setter only raises a change
+        /// notification, with nothing stored, so bindings get no fresh value from it.
         /// </summary>
-        private string Seconds
+        private string seconds;
+
+        public string Seconds
         {
-            set { OnPropertyChanged("Seconds"); }
+            get { return seconds; }
+            set { seconds = value; OnPropertyChanged("Seconds"); }
         }
 
         private string Minutes
