@@ -44,7 +44,7 @@ namespace GarmeNix.Views
             if (Language.SelectedIndex < 0 || Image.EqualsTo(Language.SelectedItem.ToString()))
                 return;
 
-            Utilities.CultureChanger = Image;
+            Utilities.CultureChanger = Language.SelectedItem.ToString();
             // When the root page's content is a button whose text equals Translate, the culture is
             // applied by pushing the login page instead of by ApplyCulture.
             if(Translate.EqualsTo(((Button)((ContentPage)Application.Current.MainPage.Navigation.NavigationStack[0]).Content).Text))
