@@ -53,9 +53,9 @@ namespace GarmeNix.Views
 			dataForm.RegisterCustomValidator(Constants.REGEX_NON_EMPTY_ERROR, (validateArgs) => (validateArgs.FormItem as DataFormTextItem).Text.IsFollowingRegex((string)nonEmptyRegExp.Pattern));
 			dataForm.RegisterCustomValidator(Constants.REGEX_ALPHABETS_AND_SPACE_ERROR, (validateArgs) => (validateArgs.FormItem as DataFormTextItem).Text.IsFollowingRegex((string)alphabetsAndSpaceRegExp.Pattern));
 			dataForm.RegisterCustomValidator(Constants.REGEX_ONLY_DIGITS_ERROR, (validateArgs) => (validateArgs.FormItem as DataFormTextItem).Text.IsFollowingRegex((string)onlyNumbersRegExp.Pattern));
-			// Convert.ToInt32 returns 0 for null text, which passes; non-numeric or overflowing
-			// text throws rather than failing validation.
-			dataForm.RegisterCustomValidator(Constants.REGEX_LESS_THAN_100_ERROR, (validateArgs) => (Convert.ToInt32((validateArgs.FormItem as DataFormTextItem).Text)) <= 100);
+			// Null text passes; non-numeric or overflowing
+			// text fails validation.
+			dataForm.RegisterCustomValidator(Constants.REGEX_LESS_THAN_100_ERROR, (validateArgs) => { string text = (validateArgs.FormItem as DataFormTextItem).Text; return text == null || (int.TryParse(text, out int value) && value <= 100); });
 		}
     }
 }
