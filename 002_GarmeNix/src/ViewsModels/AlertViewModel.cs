@@ -79,6 +79,7 @@ namespace GarmeNix.ViewsModels
         public AlertViewModel(MWSymbol symbol) : this()
         {
             this.symbol = symbol;
+            NewAlert = true;
             UpdatePage();
         }
 
@@ -129,8 +130,8 @@ namespace GarmeNix.ViewsModels
             }
             SelectedAlert = alert;
             // When alert is null, or its MWID matches no symbol, symbol is null and this check
-            // throws.
-            if (symbol.Rate == null)
+            // reports an error.
+            if (symbol?.Rate == null)
             {
                 hasError = true;
                 errorText = "This symbol does not have a rate!";
@@ -228,7 +229,7 @@ namespace GarmeNix.ViewsModels
             // at most 5 or right-padded with zeros up to _PipLocation. With 3 pips, 1.2 becomes
             // fraction "200"; with 7 pips, 1.12345678 rounds to 1.1234568 and is cut to "12345".
             decimal y = Math.Round(Convert.ToDecimal(PriceValue), Convert.ToInt32(_PipLocation));
-            string x = y.ToString();
+            string x = y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             // A whole-number price has no '.', so index stays empty.
             string index = "";
@@ -278,9 +279,9 @@ namespace GarmeNix.ViewsModels
                     ResultCode = 3
                 };
             }
-            int result2 = dc.InsertOrReplace(alert);
-            // The server ID is set after InsertOrReplace, so the stored row does not carry it.
+            // The server ID is set before InsertOrReplace, so the stored row carries it.
             alert.ID = result.ResultTag;
+            int result2 = dc.InsertOrReplace(alert);
 
             Shell.Current.Navigation.PopAsync(true);
 
