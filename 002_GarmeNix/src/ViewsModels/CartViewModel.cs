@@ -124,6 +124,8 @@ namespace GarmeNix.ViewsModels
 
         private void ExecuteSubmit()
         {
+            if (_selectedDepartment == null)
+                return;
 
 
             IRestRequest request = new RestRequest("Base/api/delivery?token=" + Client.getInstance().cliFile.sessionData.commtoken + "&elapsedTime=0", Method.POST);
@@ -137,7 +139,7 @@ namespace GarmeNix.ViewsModels
             Order._TimeType = OnTradeReceived();
             Order._ValidityDate = GetRightDate();
             Position.OpenTime = DateTimeOffset.UtcNow.Ticks.ToString();
-            // Needs a selected department; a null _selectedDepartment throws here.
+            // Needs a selected department; the method returns early when none is selected.
             request.AddParameter("departmentId", _selectedDepartment.DepartmentId);
             request.AddParameter("comment", _Comment);
             request.AddObject(Order);
@@ -213,10 +215,11 @@ namespace GarmeNix.ViewsModels
 
         public List<DeliveryItem> SearchResults
         {
+            get => searchResults;
             set
             {
                 searchResults = value;
-                OnPropertyChanged(nameof(DBsymbol));
+                OnPropertyChanged(nameof(SearchResults));
             }
         }
 
@@ -226,6 +229,7 @@ namespace GarmeNix.ViewsModels
         {
             // Treats a null query as empty so the first search is compared against "".
             query = query ?? "";
+            SearchText = SearchText ?? "";
             // The database search runs only when the text changed, and the search is
             // case-insensitive through lower-casing.
             if (SearchText != query)
@@ -234,7 +238,7 @@ namespace GarmeNix.ViewsModels
 
                 string v = query.ToLower();
 
-                searchResults = Client.getInstance().cliFile.DB.CartSearch(v);
+                SearchResults = Client.getInstance().cliFile.DB.CartSearch(v);
             }
         }
 
