@@ -206,7 +206,7 @@ namespace GarmeNix.ViewsModels
             else if (pos.Symbol != null)
             {
                 // For other symbols, enables when either three-letter half matches a BANK endpoint
-                // currency. A symbol shorter than 6 characters throws in Substring.
+                // currency. A symbol shorter than 3 characters throws in Substring.
                 for(int i=0;i< GlobalSetting.Instance.EndPoints.Count; i++)
                 {
                     if(GlobalSetting.Instance.EndPoints[i].type == "BANK")
@@ -216,7 +216,7 @@ namespace GarmeNix.ViewsModels
                             isEnabled = true;
                         }
 
-                        if(GlobalSetting.Instance.EndPoints[i].curr1 == pos.Symbol.Substring(3, 3) || GlobalSetting.Instance.EndPoints[i].curr2 == pos.Symbol.Substring(3, 3))
+                        if(GlobalSetting.Instance.EndPoints[i].curr1 == pos.Symbol.Substring(pos.Symbol.Length - 3, 3) || GlobalSetting.Instance.EndPoints[i].curr2 == pos.Symbol.Substring(pos.Symbol.Length - 3, 3))
                         {
                             isEnabled = true;
                         }
