@@ -244,8 +244,8 @@ namespace GarmeNix.ViewsModels
         /// </summary>
         private void CheckSLTPValue()
         {
-            // Convert.ToDecimal throws on text that does not parse, and uses the current culture.
-            if(Convert.ToDecimal(_TP) > 0)
+            // Text that does not parse counts as not set; parsing uses the current culture.
+            if(decimal.TryParse(_TP, out decimal tpValue) && tpValue > 0)
             {
                 if (Order.IsBuy)
                 {
@@ -279,7 +279,7 @@ namespace GarmeNix.ViewsModels
                 TPHasError = false;
                 TPError = "";
             }
-            if (Convert.ToDecimal(_SL) > 0)
+            if (decimal.TryParse(_SL, out decimal slValue) && slValue > 0)
             {
                 if (Order.IsBuy)
                 {
@@ -737,12 +737,12 @@ namespace GarmeNix.ViewsModels
                     AtPriceContent = "0";
                 }
 
-                // Sending goes ahead only when _TPError is exactly empty; a null value goes to the
-                // "check form" warning.
-                if (_TPError == "")
+                // Sending goes ahead only when _TPError is exactly empty and no SL error is set; a
+                // null value goes to the "check form" warning.
+                if (_TPError == "" && !_SLHasError)
                 {
                     var converterToDouble = new DoubleConverter();
-                    string am = _amount;
+                    string am = AmountContent;
                     // Group separators are removed before conversion. DoubleConverter parses the
                     // text and can throw, which is handled by the catch below.
                     string str = am.Replace(Constants.CultureInfo.NumberFormat.NumberGroupSeparator, "");
