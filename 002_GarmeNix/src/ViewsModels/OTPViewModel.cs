@@ -89,6 +89,7 @@ namespace GarmeNix.ViewsModels
 			else
 			{
 				aTimer.Stop();
+				ResendEnabled = true;
 			}
 		}
 
@@ -107,7 +108,7 @@ namespace GarmeNix.ViewsModels
                 // Only a 5-character entry can enable submit; any other length returns false.
                 if (result.Length == 5)
                 {
-                    ButtonEnabled = string.IsNullOrWhiteSpace(result) && _ButtonEnabled;
+                    ButtonEnabled = !string.IsNullOrWhiteSpace(result);
                     return _ButtonEnabled;
                 }
                 return false;
@@ -116,7 +117,7 @@ namespace GarmeNix.ViewsModels
             {
                 if (_ButtonEnabled != value)
                 {
-                    _ButtonEnabled = string.IsNullOrWhiteSpace(result) && value;
+                    _ButtonEnabled = !string.IsNullOrWhiteSpace(result) && value;
                 }
             }
         }
