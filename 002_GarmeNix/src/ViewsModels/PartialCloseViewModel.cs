@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using GarmeNix.Responses;
 using GarmeNix.ViewModels;
 using System.Windows.Input;
@@ -269,10 +270,12 @@ namespace GarmeNix.ViewsModels
 
 			// The symbol must be assigned before OpenPrice and Unit, which both read it.
 			symbol = OpenPosition.GetSymbol();
-			OpenPrice = OpenPosition.ClosePrice;
-			Unit = symbol.Symbol;
 			if ( symbol != null )
+			{
+				OpenPrice = OpenPosition.ClosePrice;
+				Unit = symbol.Symbol;
 				symbol.PropertyChanged += PosSymbol_PropertyChanged;
+			}
 
 			IsBusy = false;
 		}
@@ -320,7 +323,7 @@ namespace GarmeNix.ViewsModels
 				if ((amount >= symbol.LotSize))
 				{
 					var res = UserDialogs.Instance.ConfirmAsync(Common.LangResources.WantToPartialClose_P1+ amount.ToString(CultureInfo.InvariantCulture) + Navigation.Instance.Language["WantToPartialClose_P2"], Common.LangResources.PartialCloseConfirm_Marker + Position.Id + " " + Position.TotalAmount.ToString(CultureInfo.InvariantCulture), Common.LangResources.Yes, Common.LangResources.No);
-					// The continuation runs off the UI thread after the dialog closes; Result is
+					// The continuation runs on the UI thread after the dialog closes; Result is
 					// true only when Yes was chosen.
 					res.ContinueWith(async ResTask =>
 					{
@@ -352,9 +355,9 @@ namespace GarmeNix.ViewsModels
 										{
 											(view.BindingContext as MyPositionsViewModel).RefreshBackgroundPositions();
 										}
-										// Reads the second stack entry, so the stack is assumed to
-										// hold at least two pages here.
-										var view2 = n.Navigation.NavigationStack[1] as OpenPositionPage;
+										// Reads the second stack entry only when the stack holds at
+										// least two pages.
+										var view2 = n.Navigation.NavigationStack.Count > 1 ? n.Navigation.NavigationStack[1] as OpenPositionPage : null;
 										if (view2 != null)
 										{
 											view2.Navigation.PopAsync();
@@ -369,7 +372,7 @@ namespace GarmeNix.ViewsModels
 								}
 							}
 						}
-					});
+					}, TaskScheduler.FromCurrentSynchronizationContext());
 				}
 			}
 			else
@@ -408,7 +411,7 @@ namespace GarmeNix.ViewsModels
                                     {
                                         (view.BindingContext as MyPositionsViewModel).RefreshBackgroundPositions();
                                     }
-                                    if (n.Navigation.NavigationStack[1] is OpenPositionPage view2)
+                                    if (n.Navigation.NavigationStack.Count > 1 && n.Navigation.NavigationStack[1] is OpenPositionPage view2)
                                     {   
                                         view2.Navigation.PopAsync();
                                     }
@@ -421,7 +424,7 @@ namespace GarmeNix.ViewsModels
 							}
 						}
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
 		}
 
