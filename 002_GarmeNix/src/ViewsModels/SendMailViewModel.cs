@@ -165,13 +165,12 @@ namespace GarmeNix.ViewsModels
 					if (SelectedSenderType == "Selected Users")
 					{
 						SelectedDepartment = null;
-						SenderUsernames = "";
 					}
 					else
 					{
 						if (SelectedSenderType == "Selected Dept")
 						{
-							SelectedDepartment = null;
+							SenderUsernames = "";
 						}
 						else
 						{
@@ -241,12 +240,13 @@ namespace GarmeNix.ViewsModels
 						}
 					}
 					
-					if (this.SelectedDepartment != null)
-                    {
-						// Parsed as a single integer, so DeptIds must hold exactly one id here, as
-						// set by SelectedDepartment.
-						req.DeptIds = int.Parse(this.DeptIds);
-					}
+				}
+
+				if (this.SelectedDepartment != null)
+				{
+					// Parsed as a single integer, so DeptIds must hold exactly one id here, as
+					// set by SelectedDepartment.
+					req.DeptIds = int.Parse(this.DeptIds);
 				}
 
 				req.Subject = this.Subject;
