@@ -102,7 +102,7 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
-        public void UsersPageListsTheSavedUsersAndItsAddClientLogsInAnother()
+        public void UsersPageListsTheSavedUsersItsAddClientLogsInAnotherAndTappingOneSwitchesBack()
         {
             var phone = LoggedIn();
             phone.Tap("Menu");
@@ -117,6 +117,12 @@ namespace GarmeNix.Tests
             phone.Tap("Login");
             Assert.Equal("Omar", App.TcpClient.LoginResponse.FName);
             Assert.IsType<Fragment_HomePage>(((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last());
+            // Switching back to sara logs omar out while "Switching Accounts" is still shown.
+            phone.Tap("Menu");
+            phone.Tap("Users");
+            phone.Tap("sara");
+            phone.Answer("OK");
+            Assert.Contains("entry Username [User name]: \"sara\"", phone.Wait(1));
         }
 
         [Fact]

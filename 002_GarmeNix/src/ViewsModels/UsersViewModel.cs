@@ -420,7 +420,7 @@ namespace GarmeNix.ViewsModels
                 this.selectedUser = selectedUser;
                 ReloginUser();
             }
-            else
+            else if (this.selectedUser != null)
             {
                 var confirmConfig = new ConfirmConfig()
                 {
@@ -476,7 +476,7 @@ namespace GarmeNix.ViewsModels
                 {
                     if (confirmed)
                     {
-                        await UserDialogs.Instance.AlertAsync(new AlertConfig() { Message = "Switching Accounts", OkText = null });
+                        UserDialogs.Instance.Alert(new AlertConfig() { Message = "Switching Accounts", OkText = null });
                         // ContinueWith runs off the UI thread; ConfigureAwait(false) keeps the
                         // continuation there too, so later UI work must marshal itself.
                         await Vx.VxDatabase.Logout().ContinueWith(async b =>
