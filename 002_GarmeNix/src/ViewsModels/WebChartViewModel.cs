@@ -80,20 +80,28 @@ namespace GarmeNix.ViewsModels
             AmountError = "";
             // OrderType 1 and price 1 are sent for both buy and sell; the direction comes from the
             // grouped brokerages returned by GetTrade.
-            var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 1, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
-            var loginrequest = new LoginRequest { clienthash = Vx.Userinfo.Clienthash, login = Vx.Userinfo.Login, password = Vx.Userinfo.Password };
-            var data = Vx.GetTrade(request, loginrequest, CurrencyType.Dollar, volume, await AuthorisationService.GetAuthDetails());
-            // Brokerage lines are grouped by trade type so each side is sent as its own request.
-            var groupedOrders = data.Trade_Brokerages.GroupBy(x => x.Type).ToList();
-            if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Sell) is IGrouping<TradeType, TradeBrokerage> list)
+            try
             {
-                // Inside the Sell group the Key is never Buy, so symbol.Login is always passed
-                // here.
-                ChartWebView.Trade_BrokerageRequest(list.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list.ToList());
+                var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 1, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
+                var loginrequest = new LoginRequest { clienthash = Vx.Userinfo.Clienthash, login = Vx.Userinfo.Login, password = Vx.Userinfo.Password };
+                var data = Vx.GetTrade(request, loginrequest, CurrencyType.Dollar, volume, await AuthorisationService.GetAuthDetails());
+                // Brokerage lines are grouped by trade type so each side is sent as its own request.
+                var groupedOrders = data.Trade_Brokerages.GroupBy(x => x.Type).ToList();
+                if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Sell) is IGrouping<TradeType, TradeBrokerage> list)
+                {
+                    // Inside the Sell group the Key is never Buy, so symbol.Login is always passed
+                    // here.
+                    ChartWebView.Trade_BrokerageRequest(list.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list.ToList());
+                }
+                if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Buy) is IGrouping<TradeType, TradeBrokerage> list1)
+                {
+                    ChartWebView.Trade_BrokerageRequest(list1.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list1.ToList());
+                }
             }
-            if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Buy) is IGrouping<TradeType, TradeBrokerage> list1)
+            catch (Exception ex)
             {
-                ChartWebView.Trade_BrokerageRequest(list1.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list1.ToList());
+                System.Diagnostics.Debug.WriteLine(ex);
+                Amount = requestedAmount;
             }
         }
 
@@ -109,17 +117,25 @@ namespace GarmeNix.ViewsModels
             AmountHelperText = "-";
             HasAmountError = false;
             AmountError = "";
-            var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 1, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
-            var loginrequest = new LoginRequest { clienthash = Vx.Userinfo.Clienthash, login = Vx.Userinfo.Login, password = Vx.Userinfo.Password };
-            var data = Vx.GetTrade(request, loginrequest, CurrencyType.Dollar, volume, await AuthorisationService.GetAuthDetails());
-            var groupedOrders = data.Trade_Brokerages.GroupBy(x => x.Type).ToList();
-            if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Buy) is IGrouping<TradeType, TradeBrokerage> list1)
+            try
             {
-                ChartWebView.Trade_BrokerageRequest(list1.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list1.ToList());
+                var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 1, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
+                var loginrequest = new LoginRequest { clienthash = Vx.Userinfo.Clienthash, login = Vx.Userinfo.Login, password = Vx.Userinfo.Password };
+                var data = Vx.GetTrade(request, loginrequest, CurrencyType.Dollar, volume, await AuthorisationService.GetAuthDetails());
+                var groupedOrders = data.Trade_Brokerages.GroupBy(x => x.Type).ToList();
+                if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Buy) is IGrouping<TradeType, TradeBrokerage> list1)
+                {
+                    ChartWebView.Trade_BrokerageRequest(list1.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list1.ToList());
+                }
+                if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Sell) is IGrouping<TradeType, TradeBrokerage> list)
+                {
+                    ChartWebView.Trade_BrokerageRequest(list.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list.ToList());
+                }
             }
-            if (groupedOrders.FirstOrDefault(x => x.Key == TradeType.Sell) is IGrouping<TradeType, TradeBrokerage> list)
+            catch (Exception ex)
             {
-                ChartWebView.Trade_BrokerageRequest(list.Key == TradeType.Buy && symbol.Login != request.Symbol.Login ? request.Symbol.Login : symbol.Login, 1, list.ToList());
+                System.Diagnostics.Debug.WriteLine(ex);
+                Amount = requestedAmount;
             }
         }
 
