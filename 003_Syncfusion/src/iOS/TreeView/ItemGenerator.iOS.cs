@@ -58,15 +58,16 @@ namespace Syncfusion.iOS.TreeView
             {
                 // When the item is marked as ensured, the measure handlers are wired and the mark
                 // is cleared before the rebuild.
-                if (itemInfo.IsEnsured)
+                bool isEnsured = itemInfo.IsEnsured;
+                if (isEnsured)
                 {
                     (this.TreeView.TreeViewAdapter.TreeNodeView as TreeNodeView).WireMeasureInvalidateEvent();
                     itemInfo.IsEnsured = false;
                 }
                 UpdateNodeView(itemInfo, treeViewnode);
-                // The handlers are unwired only when the ensured mark is still set after the
+                // The handlers are unwired only when the ensured mark was set before the
                 // rebuild.
-                if (itemInfo.IsEnsured)
+                if (isEnsured)
                 {
                     (this.TreeView.TreeViewAdapter.TreeNodeView as TreeNodeView).UnWireMeasureInvalidateEvent();
                 }
