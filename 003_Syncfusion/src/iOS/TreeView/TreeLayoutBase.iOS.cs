@@ -122,7 +122,7 @@ namespace Syncfusion.iOS.TreeView
 
         /// <summary>
         /// Scrolls to the stored index without animation or expanding. Make visible keeps the
-        /// default position, and any other value scrolls to the start.
+        /// default position, center and end scroll to that position, and any other value scrolls to the start.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ValidateAndScroll()
@@ -134,6 +134,10 @@ namespace Syncfusion.iOS.TreeView
             var item = this.treeView.TreeViewAdapter.GetTreeViewNodeAtIndex(this.ScrollIndex);
             if(this.ScrollToPosition == Syncfusion.XForms.TreeView.ScrollToPosition.MakeVisible)
                 this.treeView.BringIntoView(item.Content, true,false);
+            else if (this.ScrollToPosition == Syncfusion.XForms.TreeView.ScrollToPosition.Center)
+                this.treeView.BringIntoView(item.Content, true, false, GridCommon.Scroll.ScrollToPosition.Center);
+            else if (this.ScrollToPosition == Syncfusion.XForms.TreeView.ScrollToPosition.End)
+                this.treeView.BringIntoView(item.Content, true, false, GridCommon.Scroll.ScrollToPosition.End);
             else
                 this.treeView.BringIntoView(item.Content, true, false, GridCommon.Scroll.ScrollToPosition.Start);
         }
