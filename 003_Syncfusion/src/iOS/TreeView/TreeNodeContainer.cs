@@ -32,7 +32,7 @@ namespace Syncfusion.iOS.TreeView
             if (this.TreeViewHandler != null && this.TreeViewHandler.View != null)
             {
                 CGRect boundingBox = this.TreeViewHandler.LayoutManager.ScrollViewer.BoundingBox;
-                int firstheight = !TreeViewHandler.View.IsLastNodeVisible?this.TreeViewHandler.Bounds.GetHashCode():(this.TreeViewHandler.Bounds.GetHashCode() - 50);
+                int firstheight = !TreeViewHandler.View.IsLastNodeVisible?(int)this.TreeViewHandler.Bounds.Height:((int)this.TreeViewHandler.Bounds.Height - 50);
 
                 int rheight = !TreeViewHandler.View.IsLastNodeVisible ? (int)this.TreeViewHandler.Bounds.Height : ((int)this.TreeViewHandler.Bounds.Height - 50);
                 double height = !this.TreeViewHandler.View.IsLastNodeVisible ? this.TreeViewHandler.Bounds.Height : this.TreeViewHandler.Bounds.Height - 50;
@@ -64,7 +64,7 @@ namespace Syncfusion.iOS.TreeView
                     this.Add();
                     this.ShowTreeNodes();
                 }
-                this.OnMeasureTreeNodeContainer(rheight, height);
+                this.OnMeasureTreeNodeContainer(this.TreeViewHandler.Bounds.Width, height);
             }
         }
 
