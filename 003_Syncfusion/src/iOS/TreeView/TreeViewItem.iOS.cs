@@ -146,7 +146,8 @@ namespace Syncfusion.iOS.TreeView
             // row has its children repositioned.
             if (this.treeViewItemInfo.IsDirty == true)
             {
-                this.Clip = new Rectangle(treeView.TreeViewAdapter.hOffset, 0, 0, 0);
+                this.ClipsToBounds = true;
+                this.Layer.Bounds = new CGRect(treeView.TreeViewAdapter.hOffset, 0, 0, 0);
             }
             else
             {
