@@ -214,10 +214,9 @@ namespace Syncfusion.iOS.TreeView
                 }
 
                 //To reset effects view for items while its index gets changed (While removing items from view port).
-                if (this.EffectsView != null && oldValue > -1 && oldValue != this.itemIndex && oldValue < this.TreeView.TreeViewAdapter.RowCount)
+                if (this.EffectsView != null && this.TreeView != null && oldValue > -1 && oldValue != this.itemIndex && oldValue < this.TreeView.TreeViewAdapter.RowCount)
                 {
-                    // This reads the tree view without a null check, so an item with an effects
-                    // view needs its tree view set.
+                    // The effects view is reset only while the item still has its tree view.
                     this.EffectsView.ResetAnimation(this.TreeView.TreeViewAdapter[oldValue]);
                 }
             }
