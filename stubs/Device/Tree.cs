@@ -1,4 +1,4 @@
-// The phone's part of showing the Forms tree view: its iOS view and renderer (003) on the iOS stand-in, at the screen's size.
+// The phone's part of showing the Forms tree view: its iOS view and renderer on the iOS stand-in, at the screen's size.
 using System;
 using System.Collections.Generic;
 using System.Linq;
