@@ -529,9 +529,9 @@ namespace GarmeNix
         {
             try
             {
-                // Index 17 is the Logout menu item and returns to the login page; any other index
+                // The Logout menu item (17) returns to the login page; any other index
                 // is cast to the menu enum.
-                if (index == 17)
+                if (index == (int)GarmeNix.MasterPage.MenuItemTypeEnum.Logout)
                 {
                     App.TcpClient.Logout();
                     Device.BeginInvokeOnMainThread(() =>

@@ -12,7 +12,7 @@ namespace GarmeNix.Bases
 
         public static Button LasTapedNetbtn
         {
-            get => lasTapedNetbtn ?? (lasTapedNetbtn = new Button { Command = new Command(() => _ = ((App)Application.Current).netTradeReloadAllData.Execute()) });
+            get => lasTapedNetbtn ?? (lasTapedNetbtn = new Button { Command = new Command(() => _ = App.Instance.netTradeReloadAllData.Execute()) });
             set => lasTapedNetbtn = value;
         }
     }

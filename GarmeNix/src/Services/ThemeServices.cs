@@ -5,6 +5,6 @@ namespace GarmeNix.Services
     public class ThemeServices
     {
         /// <summary>Loads the chosen theme's dictionary again.</summary>
-        public void UpdateTheme() => ((App)Application.Current).SetAppTheme(Application.Current.UserAppTheme);
+        public void UpdateTheme() => App.Instance.SetAppTheme(Application.Current.UserAppTheme);
     }
 }

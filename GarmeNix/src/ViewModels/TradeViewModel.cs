@@ -223,10 +223,8 @@ namespace GarmeNix.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnCallBack()
         {
-            // The cast uses "as", so if MainPage is not a TradePage, vm is null and the next line
-            // throws NullReferenceException.
-            var vm = MainPage as TradeView;
-            vm.StartTimer();
+            // With no trade view set, this throws NullReferenceException.
+            MainPage.StartTimer();
         }
 
 
@@ -455,7 +453,7 @@ namespace GarmeNix.ViewModels
             public string TicketID;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        async void MultiHedgeCall(OpenPosition pos1111)
+        async void MultiHedgeCall(OpenPosition position)
         {
 
 

@@ -401,7 +401,7 @@ namespace Syncfusion.TreeView.Engine
         private void ChildItems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Only a Move with both item lists non-empty and different indexes is handled here.
-            if (e.Action == NotifyCollectionChangedAction.Move && e.OldItems.IsNotNullandEmpty() && e.NewItems.IsNotNullandEmpty())
+            if (e.Action == NotifyCollectionChangedAction.Move && e.OldItems.IsNotNullOrEmpty() && e.NewItems.IsNotNullOrEmpty())
             {
                 if (e.OldStartingIndex != e.NewStartingIndex)
                 {

@@ -294,7 +294,7 @@ namespace Syncfusion.iOS.TreeView
         /// </summary>
         public void BringIntoView(TreeViewNode item, bool disableAnimation, bool canExpand, Syncfusion.GridCommon.Scroll.ScrollToPosition scrollToPosition)
         {
-            BringIntoView(item, disableAnimation, canExpand, (ScrollToPosition)(int)scrollToPosition);
+            BringIntoView(item, disableAnimation, canExpand, (ScrollToPosition)scrollToPosition);
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace Syncfusion.iOS.TreeView
         /// </summary>
         public void BringIntoView(object dataObject, bool disableAnimation, bool canExpand, Syncfusion.GridCommon.Scroll.ScrollToPosition scrollToPosition)
         {
-            BringIntoView(dataObject, disableAnimation, canExpand, (ScrollToPosition)(int)scrollToPosition);
+            BringIntoView(dataObject, disableAnimation, canExpand, (ScrollToPosition)scrollToPosition);
         }
 
         internal bool RaiseItemTappedEvent(TreeViewNode node, CGPoint position)

@@ -87,7 +87,7 @@ namespace Syncfusion.TreeView.Engine.Helpers
         /// </summary>
         internal static bool IsNotNullAndTrue(this object value)
         {
-            return value is bool && (bool)value;
+            return value is true;
         }
 
         /// <summary>
@@ -95,13 +95,13 @@ namespace Syncfusion.TreeView.Engine.Helpers
         /// </summary>
         internal static bool IsNotNullAndFalse(this object value)
         {
-            return value is bool && !(bool)value;
+            return value is false;
         }
 
         /// <summary>
         /// True for a list that holds at least one item.
         /// </summary>
-        internal static bool IsNotNullandEmpty(this IList list)
+        internal static bool IsNotNullOrEmpty(this IList list)
         {
             return list != null && list.Count > 0;
         }
