@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using GarmeNix.Enums;
 using GarmeNix.Responses;
 using VFXConnections;
 
@@ -14,9 +15,9 @@ namespace GarmeNix
         internal void MarketOrder(MWSymbol symbol, bool buy, decimal lots, Action<ServerResponse> callback = null)
         {
             if (buy)
-                NewBuyOrder(symbol.SymbolID, 0, lots, symbol.Ask, 0, OrderTime, OrderTime, "", "", "", 0, 0, "", "", callback);
+                NewBuyOrder(symbol.SymbolID, (int)DealingType.BUY, lots, symbol.Ask, 0, OrderTime, OrderTime, "", "", "", 0, 0, "", "", callback);
             else
-                newSellOrder(symbol.SymbolID, 1, lots, symbol.Bid, 0, OrderTime, OrderTime, "", "", "", 0, 0, "", "", callback);
+                newSellOrder(symbol.SymbolID, (int)DealingType.SELL, lots, symbol.Bid, 0, OrderTime, OrderTime, "", "", "", 0, 0, "", "", callback);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using GarmeNix.Enums;
 
 namespace GarmeNix.Bases
 {
@@ -15,10 +16,10 @@ namespace GarmeNix.Bases
                 return Task.FromResult(false);
             var symbol = BaseVM.SymbolList.FirstOrDefault(s => s.SymbolID == symbolId);
             var time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            if (buySell == 0)
-                App.TcpClient.NewBuyOrder(symbolId, 0, (decimal)amount, symbol?.Ask ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
+            if (buySell == (uint)DealingType.BUY)
+                App.TcpClient.NewBuyOrder(symbolId, (int)DealingType.BUY, (decimal)amount, symbol?.Ask ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
             else
-                App.TcpClient.newSellOrder(symbolId, 1, (decimal)amount, symbol?.Bid ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
+                App.TcpClient.newSellOrder(symbolId, (int)DealingType.SELL, (decimal)amount, symbol?.Bid ?? 0, 0, time, time, "", "Hedge", "", 0, 0, "", "");
             return Task.FromResult(true);
         }
     }

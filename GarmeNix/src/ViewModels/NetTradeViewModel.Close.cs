@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using GarmeNix.Bases;
+using GarmeNix.Enums;
 using GarmeNix.Responses;
 using Xamarin.Forms;
 
@@ -10,7 +11,7 @@ namespace GarmeNix.ViewModels
     public partial class NetTradeViewModel
     {
         /// <summary>The dealing sides, as orders send them.</summary>
-        const uint BUY = 0, SELL = 1;
+        const uint BUY = (uint)DealingType.BUY, SELL = (uint)DealingType.SELL;
 
         static List<MWSymbol> SymbolList => BaseVM.SymbolList;
 
