@@ -18,40 +18,26 @@ namespace Syncfusion.TreeView.Engine
             WatchChildItems(this.Nodes);
         }
 
-        private void WatchChildItems(TreeViewNodeCollection nodes)
+        private void WatchChildItems(TreeViewNodeCollection nodes, bool watch = true)
         {
             foreach (var node in nodes)
             {
-                WatchItems(node.ChildItems);
-                WatchChildItems(node.ChildNodes);
+                WatchItems(node.ChildItems, watch);
+                WatchChildItems(node.ChildNodes, watch);
             }
         }
 
-        private void WatchItems(IEnumerable items)
+        /// <summary>Watches the items, or with watch false stops watching them.</summary>
+        private void WatchItems(IEnumerable items, bool watch = true)
         {
             var notifier = items as INotifyCollectionChanged;
             if (notifier != null)
             {
                 // Removing first keeps a single subscription.
                 notifier.CollectionChanged -= ChildItems_CollectionChanged;
-                notifier.CollectionChanged += ChildItems_CollectionChanged;
+                if (watch)
+                    notifier.CollectionChanged += ChildItems_CollectionChanged;
             }
-        }
-
-        private void UnwatchChildItems(TreeViewNodeCollection nodes)
-        {
-            foreach (var node in nodes)
-            {
-                UnwatchItems(node.ChildItems);
-                UnwatchChildItems(node.ChildNodes);
-            }
-        }
-
-        private void UnwatchItems(IEnumerable items)
-        {
-            var notifier = items as INotifyCollectionChanged;
-            if (notifier != null)
-                notifier.CollectionChanged -= ChildItems_CollectionChanged;
         }
 
         /// <summary>

@@ -305,9 +305,9 @@ namespace Syncfusion.TreeView.Engine
                     this.checkedItems = null;
                 }
                 // The source and the nodes' child items stop reaching this view.
-                UnwatchItems(this.Source);
+                WatchItems(this.Source, false);
                 if (this.Nodes != null)
-                    UnwatchChildItems(this.Nodes);
+                    WatchChildItems(this.Nodes, false);
             }
             base.Dispose(isDisposing);
         }
