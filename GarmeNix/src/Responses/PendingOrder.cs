@@ -85,16 +85,17 @@ namespace GarmeNix.Responses
             // Within the 20:00 minute, the price difference is scaled by 2 when server time is GMT
             // and by 3 otherwise. At any other time nothing is added.
             int val = ConnectionManager.LoginManager.IsServerTimeGMT ? 2 : 3;
+            var spotPrice = OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0;
             if (SymbolName == "USDZAR" && OrderSymbol.QteCurrency == "USD")
             {
                 // For USDZAR quoted in USD the difference is multiplied, while the other branch
                 // divides it.
-                CurrentPrice = (OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0) + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference * val : 0);
+                CurrentPrice = spotPrice + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference * val : 0);
                 FormattedCurrentAndOpenPrice = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:R#,###,##0.0000}", Convert.ToDecimal(CurrentPrice));
             }
             else
             {
-                CurrentPrice = (OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0) + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference / val : 0);
+                CurrentPrice = spotPrice + (DateTime.Now.Hour == 20 && DateTime.Now.Minute == 00 ? OrderSymbol.PriceDifference / val : 0);
                 FormattedCurrentAndOpenPrice = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:R#,###,##0.0000}", Convert.ToDecimal(CurrentPrice));
             }
         }
