@@ -156,8 +156,7 @@ namespace Syncfusion.TreeView.Engine
                 if (childItems != node.ChildItems)
                     CreateTreeNodes(childItems, node.ChildNodes, true, node);
 
-                if (childItems is INotifyCollectionChanged)
-                    (childItems as INotifyCollectionChanged).CollectionChanged -= ChildItems_CollectionChanged;
+                WatchItems(childItems);
             }            
         }
 
