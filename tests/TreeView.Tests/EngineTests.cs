@@ -100,6 +100,15 @@ namespace TreeView.Tests
             Assert.Null(parent.IsChecked);
             parent.ChildNodes[1].IsChecked = false;
             Assert.False(parent.IsChecked);
+
+            // One checked, one mixed and one unchecked child leave the parent mixed.
+            view = Bound(new ObservableCollection<Folder> { F("P", F("A"), F("B", F("B1"), F("B2")), F("C")) }, new Host { CheckBoxMode = CheckBoxMode.Recursive });
+            view.ExpandNodes(1);
+            parent = view.Nodes[0];
+            parent.ChildNodes[0].IsChecked = true;
+            parent.ChildNodes[1].ChildNodes[0].IsChecked = true;
+            Assert.Null(parent.ChildNodes[1].IsChecked);
+            Assert.Null(parent.IsChecked);
         }
 
         class LoadCommand : ICommand
@@ -137,6 +146,10 @@ namespace TreeView.Tests
             b.Children.Add(F("B1"));
             Assert.Equal("A,A2,C,B", Shown(view));
             Assert.True(view.Nodes[2].HasChildNodes);
+            // Populating a node keeps its child items watched.
+            view.PopulateNodes(view.Nodes[0], a.Children);
+            a.Children.Add(F("A3"));
+            Assert.Equal("A,A2,A3,C,B", Shown(view));
             source.Remove(a);
             Assert.Equal("C,B", Shown(view));
             // A disposed view no longer follows its source.

@@ -276,21 +276,8 @@ namespace Syncfusion.TreeView.Engine
             }
             else
             {
-                // The cast is null for views that are not queryable, and the special case below
-                // then always applies to them.
-                var isListItemsSourceSet = this as TreeQueryableCollectionView;
-                // A parent that is already mixed becomes checked when the checked and mixed
-                // children are equal in number. For example, children true, null and false give
-                // one checked and one mixed.
-                if (treeViewNode.IsChecked == null && enabledNodes.Count(x => x.IsChecked == true) == enabledNodes.Count(x => x.IsChecked == null)
-                    && (isListItemsSourceSet == null || isListItemsSourceSet.CheckedItems == null)) //When CheckedItems property is not set.
-                {
-                    isChecked = true;
-                }
-                else
-                {
-                    isChecked = null;
-                }
+                // Any other mix of children, such as true, null and false, leaves the parent mixed.
+                isChecked = null;
             }
             treeViewNode.SetIsChecked(isChecked);
         }
