@@ -154,7 +154,7 @@ namespace UIKit
 
     public class UIGestureRecognizer : NSObject
     {
-        readonly Action action;
+        protected Action action;
 
         public UIGestureRecognizer(Action action) { this.action = action; }
 
@@ -175,12 +175,14 @@ namespace UIKit
     public class UITapGestureRecognizer : UIGestureRecognizer
     {
         public UITapGestureRecognizer(Action action) : base(action) { }
+        public UITapGestureRecognizer(Action<UITapGestureRecognizer> action) : base(null) { this.action = () => action(this); }
         public int NumberOfTapsRequired { get; set; } = 1;
     }
 
     public class UILongPressGestureRecognizer : UIGestureRecognizer
     {
         public UILongPressGestureRecognizer(Action action) : base(action) { }
+        public UILongPressGestureRecognizer(Action<UILongPressGestureRecognizer> action) : base(null) { this.action = () => action(this); }
         public double MinimumPressDuration { get; set; } = 0.5;
     }
 }

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Foundation;
+using Syncfusion.iOS.TreeView;
 using Syncfusion.TreeView.Engine;
 using TreeViewExample;
+using UIKit;
 using Xamarin.Forms;
 using Xunit;
 using FormsTreeView = Syncfusion.XForms.TreeView.SolnoDor;
@@ -56,6 +59,23 @@ namespace TreeView.iOS.Tests
             host.Tap(host.Rows[0]);
             Assert.Equal("A,B", Shown(host));
             Assert.Equal(new[] { "tapped A", "expanded A", "tapped A", "collapsed A" }, events);
+
+            // A tap on a clickable child of the content is the row's tap too.
+            var child = host.Rows[0].Subviews.OfType<TreeNodeView>().Single().ContentView.Subviews.First();
+            child.GestureRecognizers.OfType<UITapGestureRecognizer>().First(r => r.NumberOfTapsRequired == 1).Fire();
+            NSTimer.RunDue(System.TimeSpan.FromSeconds(1));
+            Assert.Equal("A,A1,A2,B", Shown(host));
+        }
+
+        [Fact]
+        public void ExpanderTemplateShowsAndExpandsTheRow()
+        {
+            var treeView = Bound();
+            treeView.ExpanderTemplate = new DataTemplate(() => new Label { Text = ">" });
+            var host = new TreeViewHost(treeView, 320, 480);
+
+            host.Tap(host.Rows[0], onExpander: true);
+            Assert.Equal("A,A1,A2,B", Shown(host));
         }
 
         [Fact]

@@ -505,7 +505,7 @@ namespace Syncfusion.iOS.TreeView
         /// Event raised when the expander view is tapped.
         /// </summary>  
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnExpanderViewTapped()
+        private void OnExpanderViewTapped(UITapGestureRecognizer gestureRecognizer)
         {
             // This reads the item info without a null check, so a tap after disposal would fail
             // here.
@@ -516,7 +516,7 @@ namespace Syncfusion.iOS.TreeView
             // Touch events are raised only when the tree view has a touch handler.
             if (treeView.Touch != null)
             {
-                this.ProcessTreeViewTouchEvents(isExpanderView: true, touchGesture: TouchGesture.Tapped, gestureRecognizer: this.expanderviewtapGestureRecognizer);
+                this.ProcessTreeViewTouchEvents(isExpanderView: true, touchGesture: TouchGesture.Tapped, gestureRecognizer: gestureRecognizer);
             }
         }
 
@@ -524,14 +524,14 @@ namespace Syncfusion.iOS.TreeView
         /// Event raised when the content view is tapped.
         /// </summary>  
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnContentViewTapped()
+        private void OnContentViewTapped(UITapGestureRecognizer gestureRecognizer)
         {
             if (treeViewItemInfo.TreeView == null)
                 return;
 
             if (treeViewItemInfo.TreeView.Touch != null)
             {
-                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.Tapped, gestureRecognizer: this.contentviewtapGestureRecognizer);
+                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.Tapped, gestureRecognizer: gestureRecognizer);
             }
         }
 
@@ -539,14 +539,14 @@ namespace Syncfusion.iOS.TreeView
         /// Event raised when the content view is double tapped.
         /// </summary>  
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnContentViewDoubleTapped()
+        private void OnContentViewDoubleTapped(UITapGestureRecognizer gestureRecognizer)
         {
             if (treeViewItemInfo.TreeView == null)
                 return;
 
             if (treeViewItemInfo.TreeView.Touch != null)
             {
-                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.DoubleTapped, gestureRecognizer: this.contentviewdoubletapGestureRecognizer);
+                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.DoubleTapped, gestureRecognizer: gestureRecognizer);
             }
         }
 
@@ -554,14 +554,14 @@ namespace Syncfusion.iOS.TreeView
         ///  Event raised when the content view is long pressed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnContentViewLongPressed()
+        private void OnContentViewLongPressed(UILongPressGestureRecognizer gestureRecognizer)
         {
             if (treeViewItemInfo.TreeView == null)
                 return;
 
             if (treeViewItemInfo.TreeView.Touch != null)
             {
-                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.LongPressed, gestureRecognizer: this.contentviewlongPressGestureRecognizer);
+                this.ProcessTreeViewTouchEvents(isExpanderView: false, touchGesture: TouchGesture.LongPressed, gestureRecognizer: gestureRecognizer);
             }
         }
 

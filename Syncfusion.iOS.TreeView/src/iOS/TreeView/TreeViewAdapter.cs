@@ -195,7 +195,7 @@ namespace Syncfusion.iOS.TreeView
 							}
 							if (itemInfo.OwningView.ExpanderView != null)
 							{
-								UIView expndrVw = expanderTemplate.CreateContent() as UIView;
+								UIView expndrVw = expanderTemplate.CreateContent() as UIView ?? new UIView();
 								expanderView = expndrVw;
 								if (expanderView.RestorationIdentifier == "RetainView")
 								{
