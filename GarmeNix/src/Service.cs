@@ -35,7 +35,7 @@ namespace GarmeNix
         }
 
         /// <summary>
-        /// The server's answer to the login of the user now logged in.
+        /// The user ID the server's login reply gave the user now logged in.
         /// </summary>
         public static string HydraUserID
         {

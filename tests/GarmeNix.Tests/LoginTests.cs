@@ -72,7 +72,7 @@ namespace GarmeNix.Tests
             phone.Type("Password", "sara123");
             phone.Tap("Login");
             Assert.IsType<FlyoutPage1>(phone.App.MainPage);
-            Assert.Equal("Sara", App.TcpClient.LoginResponse.FName);
+            Assert.Equal(("Sara", "1001"), (App.TcpClient.LoginResponse.FName, Service.HydraUserID));
             phone.Tap("Menu");
             phone.Tap("Logout");
             Assert.IsType<LoginPage>(phone.App.MainPage);

@@ -252,8 +252,8 @@ namespace GarmeNix.ViewModels
                         Password = PasswordString;
                         AutoLogin = true;
 
-                        // On success Value is always "OK", so that is what this stores.
-                        Service.HydraUserID = result.Value;
+                        // The user ID the server's login reply names.
+                        Service.HydraUserID = App.TcpClient.LoginResponse.UserId;
 
                         var p = new HomePage();
                         Service.LoginToHomePage(p);
