@@ -68,12 +68,18 @@ namespace GarmeNix.Tests
         public void PasswordChangeShowsTheServersErrorForAWrongOldPasswordAndARightOneReturnsHome()
         {
             var state = State.Load();
-            var phone = LoggedIn(state);
+            var output = new StringWriter();
+            var phone = LoggedIn(state, output: output);
             phone.Tap("Menu");
             phone.Tap("Change password");
             phone.Type("Old password", "sara000");
             phone.Type("New password", "sara999");
             phone.Type("Confirm password", "sara999");
+            var webApiPath = Constants.WebAPIPath;
+            Constants.WebAPIPath = ":1/api";
+            phone.Tap("Change");
+            Constants.WebAPIPath = webApiPath;
+            Assert.DoesNotContain("NullReferenceException", output.ToString());
             Assert.Contains("label: The old password is wrong.", phone.Tap("Change"));
             phone.Type("Old password", "sara123");
             phone.Tap("Change");

@@ -114,9 +114,10 @@ namespace GarmeNix.ViewsModels
             request.AddParameter("token", Client.getInstance().cliFile.sessionData.loginToken);
             IRestResponse<UserPasswordModel> response = Client.Execute<UserPasswordModel>(request);
 
-            // Data is null on a failed or unparsable response, and the field reads below then
-            // throw.
+            // Data is null on a failed or unparsable response; the page then stays open as it is.
             UserPasswordModel userPasswordModel = response.Data;
+            if (userPasswordModel == null)
+                return;
 
             OldPWError = userPasswordModel.OldPasswordError;
             NewPWError = userPasswordModel.NewPasswordError;
