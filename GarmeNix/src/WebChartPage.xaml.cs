@@ -128,6 +128,8 @@ namespace GarmeNix
         }
         protected override void OnDisappearing()
         {
+            App.PortfolioViewModel.AllPendingOrders.CollectionChanged -= PendingOrdersBuffer_CollectionChanged;
+            App.PortfolioViewModel.SymbolPricesChanged -= SymbolPricesChanged;
             base.OnDisappearing();
         }
         /// <summary>
@@ -158,6 +160,13 @@ namespace GarmeNix
         }
         protected override void OnAppearing()
         {
+            if (CallbackHelper != null) // Chart page: the handlers OnDisappearing removed come back, once
+            {
+                App.PortfolioViewModel.AllPendingOrders.CollectionChanged -= PendingOrdersBuffer_CollectionChanged;
+                App.PortfolioViewModel.AllPendingOrders.CollectionChanged += PendingOrdersBuffer_CollectionChanged;
+                App.PortfolioViewModel.SymbolPricesChanged -= SymbolPricesChanged;
+                App.PortfolioViewModel.SymbolPricesChanged += SymbolPricesChanged;
+            }
             chart_web.EvaluateJavaScriptAsync("RefreshChart()");
         }
 
@@ -213,8 +222,8 @@ namespace GarmeNix
             }
             else // Chart Page
             {
-                // These subscriptions are never removed, and each not-ready call adds another set
-                // of handlers.
+                // OnDisappearing removes these subscriptions and OnAppearing puts them back; each
+                // not-ready call adds another set of handlers.
                 App.PortfolioViewModel.AllPendingOrders.CollectionChanged += PendingOrdersBuffer_CollectionChanged;
                 App.PortfolioViewModel.SymbolPricesChanged += SymbolPricesChanged;
 
