@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using DealingServer;
+using GarmeNix.Bases;
 using GarmeNix.Responses;
 using GarmeNix.Views;
+using GarmeNix.ViewsModels;
 using Xamarin.Forms;
 using Xunit;
 
@@ -33,6 +36,18 @@ namespace GarmeNix.Tests
             phone.Back();
             NewOrder();
             Assert.Single(labels);
+        }
+
+        [Fact]
+        public void ChartsSellOpensASellPositionAtTheBid()
+        {
+            var state = State.Load();
+            var phone = OrderTests.Still(state);
+            var chart = new WebChartViewModel { Symbol = BaseVM.SymbolList.First(s => s.Symbol == "GBPUSD"), Amount = "2" };
+            phone.Ui.Invoke(() => chart.SellCommand.Execute(null));
+            for (var i = 0; i < 20 && state.Positions.Count < 4; i++)
+                phone.Wait(0.25);
+            Assert.Equal((2L, 2, 1.2641m), (state.Positions.Last().SymbolId, state.Positions.Last().BuySell, state.Positions.Last().OpenPrice));
         }
     }
 }

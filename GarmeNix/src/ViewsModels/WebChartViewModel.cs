@@ -78,11 +78,11 @@ namespace GarmeNix.ViewsModels
             AmountHelperText = "-";
             HasAmountError = false;
             AmountError = "";
-            // OrderType 1 and price 1 are sent for both buy and sell; the direction comes from the
-            // grouped brokerages returned by GetTrade.
+            // OrderType 2 asks GetTrade for a sell (1 is a buy); price 1 is sent for both sides, and
+            // the direction comes from the grouped brokerages GetTrade returns.
             try
             {
-                var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 1, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
+                var request = new ExecuteOrderTradeViewRequest { Symbol = symbol, OrderType = 2, Amount = requestedAmount.AsDouble(), price = 1, placeOrder = false, copyTrade = false, algoName = "", algoId = "1", hasSL = false, hasTP = false, selectedSlTp = 1, AutoSLTP = false };
                 var loginrequest = new LoginRequest { clienthash = Vx.Userinfo.Clienthash, login = Vx.Userinfo.Login, password = Vx.Userinfo.Password };
                 var data = Vx.GetTrade(request, loginrequest, CurrencyType.Dollar, volume, await AuthorisationService.GetAuthDetails());
                 // Brokerage lines are grouped by trade type so each side is sent as its own request.
@@ -108,7 +108,7 @@ namespace GarmeNix.ViewsModels
         public ICommand BuyCommand { get; }
 
         /// <summary>
-        /// Same as SellTrade but sends the Buy group first, then the Sell group.
+        /// Same as SellTrade but asks for a buy (OrderType 1) and sends the Buy group first, then the Sell group.
         /// </summary>
         private async void BuyTrade()
         {
