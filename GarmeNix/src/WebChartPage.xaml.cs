@@ -495,9 +495,9 @@ namespace GarmeNix
                 {
                     for (int i = 0; i < App.PortfolioViewModel.SymbolsBuffer.Count; i++)
                     {
-                        // Bid goes through ToString and double.Parse using the current culture, so
-                        // a comma decimal separator can throw or change the value.
-                        if (pos.Symbol.Equals(App.PortfolioViewModel.SymbolsBuffer[i].Symbol)) chart_web.EvaluateJavaScriptAsync("MoveOrderLine('" + JsLiteral(pos.TicketId + "--" + pos.Symbol) + "', " + double.Parse(App.PortfolioViewModel.SymbolsBuffer[i].Bid.ToString()) + ")");
+                        // Bid goes through ToString and double.Parse in the current culture, and into
+                        // the script in the invariant one, so a comma decimal separator cannot split it.
+                        if (pos.Symbol.Equals(App.PortfolioViewModel.SymbolsBuffer[i].Symbol)) chart_web.EvaluateJavaScriptAsync("MoveOrderLine('" + JsLiteral(pos.TicketId + "--" + pos.Symbol) + "', " + double.Parse(App.PortfolioViewModel.SymbolsBuffer[i].Bid.ToString()).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
                     }
                 }
             }
