@@ -397,8 +397,8 @@ namespace GarmeNix.ViewModels
                         ObservableCollection<KeyPair> AvgUsedMarginLabels = new ObservableCollection<KeyPair>();
                         {
 
-                            // For every position, one entry per symbol group is added, so the bar
-                            // series holds positions × groups points.
+                            // For every position, only its own symbol group's entry is added, so the
+                            // bar series holds one point per position (of a symbol with closed ones).
                             foreach (AccountHistoryPosition Position in SelectedHistory.Positions)
                             {
                                 foreach (var SplitObject in PreEquitySplit.GroupBy(test => test.Symbol)
@@ -425,8 +425,6 @@ namespace GarmeNix.ViewModels
                                             AvgUsedMargin.Value = (((Position.EntryPrice + Position.ClosePrice) / 2) * 100);
                                             AvgUsedMarginLabels.Add(AvgUsedMargin);
 
-                                        }
-                                        {
                                             AvgUsedMargin.ID = null;
                                             AvgUsedMargins.Add(AvgUsedMargin);
 
