@@ -49,8 +49,8 @@ namespace GarmeNix.ViewModels
     {
 
         /// <summary>
-        /// Raised when there is nothing to chart or loading fails. It is called without a null
-        /// check, so a subscriber must be attached before LoadData runs.
+        /// Raised when there is nothing to chart or loading fails, to the subscribers there are
+        /// (the analytics page attaches none).
         /// </summary>
         public event EventHandler OnDataupdate;
 
@@ -258,7 +258,7 @@ namespace GarmeNix.ViewModels
                         NoPieChartData = PieChartSeries.Count == 0 ? true : false;
                         if (PieChartSeries.Count == 0)
                         {
-                            OnDataupdate(this, EventArgs.Empty);
+                            OnDataupdate?.Invoke(this, EventArgs.Empty);
                         }
                     }
                 }
@@ -325,7 +325,7 @@ namespace GarmeNix.ViewModels
                         NoPieChartData = PieChartSeries.Count == 0 ? true : false;
                         if (PieChartSeries.Count == 0)
                         {
-                            OnDataupdate(this, EventArgs.Empty);
+                            OnDataupdate?.Invoke(this, EventArgs.Empty);
                         }
                     }
                 }
@@ -389,7 +389,7 @@ namespace GarmeNix.ViewModels
                         NoPieChartData = PieChartSeries.Count == 0 ? true : false;
                         if (PieChartSeries.Count == 0)
                         {
-                            OnDataupdate(this, EventArgs.Empty);
+                            OnDataupdate?.Invoke(this, EventArgs.Empty);
                         }
                     }
                     {
@@ -440,7 +440,7 @@ namespace GarmeNix.ViewModels
             }
             catch (Exception ex)
             {
-                OnDataupdate(this, EventArgs.Empty);
+                OnDataupdate?.Invoke(this, EventArgs.Empty);
 
                 PIcontrol.IsBusy(false);
                 AnalyticsHelper.ReportErrorAsync("VertexAnalyticsViewModel",
