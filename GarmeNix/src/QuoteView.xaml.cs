@@ -228,7 +228,7 @@ namespace GarmeNix
 
         /// <summary>
         /// When the selected list is empty, it loads all instruments and then calls itself. It
-        /// recurses only on success, so a failed fetch ends the loop.
+        /// recurses only when the fetch gave instruments, so a failed or empty fetch ends the loop.
         /// </summary>
         public void BuildMW()
         {
@@ -253,7 +253,8 @@ namespace GarmeNix
                     SetListItemSources();
                     filtered.Clear();
                     groupedFilteredListView.Clear();
-                    BuildMW();
+                    if (data.Result.Count > 0)
+                        BuildMW();
                 }
 
                 return;

@@ -37,6 +37,27 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
+        public void AServerWithNoSymbolsIsNotAskedForThemOverAndOver()
+        {
+            var state = State.Load();
+            state.Symbols.Clear();
+            state.Positions.Clear();
+            state.Orders.Clear();
+            var log = new StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                var phone = OrderTests.Still(state);
+                phone.Wait(1);
+                var asked = log.ToString().Split("GetSymbolPrice").Length;
+                phone.Wait(1);
+                Assert.Equal(asked, log.ToString().Split("GetSymbolPrice").Length);
+            }
+            finally { System.Console.SetOut(console); }
+        }
+
+        [Fact]
         public void AdvancedRowsShowWhatTheLotsChosenSellAndBuyFor()
         {
             var phone = OrderTests.Still(State.Load());
