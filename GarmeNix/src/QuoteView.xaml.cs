@@ -113,12 +113,14 @@ namespace GarmeNix
                 return;
             }
 
-            // A header that maps to no general list leaves selectedSourceIndex at -1, and the
-            // method stops before anything indexes headerItems with it.
-            selectedSourceIndex = GetGeneralListIndex(selectedItem.Header);
+            // A header that maps to no general list keeps the list chosen before, so nothing
+            // indexes headerItems with -1.
+            int index = GetGeneralListIndex(selectedItem.Header);
 
-            if (selectedSourceIndex == -1)
+            if (index == -1)
                 return;
+
+            selectedSourceIndex = index;
 
             UpdateCustomButtonLayout(selectedSourceIndex);
             if (selectedSourceIndex == 7)
