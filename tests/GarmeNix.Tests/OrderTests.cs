@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using DealingServer;
 using GarmeNix.Responses;
+using GarmeNix.ViewModels;
 using GarmeNix.Views;
 using Handset;
 using Xunit;
@@ -87,6 +88,18 @@ namespace GarmeNix.Tests
             for (var i = 0; i < 20 && state.Positions.Count < 4; i++)
                 phone.Wait(0.25);
             Assert.Equal((2L, 1m), (state.Positions.Last().SymbolId, state.Positions.Last().Amount));
+            // Switched off on the quotes, then on again on the next quotes (the settings' switch is still on),
+            // one-click buys the default amount, not the placeholder shown while off.
+            var quotes = (QuoteViewModel)((FlyoutPage1)phone.App.MainPage).Detail.Navigation.NavigationStack.Last().BindingContext;
+            phone.Ui.Invoke(() => quotes.SwitchOneClickMWCommand.Execute(null));
+            phone.Tap("Menu");
+            phone.Tap("Quote");
+            phone.Type("Search", "gb");
+            phone.Tap("Buy");
+            phone.Answer("Review & Confirm");
+            for (var i = 0; i < 20 && state.Positions.Count < 5; i++)
+                phone.Wait(0.25);
+            Assert.Equal((5, 1m), (state.Positions.Count, state.Positions.Last().Amount));
         }
     }
 }

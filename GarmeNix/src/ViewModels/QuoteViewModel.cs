@@ -686,8 +686,8 @@ namespace GarmeNix.ViewModels
 
         /// <summary>
         /// Toggles one-click trading. When turned on, it loads the saved amount and reselects the
-        /// amount segment. When turned off, it checks out any open cart and clears the stored
-        /// amount to "-- --".
+        /// amount segment. When turned off, it checks out any open cart, shows "-- --" and clears
+        /// the stored amount to the default, 1.
         /// </summary>
         private async void ExecuteSwitchOneClickMW(object obj)
         {
@@ -724,7 +724,7 @@ namespace GarmeNix.ViewModels
                     }
                     Settings.IsOneClickTradingCreate = "0";
                     OneClickTradingAmount = "-- --";
-                    Settings.OneClickTradingAmount = "-- --";
+                    Settings.OneClickTradingAmount = "1";
                 }
                 UpdateMWView();
             }
@@ -1056,8 +1056,6 @@ namespace GarmeNix.ViewModels
                                     {
 
                                         // The one-click volume comes from the saved amount text.
-                                        // double.Parse throws if that text is "-- --", which is
-                                        // the value set when one-click trading is turned off.
                                         var price = symbol.Sell;
                                         var position = new OpenPosition()
                                         {
