@@ -170,7 +170,7 @@ namespace GarmeNix.ViewModels
                     // saving.
                     if (decimal.TryParse(_TP, out F) == false)
                     {
-                        isEnabled = false;
+                        tpValid = false;
                     }
                     else
                     {
@@ -180,17 +180,18 @@ namespace GarmeNix.ViewModels
                         // parse.
                         if (_TPCond != null && _TPCond.Equals("Ask") && _TP != null && F <= decimal.Parse(pos.sym.SymInfo.Ask))
                         {
-                            isEnabled = false;
+                            tpValid = false;
                         }
                         else if (_TPCond != null && _TPCond.Equals("Bid") && _TP != null && F >= decimal.Parse(pos.sym.SymInfo.Bid))
                         {
-                            isEnabled = false;
+                            tpValid = false;
                         }
                         else
                         {
-                            isEnabled = true;
+                            tpValid = true;
                         }
                     }
+                    isEnabled = amountValid && tpValid && slValid;
                 }
             }
         }
@@ -214,7 +215,7 @@ namespace GarmeNix.ViewModels
                     SLFocused = false;
                     if (decimal.TryParse(_SL, out F) == false)
                     {
-                        isEnabled = false;
+                        slValid = false;
                     }
                     else
                     {
@@ -223,17 +224,18 @@ namespace GarmeNix.ViewModels
                         // but accepts 1.1999.
                         if (_SLCond != null && _SLCond.Equals("Ask") && _SL != null && F >= decimal.Parse(pos.sym.SymInfo.Ask))
                         {
-                            isEnabled = false;
+                            slValid = false;
                         }
                         else if (_SLCond != null && _SLCond.Equals("Bid") && _SL != null && F <= decimal.Parse(pos.sym.SymInfo.Bid))
                         {
-                            isEnabled = false;
+                            slValid = false;
                         }
                         else
                         {
-                            isEnabled = true;
+                            slValid = true;
                         }
                     }
+                    isEnabled = amountValid && tpValid && slValid;
                 }
             }
         }
@@ -277,25 +279,26 @@ namespace GarmeNix.ViewModels
                             // are valid.
                             if (CV < minAmount)
                             {
-                                isEnabled = false;
+                                amountValid = false;
                             }
                             else if (CV % (unitItem.StepAmount) != 0)
                             {
-                                isEnabled = false; ;
+                                amountValid = false; ;
                             }
                             else if (CV > maxAmount)
                             {
-                                isEnabled = false;
+                                amountValid = false;
                             }
                             else
                             {
-                                isEnabled = true;
+                                amountValid = true;
                             }
                         }
                         else
                         {
-                            isEnabled = false;
+                            amountValid = false;
                         }
+                        isEnabled = amountValid && tpValid && slValid;
                     }
                 }
 
@@ -340,8 +343,7 @@ namespace GarmeNix.ViewModels
         }
 
         /// <summary>
-        /// One flag is shared by the amount, TP and SL checks, so whichever setter ran last decides
-        /// whether saving is enabled.
+        /// Saving is enabled only while the amount, TP and SL each passed its last check.
         /// </summary>
         public bool isEnabled
         {
@@ -354,6 +356,7 @@ namespace GarmeNix.ViewModels
         }
 
         private bool _isEnabled;
+        private bool amountValid = true, tpValid = true, slValid = true;
         private bool _HasError;
         public bool HasError
         {
@@ -590,8 +593,7 @@ namespace GarmeNix.ViewModels
         private void SetTPSL()
         {
             // A stored level of zero means no take-profit or stop-loss, and it is passed as null
-            // so the setters skip validation. TP is set before SL, so when both are present SL's
-            // result decides the enabled flag.
+            // so the setters skip validation.
             TP = pos.TP == 0 ? null : pos.TP + "";
             SL = pos.SL == 0 ? null : pos.SL + "";
         }
