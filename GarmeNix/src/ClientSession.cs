@@ -82,8 +82,7 @@ namespace GarmeNix
 
         protected override void OnReceived(byte[] buffer, long offset, long size)
         {
-            // The text is decoded per receive. A multi-byte UTF-8 character split across two
-            // receives is garbled.
+            // The socket client hands on whole frames only, so no character is split.
             GenerateServerMessage(Encoding.UTF8.GetString(buffer, (int)offset, (int)size));
         }
 
@@ -1204,7 +1203,7 @@ namespace GarmeNix
 
         /// <summary>
         /// One receive can hold several frames, each ending in '@'. Text with no '@' at all is
-        /// dropped, so a frame split across two receives loses its first part.
+        /// dropped; the socket client hands on a frame only once it has all of it.
         /// </summary>
         public void GenerateServerMessage(string CommandString)
         {

@@ -30,6 +30,18 @@ namespace GarmeNix.Tests
         }
 
         [Fact]
+        public void HistoryTabListsAHistoryLongerThanOneReceive()
+        {
+            var state = State.Load();
+            for (int i = 0; i < 200; i++)
+                state.History.Add(new Trade { Ticket = 8000 + i, AccountId = 50011, SymbolId = 1, BuySell = 1, Amount = 1000, OpenPrice = 1.08m, CloseTime = DateTime.UtcNow.AddDays(-2), Profit = i });
+            var phone = AccountTests.LoggedIn(state);
+            phone.Tap("History");
+            phone.Wait(1);
+            Assert.Contains("EURUSD | 199.00", phone.Tap("All"));
+        }
+
+        [Fact]
         public void StatementListsTheAccountsRowsOfTheFilteredPeriod()
         {
             var phone = LoggedInWithHistory();

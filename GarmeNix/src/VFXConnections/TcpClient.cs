@@ -9,7 +9,7 @@ namespace VFXConnections
 {
     /// <summary>
     /// A socket client for the dealing server: Connect opens the socket to Endpoint and starts a
-    /// receive thread that hands each received block to OnReceived; OnConnected, OnDisconnected
+    /// receive thread that hands the whole frames received to OnReceived; OnConnected, OnDisconnected
     /// and OnError tell a derived class what happened.
     /// </summary>
     public class TcpClient
@@ -109,8 +109,9 @@ namespace VFXConnections
                     break;
                 size += kept;
                 var end = Array.LastIndexOf(buffer, (byte)'@', size - 1) + 1;
+                // A frame longer than the buffer: the buffer grows until it holds the whole frame.
                 if (end == 0 && size == buffer.Length)
-                    end = size;
+                    Array.Resize(ref buffer, buffer.Length * 2);
                 kept = size - end;
                 try
                 {
