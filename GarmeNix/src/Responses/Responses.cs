@@ -68,7 +68,7 @@ namespace GarmeNix.Responses
                 // The label is derived from BuySell on every read, not from what the setter
                 // stores. When the type is "Order", " - STOP" is added: "B" gives "BUY - STOP",
                 // otherwise "BUY". Any value other than "B" or "S" gives "Not Known".
-                return type == "Order" ? (BuySell == "B" ? "BUY - STOP" : (BuySell == "S" ? "SELL - STOP" : "Not Known")) : (BuySell == "B" ? "BUY" : (BuySell == "S" ? "SELL" : "Not Known"));
+                return Type == "Order" ? (BuySell == "B" ? "BUY - STOP" : (BuySell == "S" ? "SELL - STOP" : "Not Known")) : (BuySell == "B" ? "BUY" : (BuySell == "S" ? "SELL" : "Not Known"));
             }
             set
             {
