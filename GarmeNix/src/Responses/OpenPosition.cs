@@ -219,10 +219,7 @@ namespace GarmeNix.Responses
         /// the en-US culture.
         /// </summary>
         public string FormattedAmount { get { return _formattedAmount; } set { _formattedAmount = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:n0}", Convert.ToInt32(value)); } }
-        /// <summary>
-        /// The name raised is "FormattedCurrentPrice", which differs from this property's name.
-        /// </summary>
-        public string FormattedCurrrentPrice { get { return formattedCurrentPrice; } set { formattedCurrentPrice = value; OnPropertyChanged("FormattedCurrentPrice"); } }
+        public string FormattedCurrrentPrice { get { return formattedCurrentPrice; } set { formattedCurrentPrice = value; OnPropertyChanged("FormattedCurrrentPrice"); } }
         public string FormattedOpenPrice { get { return formattedOpenPrice; } set { formattedOpenPrice = value; OnPropertyChanged("FormattedOpenPrice"); } }
         /// <summary>
         /// The value is assigned twice. Only a single notification is raised.
