@@ -22,7 +22,7 @@ namespace GarmeNix
         /// </summary>
         public static ClientSession TcpClient { get; } = new ClientSession
         {
-            Queue = new Queue<ClientRequest>(),
+            Queue = new ConcurrentQueue<ClientRequest>(),
             LocalTokensDictionary = new ConcurrentDictionary<string, VFXToken>()
         };
 

@@ -23,7 +23,7 @@ namespace GarmeNix
         /// </summary>
         public new bool Connect()
         {
-            Queue.Clear();
+            while (Queue.TryDequeue(out _)) { }
             CurrentClientRequest = null;
             if (IsLogining)
                 LocalTokensDictionary[Username] = new VFXToken();

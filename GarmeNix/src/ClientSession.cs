@@ -47,7 +47,7 @@ namespace GarmeNix
         public bool IsHiddenLogin { set; internal get; }
         public string UserType { set; internal get; }
         public string WLID { set; internal get; }
-        public Queue<ClientRequest> Queue { set; internal get; }
+        public ConcurrentQueue<ClientRequest> Queue { set; internal get; }
         public ConcurrentDictionary<string, VFXToken> LocalTokensDictionary { set; internal get; }
         public ClientRequest CurrentClientRequest { get; private set; }
         public LoginViewModel LoginViewModel { get; private set; }
@@ -1136,10 +1136,10 @@ namespace GarmeNix
                 }
             }
 
-            if (!this.Queue.Any())
+            if (!this.Queue.TryDequeue(out var next))
                 return;
 
-            this.SendToServer(this.Queue.Dequeue());
+            this.SendToServer(next);
             }
         }
 

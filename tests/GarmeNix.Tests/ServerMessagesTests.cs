@@ -23,7 +23,7 @@ namespace GarmeNix.Tests
         // A session as it stands once logged in, fed the server's frames by hand.
         static ClientSession Session() => new ClientSession
         {
-            Username = "sara", Queue = new Queue<ClientRequest>(),
+            Username = "sara", Queue = new ConcurrentQueue<ClientRequest>(),
             LocalTokensDictionary = new ConcurrentDictionary<string, VFXToken> { ["sara"] = new VFXToken() }
         };
 

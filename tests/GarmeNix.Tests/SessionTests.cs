@@ -23,7 +23,7 @@ namespace GarmeNix.Tests
             var session = new ClientSession
             {
                 Address = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port, Username = "sara",
-                Queue = new Queue<ClientRequest>(), LocalTokensDictionary = tokens
+                Queue = new ConcurrentQueue<ClientRequest>(), LocalTokensDictionary = tokens
             };
             Assert.True(session.Connect());
             using var server = listener.AcceptTcpClient();
