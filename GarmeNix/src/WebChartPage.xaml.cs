@@ -133,30 +133,38 @@ namespace GarmeNix
             base.OnDisappearing();
         }
         /// <summary>
-        /// async void, so exceptions here are not seen by the caller. The loading dialog is hidden
-        /// only if every step succeeds.
+        /// async void, so exceptions here are not seen by the caller: a failed capture or write
+        /// is shown to the user, and the loading dialog is hidden either way.
         /// </summary>
         public async void SaveChart()
         {
             var pop = UserDialogs.Instance.Loading("Please Wait...");
+            try
+            {
+                var base64 = await chart_web.CaptureAsStreamPdfByte();
 
-            var base64 = await chart_web.CaptureAsStreamPdfByte();
+                // On Android the PDF goes to the download folder given by IPathService; elsewhere it
+                // goes to a folder next to the documents path with "_vertexchart" added to its name.
+                var filePath = Device.RuntimePlatform == Device.Android
+                    ? DependencyService.Get<IPathService>().DownloadFolder
+                    : App.documentsPath + "_vertexchart";
+                Directory.CreateDirectory(filePath);
 
-            // On Android the PDF goes to the download folder given by IPathService; elsewhere it
-            // goes to a folder next to the documents path with "_vertexchart" added to its name.
-            var filePath = Device.RuntimePlatform == Device.Android
-                ? DependencyService.Get<IPathService>().DownloadFolder
-                : App.documentsPath + "_vertexchart";
-            Directory.CreateDirectory(filePath);
+                // The file name holds only the date, e.g. chart_20240115.pdf, so a second save on the
+                // same day overwrites the first.
+                var path = Path.Combine(filePath, "chart_" + DateTime.Today.ToString("yyyyMMdd") + ".pdf");
+                File.WriteAllBytes(path, base64);
 
-            // The file name holds only the date, e.g. chart_20240115.pdf, so a second save on the
-            // same day overwrites the first.
-            var path = Path.Combine(filePath, "chart_" + DateTime.Today.ToString("yyyyMMdd") + ".pdf");
-            File.WriteAllBytes(path, base64);
-
-            PdfFile.OpenPdf(path);
-
-            pop.Hide();
+                PdfFile.OpenPdf(path);
+            }
+            catch (Exception e)
+            {
+                await DisplayAlert("Error", e.Message, "OK");
+            }
+            finally
+            {
+                pop.Hide();
+            }
         }
         protected override void OnAppearing()
         {

@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using DealingServer;
 using GarmeNix.Bases;
 using GarmeNix.Responses;
+using GarmeNix.Services;
 using GarmeNix.Views;
 using GarmeNix.ViewsModels;
 using Xamarin.Forms;
@@ -36,6 +39,18 @@ namespace GarmeNix.Tests
             phone.Back();
             NewOrder();
             Assert.Single(labels);
+        }
+
+        [Fact]
+        public void AChartThatCannotBeWrittenIsReportedInsteadOfFailingUnseen()
+        {
+            var phone = AccountTests.LoggedIn();
+            phone.Tap("Chart");
+            var chart = (HybridWebView)((FlyoutPage)phone.App.MainPage).Detail.Navigation.NavigationStack.Last().FindByName("chart_web");
+            // A folder where the day's chart file goes, so writing it fails.
+            Directory.CreateDirectory(Path.Combine(DependencyService.Get<IPathService>().DownloadFolder, "chart_" + DateTime.Today.ToString("yyyyMMdd") + ".pdf"));
+            phone.Ui.Invoke(() => chart.InvokeAction("{\"action\":\"saveChart\"}"));
+            Assert.Contains("ALERT \"Error\"", phone.Wait(1));
         }
 
         [Fact]
