@@ -568,7 +568,7 @@ namespace GarmeNix.Responses
             set
             {
                 _CurrentPrice = value;
-
+                OnPropertyChanged();
             }
         }
 
@@ -580,7 +580,7 @@ namespace GarmeNix.Responses
             set
             {
                 _PriceColor = value;
-
+                OnPropertyChanged();
             }
         }
 
