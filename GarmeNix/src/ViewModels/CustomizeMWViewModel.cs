@@ -23,7 +23,7 @@ namespace GarmeNix.ViewModels
 
         public string SelectUnselectText { get => _SelectUnselectText; set => SetProperty(ref _SelectUnselectText, value); }
 
-        public List<MWSymbol> Symbols { get; } = new List<MWSymbol>();
+        public ObservableRangeCollection<MWSymbol> Symbols { get; } = new ObservableRangeCollection<MWSymbol>();
 
         public bool IsListEmpty { get => _isListEmpty; set => SetProperty(ref _isListEmpty, value); }
 
