@@ -1101,7 +1101,7 @@ namespace GarmeNix.ViewModels
         }
 
         /// <summary>
-        /// Buy entry point. It mirrors ExecuteSell, including taking the price from symbol.Sell.
+        /// Buy entry point. It mirrors ExecuteSell, but prices the buy at the ask.
         /// </summary>
         public async void ExecuteBuy(MWSymbol symbol)
         {
@@ -1119,7 +1119,7 @@ namespace GarmeNix.ViewModels
                                     if (IsOneClickTradingEnabled)
                                     {
 
-                                        var price = symbol.Sell;
+                                        var price = (double)symbol.Ask / OpenPosition.GetDivider(symbol);
                                         var position = new OpenPosition()
                                         {
                                             volume = double.Parse(Settings.OneClickTradingAmount),
