@@ -6,6 +6,7 @@ using Syncfusion.XForms.Buttons;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GarmeNix.Helpers;
@@ -31,8 +32,8 @@ namespace GarmeNix.ViewsModels
         private int selectedIndex;
         string _SortProperty;
         /// <summary>
-        /// Totals are kept as display strings, and "0.00" doubles as the "nothing in this bucket"
-        /// marker that IsDisplayListEmpty checks, so the reset value must stay exactly "0.00".
+        /// Totals are kept as display strings, and "0.00" is the "nothing in this bucket" value
+        /// that each recalculation starts from.
         /// </summary>
         string _TotalProfit = "0.00";
         string _Deposit = "0.00";
@@ -573,15 +574,17 @@ namespace GarmeNix.ViewsModels
         public async void FilterAsync()
         {
             try { Analytics.TrackEvent("History:::: History : Filter"); } catch { }
-            // Cancel or a dismissed sheet gives "Cancel" or null; null is treated like General,
-            // but "Cancel" falls through to the final else branch.
+            // Cancel or a dismissed sheet gives "Cancel" or null; Cancel leaves the filter as it
+            // was, and null is treated like General.
             var result = await Application.Current.MainPage.DisplayActionSheet("Select filter type","Cancel", null, Constants.SubFilter_General_History);
+            if (result == "Cancel")
+                return;
 
             if (result == Constants.SubFilter_General || result == null)
             {
-                // General only resets the type to 1 and leaves HistoryFilterSubType as it was, so
-                // a sub-type chosen earlier still applies.
-                HistoryFilterGeneralType = 1;
+                // General turns the type and sub-type tests off, so all history shows.
+                HistoryFilterGeneralType = 4;
+                HistoryFilterSubType = null;
             }
 
             else if (result == Constants.SubFilter_General_Orders)
@@ -725,11 +728,14 @@ namespace GarmeNix.ViewsModels
             decimal _CreditIn = 0;
             decimal _CreditOut = 0;
 
-            // Unlike the overloads below, summary rows are not skipped here, and a row that is not
-            // an AccountHistory makes accountHistory null and throws.
+            // Summary rows are skipped, as in the overloads below; a row that is not an
+            // AccountHistory makes accountHistory null and throws.
             foreach (var item in dataSource.DisplayItems)
             {
                 var accountHistory = item as AccountHistory;
+
+                if (accountHistory.IsSummary)
+                    continue;
 
 
                 // TempList is never cleared, so it grows by one entry per row on every
@@ -830,9 +836,8 @@ namespace GarmeNix.ViewsModels
                 CreditOut = _CreditOut > 0 ? "+ " + _CreditOut.ToString("F2") : "-" + "("+_CreditOut.ToString("F2").Replace("-", "") + ")";
 
 
-            // True only when every bucket nets to zero, so rows that cancel each other out also
-            // count as an empty list.
-            IsDisplayListEmpty = Deposit == "0.00" && Withdrawal == "0.00" && Adjustment == "0.00" && TotalProfit== "0.00" && CreditIN == "0.00" && CreditOut == "0.00" ? true : false;
+            // Empty when no row but the summary rows is displayed, whatever the rows add up to.
+            IsDisplayListEmpty = !dataSource.DisplayItems.OfType<AccountHistory>().Any(h => !h.IsSummary);
         }
 
         /// <summary>
@@ -950,7 +955,7 @@ namespace GarmeNix.ViewsModels
                 CreditOut = _CreditOut > 0 ? "+ " + _CreditOut.ToString("F2") : "-" + "("+_CreditOut.ToString("F2").Replace("-", "") + ")";
 
 
-            IsDisplayListEmpty = Deposit == "0.00" && Withdrawal == "0.00" && Adjustment == "0.00" && TotalProfit== "0.00" && CreditIN == "0.00" && CreditOut == "0.00" ? true : false;
+            IsDisplayListEmpty = !History.OfType<AccountHistory>().Any(h => !h.IsSummary);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1064,7 +1069,7 @@ namespace GarmeNix.ViewsModels
                 CreditOut = _CreditOut > 0 ? "+ " + _CreditOut.ToString("F2") : "-" + "("+_CreditOut.ToString("F2").Replace("-", "") + ")";
 
 
-            IsDisplayListEmpty = Deposit == "0.00" && Withdrawal == "0.00" && Adjustment == "0.00" && TotalProfit== "0.00" && CreditIN == "0.00" && CreditOut == "0.00" ? true : false;
+            IsDisplayListEmpty = !History.OfType<AccountHistory>().Any(h => !h.IsSummary);
         }
         /// <summary>
         /// Filters the shared history data source by text, type, date range and sub-type passed in
