@@ -785,7 +785,7 @@ namespace GarmeNix
                         (Double)
                             (Operator * conversionRate * (PositionsBuffer[i].currentPrice - PositionsBuffer[i].Price) * PositionsBuffer[i].Quantity);
                 }
-                double conversionRate2 = PositionsBuffer[i].CloseConversionRate.GetValueOrDefault(1);
+                double conversionRate2 = PositionsBuffer[i].CloseMarginConversionRate.GetValueOrDefault(1);
                 if (PositionsBuffer[i].Quantity != null)
                 {
                     // Margin is rate × current price × quantity × close margin rate. For example,
@@ -856,7 +856,7 @@ namespace GarmeNix
                             (StatementPositionsBuffer[i].currentPrice - StatementPositionsBuffer[i].Price) *
                             StatementPositionsBuffer[i].Quantity);
 
-                    double conversionRate2 = StatementPositionsBuffer[i].CloseConversionRate.GetValueOrDefault(1);
+                    double conversionRate2 = StatementPositionsBuffer[i].CloseMarginConversionRate.GetValueOrDefault(1);
                     StatementPositionsBuffer[i].currentMargin = conversionRate2 *
                                                             StatementPositionsBuffer[i].currentPrice * 
                                                                 (Double) StatementPositionsBuffer[i].Quantity *
