@@ -71,9 +71,9 @@ namespace GarmeNix.Responses
             get { return _formattedCurrrentPrice == null ? default(decimal) : Convert.ToDecimal(_formattedCurrrentPrice); }
             set
             {
-                // Only limit orders keep the incoming value. Every other type stores -1, so
-                // reading it back gives -1.
-                _formattedCurrrentPrice = (OrderType == OrderTypesEnum.BuyLimit || OrderType == OrderTypesEnum.SellLimit ? value : -1).ToString();
+                // Limit and stop-limit orders keep the incoming value. Stop-loss and take-profit
+                // orders store -1, so reading it back gives -1.
+                _formattedCurrrentPrice = (OrderType == OrderTypesEnum.BuyLimit || OrderType == OrderTypesEnum.SellLimit || OrderType == OrderTypesEnum.BuyStopLimit || OrderType == OrderTypesEnum.SellStopLimit ? value : -1).ToString();
             }
         }
         [JsonProperty("Symbol")]
@@ -150,8 +150,8 @@ namespace GarmeNix.Responses
         /// </summary>
         public void FormatValues()
         {
-            // When the spot price is not live, CurrentPrice is set to 0, which non-limit types
-            // then store as -1. OrderSymbol must not be null.
+            // When the spot price is not live, CurrentPrice is set to 0, which stop-loss and
+            // take-profit types then store as -1. OrderSymbol must not be null.
             CurrentPrice = OrderSymbol.IsSpotPriceLive ? OrderSymbol.Bid / GetDivider(OrderSymbol) : 0;
             // The waiting indicator is closed before the trigger checks, on every call.
             MessageCenter.getInstance().closeWaitingIndicator(null, null);
