@@ -688,8 +688,8 @@ namespace GarmeNix
                 VFXCommand = VFXCommand.CancelSelectedManages
             };
             request.Parameters.Add(new VFXParameter(VFXParameters.AccountID, TicketIds));
-            // "hh" is the 12-hour clock with no AM/PM, so 14:05 and 02:05 give the same text.
-            request.Parameters.Add(new VFXParameter(VFXParameters.LastQuoteTime, DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss")));
+            // "HH" is the 24-hour clock, so 14:05 and 02:05 stay apart.
+            request.Parameters.Add(new VFXParameter(VFXParameters.LastQuoteTime, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
             this.Queue.Enqueue(request);
             this.SendToServer();
         }
