@@ -180,14 +180,10 @@ namespace GarmeNix.ViewModels
         /// </summary>
         private void CloseAllByHedge(OpenPosition pos)
         {
-            // Threshold is the integer lots times a price. The live Bid is used while
-            // TemprefBidPrices is empty; otherwise the stored "New Price" preference is used,
-            // defaulting to 0.0. Example: 2 lots at a bid of 150 gives 300. The cast truncates any
-            // fraction, so 2 × 150.7 gives 301.
-            int PendingLots = (int)((Convert.ToInt32(pos.Lots)) * (TemprefBidPrices == "" ? BidPrice : Preferences.Get("New Price", 0.0)));
-            // Same rule on the Ask side: TemprefAskPrices chooses between AskPrice and the "New
-            // Price" preference. The result is compared against Sell positions further down.
-            int posLots = (int)((Convert.ToInt32(pos.Lots)) * (TemprefAskPrices == "" ? AskPrice : Preferences.Get("New Price", 0.0)));
+            // Threshold is the position's integer lots, the unit each candidate's lots are in.
+            int PendingLots = Convert.ToInt32(pos.Lots);
+            // Same threshold on the Ask side, compared against Sell positions further down.
+            int posLots = Convert.ToInt32(pos.Lots);
 
             var PendingPos = Positions.Where(x => x.SymbolCtrl.MWSymbol.sersym == pos.SymbolCtrl.MWSymbol.sersym && x.TradeType == "Buy").ToList();
             var posPos = Positions.Where(x => x.SymbolCtrl.MWSymbol.sersym == pos.SymbolCtrl.MWSymbol.sersym && x.TradeType == "Sell").ToList();
