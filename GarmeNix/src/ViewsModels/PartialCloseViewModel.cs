@@ -323,8 +323,8 @@ namespace GarmeNix.ViewsModels
 				if ((amount >= symbol.LotSize))
 				{
 					var res = UserDialogs.Instance.ConfirmAsync(Common.LangResources.WantToPartialClose_P1+ amount.ToString(CultureInfo.InvariantCulture) + Navigation.Instance.Language["WantToPartialClose_P2"], Common.LangResources.PartialCloseConfirm_Marker + Position.Id + " " + Position.TotalAmount.ToString(CultureInfo.InvariantCulture), Common.LangResources.Yes, Common.LangResources.No);
-					// The continuation runs on the UI thread after the dialog closes; Result is
-					// true only when Yes was chosen.
+					// The continuation runs on the UI thread after the dialog closes (a failure in it is
+					// shown as an alert); Result is true only when Yes was chosen.
 					res.ContinueWith(async ResTask =>
 					{
 						if (ResTask != null)
@@ -372,7 +372,7 @@ namespace GarmeNix.ViewsModels
 								}
 							}
 						}
-					}, TaskScheduler.FromCurrentSynchronizationContext());
+					}, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap().ContinueWith(t => UserDialogs.Instance.Alert(t.Exception.GetBaseException().Message, "Error"), TaskContinuationOptions.OnlyOnFaulted);
 				}
 			}
 			else
@@ -424,7 +424,7 @@ namespace GarmeNix.ViewsModels
 							}
 						}
 					}
-				}, TaskScheduler.FromCurrentSynchronizationContext());
+				}, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap().ContinueWith(t => UserDialogs.Instance.Alert(t.Exception.GetBaseException().Message, "Error"), TaskContinuationOptions.OnlyOnFaulted);
 			}
 		}
 
