@@ -208,23 +208,20 @@ namespace Syncfusion.iOS.TreeView
 					this.TreeViewAdapter.TreeView.LayoutManager.UpdateScrollBar();
 				}, (b) =>
 				{
-					// Cleanup runs only when the animation completes; an interrupted animation
-					// leaves NeedToAnimate and IsExpandingOrCollapsing set.
-					if(b)
+					// Cleanup runs whether the animation completed or was interrupted, so the flags,
+					// the animating lines and the row count are always settled.
+					itemInfo.NeedToAnimate = false;
+					System.Diagnostics.Debug.WriteLine("ExpandCollapseAnimationDuration-{0}", this.TreeViewAdapter.TreeView.ExpandCollapseAnimationDuration);
+					this.TreeViewAdapter.TreeView.ExpandCollapseController.IsExpandingOrCollapsing = false;
+					this.TreeViewAdapter.TreeView.LayoutManager.VisibleLinesAnimationInProgress.Clear();
+					if (!item.isExpanding)
 					{
-						itemInfo.NeedToAnimate = false;
-						System.Diagnostics.Debug.WriteLine("ExpandCollapseAnimationDuration-{0}", this.TreeViewAdapter.TreeView.ExpandCollapseAnimationDuration);
-						this.TreeViewAdapter.TreeView.ExpandCollapseController.IsExpandingOrCollapsing = false;
-						this.TreeViewAdapter.TreeView.LayoutManager.VisibleLinesAnimationInProgress.Clear();
-						if (!item.isExpanding)
-						{
-							foreach (var line in item.ExpandedNodes)
-								TreeViewAdapter.TreeView.LayoutManager.VisibleLinesAnimationInProgress.Add(line);
-							item.ExpandedNodes.Clear();
-						}
-						this.TreeViewAdapter.TreeView.LayoutManager.UpdateRowCount();
-						this.TreeViewAdapter.TreeView.LayoutManager.UpdateScrollBar();
+						foreach (var line in item.ExpandedNodes)
+							TreeViewAdapter.TreeView.LayoutManager.VisibleLinesAnimationInProgress.Add(line);
+						item.ExpandedNodes.Clear();
 					}
+					this.TreeViewAdapter.TreeView.LayoutManager.UpdateRowCount();
+					this.TreeViewAdapter.TreeView.LayoutManager.UpdateScrollBar();
 				});
 			}
 			else
