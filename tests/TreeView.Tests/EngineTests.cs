@@ -109,6 +109,12 @@ namespace TreeView.Tests
             parent.ChildNodes[1].ChildNodes[0].IsChecked = true;
             Assert.Null(parent.ChildNodes[1].IsChecked);
             Assert.Null(parent.IsChecked);
+
+            // Clearing the checked items unchecks every top-level node.
+            view = Bound(new ObservableCollection<Folder> { F("A"), F("B") }, new Host());
+            view.CheckedItems = new ObservableCollection<object>(view.Nodes.Select(n => n.Content));
+            view.CheckedItems = null;
+            Assert.All(view.Nodes, n => Assert.False(n.IsChecked));
         }
 
         class LoadCommand : ICommand

@@ -163,8 +163,8 @@ namespace Syncfusion.TreeView.Engine
         #endregion
 
         /// <summary>
-        /// Does nothing while there are no nodes. A null collection passes only the first top-level
-        /// node for unchecking.
+        /// Does nothing while there are no nodes. A null collection unchecks every top-level node
+        /// and its descendants.
         /// </summary>
         internal override void SetCheckedItems(System.Collections.ObjectModel.ObservableCollection<object> checkedItems, bool checkAllNodes = false)
         {
@@ -174,8 +174,8 @@ namespace Syncfusion.TreeView.Engine
             }
             else if (checkedItems == null && this.Nodes != null && this.Nodes.Count > 0)
             {
-                var rootNode = this.Nodes[0];
-                TreeViewHelper.UpdateIsCheckedPropertyToAllChildNodes(rootNode, false);
+                foreach (var rootNode in this.Nodes)
+                    TreeViewHelper.UpdateIsCheckedPropertyToAllChildNodes(rootNode, false);
             }
         }
 
