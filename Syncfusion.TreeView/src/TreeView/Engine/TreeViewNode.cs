@@ -241,9 +241,9 @@ namespace Syncfusion.TreeView.Engine
                     if (property != null)
                         property.PropertyChanged += Content_PropertyChanged;
                 }
-                // Content that is itself a collection becomes the child item source. Any other
-                // content, or null, sets the source to null.
-                this.childItemSource = content as IEnumerable;
+                // Content that is itself a collection, other than text, becomes the child item
+                // source. Any other content, or null, sets the source to null.
+                this.childItemSource = content is string ? null : content as IEnumerable;
                 // "Content" is raised even when the same value is assigned again.
                 this.RaisedOnPropertyChanged("Content");
             }
