@@ -85,6 +85,14 @@ namespace TreeView.Tests
             view.CollapseNodes(0);
             Assert.Equal("r1,r2", Shown(view));
             Assert.False(nodes[0].ChildNodes[1].IsExpanded);
+
+            // A node's own changes reach its public PropertyChanged.
+            var changed = new List<string>();
+            nodes[1].PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            nodes[1].IsExpanded = true;
+            nodes[1].IsChecked = true;
+            Assert.Contains("IsExpanded", changed);
+            Assert.Contains("IsChecked", changed);
         }
 
         [Fact]

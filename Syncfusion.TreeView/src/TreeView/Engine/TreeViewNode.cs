@@ -335,9 +335,10 @@ namespace Syncfusion.TreeView.Engine
         public void RaisedOnPropertyChanged(string propertyName)
         {
             // A change in whether the node has children resets the cached Y amount before the
-            // change is reported upward.
+            // change is reported to the node's listeners and upward.
             if (propertyName == "HasChildNodes")
                 this.ResetYAmount();
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             this.NotifyPropertyChangeToRootNode(propertyName);
         }
 
