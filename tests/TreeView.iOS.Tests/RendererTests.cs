@@ -65,6 +65,11 @@ namespace TreeView.iOS.Tests
             child.GestureRecognizers.OfType<UITapGestureRecognizer>().First(r => r.NumberOfTapsRequired == 1).Fire();
             NSTimer.RunDue(System.TimeSpan.FromSeconds(1));
             Assert.Equal("A,A1,A2,B", Shown(host));
+
+            // Turning selection off on the iOS view clears the selection.
+            host.Renderer.NativeView.Subviews.OfType<SolnoDor>().Single().SelectionMode = Syncfusion.XForms.TreeView.SelectionMode.None;
+            Assert.Empty(treeView.SelectedItems);
+            Assert.Null(treeView.SelectedItem);
         }
 
         [Fact]

@@ -938,9 +938,6 @@ namespace Syncfusion.iOS.TreeView
          {
              selectionmode = newValue;
 
-             if (newValue == SelectionMode.None)
-                 selectedItems = null;
-
             if (SelectionController != null)
              {
                  if (selectedItems != null)
@@ -955,6 +952,9 @@ namespace Syncfusion.iOS.TreeView
                      RefreshSelection();
                  }
              }
+
+             if (newValue == SelectionMode.None)
+                 selectedItems = null;
          }
 
         #endregion
