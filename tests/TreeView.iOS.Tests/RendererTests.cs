@@ -128,6 +128,14 @@ namespace TreeView.iOS.Tests
 
             treeView.RefreshView();
             Assert.Equal("r1,c1,g1,r2", Shown(host));
+
+            // Bringing a nested node into view expands its collapsed parents.
+            treeView.CollapseAll();
+            treeView.BringIntoView(treeView.Nodes[0].ChildNodes[0].ChildNodes[0]);
+            Assert.Equal("r1,c1,g1,r2", Shown(host));
+            treeView.CollapseAll();
+            treeView.BringIntoView("g1");
+            Assert.Equal("r1,c1,g1,r2", Shown(host));
         }
     }
 }

@@ -1262,6 +1262,9 @@ namespace Syncfusion.iOS.TreeView
             {
                 ExpandParent(item);
             }
+            else if (nodes != null)
+                foreach (var node in nodes)
+                    ValidateCollapsedNode(node.ChildNodes, item);
         }
 
         private void ValidateCollapsedNode(TreeViewNodeCollection nodes, object dataObject)
@@ -1272,6 +1275,7 @@ namespace Syncfusion.iOS.TreeView
                 {
                     if (nodes[i].Content == dataObject)
                         ExpandParent(nodes[i]);
+                    ValidateCollapsedNode(nodes[i].ChildNodes, dataObject);
                 }
             }
         }
